@@ -1,0 +1,76 @@
+using RensaNix.SyreTia.Role;
+
+namespace RensaNix.SyreTia.Battle.AI.Conditions
+{
+	/// <summary>
+	/// Predicts whether the role dies after losing Round exchanges, using the opponent's evaluated
+	/// win.
+	/// </summary>
+	public class CheckDieAfterRound : BaseAICondition
+	{
+		public RoleType RoleType;
+
+		public int Round;
+
+		protected override bool OnCheck()
+		{
+			RoleEntity roleEntity;
+			if (RoleType == RoleType.Player)
+			{
+				roleEntity = _playerEntity;
+			}
+			else
+			{
+				roleEntity = _monsterEntity;
+			}
+			RoleEntity roleEntity2;
+			if (RoleType == RoleType.Player)
+			{
+				roleEntity2 = _monsterEntity;
+			}
+			else
+			{
+				roleEntity2 = _playerEntity;
+			}
+			// Both evaluations run first, since the following reads depend on this evaluated
+			// state.
+			roleEntity.EvaluateFail();
+			roleEntity2.EvaluateWin();
+
+			if (RoleType == RoleType.Monster)
+			{
+				var buff = roleEntity2.GetEvaluation(true);
+				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
+				{
+					return true;
+				}
+				// Example: 4 damage per loss over Round 3 tests 12 damage.
+				if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(true) * Round))
+				{
+					return true;
+				}
+			}
+			else
+			{
+				var buff = roleEntity2.GetEvaluation(false);
+				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
+				{
+					return true;
+				}
+				if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(false) * Round))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string info
+		{
+			get
+			{
+				return string.Format("{0} 对决失败{1}回后死亡", RoleType, Round);
+			}
+		}
+	}
+}

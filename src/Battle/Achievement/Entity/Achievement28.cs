@@ -1,0 +1,42 @@
+using RensaNix.SyreTia.Assets.Entity.Stage;
+using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.GameFramework.Entity;
+using RensaNix.SyreTia.Map.Battle.Achievement;
+using UniRx;
+using RensaNix.SyreTia.Battle;
+using RensaNix.SyreTia.Battle.BattlePanel.View;
+using RensaNix.SyreTia.Dice;
+using RensaNix.SyreTia.Map.Discover;
+using RensaNix.SyreTia.Map.Ranking.Entity;
+using RensaNix.SyreTia.Network;
+using RensaNix.SyreTia.Role;
+using RensaNix.SyreTia.Tool;
+using DOTweenPath = Demo.Scripts.Runtime.DOTweenPath;
+
+namespace RensaNix.SyreTia.Battle.Achievement.Entity
+{
+    /*
+     * 艰难爬塔
+     */
+    public class Achievement28 : BaseBattleAchievement
+    {
+        /// <summary>
+        /// Threshold is not read anywhere in this class.
+        /// </summary>
+        private const int Threshold = 20;
+        
+        public override string AchievementName { get; } = "NEW_ACHIEVEMENT_1_28";
+
+        /// <summary>
+        /// Only the player's fatigue death is checked, and the branch does nothing.
+        /// </summary>
+        public override void OnRoleFatigueDead(RoleEntity roleEntity)
+        {
+            var battleManager = GameManagerEntry.GetManager<BattleManager>();
+            if (roleEntity == battleManager.PlayerEntity)
+            {
+                
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace RensaNix.SyreTia.Battle {
+    public class DamageInfo {
+        public int Damage;
+        public bool IsCritical;
+    }
+}

@@ -1,0 +1,12 @@
+namespace RensaNix.SyreTia.Map
+{
+    /// <summary>
+    /// Item is 0, so an unset drop type means an item drop.
+    /// </summary>
+    public enum DropType
+    {
+        Item,   //掉落道具
+        Equip,  //掉落装备
+        Coin,   //掉落钱币 
+    }
+}

@@ -1,0 +1,12 @@
+namespace RensaNix.SyreTia.Map
+{
+    /// <summary>
+    /// Endless is pinned to 5, leaving 2 to 4 free. Simple and Hard are 0 and 1.
+    /// </summary>
+    public enum Mode
+    {
+        Simple, //简单
+        Hard,  //困难
+        Endless = 5, //无尽
+    }
+}
