@@ -1,0 +1,253 @@
+// Stand-in for Unity's coroutines and yield instructions, written from the game's use: a coroutine resumes
+// after the frame's Updates, and waits on seconds of game time, real time, conditions, the end of the frame,
+// a nested coroutine or IEnumerator, and an AsyncOperation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Stubs;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public virtual void Reset()
+        {
+        }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float _until;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            _until = Time.realtimeSinceStartup + time;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return Time.realtimeSinceStartup < _until; }
+        }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        private readonly Func<bool> _predicate;
+
+        public WaitUntil(Func<bool> predicate)
+        {
+            _predicate = predicate;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !_predicate(); }
+        }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> _predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            _predicate = predicate;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return _predicate(); }
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        private Action<AsyncOperation> _completed;
+
+        public bool isDone { get; private set; }
+
+        public float progress
+        {
+            get { return isDone ? 1f : 0f; }
+        }
+
+        public bool allowSceneActivation { get; set; } = true;
+
+        public int priority { get; set; }
+
+        public event Action<AsyncOperation> completed
+        {
+            add
+            {
+                if (isDone)
+                {
+                    value(this);
+                }
+                else
+                {
+                    _completed += value;
+                }
+            }
+            remove { _completed -= value; }
+        }
+
+        internal void Complete()
+        {
+            isDone = true;
+            _completed?.Invoke(this);
+        }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        private enum WaitKind
+        {
+            Frame,
+            Seconds,
+            EndOfFrame,
+            Coroutine,
+            Operation,
+        }
+
+        private readonly MonoBehaviour _owner;
+        private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        private WaitKind _waitKind;
+        private float _waitUntilTime;
+        private Coroutine _waitCoroutine;
+        private AsyncOperation _waitOperation;
+        private int _waitFrame;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            _owner = owner;
+            _stack.Push(routine);
+        }
+
+        internal bool finished { get; private set; }
+
+        internal bool Runs(IEnumerator routine)
+        {
+            return _stack.Count > 0 && _stack.ToArray()[_stack.Count - 1] == routine;
+        }
+
+        internal void Stop()
+        {
+            finished = true;
+            _stack.Clear();
+            _owner.coroutines.Remove(this);
+        }
+
+        /// <summary>True when the coroutine waits for this phase of the frame and its wait is over.</summary>
+        internal bool IsReady(bool endOfFrame)
+        {
+            if (finished)
+            {
+                return false;
+            }
+            switch (_waitKind)
+            {
+                case WaitKind.EndOfFrame:
+                    return endOfFrame;
+                case WaitKind.Frame:
+                    return !endOfFrame && Time.frameCount > _waitFrame;
+                case WaitKind.Seconds:
+                    return !endOfFrame && Time.time >= _waitUntilTime;
+                case WaitKind.Coroutine:
+                    return !endOfFrame && _waitCoroutine.finished;
+                case WaitKind.Operation:
+                    return !endOfFrame && _waitOperation.isDone;
+            }
+            return false;
+        }
+
+        /// <summary>Runs the routine until its next yield, entering nested routines at once.</summary>
+        internal void Step()
+        {
+            while (!finished)
+            {
+                if (_stack.Count == 0)
+                {
+                    Stop();
+                    return;
+                }
+                IEnumerator top = _stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Engine.Report(e);
+                    Stop();
+                    return;
+                }
+                if (!moved)
+                {
+                    _stack.Pop();
+                    continue;
+                }
+                object current = top.Current;
+                _waitFrame = Time.frameCount;
+                switch (current)
+                {
+                    case IEnumerator nested:
+                        _stack.Push(nested);
+                        continue;
+                    case WaitForSeconds seconds:
+                        _waitKind = WaitKind.Seconds;
+                        _waitUntilTime = Time.time + seconds.seconds;
+                        return;
+                    case WaitForEndOfFrame _:
+                        _waitKind = WaitKind.EndOfFrame;
+                        return;
+                    case Coroutine coroutine:
+                        _waitKind = WaitKind.Coroutine;
+                        _waitCoroutine = coroutine;
+                        return;
+                    case AsyncOperation operation:
+                        _waitKind = WaitKind.Operation;
+                        _waitOperation = operation;
+                        return;
+                    default:
+                        _waitKind = WaitKind.Frame;
+                        return;
+                }
+            }
+        }
+    }
+}
