@@ -5,10 +5,8 @@ namespace RensaNix.SyreTia.Ability
     using RensaNix.SyreTia.Battle;
     using RensaNix.SyreTia.Battle.Events;
     using RensaNix.SyreTia.Role;
-    using RensaNix.SyreTia.Manager;
     using RensaNix.SyreTia.Map.GameFramework.Pool;
     using RensaNix.SyreTia.Map;
-    using RensaNix.SyreTia.Scene;
 
     /// <summary>
     /// Values are explicit or run on from the entry before, and stored or configured data refers to

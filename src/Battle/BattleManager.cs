@@ -5,7 +5,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Monster;
 using RensaNix.SyreTia.Map;
-using RensaNix.SyreTia.Map.Battle.Speed;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.UI;

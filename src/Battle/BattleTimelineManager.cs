@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Playables;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Role.Passive;
 using RensaNix.SyreTia.UI;
 
 namespace RensaNix.SyreTia.Battle

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;
-using RensaNix.SyreTia.Battle.EnemyControl;
 
 namespace RensaNix.SyreTia.Battle {
     /// <summary>

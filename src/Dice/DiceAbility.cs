@@ -5,7 +5,6 @@ using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Map.Battle.Value;
 
 namespace RensaNix.SyreTia.Dice
 {

@@ -8,13 +8,11 @@ using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Class;
-using RensaNix.SyreTia.Data.Sound;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.IAP;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Load;
-using RensaNix.SyreTia.Sound;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.MainMenu

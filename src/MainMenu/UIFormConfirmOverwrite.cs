@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using RensaNix.SyreTia.Sound;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.MainMenu

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
-using RensaNix.SyreTia.Gameplay;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Utility;
 

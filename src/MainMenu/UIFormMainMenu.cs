@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.IAP;
 using RensaNix.SyreTia.GameFramework.Template;
-using RensaNix.SyreTia.Gameplay;
 using RensaNix.SyreTia.Load;
 using RensaNix.SyreTia.Utility;
 

@@ -6,7 +6,6 @@ using TMPro;
 using I2.Loc;
 using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.GameFramework.Audio;
 using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.GameFramework.Base;
 

@@ -9,10 +9,7 @@ using UnityEngine.SceneManagement;
 using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Class;
-using RensaNix.SyreTia.Data.Map;
-using RensaNix.SyreTia.Data.MapItems;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.Units;
 using RensaNix.SyreTia.Battle.Utility;
 namespace RensaNix.SyreTia.MainMenu{
     /// <summary>

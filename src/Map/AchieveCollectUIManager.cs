@@ -1,7 +1,5 @@
 using UnityEngine;
-using RensaNix.SyreTia.GameDesign.Components;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Data;
 
 namespace RensaNix.SyreTia.Map
 {

@@ -9,8 +9,6 @@ using RensaNix.SyreTia.Data.Event;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Localization;
-using RensaNix.SyreTia.GameFramework.Resource;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Utility;
 using Sirenix.OdinInspector;
@@ -18,7 +16,6 @@ using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Data.Story;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Sound;
 using RensaNix.SyreTia.UI;
 
 namespace RensaNix.SyreTia.Map

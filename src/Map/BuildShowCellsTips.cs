@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using DigitalRubyShared;
 using I2.Loc;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Extension.GestureRecognizer;
-using RensaNix.SyreTia.GameFramework.Extension;
-using RensaNix.SyreTia.Extension.Tips;
 
 namespace RensaNix.SyreTia.Map
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using DigitalRubyShared;
 using I2.Loc;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Extension;
-using RensaNix.SyreTia.Extension.GestureRecognizer;
 using UnityEngine.UI;
 using TMPro;
 using System.ComponentModel;

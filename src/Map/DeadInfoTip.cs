@@ -6,7 +6,6 @@ using RensaNix.SyreTia.Item;
 using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Handle;
 namespace RensaNix.SyreTia.Map
 {
     /// <summary>

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Item;
-using RensaNix.SyreTia.Endless;
 using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Item;
 using RensaNix.SyreTia.Item.Equipment;

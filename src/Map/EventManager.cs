@@ -1,9 +1,6 @@
-using BansheeGz.BGDatabase;
 using DG.Tweening;
-using DotfuscatorAttributes.Attributes;
 using I2.Loc;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,11 +21,9 @@ using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.Map.Battle.Item;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
-using RensaNix.SyreTia.Property;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 
-using WhaleFall;
 using RensaNix.SyreTia.UI;
 
 namespace RensaNix.SyreTia.Map

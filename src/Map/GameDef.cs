@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Timeline;
 using UnityEngine.Playables;
 using DG.Tweening;
 using Sirenix.OdinInspector;

@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.Data.Active;
 using RensaNix.SyreTia.Data.Class;
 using RensaNix.SyreTia.Data.Equip;
 using RensaNix.SyreTia.GameFramework.Base;

@@ -1,7 +1,5 @@
-using Cinemachine;
 using DG.Tweening;
 using I2.Loc;
-using Rewired;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,8 +14,6 @@ using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Procedure;
-using RensaNix.SyreTia.GameFramework.Taskdom;
 using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.Utility;

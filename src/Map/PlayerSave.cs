@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RensaNix.SyreTia.Character;
 using RensaNix.SyreTia.Data.Equip;
-using RensaNix.SyreTia.Occupations;
 using UnityEngine;
 
 namespace RensaNix.SyreTia.Map

@@ -1,22 +1,15 @@
 using System;
 using System.Collections.Generic;
-using RensaNix.SyreTia.CostumeEquipmentSpell;
 using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.Data.Custom.CardData;
 using RensaNix.SyreTia.Data.Item;
-using RensaNix.SyreTia.Enums;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Data;
-using RensaNix.SyreTia.GameFramework.Extension;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Utility;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using RensaNix.SyreTia.GameFramework.Audio;
 using RensaNix.SyreTia.Audio;
-using RensaNix.SyreTia.Effect;
 
 namespace RensaNix.SyreTia.Map
 {

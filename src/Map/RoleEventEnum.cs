@@ -1,6 +1,4 @@
 using UnityEngine;
-using RensaNix.SyreTia.Manager;
-using RensaNix.SyreTia.Scene;
 
 namespace RensaNix.SyreTia.Map
 {

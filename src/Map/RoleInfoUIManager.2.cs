@@ -2,12 +2,10 @@ using DigitalRubyShared;
 using UnityEngine;
 using UnityEngine.UI;
 using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.Data.Active;
 using RensaNix.SyreTia.Data.Class;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
-using RensaNix.SyreTia.Map.ActiveAbility;
 
 namespace RensaNix.SyreTia.Map
 {

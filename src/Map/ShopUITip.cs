@@ -4,6 +4,7 @@ namespace RensaNix.SyreTia.Map
 	using UnityEngine.UI;
 	using I2.Loc;
 	using DigitalRubyShared;
+	using RensaNix.SyreTia.GameFramework.Base;
 
 	/// <summary>
 	/// Long-press handler for a shop cell whose Button is not interactable; shows why the item
@@ -33,12 +34,12 @@ namespace RensaNix.SyreTia.Map
 
 		void Start ()
 		{
-			itemTipUIM = GameFramework.Base.GameManagerEntry.GetManager<ItemTipUIManager> ();
-			shopUIM = GameFramework.Base.GameManagerEntry.GetManager<ShopUIManager> ();
-			equipUIM = GameFramework.Base.GameManagerEntry.GetManager<EquipBarUIManager> ();
-			dataM = GameFramework.Base.GameManagerEntry.GetManager<Data.DataManager> ();
+			itemTipUIM = GameManagerEntry.GetManager<ItemTipUIManager> ();
+			shopUIM = GameManagerEntry.GetManager<ShopUIManager> ();
+			equipUIM = GameManagerEntry.GetManager<EquipBarUIManager> ();
+			dataM = GameManagerEntry.GetManager<Data.DataManager> ();
 			playerM = GameDef.Get.Player;
-			packUIM = GameFramework.Base.GameManagerEntry.GetManager<PackListUIManager> ();
+			packUIM = GameManagerEntry.GetManager<PackListUIManager> ();
 		}
 
 		public void OnTap (GestureRecognizer gesture)

@@ -2,7 +2,6 @@ namespace RensaNix.SyreTia.Map
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using JetBrains.Annotations;
 	using DG.Tweening;
 	using System;
 	using System.Linq;
@@ -11,7 +10,7 @@ namespace RensaNix.SyreTia.Map
 	using System.Collections.Generic;
 	using I2.Loc;
 	using Audio;
-	using GameFramework.Base;
+	using RensaNix.SyreTia.GameFramework.Base;
 	using Utility;
 
 	/// <summary>
@@ -59,14 +58,14 @@ namespace RensaNix.SyreTia.Map
 
 		void Start ()
 		{
-			dataM = GameFramework.Base.GameManagerEntry.GetManager<Data.DataManager> ();
-			controlM = GameFramework.Base.GameManagerEntry.GetManager<ControlDayTime> ();
-			boardM = GameFramework.Base.GameManagerEntry.GetManager<BoardManager> ();
+			dataM = GameManagerEntry.GetManager<Data.DataManager> ();
+			controlM = GameManagerEntry.GetManager<ControlDayTime> ();
+			boardM = GameManagerEntry.GetManager<BoardManager> ();
 			playerM = GameDef.Get.Player;
-			fadeUIM = GameFramework.Base.GameManagerEntry.GetManager<FadeInOutUIManager> ();
-            packUIM = GameFramework.Base.GameManagerEntry.GetManager<PackListUIManager> ();
-			moveUIM = GameFramework.Base.GameManagerEntry.GetManager<MovingUIManager> ();
-			audioM = GameFramework.Base.GameManagerEntry.GetManager<AudioManager> ();
+			fadeUIM = GameManagerEntry.GetManager<FadeInOutUIManager> ();
+            packUIM = GameManagerEntry.GetManager<PackListUIManager> ();
+			moveUIM = GameManagerEntry.GetManager<MovingUIManager> ();
+			audioM = GameManagerEntry.GetManager<AudioManager> ();
 		}
 
 		protected override void Awake ()

@@ -1,6 +1,5 @@
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Map;
-using RensaNix.SyreTia.UserData.Roles;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Anima2D;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Procedure;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Utility;
 

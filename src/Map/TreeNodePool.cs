@@ -2,12 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Anima2D;
-using OptimizedCode;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Fsm;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.LoadSave.Data;
-using RensaNix.SyreTia.GameFramework.Procedure;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Utility;
 

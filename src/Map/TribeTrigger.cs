@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using RensaNix.SyreTia.Effect;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Extension;
 using Random = System.Random;
 using RensaNix.SyreTia.Utility;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Procedure;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.OptionMenu.UI;

@@ -1,5 +1,5 @@
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Equipment;
+using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.MainUI.Component;
 using RensaNix.SyreTia.Procedure.Main;

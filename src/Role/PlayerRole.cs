@@ -4,7 +4,6 @@ using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Base;
-using RensaNix.SyreTia.Equipment;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.Map.Battle.Item;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using com.ootii.Messages;
 using DG.Tweening;
-using Sirenix.Utilities;
 using TMPro;
 using UniRx;
 using UnityEngine;
@@ -15,19 +14,14 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Core;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.LevelModifier;
 using RensaNix.SyreTia.Map.Battle;
 using RensaNix.SyreTia.Map.Battle.Achievement;
 using RensaNix.SyreTia.Map.Battle.Buff.Entity;
-using RensaNix.SyreTia.Map.DataCenter;
-using RensaNix.SyreTia.Map.Event.Entity;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.UI;
-using RensaNix.SyreTia.UI.Grid;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.Role

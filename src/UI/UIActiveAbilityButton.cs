@@ -1,7 +1,6 @@
 using DigitalRubyShared;
 using System;
 using UnityEngine;
-using RensaNix.SyreTia.Map.Battle.Character.Abilities;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.OptionMenu;
-using RensaNix.SyreTia.Tips;
 
 namespace RensaNix.SyreTia.UI
 {

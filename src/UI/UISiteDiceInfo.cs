@@ -10,7 +10,6 @@ using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Template;
-using RensaNix.SyreTia.Localization;
 using RensaNix.SyreTia.Map.Battle.Particle;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.Utility;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Condition;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Pool;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;

@@ -6,7 +6,6 @@ using NodeCanvas.Framework;
 using UniRx;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Battle.AI;
-using RensaNix.SyreTia.Battle.BattlePanel.View;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;

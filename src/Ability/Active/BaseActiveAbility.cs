@@ -7,7 +7,6 @@ using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.Data.Class;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Enums;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.Role;

@@ -1,7 +1,6 @@
 using System;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Skill;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.Ability.Entity

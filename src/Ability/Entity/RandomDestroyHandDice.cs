@@ -6,7 +6,6 @@ using RensaNix.SyreTia.Battle.Utility;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 using UniRx;
 
 namespace RensaNix.SyreTia.Ability.Entity

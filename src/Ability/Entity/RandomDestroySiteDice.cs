@@ -7,7 +7,6 @@ using RensaNix.SyreTia.Battle.Utility;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

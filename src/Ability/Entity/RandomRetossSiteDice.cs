@@ -1,11 +1,7 @@
 using System.Collections;
 using UniRx;
-using RensaNix.SyreTia.Function.Level;
-using RensaNix.SyreTia.Graph;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Transition;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

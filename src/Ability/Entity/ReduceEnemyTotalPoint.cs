@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Transition;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

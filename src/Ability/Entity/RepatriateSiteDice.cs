@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Linq;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Transition;
 using RensaNix.SyreTia.Utility;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UniRx;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Ability.Entity
 {

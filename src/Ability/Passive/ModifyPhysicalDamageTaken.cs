@@ -2,9 +2,7 @@ using System;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Handler;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Controller;
 
 namespace RensaNix.SyreTia.Ability.Passive
 {

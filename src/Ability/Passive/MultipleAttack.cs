@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using RensaNix.SyreTia.Constant;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Handler;
-using RensaNix.SyreTia.Role.Controller;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.Ability.Passive

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Sirenix.Serialization;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

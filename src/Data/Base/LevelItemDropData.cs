@@ -1,7 +1,6 @@
 using RensaNix.SyreTia.Attributes;
 using I2.Loc;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RensaNix.SyreTia.Data.Base
 {

@@ -5,7 +5,6 @@ using RensaNix.SyreTia.Attributes;
 using RensaNix.SyreTia.Ability.Condition;
 using RensaNix.SyreTia.Utility;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RensaNix.SyreTia.Data.Base
 {

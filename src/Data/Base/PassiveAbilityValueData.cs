@@ -6,7 +6,6 @@ using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Attributes;
 using RensaNix.SyreTia.Ability.Condition;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RensaNix.SyreTia.Data.Base
 {

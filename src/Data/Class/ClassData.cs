@@ -6,8 +6,6 @@ using RensaNix.SyreTia.Ability.Condition;
 using RensaNix.SyreTia.Attributes;
 using RensaNix.SyreTia.Data.Base;
 using UnityEngine;
-using UnityEngine.AI;
-using UnityEngine.Serialization;
 using I2.Loc;
 
 namespace RensaNix.SyreTia.Data.Class

@@ -10,8 +10,6 @@ using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.Data.Pool;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
-using RensaNix.SyreTia.GameFramework.Localization;
-using RensaNix.SyreTia.Item.Prop;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Attributes;
-using RensaNix.SyreTia.MapItem;
 
 namespace RensaNix.SyreTia.Data.MapItem
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RensaNix.SyreTia.CardPoints;
 using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.GameFramework.Base;
 using Sirenix.OdinInspector;

@@ -5,14 +5,11 @@ using Newtonsoft.Json;
 using UnityEngine;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Story;
-using RensaNix.SyreTia.GameFramework.ABRes;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
-using RensaNix.SyreTia.GameFramework.Tools;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Map.Battle.Item;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Ability;
 using RensaNix.SyreTia.Item.Equipment;
 using Object = UnityEngine.Object;
 

@@ -5,7 +5,6 @@ using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Procedure;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Load;
 using RensaNix.SyreTia.Map;

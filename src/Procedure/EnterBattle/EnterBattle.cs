@@ -6,7 +6,6 @@ using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.RoleState;
 
 namespace RensaNix.SyreTia.Procedure.EnterBattle
 {

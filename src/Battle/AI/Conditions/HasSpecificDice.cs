@@ -1,5 +1,4 @@
 using System.Linq;
-using RensaNix.SyreTia.Dice.Ability;
 
 namespace RensaNix.SyreTia.Battle.AI.Conditions
 {

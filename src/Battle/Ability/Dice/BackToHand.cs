@@ -2,7 +2,6 @@ using System.Collections;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.UI.Tool;
 using RensaNix.SyreTia.Utility;
 
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.LitJson;
 using RensaNix.SyreTia.Role;
 using UniRx;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
-using RensaNix.SyreTia.Cell;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.LitJson;
 using RensaNix.SyreTia.Role;
 using UniRx;
 using UnityEngine;

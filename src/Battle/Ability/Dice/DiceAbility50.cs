@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.LitJson;
 using RensaNix.SyreTia.Role;
 using UniRx;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.LitJson;
 using com.ootii.Messages;
 using RensaNix.SyreTia.Role;
 using UniRx;

@@ -4,7 +4,6 @@ using System.Linq;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Ability;
-using RensaNix.SyreTia.Core;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Utility;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
-using RensaNix.SyreTia.Core;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Utility;
 

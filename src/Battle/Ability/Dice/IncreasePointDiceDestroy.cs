@@ -1,7 +1,6 @@
 using com.ootii.Messages;
 using UniRx;
 using RensaNix.SyreTia.Ability;
-using RensaNix.SyreTia.Core;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 

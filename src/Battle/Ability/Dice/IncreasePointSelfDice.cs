@@ -1,7 +1,5 @@
 using RensaNix.SyreTia.Ability;
-using RensaNix.SyreTia.Core;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Effect;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Battle.Ability.Dice

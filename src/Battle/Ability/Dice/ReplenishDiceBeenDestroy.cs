@@ -3,9 +3,7 @@ using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Transition;
 using RensaNix.SyreTia.Utility;
-using RensaNix.SyreTia.Wwise;
 
 namespace RensaNix.SyreTia.Battle.Ability.Dice
 {

@@ -2,9 +2,6 @@ using System;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Constant;
-using RensaNix.SyreTia.Handler;
-using RensaNix.SyreTia.LuaSupport;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Battle.Ability.Passive

@@ -3,11 +3,8 @@ using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
-using RensaNix.SyreTia.Combat;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Handler;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Controller;
 
 namespace RensaNix.SyreTia.Battle.Ability.Passive
 {

@@ -6,7 +6,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Events.BattleEvents;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.UI;

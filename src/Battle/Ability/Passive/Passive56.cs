@@ -2,7 +2,6 @@ using System.Collections;
 using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
-using RensaNix.SyreTia.Events.BattleEvents;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;
 

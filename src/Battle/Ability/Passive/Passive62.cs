@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using com.ootii.Messages;
-using Sirenix.Utilities;
 using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;

@@ -1,17 +1,10 @@
 using System;
-using RensaNix.SyreTia.Assets.Entity.Stage;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Entity;
 using RensaNix.SyreTia.Map.Battle.Achievement;
 using UniRx;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.BattlePanel.View;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Map.Discover;
-using RensaNix.SyreTia.Map.Ranking.Entity;
-using RensaNix.SyreTia.Network;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Tool;
 using DOTweenPath = Demo.Scripts.Runtime.DOTweenPath;
 
 namespace RensaNix.SyreTia.Battle.Achievement.Entity

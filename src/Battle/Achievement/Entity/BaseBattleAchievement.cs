@@ -1,7 +1,6 @@
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Table;
 using UnityEngine;
 
 namespace RensaNix.SyreTia.Battle.Achievement.Entity

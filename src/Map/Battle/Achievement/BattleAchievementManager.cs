@@ -1,14 +1,10 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using RensaNix.SyreTia.Assets.Entity.Item;
 using RensaNix.SyreTia.Battle.Achievement.Entity;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Map.Ranking.Entity;
-using RensaNix.SyreTia.Network.Message.Entity;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Table.Constant;
 
 namespace RensaNix.SyreTia.Map.Battle.Achievement
 {

@@ -3,10 +3,7 @@ using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle.Events;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Map.Battle.Gift;
-using RensaNix.SyreTia.Package;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Scene;
-using RensaNix.SyreTia.Manager;
 using com.ootii.Messages;
 
 namespace RensaNix.SyreTia.Map.Battle.Buff

@@ -4,7 +4,6 @@ using System.Linq;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Module;
 using RensaNix.SyreTia.Map.Battle.Buff.Entity;
 using RensaNix.SyreTia.Role;
 using UnityEngine;

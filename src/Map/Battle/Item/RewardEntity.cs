@@ -4,7 +4,7 @@ using System.Text;
 using UnityEngine;
 using RensaNix.SyreTia.Battle.Utility;
 using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.Data.ArchiveRoleData;
+using static RensaNix.SyreTia.Data.ArchiveRoleData;
 using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.Data.Reward;
 using RensaNix.SyreTia.GameFramework.Base;

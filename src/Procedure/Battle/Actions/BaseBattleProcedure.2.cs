@@ -1,5 +1,4 @@
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
-using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Assertions;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Monster;

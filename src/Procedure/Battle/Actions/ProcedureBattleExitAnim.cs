@@ -1,9 +1,7 @@
 using System;
 using NodeCanvas.Framework;
-using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Assertions;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;

@@ -1,5 +1,4 @@
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Ability.Passive;

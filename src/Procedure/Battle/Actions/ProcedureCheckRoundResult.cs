@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
 using UniRx;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;

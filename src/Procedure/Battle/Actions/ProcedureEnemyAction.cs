@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
-using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;

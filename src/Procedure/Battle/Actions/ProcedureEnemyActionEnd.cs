@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using NodeCanvas.Framework;
-using ParadoxNotion.Design;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;

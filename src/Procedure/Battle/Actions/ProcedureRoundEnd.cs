@@ -11,11 +11,8 @@ using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Data.Reward;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.NoticeCenter;
-using RensaNix.SyreTia.GameFramework.ObjectPool;
 using RensaNix.SyreTia.Map.Battle.Achievement;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.RoleState;
 
 namespace RensaNix.SyreTia.Procedure.Battle.Actions
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.GameFramework.ObjectPool;
 
 namespace RensaNix.SyreTia.Procedure.Battle.Actions
 {

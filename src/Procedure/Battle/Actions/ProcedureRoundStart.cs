@@ -4,12 +4,8 @@ using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Event;
-using RensaNix.SyreTia.GameFramework.ObjectPool;
-using RensaNix.SyreTia.GameFramework.Tools;
 using RensaNix.SyreTia.Map.Battle.Achievement;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.RoleState;
 
 namespace RensaNix.SyreTia.Procedure.Battle.Actions
 {

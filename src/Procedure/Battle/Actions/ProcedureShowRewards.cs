@@ -5,7 +5,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Data.Reward;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.ObjectPool;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Map.Battle.Achievement;
 using RensaNix.SyreTia.Map.Battle.Item;

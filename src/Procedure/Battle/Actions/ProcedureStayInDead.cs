@@ -4,10 +4,8 @@ using NodeCanvas.Framework;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.ObjectPool;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.RoleState;
 using RensaNix.SyreTia.UI;
 
 namespace RensaNix.SyreTia.Procedure.Battle.Actions

@@ -2,7 +2,6 @@ using NodeCanvas.Framework;
 using NodeCanvas.StateMachines;
 using UnityEngine;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Event;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.UI;
 

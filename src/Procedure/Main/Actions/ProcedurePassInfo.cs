@@ -1,6 +1,5 @@
 using I2.Loc;
 using NodeCanvas.Framework;
-using RensaNix.SyreTia.Data.Unlock;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;

@@ -17,7 +17,7 @@ namespace RensaNix.SyreTia.Procedure.Moving.Actions
     {
         private Player playerM;
         private ControlDayTime controlM;
-        private Battle.BattleManager battleM;
+        private SyreTia.Battle.BattleManager battleM;
         private BoardManager boardM;
         private MovingCamera cameraM;
         private ChristinaManager christinaM;
@@ -30,7 +30,7 @@ namespace RensaNix.SyreTia.Procedure.Moving.Actions
         {
             playerM = GameDef.Get.Player;
             controlM = GameManagerEntry.GetManager<ControlDayTime>();
-            battleM = GameManagerEntry.GetManager<Battle.BattleManager>();
+            battleM = GameManagerEntry.GetManager<SyreTia.Battle.BattleManager>();
             boardM = GameManagerEntry.GetManager<BoardManager>();
             cameraM = GameDef.Get.Camera;
             christinaM = GameManagerEntry.GetManager<ChristinaManager>();

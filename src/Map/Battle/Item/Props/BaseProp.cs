@@ -7,7 +7,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.Map.Card.Item;
 using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.UI;

@@ -1,6 +1,5 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
-using RensaNix.SyreTia.Map.Card.Item;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.UI;
 using UnityEngine;

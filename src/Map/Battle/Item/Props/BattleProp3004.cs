@@ -1,7 +1,6 @@
 using System.Collections;
 using UniRx;
 using RensaNix.SyreTia.Ability.Effects;
-using RensaNix.SyreTia.Map.Card.Item;
 using RensaNix.SyreTia.Utility;
 using UnityEngine;
 

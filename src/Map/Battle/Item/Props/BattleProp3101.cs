@@ -1,7 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Map.Card.Item;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props

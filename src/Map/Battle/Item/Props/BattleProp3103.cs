@@ -1,7 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Map.Card.Item;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props
 {

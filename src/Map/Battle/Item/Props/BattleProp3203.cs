@@ -2,7 +2,6 @@ using System.Collections;
 using UniRx;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Map.Card.Item;
 using RensaNix.SyreTia.UI;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props

@@ -4,7 +4,6 @@ using UniRx;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Map.Battle.Item.Props;
-using RensaNix.SyreTia.Map.Detail;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props

@@ -1,9 +1,7 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.DiceBoard.BoardUIEffect;
 using RensaNix.SyreTia.Map.Battle.Item.Props;
-using RensaNix.SyreTia.Map.Detail;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props

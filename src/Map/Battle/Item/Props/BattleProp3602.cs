@@ -1,8 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
-using RensaNix.SyreTia.Battle.DiceBoard.BoardUIEffect;
 using RensaNix.SyreTia.Map.Battle.Item.Props;
-using RensaNix.SyreTia.Map.Detail;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Map.Battle.Item.Props

@@ -1,7 +1,6 @@
 using System.Linq;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Dice;
-using RensaNix.SyreTia.Property;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice

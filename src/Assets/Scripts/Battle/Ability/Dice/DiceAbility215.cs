@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Battle.Utility;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Ability;

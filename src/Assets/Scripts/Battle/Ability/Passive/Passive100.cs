@@ -1,9 +1,7 @@
 using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
-using RensaNix.SyreTia.Handler;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Controller;
 using RensaNix.SyreTia.Utility;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive

@@ -3,7 +3,6 @@ using UnityEngine;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Controller;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
 {

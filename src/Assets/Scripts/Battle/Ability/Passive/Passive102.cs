@@ -3,8 +3,7 @@ using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.CardDeck;
-using RensaNix.SyreTia.Constant;
+using static RensaNix.SyreTia.Battle.CardDeck;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework.Base;
 

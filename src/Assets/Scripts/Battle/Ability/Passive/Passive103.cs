@@ -5,7 +5,6 @@ using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
-using RensaNix.SyreTia.Role.Controller;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
 {

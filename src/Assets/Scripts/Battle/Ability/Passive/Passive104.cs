@@ -2,8 +2,7 @@ using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.CardDeck;
-using RensaNix.SyreTia.Constant;
+using static RensaNix.SyreTia.Battle.CardDeck;
 using RensaNix.SyreTia.Dice;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive

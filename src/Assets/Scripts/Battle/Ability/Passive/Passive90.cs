@@ -2,7 +2,7 @@ using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
-using RensaNix.SyreTia.Battle.CardDeck;
+using static RensaNix.SyreTia.Battle.CardDeck;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
