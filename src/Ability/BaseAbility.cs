@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 using DG.Tweening;
+using Sirenix.Utilities;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Passive;

@@ -6,6 +6,11 @@ namespace RensaNix.SyreTia.Battle
     public enum RoundTaskType
     {
         EveryRound,
-        CountDown
+        CountDown,
+        /// <summary>
+        /// Another name for EveryRound: the task's action runs every time its execute time comes,
+        /// which is the case RoundTaskManager handles at round end, on damage and on each tick.
+        /// </summary>
+        Action = EveryRound
     }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using UnityEngine;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
+using Sirenix.Utilities;
 using RensaNix.SyreTia.Ability.Condition;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Battle.Utility;

@@ -8,7 +8,7 @@ namespace RensaNix.SyreTia.Map
     /// needs no numbers.
     /// </summary>
     [Serializable]
-    public struct CurseResult
+    public class CurseResult
     {
         public bool Result;
         public int[] Params;

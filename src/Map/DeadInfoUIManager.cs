@@ -82,7 +82,7 @@ namespace RensaNix.SyreTia.Map
             //回合数
             int roundIndex = boardM.GetCurrentPath();
             //开始游戏到现在的秒数
-            int dayTier = GameFramework.LoadSave.LoadSave.Instance.UpdateAllSeconds(false);
+            int dayTier = SyreTia.GameFramework.LoadSave.LoadSave.Instance.UpdateAllSeconds(false);
             //存活时间
             int liveTime = dayTier;
             //当前Level
@@ -193,7 +193,7 @@ namespace RensaNix.SyreTia.Map
             //地图阶段重置
             buildUIM.SetAfterDead(true);
             //数据存储，存储之前和重置之后的数据变化
-            GameFramework.LoadSave.LoadSave.Instance.SaveAfterDead();
+            SyreTia.GameFramework.LoadSave.LoadSave.Instance.SaveAfterDead();
             //清理已解锁的装备
             playerM.ClearUnlockEquip();
 

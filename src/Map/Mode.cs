@@ -8,5 +8,11 @@ namespace RensaNix.SyreTia.Map
         Simple, //简单
         Hard,  //困难
         Endless = 5, //无尽
+        /// <summary>
+        /// Normal and empty are other names for Simple (0), the mode that LoadSave.Mode calls
+        /// Normal and that a fresh UnlockInfo holds: the mode without curses or enemy fury.
+        /// </summary>
+        Normal = Simple, //普通
+        empty = Simple, //无挑战
     }
 }

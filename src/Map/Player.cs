@@ -612,7 +612,7 @@ namespace RensaNix.SyreTia.Map
 
 
             EventData data = dataM.GetEventData(1).Clone();
-            List<string> pro = data.otherParams;
+            float[] pro = data.otherParams;
 
 
             showUIM.SetCurrentItems(pro, UnityEngine.Random.Range(GameDef.Get.TreasureCoins[0], GameDef.Get.TreasureCoins[1]), false);

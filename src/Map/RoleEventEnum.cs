@@ -87,6 +87,11 @@ namespace RensaNix.SyreTia.Map
         StartElitesBattle = 52,//进入精英战
         DropAnItemOrEat = 53,//发福卡
         DropAnReward = 62,//掉落一个物品或食物     
+        /// <summary>
+        /// Another name for DropAnReward (62): a main event question with it rolls the reward to
+        /// drop beforehand and hands the seed on to the DropAnReward event.
+        /// </summary>
+        DropAward = DropAnReward,
         //免疫、反转、避免或影响
         AvoidBattle = 56,  //免疫战斗效果
         LowerThanARecoverHp = 54, //你恢复生命值少于 A 时 回复 A 值
@@ -96,6 +101,11 @@ namespace RensaNix.SyreTia.Map
 
         //结束
         EventNowEnd = 63, //立刻结束
+        /// <summary>
+        /// The last immediate event: EventManager.SetEvent runs every type up to this value at
+        /// once and turns larger ones (the combat results from 100) into continuing events.
+        /// </summary>
+        GetDiceToCard = 64,
         /// <summary>
         /// Combat results sit at 100 and above, apart from the map events below 64. 101 is
         /// unassigned.

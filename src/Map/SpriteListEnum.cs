@@ -11,6 +11,11 @@ namespace RensaNix.SyreTia.Map
         ShowItemCell = 3,
         RoleEventCell,
         DieCell,
-        EndCell
+        EndCell,
+        /// <summary>
+        /// Another name for NullCell (0): a cell with no event to play, where the event seed is
+        /// cleared at once.
+        /// </summary>
+        WalkCell = NullCell
     }
 }

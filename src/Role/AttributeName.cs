@@ -24,5 +24,10 @@ namespace RensaNix.SyreTia.Role
         /// </summary>
         CritMultiple = 0b1100, //暴击倍数(A)
         DefenseDamageTaken = 0b1101, //伤害值-护盾值
+        /// <summary>
+        /// Another name for Hp (0): the Hp attribute holds the current hp as its CurrentValue, so
+        /// listening to CurrentHp hears every change of the current hp.
+        /// </summary>
+        CurrentHp = Hp, //当前生命值
     }
 }

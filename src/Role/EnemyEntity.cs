@@ -53,7 +53,7 @@ namespace RensaNix.SyreTia.Role
 
         public override bool IsRoleFirstHand(int round)
         {
-            BattleManager battleManager = GetManager<BattleManager>();
+            BattleManager battleManager = GameManagerEntry.GetManager<BattleManager>();
             if (battleManager.AlwaysMonsterFirst)
             {
                 return true;
@@ -148,19 +148,19 @@ namespace RensaNix.SyreTia.Role
         /// </summary>
         public bool IsTrueMonsterBoss()
         {
-            var dataManager = GetManager<DataManager>();
+            var dataManager = GameManagerEntry.GetManager<DataManager>();
             return dataManager.IsBoss(TrueId);
         }
         
         public bool IsTrueMonsterElite()
         {
-            var dataManager = GetManager<DataManager>();
+            var dataManager = GameManagerEntry.GetManager<DataManager>();
             return dataManager.IsElite(TrueId);
         }
         
         public bool IsTrueMonsterNormal()
         {
-            var dataManager = GetManager<DataManager>();
+            var dataManager = GameManagerEntry.GetManager<DataManager>();
             return dataManager.IsNormal(TrueId);
         }
     }

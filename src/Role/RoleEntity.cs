@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using com.ootii.Messages;
 using DG.Tweening;
+using Sirenix.Utilities;
 using TMPro;
 using UniRx;
 using UnityEngine;

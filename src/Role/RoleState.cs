@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DG.Tweening;
+using Sirenix.Utilities;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Active;
 using RensaNix.SyreTia.Ability.Passive;

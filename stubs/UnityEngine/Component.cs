@@ -39,6 +39,11 @@ namespace UnityEngine
             return gameObject.GetComponent(type);
         }
 
+        public Component GetComponent(string type)
+        {
+            return gameObject.GetComponent(type);
+        }
+
         public bool TryGetComponent<T>(out T component)
         {
             return gameObject.TryGetComponent(out component);

@@ -216,6 +216,10 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                if (finished)
+                {
+                    return;
+                }
                 if (!moved)
                 {
                     _stack.Pop();

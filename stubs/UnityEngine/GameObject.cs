@@ -142,6 +142,11 @@ namespace UnityEngine
             return blank ? Engine.AddByRule(this, type) : null;
         }
 
+        public Component GetComponent(string type)
+        {
+            return components.Find(c => c.GetType().Name == type && !c.destroyed);
+        }
+
         public bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();

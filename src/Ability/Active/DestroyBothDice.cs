@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using DG.Tweening;
+using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;

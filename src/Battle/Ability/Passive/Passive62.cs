@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using com.ootii.Messages;
+using Sirenix.Utilities;
 using UniRx;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;

@@ -5,7 +5,6 @@ using UniRx;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
-using DOTweenPath = Demo.Scripts.Runtime.DOTweenPath;
 
 namespace RensaNix.SyreTia.Battle.Achievement.Entity
 {

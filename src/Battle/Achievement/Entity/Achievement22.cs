@@ -5,7 +5,6 @@ using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
-using DOTweenPath = Demo.Scripts.Runtime.DOTweenPath;
 
 namespace RensaNix.SyreTia.Battle.Achievement.Entity
 {

@@ -32,9 +32,9 @@ namespace RensaNix.SyreTia.Map.Battle.Item
         /// </summary>
         private void Start()
         {
-            _christinaManager = GetManager<ChristinaManager>();
+            _christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
 
-            _dataManager = GetManager<DataManager>();
+            _dataManager = GameManagerEntry.GetManager<DataManager>();
             _rewardDataCache = _dataManager.RewardDataCache;
         }
 

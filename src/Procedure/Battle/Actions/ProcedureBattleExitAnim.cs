@@ -1,5 +1,6 @@
 using System;
 using NodeCanvas.Framework;
+using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;

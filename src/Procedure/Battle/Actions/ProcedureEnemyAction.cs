@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using NodeCanvas.Framework;
+using Sirenix.Utilities;
 using UniRx;
 using UnityEngine;
 using RensaNix.SyreTia.Battle;

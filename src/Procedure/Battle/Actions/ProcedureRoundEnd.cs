@@ -191,8 +191,8 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             // the enemy is picked as roleWin, but that pair is used only in the log, because a tie
             // takes the mutual-attack branch.
             var diff = _playerEntity.TotalPoint - _enemyEntity.TotalPoint;
-            var roleWin = diff > 0 ? _playerEntity : _enemyEntity;
-            var roleLose = diff > 0 ? _enemyEntity : _playerEntity;
+            RoleEntity roleWin = diff > 0 ? _playerEntity : _enemyEntity;
+            RoleEntity roleLose = diff > 0 ? _enemyEntity : _playerEntity;
             Debug.Log("Settle Win:" + roleWin.RoleState.Name);
             if (diff != 0)
             {

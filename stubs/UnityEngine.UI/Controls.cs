@@ -1,0 +1,180 @@
+// Stand-in for UnityEngine.UI's Toggle, Slider and Dropdown, written from the game's use: each holds its value
+// and raises onValueChanged when the value changes, as Unity does.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField] private bool _isOn;
+        [SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get { return _onValueChanged; }
+        }
+
+        /// <summary>Raises onValueChanged when the value changes.</summary>
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                if (_isOn == value)
+                {
+                    return;
+                }
+                _isOn = value;
+                _onValueChanged.Invoke(value);
+            }
+        }
+
+        internal override string Description()
+        {
+            return _isOn ? "isOn" : "isOn=false";
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        [SerializeField] private float _minValue;
+        [SerializeField] private float _maxValue = 1f;
+        [SerializeField] private float _value;
+        [SerializeField] private SliderEvent _onValueChanged = new SliderEvent();
+
+        public SliderEvent onValueChanged
+        {
+            get { return _onValueChanged; }
+        }
+
+        /// <summary>Clamped to the slider's range; raises onValueChanged when it changes.</summary>
+        public float value
+        {
+            get { return _value; }
+            set
+            {
+                float clamped = Mathf.Clamp(value, _minValue, _maxValue);
+                if (_value == clamped)
+                {
+                    return;
+                }
+                _value = clamped;
+                _onValueChanged.Invoke(clamped);
+            }
+        }
+
+        /// <summary>A new maximum clamps the value again, raising onValueChanged if that moves it.</summary>
+        public float maxValue
+        {
+            get { return _maxValue; }
+            set
+            {
+                if (_maxValue == value)
+                {
+                    return;
+                }
+                _maxValue = value;
+                this.value = _value;
+            }
+        }
+
+        internal override string Description()
+        {
+            return FormattableString.Invariant($"value {_value} of {_minValue}..{_maxValue}");
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField] private string _text;
+            [SerializeField] private Sprite _image;
+
+            public string text
+            {
+                get { return _text; }
+                set { _text = value; }
+            }
+
+            public Sprite image
+            {
+                get { return _image; }
+                set { _image = value; }
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField] private List<OptionData> _options = new List<OptionData>();
+        [SerializeField] private int _value;
+        [SerializeField] private string _caption = "";
+        [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
+
+        public List<OptionData> options
+        {
+            get { return _options; }
+            set
+            {
+                _options = value;
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return _onValueChanged; }
+        }
+
+        /// <summary>The chosen option's index, clamped to the options; raises onValueChanged when it changes.
+        /// With no options it does not change.</summary>
+        public int value
+        {
+            get { return _value; }
+            set
+            {
+                if (value == _value || _options.Count == 0)
+                {
+                    return;
+                }
+                _value = Mathf.Clamp(value, 0, _options.Count - 1);
+                RefreshShownValue();
+                _onValueChanged.Invoke(_value);
+            }
+        }
+
+        public void ClearOptions()
+        {
+            _options.Clear();
+            _value = 0;
+            RefreshShownValue();
+        }
+
+        /// <summary>Shows the chosen option's text in the caption.</summary>
+        public void RefreshShownValue()
+        {
+            _caption = _value >= 0 && _value < _options.Count ? _options[_value].text ?? "" : "";
+        }
+
+        internal override string Description()
+        {
+            return $"value {_value} \"{_caption}\" of {_options.Count}";
+        }
+    }
+}
