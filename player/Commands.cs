@@ -1,4 +1,5 @@
 // The player's commands, standing in for a person's keys, clicks and taps: frames N, wait SECONDS, key NAME,
+// click PATH, tap PATH, longpress PATH, type PATH TEXT, select PATH N, toggle PATH on|off, slide PATH VALUE,
 // dump [PATH], quit.
 using System;
 using System.Globalization;
@@ -6,7 +7,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Stubs;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Player
 {
@@ -40,6 +43,29 @@ namespace Player
                     Engine.PressKey(argument);
                     Engine.Step();
                     break;
+                case "click":
+                    Act(argument, false, (go, _) => Pointer.Click(go));
+                    break;
+                case "tap":
+                    Act(argument, false, (go, _) => Gestures.Tap(go));
+                    break;
+                case "longpress":
+                    Act(argument, false, (go, _) => Gestures.LongPress(go));
+                    break;
+                case "type":
+                    Act(argument, true, (go, text) => Pointer.Use<TMP_InputField>(go, input => input.text = text));
+                    break;
+                case "select":
+                    Act(argument, true, (go, n) => go.GetComponents<TMP_Dropdown>().Length > 0
+                        ? Pointer.Use<TMP_Dropdown>(go, dropdown => dropdown.value = int.Parse(n, CultureInfo.InvariantCulture))
+                        : Pointer.Use<Dropdown>(go, dropdown => dropdown.value = int.Parse(n, CultureInfo.InvariantCulture)));
+                    break;
+                case "toggle":
+                    Act(argument, true, (go, state) => Pointer.Use<Toggle>(go, toggle => toggle.isOn = state == "on"));
+                    break;
+                case "slide":
+                    Act(argument, true, (go, value) => Pointer.Use<Slider>(go, slider => slider.value = float.Parse(value, CultureInfo.InvariantCulture)));
+                    break;
                 case "dump":
                     _out.Write(Dump(argument));
                     break;
@@ -50,6 +76,27 @@ namespace Player
                     break;
             }
             return true;
+        }
+
+        /// <summary>Acts on the object at PATH as a person would, then runs one frame; says why when nothing happened.
+        /// PATH is quoted when it holds spaces; with a value, the value is the rest of the line.</summary>
+        private void Act(string argument, bool hasValue, Func<GameObject, string, string> act)
+        {
+            string path = argument ?? "", value = null;
+            bool quoted = path.StartsWith("\"") && path.IndexOf('"', 1) > 0;
+            int end = quoted ? path.IndexOf('"', 1) : hasValue ? path.IndexOf(' ') : -1;
+            if (end > 0)
+            {
+                value = path.Substring(end + 1).Trim();
+                path = quoted ? path.Substring(1, end - 1) : path.Substring(0, end);
+            }
+            GameObject go = Engine.Find(path);
+            string why = go == null ? $"no object at {path}" : act(go, value);
+            if (why != null)
+            {
+                _out.WriteLine($"Nothing happened: {why}");
+            }
+            Engine.Step();
         }
 
         /// <summary>The active objects (under PATH, or all by scene) with their components and what they show.</summary>
@@ -89,7 +136,7 @@ namespace Player
                 return;
             }
             var parts = go.GetComponents<Component>().Where(c => !(c is Transform))
-                .Select(c => c is IDescribed described ? $"{c.GetType().Name}({described.Describe()})" : c.GetType().Name);
+                .Select(c => (c as IDescribed)?.Describe() is string shown && shown.Length > 0 ? $"{c.GetType().Name}({shown})" : c.GetType().Name);
             string components = string.Join(", ", parts);
             text.AppendLine(new string(' ', depth * 2) + go.name + (components.Length > 0 ? " : " + components : ""));
             foreach (Transform child in go.transform)

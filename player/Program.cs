@@ -1,8 +1,10 @@
 // The start: Unity loads the first scene and runs frames; this does that part, then reads a person's
 // commands from a file named as argument, or from standard input.
 using System;
+using System.Globalization;
 using System.IO;
 using Stubs;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace Player
@@ -11,6 +13,7 @@ namespace Player
     {
         public static int Main(string[] args)
         {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             string commandsFile = null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -40,6 +43,8 @@ namespace Player
                     }
                 }
             }
+            // Unity writes PlayerPrefs when the application quits.
+            PlayerPrefs.Save();
             return 0;
         }
     }

@@ -3,6 +3,7 @@
 using RensaNix.SyreTia.GameFramework.Res;
 using Stubs;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Player
 {
@@ -23,16 +24,24 @@ namespace Player
             Engine.Build(name, typeof(Camera)).tag = "MainCamera";
         }
 
+        /// <summary>A scene with UI has an EventSystem: the selected object and the pointer over UI.</summary>
+        private static void EventSystem()
+        {
+            Engine.Build("EventSystem", typeof(EventSystem));
+        }
+
         /// <summary>The main menu.</summary>
         private static void BuildStart()
         {
             Camera("Main Camera");
+            EventSystem();
         }
 
         /// <summary>A run on the board.</summary>
         private static void BuildMain()
         {
             Camera("Main Camera");
+            EventSystem();
         }
 
         /// <summary>Battles, loaded on top of Main.</summary>
