@@ -47,7 +47,7 @@ namespace RensaNix.SyreTia.Battle
                 CardType = cardType;
                 Id = id;
                 PresetPoint = presetPoint;
-                DiceEntity = DiceEntity.Create(owner, id, cardType.LoaderType, cardType.EffectMin, cardType.EffectMax, PresetPoint);
+                DiceEntity = DiceEntity.Create(owner, id, cardType.LoaderType, cardType.EffectMin, cardType.EffectMax, PresetPoint, false);
             }
         }
 

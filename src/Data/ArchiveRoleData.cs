@@ -91,7 +91,7 @@ namespace RensaNix.SyreTia.Data
                 foreach (ArchiveReward archiveReward in Rewards)
                 {
                     RewardEntity rewardEntity = RewardEntity.ToEntity(archiveReward);
-                    roleState.AddReward(rewardEntity);
+                    roleState.AddReward(rewardEntity, false);
                 }
             }
 

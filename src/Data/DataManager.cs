@@ -534,7 +534,7 @@ namespace RensaNix.SyreTia.Data
             return CastToEquipmentEntity(_equipmentDataCache[new Vector2Int(id, level)]);
         }
 
-        public EquipmentData GetEquipmentData(int id, int level)
+        public EquipmentData GetEquipmentData(int id, int level = 0)
         {
             return _equipmentDataCache[new Vector2Int(id, level)];
         }

@@ -109,7 +109,7 @@ namespace RensaNix.SyreTia.Dice
         /// <summary>
         /// 创造骰子技能
         /// </summary>
-        public static DiceAbility Create(AttachType attachType, int abilityId, float[] parameters, int attachNum)
+        public static DiceAbility Create(AttachType attachType, int abilityId, float[] parameters, int attachNum = 0)
         {
             DataManager dataManager = GameManagerEntry.GetManager<DataManager>();
 

@@ -335,7 +335,7 @@ namespace RensaNix.SyreTia.Dice
         /// <summary>
         /// 骰子投掷
         /// </summary>
-        public void Toss(Action onToss)
+        public void Toss(Action onToss = null)
         {
             // Probability checks surround the roll, and determinacy is evaluated only after the
             // after-toss hooks.

@@ -24,12 +24,12 @@ namespace RensaNix.SyreTia.Map
         /// <summary>
         /// The callback runs immediately; value is not used.
         /// </summary>
-        public void StartLerpBrightNess(EndAction cb, float value)
+        public void StartLerpBrightNess(EndAction cb, float value = 0f)
         {
             cb();
         }
 
-        public void StartLerpSaturation(EndAction cb, float value)
+        public void StartLerpSaturation(EndAction cb, float value = 0f)
         {
             // A null callback is skipped.
             if (cb == null)

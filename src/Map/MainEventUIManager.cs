@@ -800,7 +800,7 @@ namespace RensaNix.SyreTia.Map
             }
         }
 
-        public void SetWindowActive(Action cb, int id, bool bMain)
+        public void SetWindowActive(Action cb, int id, bool bMain = false)
         {
             if (!gameObject.activeSelf)
             {

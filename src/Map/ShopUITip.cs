@@ -136,7 +136,7 @@ namespace RensaNix.SyreTia.Map
 						// The reward cell only shows the coin reason and no item details.
 						if (playerM.Money - shopUIM.rewardMoneyNow < 0)
 						{
-							itemTipUIM.ShowToolTip (ScriptLocalization.Data_MapInScript_ShopUITip.Tip, ScriptLocalization.Data_MapInScript_ShopUITip.CoinNotEnough);
+							itemTipUIM.ShowToolTip (ScriptLocalization.Data_MapInScript_ShopUITip.Tip, ScriptLocalization.Data_MapInScript_ShopUITip.CoinNotEnough, shopItemPos, itemTipUIM.transform);
 						}
 					}
 				}

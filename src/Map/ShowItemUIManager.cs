@@ -284,7 +284,7 @@ namespace RensaNix.SyreTia.Map
 		/// In all, equipment ids come first, then -1, then prop ids; e.g. {12, 40, -1, 7} gives
 		/// equips {12, 40} and props {7}.
 		/// </summary>
-		public void SetCurrentItems (int[] all, int money, bool bGolden, bool bEquip, bool bGoldenTreasure)
+		public void SetCurrentItems (int[] all, int money, bool bGolden = false, bool bEquip = false, bool bGoldenTreasure = false)
 		{
 			_bCb = false;
 			_shouldClose = false;
@@ -364,7 +364,7 @@ namespace RensaNix.SyreTia.Map
 						Debug.Log ($"#ShowUIM# Unlock equip.save: {equipEnt.Save ().Id}");
 						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlcok.UnlockEquip (equipEnt.Id);
 						playerM.AddUnlcokEquip(equipEnt);
-							fadeUIM.SetWindowActive (null, equipEnt.Icon, ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock);
+							fadeUIM.SetWindowActive (null, equipEnt.Icon, ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 0f);
 					}
 					item.gameObject.SetActive (true);
 				}
@@ -404,7 +404,7 @@ namespace RensaNix.SyreTia.Map
 		/// <summary>
 		/// Float overload for event parameters; fractional ids are truncated by the int cast.
 		/// </summary>
-		public void SetCurrentItems(float[] all , int money, bool bGolden, bool bEquip, bool bGoldenTreasure)
+		public void SetCurrentItems(float[] all , int money, bool bGolden = false, bool bEquip = false, bool bGoldenTreasure = false)
 		{
 			if (bGolden)
 			{

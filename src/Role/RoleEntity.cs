@@ -674,7 +674,7 @@ namespace RensaNix.SyreTia.Role
             return result[0];
         }
 
-        public int TakeTrueEffectPercent(float percent, bool showHud, UIFormHud.HudEffectType type)
+        public int TakeTrueEffectPercent(float percent, bool showHud, UIFormHud.HudEffectType type = UIFormHud.HudEffectType.Normal)
         {
             var result = _roleState.TakeTrueEffectPercent(percent);
             if (showHud)
@@ -819,12 +819,12 @@ namespace RensaNix.SyreTia.Role
         }
 
 
-        public Coroutine UpdateUIAfterSelectDice(bool updatePosition)
+        public Coroutine UpdateUIAfterSelectDice(bool updatePosition = true)
         {
             return StartCoroutine(UpdateUIAfterSelectDiceCoroutine(updatePosition));
         }
 
-        protected IEnumerator UpdateUIAfterSelectDiceCoroutine(bool updatePosition)
+        protected IEnumerator UpdateUIAfterSelectDiceCoroutine(bool updatePosition = true)
         {
             // The hand update starts without being awaited. Fixed delays of 0.3 and 0.2 seconds
             // stagger the hand and site refreshes.

@@ -10,7 +10,7 @@ namespace RensaNix.SyreTia.Role
 		private AttributeName _name;
 
 		/// <summary> 构造强韧类角色属性 </summary>
-		public StrengthAttribute(AttributeName name, float baseValue, float minValue)
+		public StrengthAttribute(AttributeName name, float baseValue = 0, float minValue = 0)
 		{
 			this._name = name;
 			MinValue = minValue;

@@ -83,7 +83,7 @@ namespace RensaNix.SyreTia.UI
             _roleEntity = roleEntity;
         }
 
-        public void ShowEffect(int effect, bool isCrit, HudEffectType type)
+        public void ShowEffect(int effect, bool isCrit = false, HudEffectType type = HudEffectType.Normal)
         {
             var showEffectEvent = new ShowEffectEvent()
             {

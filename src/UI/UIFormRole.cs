@@ -257,7 +257,7 @@ namespace RensaNix.SyreTia.UI
         /// instant, hiding plays "Hide" and deactivates the root when it ends, and a request that
         /// matches the current state does nothing and returns null.
         /// </summary>
-        public Coroutine ShowDefense(bool visible, bool force)
+        public Coroutine ShowDefense(bool visible = true, bool force = false)
         {
             if (force)
             {
@@ -286,7 +286,7 @@ namespace RensaNix.SyreTia.UI
             return _defenseRoot.gameObject.activeSelf;
         }
 
-        public void ShowDialogue(bool visible)
+        public void ShowDialogue(bool visible = true)
         {
             _uiTipsDialogue.Show(visible);
         }

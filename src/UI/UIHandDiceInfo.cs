@@ -156,12 +156,12 @@ namespace RensaNix.SyreTia.UI
         /// Runs on the MonoHelper instance rather than this object, so the coroutine still runs
         /// when this object is inactive.
         /// </summary>
-        public void Show(bool visible)
+        public void Show(bool visible = true)
         {
             MonoHelper.Instance.StartCoroutine(ShowCoroutine(visible));
         }
 
-        public void ShowImmediate(bool visible)
+        public void ShowImmediate(bool visible = true)
         {
             _visibleObject.SetActive(visible);
             _uiTipsHandDice.enabled = visible;

@@ -254,7 +254,7 @@ namespace RensaNix.SyreTia.Ability.Active
                     },
                     new object[]
                        {
-                           diceAbility.CompareInfo(_currentDiceAbility)
+                           diceAbility.CompareInfo(_currentDiceAbility, BaseAbility.CompareType.Normal)
                        });
             }
         }
@@ -270,7 +270,7 @@ namespace RensaNix.SyreTia.Ability.Active
                 return ConstructUpgradeDesc(new[] {
                     false
                 }, new object[] {
-                    _currentDiceAbility.CompareInfo(diceAbility)
+                    _currentDiceAbility.CompareInfo(diceAbility, BaseAbility.CompareType.Normal)
                 });
             }
         }

@@ -1,6 +1,7 @@
 using UniRx;
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Battle;
 
 namespace RensaNix.SyreTia.Ability.Passive
 {
@@ -38,7 +39,7 @@ namespace RensaNix.SyreTia.Ability.Passive
                 // after another.
                 var parseEffect = CastParseEffect().ToYieldInstruction();
 
-                yield return Owner.ReplenishDices(_replenishAmount);
+                yield return Owner.ReplenishDices(_replenishAmount, DrawCardType.Ability);
 
                 yield return castAnimation;
 

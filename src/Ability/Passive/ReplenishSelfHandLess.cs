@@ -1,6 +1,7 @@
 using UniRx;
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Ability.Passive;
 
 namespace RensaNix.SyreTia.Ability.Passive
@@ -41,7 +42,7 @@ namespace RensaNix.SyreTia.Ability.Passive
                 // two overlap.
                 var parseEffect = CastParseEffect().ToYieldInstruction();
 
-                yield return Owner.ReplenishDices(_replenishDice);
+                yield return Owner.ReplenishDices(_replenishDice, DrawCardType.Ability);
 
                 yield return parseEffect;
             }

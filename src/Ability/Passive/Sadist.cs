@@ -1,6 +1,7 @@
 using UniRx;
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Ability.Passive;
 
 namespace RensaNix.SyreTia.Ability.Passive
@@ -36,7 +37,7 @@ namespace RensaNix.SyreTia.Ability.Passive
 
                 var parseEffect = CastParseEffect().ToYieldInstruction();
 
-                yield return Owner.ReplenishDices(_diceCount);
+                yield return Owner.ReplenishDices(_diceCount, DrawCardType.Ability);
 
                 yield return parseEffect;
             }

@@ -40,7 +40,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
 
             // First throws if the owner holds no ability of type Normal.
             var diceAbility = _diceEntity.Owner.RoleState.DiceAbilities.First(ability => ability.Type == DiceAbilityType.Normal);
-            var clone = DiceEntity.Create(_diceEntity.Owner, diceAbility.Id, _diceEntity.LoaderType, _diceEntity.MinPoint, _diceEntity.MaxPoint, _diceEntity.PresetPoint);
+            var clone = DiceEntity.Create(_diceEntity.Owner, diceAbility.Id, _diceEntity.LoaderType, _diceEntity.MinPoint, _diceEntity.MaxPoint, _diceEntity.PresetPoint, true);
             // The base point is set on its own, so the clone shows the same point as this die.
             clone.SetBasePoint(_diceEntity.BasePoint);
             _diceEntity.Owner.AddSiteDice(clone);

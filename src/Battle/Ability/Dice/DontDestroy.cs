@@ -49,7 +49,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
                     // throws if the owner has none.
                     var normalAbility = Owner.RoleState.DiceAbilities.First(dice => dice.Type == DiceAbilityType.Normal);
                     _diceEntity.ChangeAbility(normalAbility);
-                    Owner.UpdateHandDicesUI(showUp: true, isImmediate: true);
+                    Owner.UpdateHandDicesUI(true, true);
 
 
                 }

@@ -6,6 +6,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
     using UnityEngine;
     using RensaNix.SyreTia.Ability;
     using RensaNix.SyreTia.Ability.Passive;
+    using RensaNix.SyreTia.Dice;
     using RensaNix.SyreTia.GameFramework.Base;
     using RensaNix.SyreTia.Role;
 
@@ -86,7 +87,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 // Dice are removed only after the effects have played on their roots.
                 foreach (var dice in removeDices)
                 {
-                    Owner.Enemy.RemoveSiteDice(dice);
+                    Owner.Enemy.RemoveSiteDice(dice, DiceEntity.DiceConsumeType.Destroy);
                 }
 
                 var physicalDamageTaken = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);

@@ -6,6 +6,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
     using UnityEngine;
     using RensaNix.SyreTia.Ability;
     using RensaNix.SyreTia.Ability.Passive;
+    using RensaNix.SyreTia.Dice;
     using RensaNix.SyreTia.GameFramework.Base;
     using RensaNix.SyreTia.Role;
 
@@ -81,7 +82,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
                 foreach (var dice in removeDices)
                 {
-                    Owner.Enemy.RemoveSiteDice(dice);
+                    Owner.Enemy.RemoveSiteDice(dice, DiceEntity.DiceConsumeType.Destroy);
                 }
 
                 var physicalDamageTaken = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);

@@ -81,7 +81,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
             removeEntities.ForEach(entity =>
             {
-                roleEntity.RemoveHandDice(entity);
+                roleEntity.RemoveHandDice(entity, DiceEntity.DiceConsumeType.Destroy);
             });
 
             var attack = roleEntity.RoleState.GetAttribute(AttributeName.Attack);
@@ -89,7 +89,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             var modifier = new AttributeModifier(-(roleEntity.RoleState.Attack / 2), 0f, 1);
             attack.AddModifier(ModifierType.Round, modifier);
 
-            yield return roleEntity.UpdateHandDicesUI(isUpdateHandCountUI: true, isUpdateHandsAttrUI: true);
+            yield return roleEntity.UpdateHandDicesUI(true, true);
         }
 
         public override string Description => ConstructDesc(_pointThreshold, ToAbsInt(_cardCount));

@@ -67,7 +67,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 {
                     // One health cost per destroyed die: three dice mean three separate percent
                     // costs.
-                    Owner.TakeTrueEffectPercent(_hpPercent, true, effectType: UIFormHud.HudEffectType.Normal);
+                    Owner.TakeTrueEffectPercent(_hpPercent, true, UIFormHud.HudEffectType.Normal);
                 }
 
                 yield return Owner.Enemy.UIForm.UpdateSiteUI();

@@ -47,7 +47,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                     Owner.CastPhysicalEffect(Owner.Enemy, damage);
                 });
                 // The amount is the negative of the owner's current Hp.
-                Owner.TakeTrueEffect(-Owner.RoleState.Hp, true, effectType: UIFormHud.HudEffectType.Normal);
+                Owner.TakeTrueEffect(-Owner.RoleState.Hp, true, UIFormHud.HudEffectType.Normal);
 
                 yield return castAnimation;
             }

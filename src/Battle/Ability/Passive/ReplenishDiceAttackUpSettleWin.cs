@@ -43,7 +43,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 // replenish; all three are awaited before returning.
                 var parseEffect = CastParseEffect().ToYieldInstruction();
 
-                yield return Owner.ReplenishDices(_diceCount);
+                yield return Owner.ReplenishDices(_diceCount, DrawCardType.Ability);
 
                 yield return castAnimation;
 

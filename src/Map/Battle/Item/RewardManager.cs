@@ -161,7 +161,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item
         {
             var reward = _rewardEntities[index];
             Debug.Log($"Select Reward:{reward.Id}");
-            _christinaManager.PlayerRole.RoleState.AddReward(reward);
+            _christinaManager.PlayerRole.RoleState.AddReward(reward, true);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             // becomes 1.
             if (_playerEntity.SkipRound <= 0)
             {
-                yield return _playerEntity.ReplenishDices(_playerEntity.DiceSupplier.ReplenishAmount);
+                yield return _playerEntity.ReplenishDices(_playerEntity.DiceSupplier.ReplenishAmount, DrawCardType.Normal);
             }
             else
             {

@@ -51,7 +51,7 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
             if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 5)
             {
                 faithUIM.SetWindowNative();
-                faithUIM.SetWindowActive(BrightFaith, autoNext: false, usingLastWord: true);
+                faithUIM.SetWindowActive(BrightFaith, pass: false, bEnter: true);
                 GameDef.Get.InitHeritageIns(false);
                 // Level 0 is set before SaveAfterDead so the saved run restarts from the first
                 // level.

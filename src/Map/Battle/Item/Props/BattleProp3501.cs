@@ -31,7 +31,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
             
             // The UI animates after the modifier is added so it shows the new value.
             Owner.UIForm.AnimateUpdateTotalPoint();
-            yield return CastEffect(EffectMode.CastEffect, new EffectTarget[] {EffectTarget.OwnerTotalPoint}, new string[] {"Ability_TotalPointDown"}, new float[1]);
+            yield return CastEffect(EffectMode.CastEffect, new EffectTarget[] {EffectTarget.OwnerTotalPoint}, new string[] {"Ability_TotalPointDown"}, new float[1], null);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
             // Animation runs after the modifier is added so the displayed total already includes
             // it.
             Enemy.UIForm.AnimateUpdateTotalPoint();
-            yield return CastEffect(EffectMode.CastEffect, new EffectTarget[] {EffectTarget.EnemyTotalPoint}, new string[] {"Ability_TotalPointUp"}, new float[1]);
+            yield return CastEffect(EffectMode.CastEffect, new EffectTarget[] {EffectTarget.EnemyTotalPoint}, new string[] {"Ability_TotalPointUp"}, new float[1], null);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
             }
 
             var anim = AnimateCast();
-            yield return CastParseEffect(GetEffectTarget(RensaNix.SyreTia.Ability.Effects.EffectTarget.Owner),
+            yield return CastParseEffect(GetEffectTarget(RensaNix.SyreTia.Ability.Effects.EffectTarget.Owner, null),
                 () => { Owner.TakeTrueEffect(_hp); }).ToYieldInstruction();
             yield return anim;
         }

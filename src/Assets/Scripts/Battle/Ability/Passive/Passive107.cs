@@ -31,8 +31,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             {
                 // Loss and heal both go through TakeTrueEffectPercent, so the sign of each
                 // parameter decides its direction; _hpLose is expected to be negative.
-                Owner.TakeTrueEffectPercent(_hpLose, isBlock: true, hudEffectType: UIFormHud.HudEffectType.Normal);
-                Owner.TakeTrueEffectPercent(_hpHeal, isBlock: true, hudEffectType: UIFormHud.HudEffectType.Normal);
+                Owner.TakeTrueEffectPercent(_hpLose, true, UIFormHud.HudEffectType.Normal);
+                Owner.TakeTrueEffectPercent(_hpHeal, true, UIFormHud.HudEffectType.Normal);
                 var castAnimation = PlayCastAnimation();
                 yield return CastParseEffect();
                 yield return castAnimation;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Ability.Passive;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
@@ -33,8 +34,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 }
                 yield return Owner.UpdateHandDicesUI();
                 // Cards go back into the deck only after the UI update, then the hand is redrawn.
-                Owner.CardDeck.RecycleCards(currentCards);
-                yield return Owner.ReplenishDices(count);
+                Owner.CardDeck.RecycleCards(currentCards, CardDeck.AddCardPos.Random);
+                yield return Owner.ReplenishDices(count, DrawCardType.Ability);
             }
         }
     }

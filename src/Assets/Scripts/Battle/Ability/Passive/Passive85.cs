@@ -44,14 +44,14 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 // Adding 1 - armor always leaves exactly 1 armour; for example, 7 armour gains -6
                 // and ends at 1.
                 Owner.GainArmor(-armor + 1);
-                yield return CastParseEffect(GetEffectTarget(EffectTarget.Enemy),
+                yield return CastParseEffect(GetEffectTarget(EffectTarget.Enemy, null),
                     () => { Owner.CastPhysicalEffect(Owner.Enemy, _secondHp); });
                 yield return castAnimation;
             }
             else if (armor > _firstThreshold)
             {
                 var castAnimation = PlayCastAnimation();
-                yield return CastParseEffect(GetEffectTarget(EffectTarget.Owner),
+                yield return CastParseEffect(GetEffectTarget(EffectTarget.Owner, null),
                     () => { Owner.TakeTrueEffect(_firstHp); });
                 yield return castAnimation;
             }
