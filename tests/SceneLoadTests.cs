@@ -1,9 +1,10 @@
 using System.IO;
 using Player;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.Res;
+using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Load;
+using RensaNix.SyreTia.MainMenu;
 using Stubs;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,16 +18,15 @@ namespace Tests
         {
             Engine.Reset(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
             SceneTable.Register();
-            SceneManager.LoadScene(SceneTable.FirstScene);
-            Engine.Step();
-            Assert.Null(GameManagerEntry.GetManager<ResourcesManager>());
+            Assert.Null(GameManagerEntry.GetManager<MainMenuManager>());
 
             AnimationHelper helper = SingletonBehaviour<AnimationHelper>.Instance;
-            SingletonBehaviour<LoadManager>.Instance.Load("Battle");
+            SingletonBehaviour<LoadManager>.Instance.Load(SceneTable.FirstScene);
             Engine.Step(3);
 
-            Assert.Equal("Battle", SceneManager.GetActiveScene().name);
-            Assert.NotNull(GameManagerEntry.GetManager<ResourcesManager>());
+            Assert.Equal("Start", SceneManager.GetActiveScene().name);
+            Assert.NotNull(GameManagerEntry.GetManager<MainMenuManager>());
+            Assert.NotNull(GameManagerEntry.GetManager<DataManager>());
             Assert.True(helper);
             Assert.Same(helper, SingletonBehaviour<AnimationHelper>.Instance);
             Assert.Empty(Engine.Exceptions);

@@ -11,13 +11,20 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>
-    /// Listeners added at run time, called in the order they were added. No serialized
-    /// (inspector-set) listeners exist here.
+    /// Listeners set in the scene (persistent: called first, kept by RemoveAllListeners; the player's scene
+    /// table sets them through Stubs.SceneWiring) and listeners added at run time, each called in the order
+    /// they were added.
     /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
+        private readonly List<Delegate> _persistent = new List<Delegate>();
         private readonly List<Delegate> _listeners = new List<Delegate>();
+
+        internal void AddPersistent(Delegate listener)
+        {
+            _persistent.Add(listener);
+        }
 
         /// <summary>Removes every listener added at run time.</summary>
         public void RemoveAllListeners()
@@ -40,7 +47,12 @@ namespace UnityEngine.Events
         /// A snapshot, so listeners added or removed while the event runs take effect from the
         /// next Invoke on.
         /// </summary>
-        internal Delegate[] Snapshot() => _listeners.ToArray();
+        internal Delegate[] Snapshot()
+        {
+            var all = new List<Delegate>(_persistent);
+            all.AddRange(_listeners);
+            return all.ToArray();
+        }
     }
 
     [Serializable]
@@ -70,6 +82,25 @@ namespace UnityEngine.Events
         {
             foreach (var listener in Snapshot())
                 ((UnityAction<T0>)listener)(arg0);
+        }
+    }
+}
+
+namespace Stubs
+{
+    using UnityEngine.Events;
+
+    /// <summary>What a scene file holds beside its objects: listeners set in the inspector.</summary>
+    public static class SceneWiring
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call)
+        {
+            unityEvent.AddPersistent(call);
+        }
+
+        public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call)
+        {
+            unityEvent.AddPersistent(call);
         }
     }
 }

@@ -134,6 +134,11 @@ namespace UnityEngine
         /// <summary>The PNG or JPEG bytes of the last successful LoadImage, else null.</summary>
         internal byte[] encodedData;
 
+        /// <summary>A texture asset read from data: a blank 1x1 placeholder.</summary>
+        private Texture2D() : this(1, 1)
+        {
+        }
+
         public Texture2D(int width, int height)
         {
             if (width <= 0 || height <= 0)
