@@ -31,7 +31,7 @@ using UnityEngine.UI;
 
 namespace Player
 {
-    public static class SceneTable
+    public static partial class SceneTable
     {
         /// <summary>The first scene in the build: the main menu.</summary>
         public const string FirstScene = "Start";
@@ -127,83 +127,6 @@ namespace Player
                 slots.Add(slot);
             }
             Engine.SetField(chooseClass, "_uiInteractChooses", slots);
-        }
-
-        /// <summary>A run on the board: GameDef with the player, the procedure's state machine, the board's managers,
-        /// the map's UI managers, the in-run option menu, and the pool roots that the code finds by name.</summary>
-        private static void BuildMain()
-        {
-            Camera("Main Camera");
-            EventSystem();
-            Engine.Build("GameDef", typeof(GameDef), typeof(Mission), typeof(Curse));
-            Engine.Build("GameDef/Player", typeof(RensaNix.SyreTia.Map.Player), typeof(PlayerUI)).tag = "Player";
-            Engine.Build("GameDef/Player/MovingCamera", typeof(MovingCamera));
-            Add<FSMOwner>("MainProcedureManager").graph = Resources.Load<FSM>("Procedure/Main");
-            Engine.Build("MainProcedureManager", typeof(MainProcedureManager));
-            Engine.Build("DataManager", typeof(DataManager));
-            Engine.Build("ChristinaManager", typeof(ChristinaManager));
-            Engine.Build("AudioManager", typeof(AudioManager));
-            Engine.Build("BoardManager", typeof(BoardManager));
-            Engine.Build("EventManager", typeof(EventManager));
-            Engine.Build("ControlDayTime", typeof(ControlDayTime));
-            Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera));
-            Engine.Build("SteamUtils", typeof(SteamUtils));
-
-            Engine.Build("UI/MovingUI", typeof(MovingUIManager));
-            Engine.Build("UI/ShopUI", typeof(ShopUIManager));
-            Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager));
-            Engine.Build("UI/MainEventUI", typeof(MainEventUIManager));
-            Engine.Build("UI/ShowItemUI", typeof(ShowItemUIManager));
-            Engine.Build("UI/PackListUI", typeof(PackListUIManager));
-            Engine.Build("UI/EquipBarUI", typeof(EquipBarUIManager));
-            Engine.Build("UI/ItemTipUI", typeof(ItemTipUIManager));
-            Engine.Build("UI/SelectPanel", typeof(SelectUIManager));
-            Engine.Build("UI/DialogUI", typeof(DialogUIManager));
-            Engine.Build("UI/LearnUI", typeof(LearnUIManager));
-            Engine.Build("UI/LoadingUI", typeof(LoadingUIManager));
-            Engine.Build("UI/FadeInOutUI", typeof(FadeInOutUIManager));
-            Engine.Build("UI/DeadInfoUI", typeof(DeadInfoUIManager));
-            Engine.Build("UI/FaithUI", typeof(FaithUIManager));
-            Engine.Build("UI/PassInfoUI", typeof(PassInfoUIManager));
-            Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
-            Engine.Build("UI/CurseSelectUI", typeof(CurseSelectUI));
-            Engine.Build("UI/TabUI", typeof(TabUIManager));
-            Engine.Build("UI/TabUI/TabPanel/RoleInfoUI", typeof(RoleInfoUIManager));
-            Engine.Build("UI/TabUI/TabPanel/StoryCollect", typeof(StoryCollectUIManager));
-            Engine.Build("UI/TabUI/TabPanel/AchieveCollect", typeof(AchieveCollectUIManager));
-
-            Engine.Build("OptionMenu", typeof(OptionMenuManager));
-            var optionForms = new List<OptionMenuUIForm> {Add<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Add<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
-            Engine.SetField(Add<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
-
-            foreach (string pool in new[] {"FlySpritePool", "SimpleImagePool", "GameObjectPool", "LandMarkPool", "PutsPool", "SelectUIPool", "SelectUIPoolYes", "ShowItemTipPool", "UI/FadeInOutTipsPool"})
-            {
-                Engine.Build(pool, typeof(SimpleObjectPool));
-            }
-            Engine.Build("ContinueEventImage");
-        }
-
-        /// <summary>Battles, loaded on top of Main: the battle manager with its two roles and its form, and the
-        /// managers that battles use.</summary>
-        private static void BuildBattle()
-        {
-            var battle = Add<BattleManager>("BattleManager");
-            Engine.SetField(battle, "_playerEntity", Add<PlayerEntity>("BattleRoot/PlayerEntity"));
-            Engine.Build("BattleRoot/PlayerEntity", typeof(BattlePlayerController));
-            Engine.SetField(battle, "_enemyEntity", Add<EnemyEntity>("BattleRoot/EnemyEntity"));
-            Engine.Build("BattleRoot/EnemyEntity", typeof(BehaviourTreeOwner));
-            Engine.SetField(battle, "_uiFormBattle", Add<UIFormBattle>("BattleCanvas/UIFormBattle"));
-            Engine.SetField(battle, "_battleRoot", Engine.Find("BattleRoot"));
-            Engine.Build("BattleConfig", typeof(BattleConfig));
-            Engine.Build("BattleTimelineManager", typeof(BattleTimelineManager));
-            Engine.Build("CoroutineTaskManager", typeof(CoroutineTaskManager));
-            Engine.Build("BattleAchievementManager", typeof(BattleAchievementManager));
-            Engine.Build("BuffManager", typeof(BuffManager));
-            Engine.Build("GiftManager", typeof(GiftManager));
-            Engine.Build("BattlePropsManager", typeof(BattlePropsManager));
-            Engine.Build("RewardManager", typeof(RewardManager));
-            Engine.Build("PoolManager", typeof(PoolManager));
-            Engine.Build("ResourcesManager", typeof(ResourcesManager));
         }
     }
 }
