@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 
 namespace RensaNix.SyreTia.Battle.Utility
 {
@@ -15,30 +14,12 @@ namespace RensaNix.SyreTia.Battle.Utility
         /// </summary>
         public static string Print<T>(this List<T> list)
         {
-            var builder = new StringBuilder("[");
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (i > 0)
-                {
-                    builder.Append(", ");
-                }
-                builder.Append(list[i] == null ? "null" : list[i].ToString());
-            }
-            return builder.Append(']').ToString();
+            return "[" + string.Join(", ", list.ConvertAll(item => item == null ? "null" : item.ToString())) + "]";
         }
 
         public static string PrintInt(this List<int> list)
         {
-            var builder = new StringBuilder("[");
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (i > 0)
-                {
-                    builder.Append(", ");
-                }
-                builder.Append(list[i].ToString(CultureInfo.InvariantCulture));
-            }
-            return builder.Append(']').ToString();
+            return "[" + string.Join(", ", list.ConvertAll(item => item.ToString(CultureInfo.InvariantCulture))) + "]";
         }
 
         /// <summary>
@@ -46,16 +27,7 @@ namespace RensaNix.SyreTia.Battle.Utility
         /// </summary>
         public static string PrintFloat(this List<float> list)
         {
-            var builder = new StringBuilder("[");
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (i > 0)
-                {
-                    builder.Append(", ");
-                }
-                builder.Append(list[i].ToString(CultureInfo.InvariantCulture));
-            }
-            return builder.Append(']').ToString();
+            return "[" + string.Join(", ", list.ConvertAll(item => item.ToString(CultureInfo.InvariantCulture))) + "]";
         }
     }
 }
