@@ -40,7 +40,7 @@ namespace Tests
                 Assert.Empty(Engine.Exceptions);
                 Assert.DoesNotContain("Error:", log.ToString());
                 Assert.Equal(new[] {0, 1, 2, 3}, data.ClassCache.Keys.OrderBy(k => k));
-                JArray monsters = (JArray) JObject.Parse(File.ReadAllText(Path.Combine(Resources.Root, "Data", monsterFile + ".json")))["Contents"];
+                JArray monsters = (JArray) JObject.Parse(File.ReadAllText(Path.Combine(Application.dataPath, "Resources", "Data", monsterFile + ".json")))["Contents"];
                 Assert.Equal(monsters.Select(m => (int) m["Id"]), data.MonsterDataCache.Select(m => m.Id));
                 Assert.Equal(monsters.Select(m => (string) m["AI"]), data.MonsterDataCache.Select(m => m.AI));
                 Assert.Contains(data.MonsterDataCache, m => m.Id == 999);

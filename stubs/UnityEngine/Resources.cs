@@ -59,7 +59,7 @@ namespace UnityEngine
         private static readonly string[] TextExtensions = {".txt", ".json", ".csv", ".bytes"};
         private static readonly Dictionary<(string, Type), Object> Loaded = new Dictionary<(string, Type), Object>();
 
-        public static string Root
+        internal static string Root
         {
             get { return Path.Combine(Application.dataPath, "Resources"); }
         }
