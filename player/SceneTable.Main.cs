@@ -1,4 +1,5 @@
 // The "Main" scene's contents (see SceneTable.cs).
+using System;
 using System.Collections.Generic;
 using TMPro;
 using DigitalRubyShared;
@@ -32,58 +33,509 @@ namespace Player
 {
     public static partial class SceneTable
     {
+        /// <summary>The monsters the board can show (Data/EasyMonsterDataContainer and Data/EndlessMonsterDataContainer):
+        /// the LandMarkPool holds a landmark Monster_&lt;id&gt; for each, as the designer kept it in step with the data.</summary>
+        private static IEnumerable<int> MonsterIds()
+        {
+            var ids = new SortedSet<int>();
+            foreach (string container in new[] {"Data/EasyMonsterDataContainer", "Data/EndlessMonsterDataContainer"})
+            {
+                var monsters = Resources.Load<RensaNix.SyreTia.Data.Monster.MonsterDataContainer>(container);
+                monsters?.Contents.ForEach(monster => ids.Add(monster.Id));
+            }
+            return ids;
+        }
+
         /// <summary>A run on the board: GameDef with the player, the procedure's state machine, the board's managers,
         /// the map's UI managers, the in-run option menu, and the pool roots that the code finds by name.</summary>
         private static void BuildMain()
         {
-            Camera("Main Camera");
-            EventSystem();
-            Engine.Build("GameDef", typeof(GameDef), typeof(Mission), typeof(Curse));
-            Engine.Build("GameDef/Player", typeof(RensaNix.SyreTia.Map.Player), typeof(PlayerUI)).tag = "Player";
-            Engine.Build("GameDef/Player/MovingCamera", typeof(MovingCamera));
-            Add<FSMOwner>("MainProcedureManager").graph = Resources.Load<FSM>("Procedure/Main");
+            Engine.Build("EventSystem", typeof(EventSystem));
+            BuildMainPlayer();
+            Put<FSMOwner>("MainProcedureManager").graph = Resources.Load<FSM>("Procedure/Main");
             Engine.Build("MainProcedureManager", typeof(MainProcedureManager));
             Engine.Build("DataManager", typeof(DataManager));
+            // ChristinaManager.LoadArchive builds the role's abilities with the AbilityManager.
+            Engine.Build("AbilityManager", typeof(AbilityManager));
             Engine.Build("ChristinaManager", typeof(ChristinaManager));
             Engine.Build("AudioManager", typeof(AudioManager));
-            Engine.Build("BoardManager", typeof(BoardManager));
+            BuildBoard();
             Engine.Build("EventManager", typeof(EventManager));
             Engine.Build("ControlDayTime", typeof(ControlDayTime));
-            Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera));
+            Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera), typeof(Colorful.HueSaturationValue), typeof(Colorful.BrightnessContrastGamma));
             Engine.Build("SteamUtils", typeof(SteamUtils));
 
-            Engine.Build("UI/MovingUI", typeof(MovingUIManager));
-            Engine.Build("UI/ShopUI", typeof(ShopUIManager));
-            Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager));
-            Engine.Build("UI/MainEventUI", typeof(MainEventUIManager));
-            Engine.Build("UI/ShowItemUI", typeof(ShowItemUIManager));
-            Engine.Build("UI/PackListUI", typeof(PackListUIManager));
-            Engine.Build("UI/EquipBarUI", typeof(EquipBarUIManager));
-            Engine.Build("UI/ItemTipUI", typeof(ItemTipUIManager));
-            Engine.Build("UI/SelectPanel", typeof(SelectUIManager));
-            Engine.Build("UI/DialogUI", typeof(DialogUIManager));
-            Engine.Build("UI/LearnUI", typeof(LearnUIManager));
-            Engine.Build("UI/LoadingUI", typeof(LoadingUIManager));
-            Engine.Build("UI/FadeInOutUI", typeof(FadeInOutUIManager));
-            Engine.Build("UI/DeadInfoUI", typeof(DeadInfoUIManager));
-            Engine.Build("UI/FaithUI", typeof(FaithUIManager));
-            Engine.Build("UI/PassInfoUI", typeof(PassInfoUIManager));
-            Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
-            Engine.Build("UI/CurseSelectUI", typeof(CurseSelectUI));
-            Engine.Build("UI/TabUI", typeof(TabUIManager));
-            Engine.Build("UI/TabUI/TabPanel/RoleInfoUI", typeof(RoleInfoUIManager));
-            Engine.Build("UI/TabUI/TabPanel/StoryCollect", typeof(StoryCollectUIManager));
-            Engine.Build("UI/TabUI/TabPanel/AchieveCollect", typeof(AchieveCollectUIManager));
+            Put<Canvas>("UI");
+            BuildMovingUI();
+            BuildMapWindows();
+            BuildItemUI();
 
             Engine.Build("OptionMenu", typeof(OptionMenuManager));
-            var optionForms = new List<OptionMenuUIForm> {Add<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Add<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
-            Engine.SetField(Add<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
+            var optionForms = new List<OptionMenuUIForm> {Put<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Put<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
+            Engine.SetField(Put<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
 
-            foreach (string pool in new[] {"FlySpritePool", "SimpleImagePool", "GameObjectPool", "LandMarkPool", "PutsPool", "SelectUIPool", "SelectUIPoolYes", "ShowItemTipPool", "UI/FadeInOutTipsPool"})
+            // Pool roots found by name; the pool itself is the root's first child.
+            foreach (string pool in new[] {"FlySpritePool/FlySprite", "SimpleImagePool/SimpleImage", "ShowItemTipPool/ShowItemTip",
+                         "ContinueEventImage/ContinueEvent", "UI/FadeInOutTipsPool/FadeInOutTip"})
             {
                 Engine.Build(pool, typeof(SimpleObjectPool));
             }
-            Engine.Build("ContinueEventImage");
+            SelectUIPool("SelectUIPool/SelectUI");
+            SelectUIPool("SelectUIPoolYes/SelectUIYes");
+        }
+
+        /// <summary>The pool of the prompts shown at a fork of the board ("take this road?"), with its prefab: Yes and
+        /// No play the panel's clip, whose end closes the prompt and sends the choice.</summary>
+        private static void SelectUIPool(string path)
+        {
+            var pool = Put<SimpleObjectPool>(path);
+            GameObject prefab = Engine.Build(path + "/Prompt", typeof(SelectUIPrefab));
+            Engine.Build(path + "/Prompt/SelectPanel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .On("lu_select_yes", 1f, nameof(DiceAnim.CloseSelectUIPrefab)).On("lu_select_no", 1f, nameof(DiceAnim.CloseSelectUIPrefab));
+            Put<TextMeshProUGUI>(path + "/Prompt/SelectPanel/Info/Info");
+            Btn(path + "/Prompt/SelectPanel/Yes/Yes");
+            Btn(path + "/Prompt/SelectPanel/No/No");
+            Put<ParticleSystem>(path + "/Prompt/SelectPanel/light2/light3");
+            prefab.SetActive(false);
+            pool.prefab = prefab;
+        }
+
+        /// <summary>GameDef, its player (token, HUD marks, dice and exclamation animations) and the map's cameras,
+        /// which follow the player's MovingCamera.</summary>
+        private static void BuildMainPlayer()
+        {
+            var gameDef = Put<GameDef>("GameDef");
+            gameDef.MaterialFollow = new Material {name = "CloudFollow"};
+            Engine.Build("GameDef", typeof(Mission), typeof(Curse));
+            SetMissions(gameDef.GetComponent<Mission>());
+            SetCurses(gameDef.GetComponent<Curse>());
+            Engine.Build("GameDef/Player", typeof(RensaNix.SyreTia.Map.Player), typeof(PlayerUI)).tag = "Player";
+            Engine.Build("GameDef/Player/PlayerMesh", typeof(UnityEngine.Rendering.SortingGroup));
+            // The class's model is made here (ClassData.Model); its controller's death clip ends with DiceAnim's event.
+            Engine.Build("GameDef/Player/PlayerMesh/PlayerContainer", typeof(ModelClips));
+            Engine.Build("GameDef/Player/PlayerMesh/hero_light", typeof(Renderer));
+            // The marks of a change of HP and of hunger, each closed by its clip's end.
+            Engine.Build("GameDef/Player/PlayerMesh/hero_buff_hp", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .On("Hp_up", 1f, nameof(DiceAnim.CloseHpUpDown)).On("Hp_down", 1f, nameof(DiceAnim.CloseHpUpDown));
+            Engine.Build("GameDef/Player/PlayerMesh/hero_buff_sv", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .On("Sv_up", 1f, nameof(DiceAnim.CloseSvUpDown)).On("Sv_down", 1f, nameof(DiceAnim.CloseSvUpDown));
+            // The dice shown over the token after a throw, and the exclamation mark on event cells; their clips end
+            // with DiceAnim's events.
+            Engine.Build("GameDef/Player/SortingGroup/map_dice_A", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().On("", 0.5f, nameof(DiceAnim.StartHighLight)).On("", 1f, nameof(DiceAnim.CloseDiceAnim));
+            Put<TextMeshProUGUI>("GameDef/Player/SortingGroup/map_dice_A/Number/Text");
+            Engine.Build("GameDef/Player/SortingGroup/Event_gantan/gantan", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().On("", 1f, nameof(DiceAnim.CloseExclamMark));
+
+            var movingCamera = Put<MovingCamera>("GameDef/Player/MovingCamera");
+            movingCamera.MultiByHand = 0.02f;
+            Engine.Build("GameDef/Player/MovingCamera/Main Camera", typeof(Camera), typeof(Animator)).tag = "MainCamera";
+            Put<Camera>("GameDef/Player/MovingCamera/UI_3d_Camera");
+            Put<Camera>("GameDef/Player/MovingCamera/UI_3d_fix_Camera");
+            Engine.Build("GameDef/Player/MovingCamera/CM vcam1");
+        }
+
+        /// <summary>The side missions: the list index is the mission's id (Mission.CurrentMission indexes by it), and
+        /// the id picks its text. Awards: coins, then item ids of ScripableObject/Item/ItemList.</summary>
+        private static void SetMissions(Mission mission)
+        {
+            MissionSingle Single(int id, MissionType type, int[] parameters, int[] awards, int count = 3)
+            {
+                return new MissionSingle {Id = id, Type = type, Params = parameters, Awards = awards, CanGetAwardNum = count};
+            }
+            mission.Missions = new List<MissionSingle>
+            {
+                Single(0, MissionType.KillMonsters, new int[0], new[] {20}),
+                Single(1, MissionType.ThrowDice, new[] {6}, new[] {10, 0}),
+                Single(2, MissionType.DropEquips, new int[0], new[] {15}, 1),
+                Single(3, MissionType.UseProps, new[] {0}, new[] {10, 1}, 2),
+                Single(4, MissionType.UseProps, new[] {1}, new[] {10, 0}, 2),
+                Single(5, MissionType.UseProps, new[] {26}, new[] {10}, 1),
+                Single(6, MissionType.UseProps, new[] {1001}, new[] {20}, 1),
+                Single(7, MissionType.MeetEvt, new[] {0}, new[] {15}, 1),
+                Single(8, MissionType.MeetEvt, new[] {1}, new[] {15, 0}, 2),
+                Single(9, MissionType.MeetEvt, new[] {2}, new[] {30}, 1),
+                Single(10, MissionType.GetProps, new[] {1}, new[] {10, 1}),
+                Single(11, MissionType.ConsumeProperty, new[] {0}, new[] {10, 0}, 20),
+                Single(12, MissionType.ConsumeProperty, new[] {1}, new[] {5, 1}, 30),
+                Single(13, MissionType.ConsumeProperty, new[] {2}, new[] {10, 0}, 20),
+            };
+        }
+
+        /// <summary>The curses of hard and endless modes, by id (CurseSingle.ToString's cases), and which ids each
+        /// hard level and endless round offers. The last param is the amount that stacking multiplies.</summary>
+        private static void SetCurses(Curse curse)
+        {
+            CurseSingle Single(int id, CurseType type, bool multi, params int[] parameters)
+            {
+                return new CurseSingle {Id = id, Type = type, IsMulti = multi, Params = parameters};
+            }
+            curse.Curses = new List<CurseSingle>
+            {
+                Single(0, CurseType.MonsterStimulant, true, 1),
+                Single(1, CurseType.CantThrowDice, false, 1),
+                Single(2, CurseType.RecoverDiscount, true, 20),
+                Single(3, CurseType.RecoverDiscount, true, 20),
+                Single(4, CurseType.CantDropItem, false, 10),
+                Single(5, CurseType.CantDropItem, false, 10),
+                Single(6, CurseType.CantOpenShop, false),
+                Single(7, CurseType.ConsumeMoneyAfterGo, true, 1),
+                Single(8, CurseType.CantGetMoreCoin, false, 50),
+                Single(9, CurseType.ConsumeMoreStarveAfterGo, true, -1),
+                Single(10, CurseType.CantUseItem, false),
+                Single(11, CurseType.CantBuildUp, false),
+                Single(12, CurseType.CantSoldItem, false),
+                Single(13, CurseType.CantUseItem, false, 0),
+                Single(14, CurseType.MoreNegativeEvt, true, 2),
+                Single(15, CurseType.MoreExpensiveItem, true, 20),
+                Single(16, CurseType.ConsumeHpWhenConsumeStarve, false),
+                Single(17, CurseType.CantDropItem, false),
+            };
+            AnArray Ids(params int[] ids) => new AnArray {CursesIds = new List<int>(ids)};
+            curse.HardRestrict = new List<AnArray> {Ids(0, 2, 3, 7, 9), Ids(0, 2, 3, 6, 7, 9, 12, 15), Ids(0, 1, 2, 3, 4, 6, 7, 9, 12, 14, 15, 16)};
+            curse.EndlessRestrict = new List<AnArray> {Ids(0, 2, 3, 7, 9, 14, 15), Ids(0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17)};
+        }
+
+        /// <summary>The board: its level textures, and the pools it builds the map from (floor tiles, trees,
+        /// landmarks, backgrounds, clouds, scenery), each a child with a SimpleObjectPool.</summary>
+        private static void BuildBoard()
+        {
+            var board = Engine.Build("BoardManager", typeof(BoardManager), typeof(TreeNodePool)).GetComponent<BoardManager>();
+            Texture[] Textures(string name, int count)
+            {
+                var textures = new Texture[count];
+                for (int i = 0; i < count; i++)
+                {
+                    textures[i] = new Texture2D(1, 1) {name = name + i};
+                }
+                return textures;
+            }
+            board.Texture2dGroups = new List<TextureGroup>
+            {
+                new TextureGroup {Texture2DList = Textures("floor_soil_", 3), Texture2DBrickList = Textures("floor_brick_", 2), Texture2DRandom = Textures("floor_random_", 2)},
+            };
+            board.BgImages = new List<Texture>(Textures("map_bg_", 2));
+            board.FloorTexture = new Texture2D(1, 1) {name = "floor_noise"};
+            board.BackGroundSize = 10;
+
+            Engine.Build("GameObjectPool");
+            Engine.Build("FloorPool/FloorBrickNew", typeof(SimpleObjectPool));
+            Engine.Build("FloorPool/FloorSoilNew", typeof(SimpleObjectPool));
+            Engine.Build("FloorPool/FloorRNew", typeof(SimpleObjectPool));
+            foreach (string tree in new[] {"shu2_49", "shu2_50", "shu2_51", "shu1_01"})
+            {
+                Engine.Build("TreePool/" + tree, typeof(SimpleObjectPool));
+            }
+            var landMarks = new List<string> {"Dot", "Treasure", "TreasureGold", "Gain", "Gain_1", "Shop", "Curse", "Curse_1"};
+            foreach (int id in MonsterIds())
+            {
+                landMarks.Add("Monster_" + id);
+            }
+            foreach (string landMark in landMarks)
+            {
+                Engine.Build("LandMarkPool/" + landMark, typeof(SimpleObjectPool));
+            }
+            Engine.Build("BackGroundPool/BackGround", typeof(SimpleObjectPool));
+            Engine.Build("CloudPool/Cloud", typeof(SimpleObjectPool));
+            // Scenery put beside a fork's cell (SwitchInfo putIndex): each here is one piece at the road's side, so
+            // it needs no counts in the level's PutsNumList.
+            Engine.Build("PutsPool/Fence/fence", typeof(SimpleObjectPool));
+            Engine.Build("PutsPool/Rocks/rock", typeof(SimpleObjectPool));
+        }
+
+        /// <summary>The map's HUD: bars, money, the right-hand buttons (Go, GoBattle, menu, role info), the progress
+        /// bar and the mission panel.</summary>
+        private static void BuildMovingUI()
+        {
+            var moving = Put<MovingUIManager>("UI/MovingUI");
+            moving.WidthWithMaxRound = new[] {400f, 120f};
+            moving.MoveToPoints = new[] {-200f, 100f};
+            moving.BossPoints = new[] {200f, 100f};
+            moving.EndTime = 1f;
+            for (int i = 0; i < 3; i++)
+            {
+                Put<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Name{i}");
+                Put<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Value{i}");
+            }
+            foreach (string bar in new[] {"Canvas/HpBar", "Canvas/StarveBar", "Time"})
+            {
+                Put<Renderer>("UI/MovingUI/TimeHpStarve/Bars/" + bar);
+            }
+            foreach (string button in new[] {"Go", "GoBattle", "MenuButton", "RoleInfoButton", "EndlessButton", "PassInfoButton"})
+            {
+                Btn("UI/MovingUI/RightButtons/" + button);
+            }
+            Engine.Build("UI/MovingUI/RightButtons/RoleInfoButton", typeof(Animator));
+            Btn("UI/MovingUI/Mission/GetRewardButton");
+            Btn("UI/MovingUI/Mission/RefreshButton");
+        }
+
+        /// <summary>The map's windows: shop, build-up, story events, dialog, lessons, loading, death, faith, pass,
+        /// rewards, curses and the role/collection tabs.</summary>
+        private static void BuildMapWindows()
+        {
+            Put<ShopUIManager>("UI/ShopUI");
+            for (int i = 0; i < 4; i++)
+            {
+                Btn($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}/Item");
+                Btn($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}/Item");
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                Btn($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}/Item");
+            }
+
+            Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager), typeof(Canvas));
+            for (int i = 0; i < 6; i++)
+            {
+                Btn($"UI/BuildUpUI/Bg/EquipChooseBg/EquipChoose/Choose{i}");
+            }
+            for (int i = 0; i < 8; i++)
+            {
+                Btn($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Show{i}");
+            }
+
+            Put<MainEventUIManager>("UI/MainEventUI");
+            for (int i = 0; i < 3; i++)
+            {
+                Btn($"UI/MainEventUI/Panel/ChooseContainer/Choose{i}");
+            }
+            Engine.Build("UI/DialogUI", typeof(DialogUIManager), typeof(Animator), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().Triggers("Close").On("Close", 1f, nameof(DialogUIManager.SetWindowNative));
+            var learn = Put<LearnUIManager>("UI/LearnUI");
+            learn._imageList = new List<Sprite> {new Sprite {name = "learn_0"}, new Sprite {name = "learn_1"}};
+            for (int i = 0; i < 2; i++)
+            {
+                Btn($"UI/LearnUI/Cover/Panel/ChooseContainer/Choose{i}");
+            }
+            Put<LoadingUIManager>("UI/LoadingUI");
+            Put<FadeInOutUIManager>("UI/FadeInOutUI");
+            Put<DeadInfoUIManager>("UI/DeadInfoUI");
+            Put<FaithUIManager>("UI/FaithUI");
+            for (int i = 0; i < 4; i++)
+            {
+                Btn($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+            }
+            Put<PassInfoUIManager>("UI/PassInfoUI");
+            Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
+            for (int i = 0; i < 3; i++)
+            {
+                var item = Engine.Build($"UI/RewardMapUI/Items/Reward{i}", typeof(UIRewardItem), typeof(Animator)).GetComponent<UIRewardItem>();
+                item.Index = i;
+                Put<TextMeshProUGUI>($"UI/RewardMapUI/Items/Reward{i}/Description");
+            }
+            Put<CurseSelectUI>("UI/CurseSelectUI");
+            for (int i = 0; i < 3; i++)
+            {
+                Btn($"UI/CurseSelectUI/Bg/Panel/Curse{i}");
+            }
+            Put<TabUIManager>("UI/TabUI");
+            Put<RoleInfoUIManager>("UI/TabUI/TabPanel/RoleInfoUI");
+            Put<StoryCollectUIManager>("UI/TabUI/TabPanel/StoryCollect");
+            Put<AchieveCollectUIManager>("UI/TabUI/TabPanel/Achievement");
+        }
+
+        /// <summary>The item windows: the treasure chest (its panel sits in the chest's model, under the animated
+        /// window), the pack and the battle pack, the equipment bar, the item tip with its confirm panel.</summary>
+        private static void BuildItemUI()
+        {
+            Engine.Build("UI/TreasureUI", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().Triggers("Play", "Close").On("Close", 1f, nameof(DiceAnim.CloseShowItem));
+            Put<Renderer>("UI/TreasureUI/baoxiang/baoxiang_0");
+            Put<ShowItemUIManager>("UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel");
+
+            Put<PackListUIManager>("UI/PackUI/Pack/PackListUI");
+            for (int i = 0; i < 12; i++)
+            {
+                Engine.Build($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                Engine.Build($"UI/PackUI/PackForBattle/ItemSlot{i}");
+            }
+            Put<EquipBarUIManager>("UI/EquipBar");
+
+            Put<ItemTipUIManager>("UI/ItemTip");
+            Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
+        }
+
+        // --- Helpers of this file (SceneTable.cs has its own; these stay apart from them) ---
+
+        private static T Put<T>(string path) where T : Component
+        {
+            return Engine.Build(path, typeof(T)).GetComponent<T>();
+        }
+
+        /// <summary>A button at this path with its caption as a child text.</summary>
+        private static Button Btn(string path)
+        {
+            Put<TextMeshProUGUI>(path + "/Text");
+            return Put<Button>(path);
+        }
+
+        /// <summary>The player's class model, put in this container when a run loads (ClassData.Model, a prefab whose
+        /// looks are not here), with its controller's clips: Dead ends with DiceAnim.PlayerDead, which GameOver waits for.</summary>
+        private sealed class ModelClips : MonoBehaviour
+        {
+            private void Update()
+            {
+                foreach (Transform model in transform)
+                {
+                    if (model.GetComponents<ClipEvents>().Length == 0)
+                    {
+                        model.gameObject.AddComponent<DiceAnim>();
+                        model.gameObject.AddComponent<ClipEvents>().Triggers("Dead", "Rebirth", "Move", "ActionEnd")
+                            .On("Dead", 1f, nameof(DiceAnim.PlayerDead));
+                    }
+                }
+            }
+        }
+
+        /// <summary>Stands in for the object's animator controller and its clips' events, which are not here (the
+        /// stand-in's states have no clips: each lasts Animator.PlaceholderStateLength). A trigger leads to the state
+        /// of its name. An event fires once each time its state is played (on any layer), when the state has run
+        /// that fraction of its length, and calls the method of that name on the object's components, as Unity's
+        /// events do; a state may go on to another at its end, as an exit transition does. The state "" is the clip
+        /// the object plays by itself whenever it is shown. Kept in serialized fields, so copies of a prefab keep it.</summary>
+        private sealed class ClipEvents : MonoBehaviour
+        {
+            private const int Layers = 2;
+
+            /// <summary>"state|time|method".</summary>
+            public List<string> Events = new List<string>();
+            /// <summary>"state|next".</summary>
+            public List<string> Exits = new List<string>();
+            public List<string> TriggerStates = new List<string>();
+
+            private readonly HashSet<int> _fired = new HashSet<int>();
+            private readonly string[] _states = new string[Layers];
+            private readonly float[] _times = new float[Layers];
+            private float _shownAt;
+
+            /// <summary>Events of a state, each at a fraction of its length.</summary>
+            public ClipEvents On(string state, float time, params string[] methods)
+            {
+                foreach (string method in methods)
+                {
+                    Events.Add(string.Join("|", state ?? "", time.ToString(System.Globalization.CultureInfo.InvariantCulture), method));
+                }
+                return this;
+            }
+
+            /// <summary>At its end the state goes on to the next one.</summary>
+            public ClipEvents Then(string state, string next)
+            {
+                Exits.Add(state + "|" + next);
+                return this;
+            }
+
+            /// <summary>Triggers of the controller, each leading to the state of its name.</summary>
+            public ClipEvents Triggers(params string[] states)
+            {
+                TriggerStates.AddRange(states);
+                Awake();
+                return this;
+            }
+
+            private void Awake()
+            {
+                // The stand-in's Animator takes a trigger to a state it has played: each is played once, and the
+                // object starts in its entry state.
+                var animator = GetComponent<Animator>();
+                foreach (string state in TriggerStates)
+                {
+                    animator.Play(state, 0, 0f);
+                }
+                animator.Play(null, 0, 0f);
+            }
+
+            /// <summary>Shown again, the controller starts over from its entry state, as Unity's does.</summary>
+            private void OnEnable()
+            {
+                _shownAt = Time.time;
+                _fired.Clear();
+                var animator = GetComponent<Animator>();
+                for (int layer = 0; layer < Layers; layer++)
+                {
+                    _states[layer] = null;
+                    animator.Play(null, layer, 0f);
+                }
+            }
+
+            private void Update()
+            {
+                var animator = GetComponent<Animator>();
+                var names = new HashSet<string>();
+                foreach (string entry in Events)
+                {
+                    names.Add(entry.Split('|')[0]);
+                }
+                foreach (string exit in Exits)
+                {
+                    names.Add(exit.Split('|')[0]);
+                }
+                names.Remove("");
+                var playing = new Dictionary<string, (int layer, float time)>();
+                for (int layer = 0; layer < Layers; layer++)
+                {
+                    AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(layer);
+                    string state = null;
+                    foreach (string name in names)
+                    {
+                        state = info.IsName(name) ? name : state;
+                    }
+                    if (state != _states[layer] || info.normalizedTime < _times[layer])
+                    {
+                        // A new play of the layer's state: its events may fire again.
+                        for (int i = 0; i < Events.Count; i++)
+                        {
+                            string eventState = Events[i].Split('|')[0];
+                            if (eventState != "" && (eventState == state || eventState == _states[layer]))
+                            {
+                                _fired.Remove(i);
+                            }
+                        }
+                    }
+                    _states[layer] = state;
+                    _times[layer] = info.normalizedTime;
+                    if (state != null)
+                    {
+                        playing[state] = (layer, info.normalizedTime);
+                    }
+                }
+                float shown = (Time.time - _shownAt) / Animator.PlaceholderStateLength;
+                for (int i = 0; i < Events.Count; i++)
+                {
+                    string[] parts = Events[i].Split('|');
+                    float time = float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
+                    float played = parts[0] == "" ? shown : playing.TryGetValue(parts[0], out var at) ? at.time : -1f;
+                    if (played >= time && _fired.Add(i))
+                    {
+                        Call(parts[2]);
+                    }
+                }
+                foreach (string exit in Exits)
+                {
+                    string[] parts = exit.Split('|');
+                    if (playing.TryGetValue(parts[0], out var at) && at.time >= 1f)
+                    {
+                        animator.Play(parts[1], at.layer, 0f);
+                    }
+                }
+            }
+
+            private void Call(string method)
+            {
+                foreach (Component component in GetComponents<Component>())
+                {
+                    var info = component.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+                    if (info != null && info.GetParameters().Length == 0)
+                    {
+                        info.Invoke(component, null);
+                    }
+                }
+            }
         }
     }
 }
