@@ -27,19 +27,19 @@ namespace Player
         /// managers that battles use.</summary>
         private static void BuildBattle()
         {
-            var battle = Put<BattleManager>("BattleManager");
+            var battle = Add<BattleManager>("BattleManager");
             // The roles: each shows its model in its ModelHolder; the enemy's is a monster's model with decorations.
             Engine.Build("BattleRoot/PlayerEntity", typeof(PlayerEntity), typeof(BattlePlayerController));
             RoleClips(Engine.Build("BattleRoot/PlayerEntity/ModelHolder", typeof(RoleModel), typeof(Animator), typeof(AnimationEventTrigger), typeof(ClipEvents)));
-            Put<BattlePlayerController>("BattleRoot/PlayerEntity").SelectUpdateDuration = 0.3f;
+            Add<BattlePlayerController>("BattleRoot/PlayerEntity").SelectUpdateDuration = 0.3f;
             Engine.Build("BattleRoot/EnemyEntity", typeof(EnemyEntity), typeof(BehaviourTreeOwner));
             RoleClips(Engine.Build("BattleRoot/EnemyEntity/ModelHolder", typeof(MonsterModel), typeof(Animator), typeof(AnimationEventTrigger), typeof(ClipEvents)));
-            Engine.SetField(battle, "_playerEntity", Put<PlayerEntity>("BattleRoot/PlayerEntity"));
-            Engine.SetField(battle, "_enemyEntity", Put<EnemyEntity>("BattleRoot/EnemyEntity"));
+            Engine.SetField(battle, "_playerEntity", Add<PlayerEntity>("BattleRoot/PlayerEntity"));
+            Engine.SetField(battle, "_enemyEntity", Add<EnemyEntity>("BattleRoot/EnemyEntity"));
             Engine.SetField(battle, "_battleRoot", Engine.Find("BattleRoot"));
             Engine.SetField(battle, "_uiFormBattle", BuildBattleForm());
 
-            var config = Put<BattleConfig>("BattleConfig");
+            var config = Add<BattleConfig>("BattleConfig");
             config.CardParticleColors = new List<Color> {new Color(1f, 1f, 1f), new Color(0.3f, 0.9f, 0.3f), new Color(0.3f, 0.5f, 1f), new Color(0.9f, 0.3f, 0.9f)};
             config.FuryRound = 5;
             Engine.Build("BattleTimelineManager", typeof(BattleTimelineManager));
@@ -69,7 +69,7 @@ namespace Player
         /// Confirm and Runaway buttons, the active ability and the battle items, each tapped).</summary>
         private static UIFormBattle BuildBattleForm()
         {
-            var form = Put<UIFormBattle>("BattleCanvas/UIFormBattle");
+            var form = Add<UIFormBattle>("BattleCanvas/UIFormBattle");
             // The battle's camera, with its blur and colour effects: the main camera while the map's are off.
             GameObject camera = Engine.Build("BattleRoot/BattleCamera", typeof(Camera), typeof(Animator), typeof(Colorful.GaussianBlur), typeof(Colorful.HueSaturationValue));
             camera.tag = "MainCamera";
@@ -79,13 +79,13 @@ namespace Player
             {
                 for (int i = 0; i < lines; i++)
                 {
-                    Put<TextMeshProUGUI>($"{root}/Line{i}/Text");
+                    Add<TextMeshProUGUI>($"{root}/Line{i}/Text");
                 }
-                return Put<Animator>(root).transform;
+                return Add<Animator>(root).transform;
             }
             string tips = "BattleCanvas/UIFormBattle/Tips";
             Engine.SetField(form, "_normalTipsRoot", Tips(tips + "/Normal", 4));
-            Put<TextMeshProUGUI>(tips + "/Dice/Line0/Extra");
+            Add<TextMeshProUGUI>(tips + "/Dice/Line0/Extra");
             Engine.SetField(form, "_diceTipsRoot", Tips(tips + "/Dice", 4));
             Engine.SetField(form, "_passiveTipsRoot", Tips(tips + "/Passive", 3));
             Engine.SetField(form, "_tipsBg", Engine.Find(tips).transform);
@@ -93,13 +93,13 @@ namespace Player
             Engine.SetField(form, "_uiFormPlayer", RolePanel("BattleCanvas/UIFormBattle/PlayerRole"));
             Engine.SetField(form, "_uiFormEnemy", RolePanel("BattleCanvas/UIFormBattle/EnemyRole"));
 
-            var controller = Put<UIFormPlayerController>(PlayerControllerPath);
+            var controller = Add<UIFormPlayerController>(PlayerControllerPath);
             Engine.SetField(form, "_uiFormPlayerController", controller);
             Engine.SetField(controller, "_buttonConfirm", HighLightButton(PlayerControllerPath + "/ButtonConfirm"));
             Engine.SetField(controller, "_buttonRunaway", HighLightButton(PlayerControllerPath + "/ButtonRunaway"));
             var ability = Engine.Build(PlayerControllerPath + "/ActiveAbility", typeof(UIActiveAbilityButton), typeof(MeshRenderer), typeof(LongPressGestureRecognizerComponentScript))
                 .GetComponent<UIActiveAbilityButton>();
-            Put<SpriteRenderer>(PlayerControllerPath + "/ActiveAbility/Icon");
+            Add<SpriteRenderer>(PlayerControllerPath + "/ActiveAbility/Icon");
             OnTapOf(ability.gameObject, ability.OnTap);
             Engine.SetField(controller, "_activeAbilityButtons", new List<UIActiveAbilityButton> {ability});
             Engine.SetField(form.UIFormPlayer, "_uiActiveAbilityButton", ability);
@@ -113,14 +113,14 @@ namespace Player
                 items.Add(item);
             }
             Engine.SetField(controller, "_uiBattleItems", items);
-            Engine.SetField(controller, "_buttonConfirmDie", Btn(PlayerControllerPath + "/ConfirmDie/Button"));
+            Engine.SetField(controller, "_buttonConfirmDie", Button(PlayerControllerPath + "/ConfirmDie/Button"));
             Engine.SetField(controller, "_handDiceSelectionBar", HandDiceBar(PlayerControllerPath + "/HandDiceBar", 1));
-            Engine.SetField(Put<EnemyEntity>("BattleRoot/EnemyEntity"), "_uiHandDiceSelectionBar", HandDiceBar("BattleCanvas/UIFormBattle/EnemyHandDiceBar", -1));
+            Engine.SetField(Add<EnemyEntity>("BattleRoot/EnemyEntity"), "_uiHandDiceSelectionBar", HandDiceBar("BattleCanvas/UIFormBattle/EnemyHandDiceBar", -1));
 
             Engine.SetField(form, "_uiBattleIllustration", Illustration("BattleCanvas/UIFormBattle/Illustration", 2));
             Engine.SetField(form, "_uiBattleIllustration2", Illustration("BattleCanvas/UIFormBattle/Illustration2", 2));
 
-            var menu = Put<UIBattleMenu>("BattleCanvas/UIFormBattle/Menu");
+            var menu = Add<UIBattleMenu>("BattleCanvas/UIFormBattle/Menu");
             OnTapOf(menu.gameObject, menu.OnTap);
             return form;
         }
@@ -130,12 +130,12 @@ namespace Player
         /// make it.</summary>
         private static UIFormRole RolePanel(string path)
         {
-            var panel = Put<UIFormRole>(path);
-            var bar = Put<UISiteDiceShowBar>(path + "/SiteDiceBar");
+            var panel = Add<UIFormRole>(path);
+            var bar = Add<UISiteDiceShowBar>(path + "/SiteDiceBar");
             for (int i = 0; i < BattleConfig.MaxSiteDiceAmount; i++)
             {
                 Engine.Build($"{path}/SiteDiceBar/SiteDice{i}", typeof(Animator), typeof(UITipsSiteDice), typeof(LongPressGestureRecognizerComponentScript));
-                Put<TextMeshProUGUI>($"{path}/SiteDiceBar/SiteDice{i}/Point");
+                Add<TextMeshProUGUI>($"{path}/SiteDiceBar/SiteDice{i}/Point");
             }
             Engine.SetField(bar, "_showEffectDelay", 0.2f);
             Engine.SetField(bar, "_hideEffectDelay", 0.1f);
@@ -149,7 +149,7 @@ namespace Player
             Engine.SetField(panel, "_uiPassiveAbilityIcons", passives);
             // The role's speech bubble (the lessons of the first run); tapped to go on.
             var dialogue = Engine.Build(path + "/Dialogue", typeof(UITipsDialogue), typeof(Animator)).GetComponent<UITipsDialogue>();
-            Put<TextMeshProUGUI>(path + "/Dialogue/Content");
+            Add<TextMeshProUGUI>(path + "/Dialogue/Content");
             OnTapOf(dialogue.gameObject, dialogue.OnTap);
             dialogue.gameObject.SetActive(false);
             Engine.SetField(panel, "_uiTipsDialogue", dialogue);
@@ -160,12 +160,12 @@ namespace Player
         /// to the next; the last one's button closes them.</summary>
         private static UIBattleIllustration Illustration(string path, int pages)
         {
-            var illustration = Put<UIBattleIllustration>(path);
-            Btn(path + "Cover/Next");
+            var illustration = Add<UIBattleIllustration>(path);
+            Button(path + "Cover/Next");
             illustration.Illustration = Engine.Build(path + "Cover", typeof(HiddenAfterStart)).transform;
             for (int i = 0; i < pages; i++)
             {
-                Btn($"{path}/Page{i}/Next");
+                Button($"{path}/Page{i}/Next");
             }
             return illustration;
         }
@@ -175,7 +175,7 @@ namespace Player
         {
             var button = Engine.Build(path, typeof(UIHighLightButton), typeof(Animator)).GetComponent<UIHighLightButton>();
             Engine.Build(path + "/HighLight");
-            Put<TextMeshProUGUI>(path + "/Text");
+            Add<TextMeshProUGUI>(path + "/Text");
             OnTapOf(button.gameObject, button.OnTap);
             return button;
         }
@@ -183,7 +183,7 @@ namespace Player
         /// <summary>A row of hand dice: the area the dice are laid out in, and where new dice come from.</summary>
         private static UIHandDiceSelectionBar HandDiceBar(string path, int direction)
         {
-            var bar = Put<UIHandDiceSelectionBar>(path);
+            var bar = Add<UIHandDiceSelectionBar>(path);
             Engine.Build(path + "/DiceRectArea");
             Engine.SetField(bar, "_direction", direction);
             Engine.SetField(bar, "_showEffectDelay", 0.2f);
@@ -202,8 +202,9 @@ namespace Player
         /// are the blank prefabs PoolBoss makes by name).</summary>
         private static void BuildBattlePool()
         {
-            var pool = Put<PoolBoss>("PoolBoss");
-            GameObject handCard = Engine.Build("PoolBoss/Prefabs/HandCard", typeof(UIHandDiceInfo), typeof(TapGestureRecognizerComponentScript), typeof(TapToToss));
+            var pool = Add<PoolBoss>("PoolBoss");
+            GameObject handCard = Engine.Build("PoolBoss/Prefabs/HandCard", typeof(UIHandDiceInfo));
+            OnTapOf(handCard, handCard.GetComponent<UIHandDiceInfo>().OnTap);
             Engine.Build("PoolBoss/Prefabs/HandCard/Body", typeof(Animator), typeof(UITipsHandDice), typeof(LongPressGestureRecognizerComponentScript));
             Engine.Find("PoolBoss/Prefabs").SetActive(false);
             var item = new PoolBoss.PoolItemInstanceList {SourceTrans = handCard.transform};
@@ -219,16 +220,6 @@ namespace Player
             private void Start()
             {
                 gameObject.SetActive(false);
-            }
-        }
-
-        /// <summary>The hand card prefab's tap, set in the prefab: each card sends its tap to its own die. (Set on
-        /// each clone as it wakes: the stand-in's Instantiate does not carry a prefab's inspector listeners.)</summary>
-        private sealed class TapToToss : MonoBehaviour
-        {
-            private void Awake()
-            {
-                GetComponent<TapGestureRecognizerComponentScript>().GestureStateUpdated.AddListener(GetComponent<UIHandDiceInfo>().OnTap);
             }
         }
     }

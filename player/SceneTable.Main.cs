@@ -1,33 +1,19 @@
 // The "Main" scene's contents (see SceneTable.cs).
-using System;
 using System.Collections.Generic;
 using TMPro;
-using DigitalRubyShared;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.GameFramework.Res;
-using NodeCanvas.BehaviourTrees;
 using NodeCanvas.StateMachines;
-using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Christina;
-using RensaNix.SyreTia.MainMenu;
 using RensaNix.SyreTia.Map;
-using RensaNix.SyreTia.Map.Battle.Achievement;
-using RensaNix.SyreTia.Map.Battle.Buff;
-using RensaNix.SyreTia.Map.Battle.Gift;
-using RensaNix.SyreTia.Map.Battle.Item;
-using RensaNix.SyreTia.Map.GameFramework.Pool;
 using RensaNix.SyreTia.OptionMenu;
 using RensaNix.SyreTia.OptionMenu.UI;
 using RensaNix.SyreTia.Procedure.Main;
-using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.UI;
 using Stubs;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace Player
 {
@@ -52,7 +38,7 @@ namespace Player
         {
             Engine.Build("EventSystem", typeof(EventSystem));
             BuildMainPlayer();
-            Put<FSMOwner>("MainProcedureManager").graph = Resources.Load<FSM>("Procedure/Main");
+            Add<FSMOwner>("MainProcedureManager").graph = Resources.Load<FSM>("Procedure/Main");
             Engine.Build("MainProcedureManager", typeof(MainProcedureManager));
             Engine.Build("DataManager", typeof(DataManager));
             // ChristinaManager.LoadArchive builds the role's abilities with the AbilityManager.
@@ -65,14 +51,14 @@ namespace Player
             Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera), typeof(Colorful.HueSaturationValue), typeof(Colorful.BrightnessContrastGamma));
             Engine.Build("SteamUtils", typeof(SteamUtils));
 
-            Put<Canvas>("UI");
+            Add<Canvas>("UI");
             BuildMovingUI();
             BuildMapWindows();
             BuildItemUI();
 
             Engine.Build("OptionMenu", typeof(OptionMenuManager));
-            var optionForms = new List<OptionMenuUIForm> {Put<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Put<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
-            Engine.SetField(Put<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
+            var optionForms = new List<OptionMenuUIForm> {Add<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Add<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
+            Engine.SetField(Add<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
 
             // Pool roots found by name; the pool itself is the root's first child.
             foreach (string pool in new[] {"FlySpritePool/FlySprite", "SimpleImagePool/SimpleImage", "ShowItemTipPool/ShowItemTip",
@@ -88,14 +74,14 @@ namespace Player
         /// No play the panel's clip, whose end closes the prompt and sends the choice.</summary>
         private static void SelectUIPool(string path)
         {
-            var pool = Put<SimpleObjectPool>(path);
+            var pool = Add<SimpleObjectPool>(path);
             GameObject prefab = Engine.Build(path + "/Prompt", typeof(SelectUIPrefab));
             Engine.Build(path + "/Prompt/SelectPanel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .On("lu_select_yes", 1f, nameof(DiceAnim.CloseSelectUIPrefab)).On("lu_select_no", 1f, nameof(DiceAnim.CloseSelectUIPrefab));
-            Put<TextMeshProUGUI>(path + "/Prompt/SelectPanel/Info/Info");
-            Btn(path + "/Prompt/SelectPanel/Yes/Yes");
-            Btn(path + "/Prompt/SelectPanel/No/No");
-            Put<ParticleSystem>(path + "/Prompt/SelectPanel/light2/light3");
+            Add<TextMeshProUGUI>(path + "/Prompt/SelectPanel/Info/Info");
+            Button(path + "/Prompt/SelectPanel/Yes/Yes");
+            Button(path + "/Prompt/SelectPanel/No/No");
+            Add<ParticleSystem>(path + "/Prompt/SelectPanel/light2/light3");
             prefab.SetActive(false);
             pool.prefab = prefab;
         }
@@ -104,7 +90,7 @@ namespace Player
         /// which follow the player's MovingCamera.</summary>
         private static void BuildMainPlayer()
         {
-            var gameDef = Put<GameDef>("GameDef");
+            var gameDef = Add<GameDef>("GameDef");
             gameDef.MaterialFollow = new Material {name = "CloudFollow"};
             Engine.Build("GameDef", typeof(Mission), typeof(Curse));
             SetMissions(gameDef.GetComponent<Mission>());
@@ -123,15 +109,15 @@ namespace Player
             // with DiceAnim's events.
             Engine.Build("GameDef/Player/SortingGroup/map_dice_A", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().On("", 0.5f, nameof(DiceAnim.StartHighLight)).On("", 1f, nameof(DiceAnim.CloseDiceAnim));
-            Put<TextMeshProUGUI>("GameDef/Player/SortingGroup/map_dice_A/Number/Text");
+            Add<TextMeshProUGUI>("GameDef/Player/SortingGroup/map_dice_A/Number/Text");
             Engine.Build("GameDef/Player/SortingGroup/Event_gantan/gantan", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().On("", 1f, nameof(DiceAnim.CloseExclamMark));
 
-            var movingCamera = Put<MovingCamera>("GameDef/Player/MovingCamera");
+            var movingCamera = Add<MovingCamera>("GameDef/Player/MovingCamera");
             movingCamera.MultiByHand = 0.02f;
             Engine.Build("GameDef/Player/MovingCamera/Main Camera", typeof(Camera), typeof(Animator)).tag = "MainCamera";
-            Put<Camera>("GameDef/Player/MovingCamera/UI_3d_Camera");
-            Put<Camera>("GameDef/Player/MovingCamera/UI_3d_fix_Camera");
+            Add<Camera>("GameDef/Player/MovingCamera/UI_3d_Camera");
+            Add<Camera>("GameDef/Player/MovingCamera/UI_3d_fix_Camera");
             Engine.Build("GameDef/Player/MovingCamera/CM vcam1");
         }
 
@@ -247,92 +233,92 @@ namespace Player
         /// bar and the mission panel.</summary>
         private static void BuildMovingUI()
         {
-            var moving = Put<MovingUIManager>("UI/MovingUI");
+            var moving = Add<MovingUIManager>("UI/MovingUI");
             moving.WidthWithMaxRound = new[] {400f, 120f};
             moving.MoveToPoints = new[] {-200f, 100f};
             moving.BossPoints = new[] {200f, 100f};
             moving.EndTime = 1f;
             for (int i = 0; i < 3; i++)
             {
-                Put<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Name{i}");
-                Put<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Value{i}");
+                Add<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Name{i}");
+                Add<TextMeshProUGUI>($"UI/MovingUI/PropertyForever/Detail/Value{i}");
             }
             foreach (string bar in new[] {"Canvas/HpBar", "Canvas/StarveBar", "Time"})
             {
-                Put<Renderer>("UI/MovingUI/TimeHpStarve/Bars/" + bar);
+                Add<Renderer>("UI/MovingUI/TimeHpStarve/Bars/" + bar);
             }
             foreach (string button in new[] {"Go", "GoBattle", "MenuButton", "RoleInfoButton", "EndlessButton", "PassInfoButton"})
             {
-                Btn("UI/MovingUI/RightButtons/" + button);
+                Button("UI/MovingUI/RightButtons/" + button);
             }
             Engine.Build("UI/MovingUI/RightButtons/RoleInfoButton", typeof(Animator));
-            Btn("UI/MovingUI/Mission/GetRewardButton");
-            Btn("UI/MovingUI/Mission/RefreshButton");
+            Button("UI/MovingUI/Mission/GetRewardButton");
+            Button("UI/MovingUI/Mission/RefreshButton");
         }
 
         /// <summary>The map's windows: shop, build-up, story events, dialog, lessons, loading, death, faith, pass,
         /// rewards, curses and the role/collection tabs.</summary>
         private static void BuildMapWindows()
         {
-            Put<ShopUIManager>("UI/ShopUI");
+            Add<ShopUIManager>("UI/ShopUI");
             for (int i = 0; i < 4; i++)
             {
-                Btn($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}/Item");
-                Btn($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}/Item");
+                Button($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}/Item");
+                Button($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}/Item");
             }
             for (int i = 0; i < 2; i++)
             {
-                Btn($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}/Item");
+                Button($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}/Item");
             }
 
             Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager), typeof(Canvas));
             for (int i = 0; i < 6; i++)
             {
-                Btn($"UI/BuildUpUI/Bg/EquipChooseBg/EquipChoose/Choose{i}");
+                Button($"UI/BuildUpUI/Bg/EquipChooseBg/EquipChoose/Choose{i}");
             }
             for (int i = 0; i < 8; i++)
             {
-                Btn($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Show{i}");
+                Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Show{i}");
             }
 
-            Put<MainEventUIManager>("UI/MainEventUI");
+            Add<MainEventUIManager>("UI/MainEventUI");
             for (int i = 0; i < 3; i++)
             {
-                Btn($"UI/MainEventUI/Panel/ChooseContainer/Choose{i}");
+                Button($"UI/MainEventUI/Panel/ChooseContainer/Choose{i}");
             }
             Engine.Build("UI/DialogUI", typeof(DialogUIManager), typeof(Animator), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().Triggers("Close").On("Close", 1f, nameof(DialogUIManager.SetWindowNative));
-            var learn = Put<LearnUIManager>("UI/LearnUI");
+            var learn = Add<LearnUIManager>("UI/LearnUI");
             learn._imageList = new List<Sprite> {new Sprite {name = "learn_0"}, new Sprite {name = "learn_1"}};
             for (int i = 0; i < 2; i++)
             {
-                Btn($"UI/LearnUI/Cover/Panel/ChooseContainer/Choose{i}");
+                Button($"UI/LearnUI/Cover/Panel/ChooseContainer/Choose{i}");
             }
-            Put<LoadingUIManager>("UI/LoadingUI");
-            Put<FadeInOutUIManager>("UI/FadeInOutUI");
-            Put<DeadInfoUIManager>("UI/DeadInfoUI");
-            Put<FaithUIManager>("UI/FaithUI");
+            Add<LoadingUIManager>("UI/LoadingUI");
+            Add<FadeInOutUIManager>("UI/FadeInOutUI");
+            Add<DeadInfoUIManager>("UI/DeadInfoUI");
+            Add<FaithUIManager>("UI/FaithUI");
             for (int i = 0; i < 4; i++)
             {
-                Btn($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+                Button($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
             }
-            Put<PassInfoUIManager>("UI/PassInfoUI");
+            Add<PassInfoUIManager>("UI/PassInfoUI");
             Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
             for (int i = 0; i < 3; i++)
             {
                 var item = Engine.Build($"UI/RewardMapUI/Items/Reward{i}", typeof(UIRewardItem), typeof(Animator)).GetComponent<UIRewardItem>();
                 item.Index = i;
-                Put<TextMeshProUGUI>($"UI/RewardMapUI/Items/Reward{i}/Description");
+                Add<TextMeshProUGUI>($"UI/RewardMapUI/Items/Reward{i}/Description");
             }
-            Put<CurseSelectUI>("UI/CurseSelectUI");
+            Add<CurseSelectUI>("UI/CurseSelectUI");
             for (int i = 0; i < 3; i++)
             {
-                Btn($"UI/CurseSelectUI/Bg/Panel/Curse{i}");
+                Button($"UI/CurseSelectUI/Bg/Panel/Curse{i}");
             }
-            Put<TabUIManager>("UI/TabUI");
-            Put<RoleInfoUIManager>("UI/TabUI/TabPanel/RoleInfoUI");
-            Put<StoryCollectUIManager>("UI/TabUI/TabPanel/StoryCollect");
-            Put<AchieveCollectUIManager>("UI/TabUI/TabPanel/Achievement");
+            Add<TabUIManager>("UI/TabUI");
+            Add<RoleInfoUIManager>("UI/TabUI/TabPanel/RoleInfoUI");
+            Add<StoryCollectUIManager>("UI/TabUI/TabPanel/StoryCollect");
+            Add<AchieveCollectUIManager>("UI/TabUI/TabPanel/Achievement");
         }
 
         /// <summary>The item windows: the treasure chest (its panel sits in the chest's model, under the animated
@@ -341,10 +327,10 @@ namespace Player
         {
             Engine.Build("UI/TreasureUI", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().Triggers("Play", "Close").On("Close", 1f, nameof(DiceAnim.CloseShowItem));
-            Put<Renderer>("UI/TreasureUI/baoxiang/baoxiang_0");
-            Put<ShowItemUIManager>("UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel");
+            Add<Renderer>("UI/TreasureUI/baoxiang/baoxiang_0");
+            Add<ShowItemUIManager>("UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel");
 
-            Put<PackListUIManager>("UI/PackUI/Pack/PackListUI");
+            Add<PackListUIManager>("UI/PackUI/Pack/PackListUI");
             for (int i = 0; i < 12; i++)
             {
                 Engine.Build($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
@@ -353,25 +339,11 @@ namespace Player
             {
                 Engine.Build($"UI/PackUI/PackForBattle/ItemSlot{i}");
             }
-            Put<EquipBarUIManager>("UI/EquipBar");
+            Add<EquipBarUIManager>("UI/EquipBar");
 
-            Put<ItemTipUIManager>("UI/ItemTip");
+            Add<ItemTipUIManager>("UI/ItemTip");
             Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
-        }
-
-        // --- Helpers of this file (SceneTable.cs has its own; these stay apart from them) ---
-
-        private static T Put<T>(string path) where T : Component
-        {
-            return Engine.Build(path, typeof(T)).GetComponent<T>();
-        }
-
-        /// <summary>A button at this path with its caption as a child text.</summary>
-        private static Button Btn(string path)
-        {
-            Put<TextMeshProUGUI>(path + "/Text");
-            return Put<Button>(path);
         }
 
         /// <summary>The player's class model, put in this container when a run loads (ClassData.Model, a prefab whose

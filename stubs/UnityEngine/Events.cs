@@ -26,6 +26,17 @@ namespace UnityEngine.Events
             _persistent.Add(listener);
         }
 
+        /// <summary>A copy's inspector listeners, as Instantiate makes them: each aimed at the remapped target.</summary>
+        internal void CopyPersistentTo(UnityEventBase copy, Func<Object, Object> remap)
+        {
+            foreach (Delegate listener in _persistent)
+            {
+                copy._persistent.Add(listener.Target is Object target
+                    ? Delegate.CreateDelegate(listener.GetType(), remap(target), listener.Method)
+                    : listener);
+            }
+        }
+
         /// <summary>Removes every listener added at run time.</summary>
         public void RemoveAllListeners()
         {

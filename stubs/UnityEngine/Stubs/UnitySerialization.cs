@@ -228,6 +228,7 @@ namespace Stubs
             {
                 object copy = Activator.CreateInstance(type, true);
                 CopyFields(value, copy, remap);
+                (value as UnityEngine.Events.UnityEventBase)?.CopyPersistentTo((UnityEngine.Events.UnityEventBase) copy, remap);
                 return copy;
             }
             return value;
