@@ -16,55 +16,19 @@ namespace Tests
     {
         private const string Controller = "BattleCanvas/UIFormBattle/PlayerController";
 
-        /// <summary>Starts the game on this data folder as the player does, past the store's login and the tips.</summary>
-        private static Commands Boot(string folder)
-        {
-            Engine.Reset(folder);
-            SceneTable.Register();
-            SceneManager.LoadScene(SceneTable.FirstScene);
-            var commands = new Commands(TextWriter.Null);
-            Run(commands, "wait 2", "click Canvas/StartTips/ButtonOK");
-            return commands;
-        }
-
-        private static void Run(Commands commands, params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                commands.Run(line);
-            }
-        }
-
-        /// <summary>A new run with class 0, over the saved one when there is one; the board is built meanwhile.</summary>
-        private static void NewRun(Commands commands, bool overwrite)
-        {
-            Run(commands, "click Canvas/MainMenu/ButtonNewGame", "wait 1", "tap Canvas/ChooseClass/Slot0", "wait 1", "click Canvas/ChooseClass/Go", "wait 2");
-            if (overwrite)
-            {
-                Run(commands, "click Canvas/ConfirmOverwrite/Confirm/ButtonYes", "wait 2");
-            }
-            Run(commands, "wait 5");
-        }
-
-        /// <summary>The main procedure's state, as its owner shows it ("Main: Idle", "Main: Battle/PlayerAction").</summary>
-        private static string State()
-        {
-            return ((IDescribed) Engine.Find("MainProcedureManager").GetComponent<FSMOwner>()).Describe();
-        }
-
         [Fact]
         public void NewRunReachesTheBoardsIdleStateInTheTutorialThenInLevelZero()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            NewRun(Boot(folder), false);
-            Assert.Equal("Main: Idle", State());
+            string folder = Game.NewFolder();
+            Game.NewRun(Game.Boot(folder), false);
+            Assert.Equal("Main: Idle", Game.State());
             Assert.Equal(-1, GameDef.Get.Player.Level);
             Assert.Contains("Choose1 : Button", Commands.Dump("UI/LearnUI"));
             Assert.Empty(Engine.Exceptions);
 
             // The tutorial is played once (PlayerPrefs FirstTime): the next run starts at level 0.
-            NewRun(Boot(folder), true);
-            Assert.Equal("Main: Idle", State());
+            Game.NewRun(Game.Boot(folder), true);
+            Assert.Equal("Main: Idle", Game.State());
             Assert.Equal(0, GameDef.Get.Player.Level);
             Assert.Equal("", Commands.Dump("UI/LearnUI"));
             Assert.Contains("Go : Button", Commands.Dump("UI/MovingUI/RightButtons"));
@@ -74,10 +38,10 @@ namespace Tests
         [Fact]
         public void BattleRunsFromItsStartThroughBothTurnsAndTheSettleToItsEnd()
         {
-            Commands commands = Boot(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
-            NewRun(commands, false);
-            Assert.Equal("Main: Idle", State());
+            Commands commands = Game.Boot(Game.NewFolder());
+            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
+            Game.NewRun(commands, false);
+            Assert.Equal("Main: Idle", Game.State());
 
             // The map's GoBattle meets a monster; on each of the player's turns two dice are tossed from the hand,
             // then Confirm ends the turn; a loss is confirmed at the death screen.
@@ -88,7 +52,7 @@ namespace Tests
             var enemyHps = new List<int>();
             for (int frame = 0; frame < 30 * 600; frame++)
             {
-                string state = State();
+                string state = Game.State();
                 if (states.Count == 0 || states[states.Count - 1] != state)
                 {
                     states.Add(state);
@@ -100,13 +64,13 @@ namespace Tests
                 if (state == "Main: Battle/PlayerAction" && player.BattlePlayerController.ActiveController)
                 {
                     enemyHps.Add(battle.EnemyEntity.RoleState.Hp);
-                    Run(commands, player.SiteDices.Count < 2 && player.HandDices.Count > 0
+                    Game.Run(commands, player.SiteDices.Count < 2 && player.HandDices.Count > 0
                         ? new[] {$"tap {Controller}/HandDiceBar/HandCard(Clone)", "wait 1.5"}
                         : new[] {$"tap {Controller}/ButtonConfirm"});
                 }
                 else if (state == "Main: Battle/StayInDead")
                 {
-                    Run(commands, $"click {Controller}/ConfirmDie/Button", "wait 1");
+                    Game.Run(commands, $"click {Controller}/ConfirmDie/Button", "wait 1");
                 }
                 else
                 {
@@ -127,7 +91,7 @@ namespace Tests
             {
                 // Back on the board, ready for the next move.
                 commands.Run("wait 1");
-                Assert.Equal("Main: Idle", State());
+                Assert.Equal("Main: Idle", Game.State());
                 Assert.Equal("", Commands.Dump("BattleRoot"));
             }
             Assert.Empty(Engine.Exceptions);
