@@ -71,7 +71,7 @@ namespace Player
         {
             var form = Add<UIFormBattle>("BattleCanvas/UIFormBattle");
             // The battle's camera, with its blur and colour effects: the main camera while the map's are off.
-            GameObject camera = Engine.Build("BattleRoot/BattleCamera", typeof(Camera), typeof(Animator), typeof(Colorful.GaussianBlur), typeof(Colorful.HueSaturationValue));
+            GameObject camera = Engine.Build("BattleRoot/BattleCamera", typeof(Camera), typeof(Animator), typeof(Colorful.GaussianBlur), typeof(Colorful.HueSaturationValue), typeof(Colorful.BrightnessContrastGamma));
             camera.tag = "MainCamera";
             Engine.SetField(form, "_battleCamera", camera.GetComponent<Camera>());
             // The tips: each line a child with its text; the dice tips' first line holds two texts.
@@ -120,9 +120,35 @@ namespace Player
             Engine.SetField(form, "_uiBattleIllustration", Illustration("BattleCanvas/UIFormBattle/Illustration", 2));
             Engine.SetField(form, "_uiBattleIllustration2", Illustration("BattleCanvas/UIFormBattle/Illustration2", 2));
 
+            Engine.SetField(form, "_uiRewardPage", RewardPage("BattleCanvas/UIFormBattle/RewardPage", camera.GetComponent<Camera>()));
+
             var menu = Add<UIBattleMenu>("BattleCanvas/UIFormBattle/Menu");
             OnTapOf(menu.gameObject, menu.OnTap);
             return form;
+        }
+
+        /// <summary>The page of rewards to pick one from after a won battle (shown when BattleManager's debug option
+        /// ShowRewards is on): three rewards, each tapped, a text and a close button; hidden until the game opens it.</summary>
+        private static UIRewardPage RewardPage(string path, Camera battleCamera)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                string item = $"{path}/Reward{i}";
+                Add<TextMeshProUGUI>(item + "/Text");
+                Add<SpriteRenderer>(item + "/Highlight");
+                Add<UnityEngine.UI.Image>(item + "/Image/Content");
+                var reward = Engine.Build(item, typeof(UIRewardItem), typeof(Animator)).GetComponent<UIRewardItem>();
+                reward.Index = i;
+                OnTapOf(reward.gameObject, reward.OnTap);
+            }
+            Button(path + "/ButtonClose");
+            Add<Animator>(path + "/ButtonClose");
+            Add<Animator>(path + "/TextInfo");
+            Add<TextMeshProUGUI>(path + "/TextInfo");
+            var page = Add<UIRewardPage>(path);
+            page.BattleCamera = battleCamera;
+            Engine.Build(path, typeof(HiddenAfterStart));
+            return page;
         }
 
         /// <summary>A role's panel: its six site dice (each shows its point and its tips on a long press) and its

@@ -43,7 +43,7 @@ namespace RensaNix.SyreTia.Ability.Active
             var hpConsume = (int)(Owner.RoleState.MaxHp * GetCurrentHpPercent());
             if (hpConsume != 0)
             {
-                Owner.TakeTrueEffect(hpConsume);
+                Owner.TakeTrueEffect(-hpConsume);
             }
             // The replenish is turned into a yield instruction here and is not waited on.
             Owner.ReplenishDices(_diceCount, DrawCardType.Ability).ToYieldInstruction();
