@@ -53,7 +53,7 @@ namespace RensaNix.SyreTia.Ability.Entity
                 IsCastable = false;
                 var animateCast = AnimateCast();
                 var attribute = Owner.Enemy.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
-                var attributeModifier = new AttributeModifier(_reducePoint);
+                var attributeModifier = new AttributeModifier(_reducePoint, 0, 1);
                 // This is a round-scoped modifier on the enemy's total-point plus/minus attribute.
                 // For example, a value of -1 lowers the enemy total by 1 for that round.
                 attribute.AddModifier(ModifierType.Round, attributeModifier);
