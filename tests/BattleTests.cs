@@ -107,17 +107,20 @@ namespace Tests
         }
 
         [Fact]
-        public void ActiveAbilityTappedOnThePlayersTurnReplenishesTheHand()
+        public void ActiveAbilityTappedOnThePlayersTurnCostsHpAndReplenishesTheHand()
         {
             Commands commands = ToPlayersTurn();
-            // Class 0's first ability (Blood Price) draws two dice from the deck.
+            // Class 0's first ability (Blood Price) pays HP to draw two dice from the deck.
             Game.Run(commands, $"tap {HandCard}", "wait 1.5", $"tap {HandCard}", "wait 1.5");
             var player = Battle.PlayerEntity;
             Assert.Equal(4, player.HandDices.Count);
             Assert.True(player.RoleState.ActiveAbilities[0].CanActivate);
+            int hp = player.RoleState.Hp;
 
             Game.Run(commands, $"tap {Controller}/ActiveAbility", "wait 1.5");
             Assert.Equal(6, player.HandDices.Count);
+            // Its price is a share of the max HP, taken as damage.
+            Assert.InRange(player.RoleState.Hp, 1, hp - 1);
             Assert.Equal(2, player.SiteDices.Count);
             Assert.Empty(Engine.Exceptions);
         }
