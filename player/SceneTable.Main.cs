@@ -1,6 +1,7 @@
 // The "Main" scene's contents (see SceneTable.cs).
 using System.Collections.Generic;
 using TMPro;
+using I2.Loc;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Audio;
 using RensaNix.SyreTia.Data;
@@ -51,7 +52,9 @@ namespace Player
             Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera), typeof(Colorful.HueSaturationValue), typeof(Colorful.BrightnessContrastGamma));
             Engine.Build("SteamUtils", typeof(SteamUtils));
 
-            Add<Canvas>("UI");
+            // The map's UI is drawn by the fixed UI camera (Screen Space - Camera): tips are placed from its view.
+            Camera uiCamera = Engine.Find("GameDef/Player/MovingCamera/UI_3d_fix_Camera").GetComponent<Camera>();
+            Add<Canvas>("UI").worldCamera = uiCamera;
             BuildMovingUI();
             BuildMapWindows();
             BuildItemUI();
@@ -182,6 +185,19 @@ namespace Player
             curse.EndlessRestrict = new List<AnArray> {Ids(0, 2, 3, 7, 9, 14, 15), Ids(0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17)};
         }
 
+        /// <summary>A pool of the board's pieces. Its prefab is an asset, not a child of the pool (the board empties its
+        /// pools' children when a new life builds it again): a prefab whose looks are not here.</summary>
+        private static void BoardPool(string path)
+        {
+            var pool = Add<SimpleObjectPool>(path);
+            GameObject blank = pool.prefab;
+            pool.prefab = Resources.Load<GameObject>("Prefabs/Board/" + path.Substring(path.LastIndexOf('/') + 1));
+            if (blank != null)
+            {
+                Object.Destroy(blank);
+            }
+        }
+
         /// <summary>The board: its level textures, and the pools it builds the map from (floor tiles, trees,
         /// landmarks, backgrounds, clouds, scenery), each a child with a SimpleObjectPool.</summary>
         private static void BuildBoard()
@@ -205,12 +221,12 @@ namespace Player
             board.BackGroundSize = 10;
 
             Engine.Build("GameObjectPool");
-            Engine.Build("FloorPool/FloorBrickNew", typeof(SimpleObjectPool));
-            Engine.Build("FloorPool/FloorSoilNew", typeof(SimpleObjectPool));
-            Engine.Build("FloorPool/FloorRNew", typeof(SimpleObjectPool));
+            BoardPool("FloorPool/FloorBrickNew");
+            BoardPool("FloorPool/FloorSoilNew");
+            BoardPool("FloorPool/FloorRNew");
             foreach (string tree in new[] {"shu2_49", "shu2_50", "shu2_51", "shu1_01"})
             {
-                Engine.Build("TreePool/" + tree, typeof(SimpleObjectPool));
+                BoardPool("TreePool/" + tree);
             }
             var landMarks = new List<string> {"Dot", "Treasure", "TreasureGold", "Gain", "Gain_1", "Shop", "Curse", "Curse_1"};
             foreach (int id in MonsterIds())
@@ -219,14 +235,14 @@ namespace Player
             }
             foreach (string landMark in landMarks)
             {
-                Engine.Build("LandMarkPool/" + landMark, typeof(SimpleObjectPool));
+                BoardPool("LandMarkPool/" + landMark);
             }
-            Engine.Build("BackGroundPool/BackGround", typeof(SimpleObjectPool));
-            Engine.Build("CloudPool/Cloud", typeof(SimpleObjectPool));
+            BoardPool("BackGroundPool/BackGround");
+            BoardPool("CloudPool/Cloud");
             // Scenery put beside a fork's cell (SwitchInfo putIndex): each here is one piece at the road's side, so
             // it needs no counts in the level's PutsNumList.
-            Engine.Build("PutsPool/Fence/fence", typeof(SimpleObjectPool));
-            Engine.Build("PutsPool/Rocks/rock", typeof(SimpleObjectPool));
+            BoardPool("PutsPool/Fence/fence");
+            BoardPool("PutsPool/Rocks/rock");
         }
 
         /// <summary>The map's HUD: bars, money, the right-hand buttons (Go, GoBattle, menu, role info), the progress
@@ -261,30 +277,53 @@ namespace Player
         private static void BuildMapWindows()
         {
             Add<ShopUIManager>("UI/ShopUI");
+            // The shop's panel plays Close, whose end hides the window (DiceAnim.CloseMainEvent closes either
+            // window); each goods slot is a button showing the goods' image, with its price beside it.
+            Engine.Build("UI/ShopUI/Panel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .Triggers("Close").On("Close", 1f, nameof(DiceAnim.CloseMainEvent));
+            void Goods(string slot)
+            {
+                Button(slot + "/Item");
+                Add<UnityEngine.UI.Image>(slot + "/Item");
+                Add<TextMeshProUGUI>(slot + "/Coin/TextMeshPro Text");
+            }
             for (int i = 0; i < 4; i++)
             {
-                Button($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}/Item");
-                Button($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}/Item");
+                Goods($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}");
+                Goods($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}");
             }
             for (int i = 0; i < 2; i++)
             {
-                Button($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}/Item");
+                Goods($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}");
             }
+            Button("UI/ShopUI/Panel/RewardContainer/Bg/Button");
+            Button("UI/ShopUI/Panel/LeaveButton/Button");
 
-            Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager), typeof(Canvas));
+            // The build-up has its own canvas, on the same UI camera.
+            Engine.Build("UI/BuildUpUI", typeof(BuildUpUIManager), typeof(Canvas)).GetComponent<Canvas>().worldCamera =
+                Engine.Find("UI").GetComponent<Canvas>().worldCamera;
             for (int i = 0; i < 6; i++)
             {
                 Button($"UI/BuildUpUI/Bg/EquipChooseBg/EquipChoose/Choose{i}");
             }
-            for (int i = 0; i < 8; i++)
+            // Go plays its button's clip, whose end saves the build and closes the window.
+            Engine.Build("UI/BuildUpUI/Bg/GoButtonBg", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .On("jilei_go", 1f, nameof(DiceAnim.CloseBuildUpUI));
+            // A page of known equipment: BuildUpUIManager.CellCount cells.
+            for (int i = 0; i < 12; i++)
             {
                 Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Show{i}");
             }
 
             Add<MainEventUIManager>("UI/MainEventUI");
+            // The event's panel plays Close, whose end hides the window and goes on with the choice.
+            Engine.Build("UI/MainEventUI/Panel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .Triggers("Close").On("Close", 1f, nameof(DiceAnim.CloseMainEvent));
             for (int i = 0; i < 3; i++)
             {
+                // Each choice greys out through its own image's material ("_desaturate").
                 Button($"UI/MainEventUI/Panel/ChooseContainer/Choose{i}");
+                Add<UnityEngine.UI.Image>($"UI/MainEventUI/Panel/ChooseContainer/Choose{i}").material = new Material {name = "ButtonDesaturate"};
             }
             Engine.Build("UI/DialogUI", typeof(DialogUIManager), typeof(Animator), typeof(ClipEvents))
                 .GetComponent<ClipEvents>().Triggers("Close").On("Close", 1f, nameof(DialogUIManager.SetWindowNative));
@@ -315,10 +354,68 @@ namespace Player
             {
                 Button($"UI/CurseSelectUI/Bg/Panel/Curse{i}");
             }
-            Add<TabUIManager>("UI/TabUI");
-            Add<RoleInfoUIManager>("UI/TabUI/TabPanel/RoleInfoUI");
-            Add<StoryCollectUIManager>("UI/TabUI/TabPanel/StoryCollect");
-            Add<AchieveCollectUIManager>("UI/TabUI/TabPanel/Achievement");
+            var tabs = Add<TabUIManager>("UI/TabUI");
+            var roleInfo = Add<RoleInfoUIManager>("UI/TabUI/TabPanel/RoleInfoUI");
+            var stories = Add<StoryCollectUIManager>("UI/TabUI/TabPanel/StoryCollect");
+            var achievements = Add<AchieveCollectUIManager>("UI/TabUI/TabPanel/Achievement");
+            // The stories page: the count above, a button per group of stories (its caption's term ends in
+            // "Group" and the group's number, Utils.MainNameIdToRange), and the stories' text.
+            Add<TextMeshProUGUI>("UI/TabUI/TabPanel/StoryCollect/Panel/Count/Tip/Text");
+            for (int group = 0; group <= 6; group++)
+            {
+                Add<Localize>($"UI/TabUI/TabPanel/StoryCollect/Panel/Scroll View/Viewport/Content/Group{group}/Text").mTerm = "UI/Map/StoryCollect/Group" + group;
+                Button($"UI/TabUI/TabPanel/StoryCollect/Panel/Scroll View/Viewport/Content/Group{group}");
+            }
+            Add<TextMeshProUGUI>("UI/TabUI/TabPanel/StoryCollect/Content/Mask/Text");
+            // The HUD's role button opens and closes the tabs; each tab's toggle (one group: turning one on
+            // turns the others off) shows its page.
+            SceneWiring.AddPersistentListener(Engine.Find("UI/MovingUI/RightButtons/RoleInfoButton").GetComponent<UnityEngine.UI.Button>().onClick, tabs.ToggleTabUI);
+            var toggles = new List<UnityEngine.UI.Toggle>();
+            foreach (string tab in new[] {"TabOne", "TabTwo", "TabThree"})
+            {
+                toggles.Add(Add<UnityEngine.UI.Toggle>("UI/TabUI/TabPanel/TabContainer/" + tab));
+            }
+            toggles[0].isOn = true;
+            void Page(int index, UnityEngine.Events.UnityAction open, UnityEngine.Events.UnityAction close)
+            {
+                SceneWiring.AddPersistentListener<bool>(toggles[index].onValueChanged, on =>
+                {
+                    if (!on)
+                    {
+                        close();
+                        return;
+                    }
+                    for (int other = 0; other < toggles.Count; other++)
+                    {
+                        if (other != index)
+                        {
+                            toggles[other].isOn = false;
+                        }
+                    }
+                    open();
+                });
+            }
+            Page(0, roleInfo.OpenRoleUI, roleInfo.CloseRoleUI);
+            Page(1, stories.SetWindowActive, stories.SetWindowNative);
+            Page(2, achievements.SetWindowActive, achievements.SetWindowNative);
+            // The role sheet's tables, each a header row then a row per card (dice) or passive slot; a dropdown's
+            // name starts with its slot's digit.
+            const string role = "UI/TabUI/TabPanel/RoleInfoUI/Tables/";
+            foreach (string table in new[] {"TableAbility", "TablePassiveAbility", "TablePointRange", "TableNum"})
+            {
+                if (table != "TablePassiveAbility")
+                {
+                    Add<TextMeshProUGUI>(role + table + "/Header");
+                }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                Add<UnityEngine.UI.Dropdown>($"{role}TableAbility/Row{i}/{i}Dropdown");
+                Add<UnityEngine.UI.Image>($"{role}TablePassiveAbility/Row{i}/Slot/Icon");
+                Add<UnityEngine.UI.Dropdown>($"{role}TablePassiveAbility/Row{i}/Slot/{i}Dropdown");
+                Add<TextMeshProUGUI>($"{role}TablePointRange/Row{i}/Text");
+                Add<TextMeshProUGUI>($"{role}TableNum/Row{i}/Text");
+            }
         }
 
         /// <summary>The item windows: the treasure chest (its panel sits in the chest's model, under the animated

@@ -1,0 +1,284 @@
+using System.Collections.Generic;
+using System.Linq;
+using Player;
+using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.GameFramework.Christina;
+using RensaNix.SyreTia.Map;
+using Stubs;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The map's jobs, driven with the player's commands as the README's "A run on the board" shows.</summary>
+    public class MapTests
+    {
+        /// <summary>A new run at level 0 (the lessons turned off in Settings), waiting on the board.</summary>
+        private static Commands NewRun(string folder, int seed)
+        {
+            Random.InitState(seed);
+            RensaNix.SyreTia.Utility.ZzRandom.InitState(seed);
+            Commands commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
+            Game.NewRun(commands, false);
+            return commands;
+        }
+
+        /// <summary>The board as it is drawn: each floor tile, landmark and tree shown, by name and place.</summary>
+        private static List<string> Board()
+        {
+            var shown = new List<string>();
+            foreach (Transform piece in Engine.Find("BoardManager").GetComponentsInChildren<Transform>())
+            {
+                if (piece.gameObject.activeInHierarchy && piece.name.EndsWith("(Clone)"))
+                {
+                    shown.Add(piece.name + piece.position);
+                }
+            }
+            shown.Sort(System.StringComparer.Ordinal);
+            return shown;
+        }
+
+        [Fact]
+        public void GoRollsTheDiceAndWalksThatManyCellsAtTheCostOfHungerAndTime()
+        {
+            Commands commands = NewRun(Game.NewFolder(), 2);
+            RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
+            Vector3 start = player.transform.position;
+            float time = player.TimeDay;
+
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 0.5");
+            int dice = int.Parse(Commands.Dump("GameDef/Player/SortingGroup/map_dice_A/Number/Text").Split('"')[1]);
+            for (int frame = 0; frame < 300 && Game.State() != "Main: ShowCellInfo"; frame++)
+            {
+                commands.Run("frames 1");
+            }
+            commands.Run("frames 5");
+
+            // The walk is over: the cell's info shows, and the dice's count of steps cost hunger and time.
+            Assert.InRange(dice, 1, 6);
+            Assert.NotEqual(start, player.transform.position);
+            Assert.Equal(30 - dice, player.Starve);
+            Assert.Contains($"StarveText : TextMeshProUGUI(text \"{30 - dice}/30\")", Commands.Dump("UI/MovingUI/TimeHpStarve"));
+            Assert.True(player.TimeDay > time);
+            Assert.Contains("DialogUI : DialogUIManager", Commands.Dump("UI/DialogUI"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ContinueBringsTheSavedRunBackOnTheSameBoard()
+        {
+            string folder = Game.NewFolder();
+            Commands commands = NewRun(folder, 2);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5");
+            RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
+            (Vector3 at, float starve, float time, int level, int hp) saved =
+                (player.transform.position, player.Starve, player.TimeDay, player.Level, GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp);
+            List<string> board = Board();
+            Assert.True(board.Count > 10, string.Join(", ", board));
+
+            PlayerPrefs.Save();
+            // Main menu Continue, the archive's slot, then Loading and the Main scene.
+            commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1");
+            Assert.Contains("ArchiveInfo", Commands.Dump("Canvas/SelectArchive/ButtonArchive"));
+            Game.Run(commands, "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+
+            player = GameDef.Get.Player;
+            Assert.Equal(saved, (player.transform.position, player.Starve, player.TimeDay, player.Level,
+                GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp));
+            Assert.Equal(board, Board());
+            Assert.StartsWith("Main: ", Game.State());
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        [Fact]
+        public void AChestsGetAllTakesItsBattlePropIntoTheBattlePackAndItsCoins()
+        {
+            Commands commands = NewRun(Game.NewFolder(), 1);
+            const string panel = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
+            // This board's first throw finds two chests: equipment, left with Abandon, then a battle prop and coins.
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {panel}/AbandonButton/Button", "wait 3");
+            Assert.Contains("Image(sprite \"Item3201\")", Commands.Dump(panel));
+            Assert.Contains("Image(sprite \"Coin\")", Commands.Dump(panel));
+            Assert.Equal(0, GameDef.Get.Player.Money);
+
+            Game.Run(commands, $"click {panel}/GetAllButton/Button", "wait 3");
+            Assert.Equal(2, GameDef.Get.Player.Money);
+            Assert.Contains("Text : TextMeshProUGUI(text \"2\")", Commands.Dump("UI/MovingUI/RightButtons/Money"));
+            Assert.Contains("Image(sprite \"Item3201\")", Commands.Dump("UI/PackUI/PackForBattle"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        private const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
+
+        /// <summary>This board's first throw opens a chest of two pieces of equipment; the first (seed 1: a pair of
+        /// earrings, attack +2, a dice ability) is taken through its tip.</summary>
+        private static Commands TakeTheFirstEquipment(int seed = 1)
+        {
+            Commands commands = NewRun(Game.NewFolder(), seed);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1");
+            Assert.Contains("Text : TextMeshProUGUI(text \"拿取\")", Commands.Dump("UI/ItemTip/ButtonGroup/Get"));
+            Game.Run(commands, "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
+            return commands;
+        }
+
+        private static int Attack()
+        {
+            return GameManagerEntry.GetManager<ChristinaManager>().Player.Attack;
+        }
+
+        [Fact]
+        public void EquipmentTakenFromAChestGoesOnTheBarAndDroppingItTakesItsAttackAway()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar/ItemSlot0"));
+            Assert.Equal(6, Attack());
+
+            // The bar's slot opens the tip with Drop (and no Use for equipment).
+            Game.Run(commands, "click UI/EquipBar/ItemSlot0/Item", "wait 1");
+            Assert.Contains("Text : TextMeshProUGUI(text \"丢弃\")", Commands.Dump("UI/ItemTip/ButtonGroup/Cancel"));
+            Assert.Equal("", Commands.Dump("UI/ItemTip/ButtonGroup/Get"));
+            Game.Run(commands, "click UI/ItemTip/ButtonGroup/Cancel/Button", "wait 2");
+            Assert.DoesNotContain("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
+            Assert.Equal(4, Attack());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void RoleInfoBindsTheEquipmentsDiceAbilityToAnotherDiceAndUnbindsIt()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            RensaNix.SyreTia.Role.PlayerRole role = GameManagerEntry.GetManager<ChristinaManager>().PlayerRole;
+            string Binds() => string.Join(",", role.Save().CardPointDatas.ConvertAll(card => card.BindAbility));
+            // Equipped, its dice ability goes to the first free dice.
+            Assert.Equal("3,0,0", Binds());
+
+            const string table = "UI/TabUI/TabPanel/RoleInfoUI/Tables/TableAbility";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            Assert.Contains("0Dropdown : Dropdown(value 1", Commands.Dump(table + "/Row0"));
+            Game.Run(commands, $"select {table}/Row1/1Dropdown 1", "wait 1");
+            Assert.Equal("0,3,0", Binds());
+            Game.Run(commands, $"select {table}/Row1/1Dropdown 0", "wait 1");
+            Assert.Equal("0,0,0", Binds());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheCollectionTabsShowTheCollectedStoriesAndTheAchievements()
+        {
+            Commands commands = NewRun(Game.NewFolder(), 2);
+            const string page = "UI/TabUI/TabPanel/StoryCollect";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1", "toggle UI/TabUI/TabPanel/TabContainer/TabTwo on", "wait 1");
+            Assert.Equal("", Commands.Dump("UI/TabUI/TabPanel/RoleInfoUI"));
+            Assert.Contains("已收集故事：1/17", Commands.Dump(page + "/Panel/Count"));
+            // Only the group holding a collected story (1600, the shop's) has its button.
+            string groups = Commands.Dump(page + "/Panel/Scroll View/Viewport/Content");
+            Assert.Contains("Group6 : Button", groups);
+            Assert.DoesNotContain("Group0", groups);
+            Game.Run(commands, $"click \"{page}/Panel/Scroll View/Viewport/Content/Group6\"", "wait 1");
+            Assert.DoesNotContain("LOCKED", Commands.Dump(page + "/Content/Mask/Text"));
+
+            Game.Run(commands, "toggle UI/TabUI/TabPanel/TabContainer/TabThree on", "wait 1");
+            Assert.Equal("", Commands.Dump(page));
+            Assert.Contains("Achievement : AchieveCollectUIManager", Commands.Dump("UI/TabUI/TabPanel/Achievement"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        [Fact]
+        public void AMissionDoneGivesItsCoinsAndTenCoinsRefreshIt()
+        {
+            // This run's mission (seed 47) is to drop a piece of equipment, for 15 coins; its first chest holds one.
+            Commands commands = TakeTheFirstEquipment(47);
+            const string mission = "UI/MovingUI/Mission";
+            Assert.Contains("丢弃装备（0/1）", Commands.Dump(mission));
+            int money = GameDef.Get.Player.Money;
+            Game.Run(commands, $"click {Chest}/AbandonButton/Button", "wait 3", "click UI/EquipBar/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Cancel/Button", "wait 2");
+            Assert.Contains("丢弃装备（1/1）", Commands.Dump(mission));
+
+            // The award comes in the chest's window: its coins are taken with Get all.
+            Game.Run(commands, $"click {mission}/GetRewardButton", "wait 3");
+            Assert.Contains("Image(sprite \"Coin\")", Commands.Dump(Chest));
+            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 3");
+            Assert.Equal(money + 15, GameDef.Get.Player.Money);
+            Assert.DoesNotContain("丢弃装备", Commands.Dump(mission));
+            string next = Commands.Dump(mission + "/MissionDesc");
+
+            // Refresh asks first, then takes 10 coins for another mission.
+            Game.Run(commands, $"click {mission}/RefreshButton", "wait 1", "click UI/SelectPanel/Buttons/Yes", "wait 2");
+            Assert.Equal(money + 5, GameDef.Get.Player.Money);
+            Assert.NotEqual(next, Commands.Dump(mission + "/MissionDesc"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        [Fact]
+        public void UsingAPropFromThePackAppliesItAndUsesItUp()
+        {
+            // This board's first chest (seed 27) holds an ointment and a money bag (+5 coins), taken with Get all.
+            Commands commands = NewRun(Game.NewFolder(), 27);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/AbandonButton/Button", "wait 3",
+                $"click {Chest}/GetAllButton/Button", "wait 8");
+            Assert.Equal("Main: Idle", Game.State());
+            const string pack = "UI/PackUI/Pack/PackListUI/PackList";
+            Assert.Contains("Item : Image(sprite \"Item4\")", Commands.Dump(pack + "/ItemSlot1"));
+            int money = GameDef.Get.Player.Money;
+
+            Game.Run(commands, $"click {pack}/ItemSlot1/Item", "wait 1");
+            Assert.Contains("钱袋", Commands.Dump("UI/ItemTip/ItemTipsBG/Name"));
+            Assert.Contains("使用", Commands.Dump("UI/ItemTip/ButtonGroup/Get"));
+            Game.Run(commands, "click UI/ItemTip/ButtonGroup/Get/Button", "wait 3");
+            Assert.Equal(money + 5, GameDef.Get.Player.Money);
+            Assert.DoesNotContain("Item4", Commands.Dump(pack));
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        [Fact]
+        public void ADragOnTheMapPansTheCameraTheOtherWay()
+        {
+            // The player has no touch command: the test puts the finger on the screen as the engine would.
+            NewRun(Game.NewFolder(), 2);
+            Transform camera = GameDef.Get.Camera.transform;
+            Vector3 start = camera.position;
+            Engine.Touch(new Touch {fingerId = 0, position = new Vector2(960, 540), phase = TouchPhase.Began});
+            Engine.Step();
+            Engine.Touch(new Touch {fingerId = 0, position = new Vector2(1160, 440), phase = TouchPhase.Moved});
+            Engine.Step();
+            Assert.True(camera.position.x < start.x, camera.position + " from " + start);
+            Assert.True(camera.position.y > start.y, camera.position + " from " + start);
+            Assert.Equal(start.z, camera.position.z);
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+        [Fact]
+        public void AfterADeathTheBuildUpStartsTheNewLifeWhichGetsTheCarriedEquipmentBack()
+        {
+            // A death with a piece of equipment on: the option menu's Give up, then Go on the death screen, which
+            // keeps the equipment as heritage and saves the run for a new life; the run starts again (Init, Prepare,
+            // MainMenu) and goes to the build-up.
+            Commands commands = TakeTheFirstEquipment();
+            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8");
+            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
+            Assert.Equal("Main: DeadScreen", Game.State());
+            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+            Assert.Equal("Main: BuildUp", Game.State());
+            const string build = "UI/BuildUpUI/Bg";
+            Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
+            // The other classes are not bought: the next class is the same one.
+            Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");
+            Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
+
+            Game.Run(commands, $"click {build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Equal(0, GameDef.Get.Player.Level);
+            Assert.Equal(40, GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp);
+            // The new role starts from its class's attack.
+            Assert.Equal(4, Attack());
+
+            // The heritage: the new life's first idle offers the equipment carried over.
+            Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
+            Game.Run(commands, $"click {Chest}/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
+            Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
