@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI's Toggle, Slider and Dropdown, written from the game's use: each holds its value
 // and raises onValueChanged when the value changes, as Unity does.
 using System;
+using Stubs;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -96,7 +97,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Dropdown : Selectable
+    public class Dropdown : DropdownBase<Dropdown.OptionData>
     {
         [Serializable]
         public class OptionData
@@ -117,64 +118,9 @@ namespace UnityEngine.UI
             }
         }
 
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
+        protected override string TextOf(OptionData option)
         {
-        }
-
-        [SerializeField] private List<OptionData> _options = new List<OptionData>();
-        [SerializeField] private int _value;
-        [SerializeField] private string _caption = "";
-        [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
-
-        public List<OptionData> options
-        {
-            get { return _options; }
-            set
-            {
-                _options = value;
-                RefreshShownValue();
-            }
-        }
-
-        public DropdownEvent onValueChanged
-        {
-            get { return _onValueChanged; }
-        }
-
-        /// <summary>The chosen option's index, clamped to the options; raises onValueChanged when it changes.
-        /// With no options it does not change.</summary>
-        public int value
-        {
-            get { return _value; }
-            set
-            {
-                if (value == _value || _options.Count == 0)
-                {
-                    return;
-                }
-                _value = Mathf.Clamp(value, 0, _options.Count - 1);
-                RefreshShownValue();
-                _onValueChanged.Invoke(_value);
-            }
-        }
-
-        public void ClearOptions()
-        {
-            _options.Clear();
-            _value = 0;
-            RefreshShownValue();
-        }
-
-        /// <summary>Shows the chosen option's text in the caption.</summary>
-        public void RefreshShownValue()
-        {
-            _caption = _value >= 0 && _value < _options.Count ? _options[_value].text ?? "" : "";
-        }
-
-        internal override string Description()
-        {
-            return $"value {_value} \"{_caption}\" of {_options.Count}";
+            return option.text;
         }
     }
 }

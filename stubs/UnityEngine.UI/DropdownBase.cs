@@ -1,0 +1,75 @@
+// Stand-in for what uGUI's Dropdown and TextMesh Pro's TMP_Dropdown share, written from the game's use: the options,
+// the chosen one and its event. Namespace Stubs: not a library type.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Stubs
+{
+    public abstract class DropdownBase<TOption> : Selectable where TOption : class
+    {
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField] private List<TOption> _options = new List<TOption>();
+        [SerializeField] private int _value;
+        [SerializeField] private string _caption = "";
+        [SerializeField] private DropdownEvent _onValueChanged = new DropdownEvent();
+
+        protected abstract string TextOf(TOption option);
+
+        public List<TOption> options
+        {
+            get { return _options; }
+            set
+            {
+                _options = value;
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return _onValueChanged; }
+        }
+
+        /// <summary>The chosen option's index, clamped to the options; raises onValueChanged when it changes.
+        /// With no options it does not change.</summary>
+        public int value
+        {
+            get { return _value; }
+            set
+            {
+                if (value == _value || _options.Count == 0)
+                {
+                    return;
+                }
+                _value = Mathf.Clamp(value, 0, _options.Count - 1);
+                RefreshShownValue();
+                _onValueChanged.Invoke(_value);
+            }
+        }
+
+        public void ClearOptions()
+        {
+            _options.Clear();
+            _value = 0;
+            RefreshShownValue();
+        }
+
+        /// <summary>Shows the chosen option's text in the caption.</summary>
+        public void RefreshShownValue()
+        {
+            _caption = _value >= 0 && _value < _options.Count ? TextOf(_options[_value]) ?? "" : "";
+        }
+
+        internal override string Description()
+        {
+            return $"value {_value} \"{_caption}\" of {_options.Count}";
+        }
+    }
+}
