@@ -66,6 +66,9 @@ namespace Player
                 case "slide":
                     Act(argument, true, (go, value) => Pointer.Use<Slider>(go, slider => slider.value = float.Parse(value, CultureInfo.InvariantCulture)));
                     break;
+                case "drag":
+                    Drag(argument.Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray());
+                    break;
                 case "dump":
                     _out.Write(Dump(argument));
                     break;
@@ -96,6 +99,24 @@ namespace Player
             {
                 _out.WriteLine($"Nothing happened: {why}");
             }
+            Engine.Step();
+        }
+
+        /// <summary>A finger put down at (x1, y1) on the screen, moved to (x2, y2) and lifted, a frame each.</summary>
+        private static void Drag(float[] points)
+        {
+            var touch = new Touch {fingerId = 0, position = new Vector2(points[0], points[1]), phase = TouchPhase.Began};
+            Engine.Touch(touch);
+            Engine.Step();
+            Vector2 to = new Vector2(points[2], points[3]);
+            touch.deltaPosition = to - touch.position;
+            touch.position = to;
+            touch.phase = TouchPhase.Moved;
+            Engine.Touch(touch);
+            Engine.Step();
+            touch.deltaPosition = Vector2.zero;
+            touch.phase = TouchPhase.Ended;
+            Engine.Touch(touch);
             Engine.Step();
         }
 

@@ -235,14 +235,10 @@ namespace Tests
         [Fact]
         public void ADragOnTheMapPansTheCameraTheOtherWay()
         {
-            // The player has no touch command: the test puts the finger on the screen as the engine would.
-            NewRun(Game.NewFolder(), 2);
+            Commands commands = NewRun(Game.NewFolder(), 2);
             Transform camera = GameDef.Get.Camera.transform;
             Vector3 start = camera.position;
-            Engine.Touch(new Touch {fingerId = 0, position = new Vector2(960, 540), phase = TouchPhase.Began});
-            Engine.Step();
-            Engine.Touch(new Touch {fingerId = 0, position = new Vector2(1160, 440), phase = TouchPhase.Moved});
-            Engine.Step();
+            commands.Run("drag 960 540 1160 440");
             Assert.True(camera.position.x < start.x, camera.position + " from " + start);
             Assert.True(camera.position.y > start.y, camera.position + " from " + start);
             Assert.Equal(start.z, camera.position.z);
