@@ -33,17 +33,13 @@ namespace Tests
         /// on the board (passives, rewards, gifts, as the game adds them there) and the items put in the pack.</summary>
         private static Commands ToPlayersTurn(Action<RoleState> onBoard = null, params int[] items)
         {
-            UnityEngine.Random.InitState(0);
-            ZzRandom.InitState(0);
-            Commands commands = Game.Boot(Game.NewFolder());
-            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
-            Game.NewRun(commands, false);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 0);
             Assert.Equal("Main: Idle", Game.State());
             onBoard?.Invoke(GameManagerEntry.GetManager<ChristinaManager>().Player);
             GameManagerEntry.GetManager<PackListUIManager>().Load(items.ToList());
             commands.Run("click UI/MovingUI/RightButtons/GoBattle");
-            Until(commands, PlayersTurn);
-            Assert.True(PlayersTurn(), Game.State());
+            Game.Until(commands, Game.PlayersTurn);
+            Assert.True(Game.PlayersTurn(), Game.State());
             // No crit unless a test asks for one: the chance stays below zero for many rolls.
             Player.RoleState.CritCalc.CurrentCrit = -10f;
             Enemy.RoleState.CritCalc.CurrentCrit = -10f;
@@ -63,19 +59,6 @@ namespace Tests
                     role.InstallPassiveAbility(ability);
                 }
             };
-        }
-
-        private static bool PlayersTurn()
-        {
-            return Game.State() == "Main: Battle/PlayerAction" && Player.BattlePlayerController.ActiveController;
-        }
-
-        private static void Until(Commands commands, Func<bool> done, int frames = 30 * 60)
-        {
-            for (int i = 0; i < frames && !done(); i++)
-            {
-                commands.Run("frames 1");
-            }
         }
 
         /// <summary>Gives the hand die the ability as the data makes it, rolled as when the die enters the hand.</summary>
@@ -158,7 +141,7 @@ namespace Tests
             Assert.True(Enemy.TotalPoint > 0);
             // One round later the one-round modifier is gone; the two-round one and the equipment one are left.
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Battle.RoundCount == 2 && PlayersTurn());
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             Assert.Equal(2, Battle.RoundCount);
             Assert.Equal((4 + 1) * 1.5f, attack.MaxValue);
             Assert.Equal((int) (enemyAttack * 0.75f), before - Player.RoleState.Hp - Player.RoleState.Armor);
@@ -179,7 +162,7 @@ namespace Tests
             // They cast at the round's end, before the totals are compared.
             commands.Run($"tap {Controller}/ButtonConfirm");
             bool boosted = false, drained = false, raged = false;
-            Until(commands, () =>
+            Game.Until(commands, () =>
             {
                 boosted |= Player.TotalPoint == site + 3;
                 drained |= Enemy.TotalPoint == Math.Max(enemy - 2, 0) && Enemy.RoleState.TotalPointPlusMinus == -2;
@@ -188,7 +171,7 @@ namespace Tests
             });
             Assert.True(boosted && drained && raged, $"{boosted} {drained} {raged}");
             // The boost and the rage last the round.
-            Until(commands, () => Battle.RoundCount == 2 && PlayersTurn());
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             Assert.Equal((0, 4), (Player.RoleState.TotalPointPlusMinus, Player.RoleState.Attack));
             Assert.Empty(Engine.Exceptions);
         }
@@ -209,8 +192,8 @@ namespace Tests
             WithAbility(0, 2, 1f, 4);
 
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Game.State() == "Main: Battle/PlayerActionEnd");
-            Until(commands, () => Game.State() != "Main: Battle/PlayerActionEnd");
+            Game.Until(commands, () => Game.State() == "Main: Battle/PlayerActionEnd");
+            Game.Until(commands, () => Game.State() != "Main: Battle/PlayerActionEnd");
             Assert.Equal(hp + 4, Player.RoleState.Hp);
             Assert.Equal(armor + 5, Player.RoleState.Armor);
             Assert.Equal(enemyHp - Math.Max(3 - enemyArmor, 0), Enemy.RoleState.Hp);
@@ -232,7 +215,7 @@ namespace Tests
 
             commands.Run($"tap {Controller}/ButtonConfirm");
             bool drawn = false, handDestroyed = false, siteDestroyed = false;
-            Until(commands, () =>
+            Game.Until(commands, () =>
             {
                 drawn |= Player.HandDices.Count == hand + 2 && Player.CardDeck.Count() == deck - 2;
                 handDestroyed |= Enemy.HandDices.Count == enemyHand - 2;
@@ -267,7 +250,7 @@ namespace Tests
             }
             Assert.True(Player.TotalPoint > Enemy.TotalPoint);
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Battle.RoundCount == 2 && PlayersTurn());
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             Assert.Equal(enemyHp - 7, Enemy.RoleState.Hp);
             Assert.Equal(hp + 5, Player.RoleState.Hp);
             Assert.Empty(Engine.Exceptions);
@@ -287,7 +270,7 @@ namespace Tests
             Assert.Equal(0, Enemy.RoleState.Armor);
 
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Battle.RoundCount == 2 && PlayersTurn());
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             Assert.Equal(hp - Math.Max(enemyAttack - armor, 0) + 3, Player.RoleState.Hp);
             Assert.Equal(enemyHp - 4 - attack * 1, Enemy.RoleState.Hp);
             Assert.Empty(Engine.Exceptions);
@@ -345,7 +328,7 @@ namespace Tests
             int hp = Player.RoleState.Hp, armor = Player.RoleState.Armor;
             Assert.True(Enemy.TotalPoint > 0);
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Battle.RoundCount == 2 && PlayersTurn());
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             Assert.Equal((hp, armor), (Player.RoleState.Hp, Player.RoleState.Armor));
             Assert.False(Player.RoleState.LockHpDown);
             Assert.Empty(Engine.Exceptions);

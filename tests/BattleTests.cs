@@ -24,15 +24,10 @@ namespace Tests
 
         private static BattleManager Battle => GameManagerEntry.GetManager<BattleManager>();
 
-        /// <summary>A new run at level 0 (lessons off), waiting on the board.</summary>
+        /// <summary>A new run at level 0 (lessons off, both generators from their first seed), waiting on the board.</summary>
         private static Commands NewRun()
         {
-            // Both generators from their first seed, as in a fresh start of the player.
-            UnityEngine.Random.InitState(0);
-            ZzRandom.InitState(0);
-            Commands commands = Game.Boot(Game.NewFolder());
-            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
-            Game.NewRun(commands, false);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 0);
             Assert.Equal("Main: Idle", Game.State());
             return commands;
         }
@@ -44,33 +39,8 @@ namespace Tests
             Commands commands = NewRun();
             GameManagerEntry.GetManager<PackListUIManager>().Load(items.ToList());
             commands.Run("click UI/MovingUI/RightButtons/GoBattle");
-            Until(commands, PlayersTurn);
+            Game.Until(commands, Game.PlayersTurn);
             return commands;
-        }
-
-        private static bool PlayersTurn()
-        {
-            return Game.State() == "Main: Battle/PlayerAction" && Battle.PlayerEntity.BattlePlayerController.ActiveController;
-        }
-
-        /// <summary>Runs frames until done (at most a minute of game time); the states passed, in order.</summary>
-        private static List<string> Until(Commands commands, Func<bool> done, int frames = 30 * 60)
-        {
-            var states = new List<string>();
-            for (int i = 0; i < frames; i++)
-            {
-                string state = Game.State();
-                if (states.Count == 0 || states[states.Count - 1] != state)
-                {
-                    states.Add(state);
-                }
-                if (done())
-                {
-                    break;
-                }
-                commands.Run("frames 1");
-            }
-            return states;
         }
 
         private static string Text(string path)
@@ -97,8 +67,8 @@ namespace Tests
             // Confirm ends the turn; the player's next turn (first in round 2) draws one die into the hand.
             int deck = player.CardDeck.Count();
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
-            Until(commands, PlayersTurn);
+            Game.Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
+            Game.Until(commands, Game.PlayersTurn);
             Assert.Equal(2, Battle.RoundCount);
             Assert.Equal(4, player.HandDices.Count);
             Assert.Equal(deck - 1, player.CardDeck.Count());
@@ -142,7 +112,7 @@ namespace Tests
             int attack = player.RoleState.Attack;
 
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
+            Game.Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
             // The winner's attack (the monster has no armor to take it first) goes to the loser's HP; no hit back.
             Assert.Equal(0, enemyArmor);
             Assert.Equal(enemyHp - attack, enemy.RoleState.Hp);
@@ -163,7 +133,7 @@ namespace Tests
             Assert.True(armor > 0 && attack <= armor, $"armor {armor}, attack {attack}");
 
             commands.Run($"tap {Controller}/ButtonConfirm");
-            Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
+            Game.Until(commands, () => Game.State() == "Main: Battle/UpdateRound");
             Assert.Equal(armor - attack, player.RoleState.Armor);
             Assert.Equal(hp, player.RoleState.Hp);
             Assert.Contains($"\"{armor - attack}\"", Text(Form + "/PlayerRole/_uiTipsArmor/Armor"));
@@ -197,9 +167,9 @@ namespace Tests
             Commands commands = ToPlayersTurn();
             int monster = Battle.EnemyEntity.TrueId;
             // Confirm with no dice: the monster (second in even rounds) tosses none either, and at a tie both attack.
-            var states = Until(commands, () =>
+            var states = Game.Until(commands, () =>
             {
-                if (PlayersTurn())
+                if (Game.PlayersTurn())
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }
@@ -222,7 +192,7 @@ namespace Tests
             Assert.Contains("ButtonRunaway : UIHighLightButton", Commands.Dump(Controller));
 
             commands.Run($"tap {Controller}/ButtonRunaway");
-            var states = Until(commands, () => Game.State() == "Main: Idle");
+            var states = Game.Until(commands, () => Game.State() == "Main: Idle");
             Assert.Equal("Main: Battle/ExitAnim", states[0]);
             Assert.DoesNotContain("Main: Battle/BattleWin", states);
             Assert.Null(GameManagerEntry.GetManager<PackListUIManager>().FindItem(11));
@@ -243,13 +213,13 @@ namespace Tests
             // Giving up from the battle's option menu takes all the player's HP.
             Commands commands = ToPlayersTurn();
             Game.Run(commands, $"tap {Form}/Menu", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp");
-            var states = Until(commands, () => Game.State() == "Main: Battle/StayInDead");
+            var states = Game.Until(commands, () => Game.State() == "Main: Battle/StayInDead");
             Assert.Equal("Main: Battle/CheckRoundResult", states[0]);
             Assert.Equal(0, Battle.PlayerEntity.RoleState.Hp);
             Assert.Contains("Button : Button", Commands.Dump(Controller + "/ConfirmDie"));
 
             commands.Run($"click {Controller}/ConfirmDie/Button");
-            states = Until(commands, () => Game.State() == "Main: DeadScreen");
+            states = Game.Until(commands, () => Game.State() == "Main: DeadScreen");
             Assert.True(states.Contains("Main: GameOver"), string.Join(", ", states) + string.Join("\n", Engine.Exceptions));
             Assert.Equal("Main: DeadScreen", Game.State());
             Assert.Empty(Engine.Exceptions);
@@ -295,7 +265,7 @@ namespace Tests
             Commands commands = NewRun();
             // The map's dice walk onto a battle cell (README, "A run on the board").
             commands.Run("click UI/MovingUI/RightButtons/Go");
-            var states = Until(commands, PlayersTurn);
+            var states = Game.Until(commands, Game.PlayersTurn);
             Assert.Contains("Main: CellEvent", states);
             Assert.True(states.Contains("Main: Battle/PlayerAction"), string.Join(", ", states) + string.Join("\n", Engine.Exceptions));
             var enemy = Battle.EnemyEntity;
@@ -315,15 +285,15 @@ namespace Tests
             Commands commands = ToPlayersTurn();
             // An event's effect queues a monster (EventManager: GameDef.ContinueMonsters); the battle going on is won.
             GameDef.Get.ContinueMonsters = new List<int> {2};
-            var states = Until(commands, () =>
+            var states = Game.Until(commands, () =>
             {
-                if (PlayersTurn())
+                if (Game.PlayersTurn())
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }
                 return Game.State() == "Main: Battle/BattleWin";
             });
-            states = Until(commands, PlayersTurn);
+            states = Game.Until(commands, Game.PlayersTurn);
             Assert.True(states.Contains("Main: BeforeIdle"), string.Join(", ", states));
             Assert.DoesNotContain("Main: Idle", states);
             Assert.Equal(2, Battle.EnemyEntity.TrueId);
@@ -336,9 +306,9 @@ namespace Tests
         {
             Commands commands = NewRun();
             commands.Run("click UI/MovingUI/RightButtons/GoBattle");
-            var states = Until(commands, () =>
+            var states = Game.Until(commands, () =>
             {
-                if (PlayersTurn())
+                if (Game.PlayersTurn())
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }
@@ -354,7 +324,7 @@ namespace Tests
         {
             Commands commands = NewRun();
             commands.Run("click UI/MovingUI/RightButtons/GoBattle");
-            Until(commands, () => Game.State() == "Main: Battle/EnemyAction");
+            Game.Until(commands, () => Game.State() == "Main: Battle/EnemyAction");
             var enemy = Battle.EnemyEntity;
             Assert.Empty(enemy.SiteDices);
             int frames = 0;
@@ -379,20 +349,20 @@ namespace Tests
             Commands commands = ToPlayersTurn();
             int enemyHp = Battle.EnemyEntity.RoleState.MaxHp;
             // Two rounds: the tie of round 2 hurts the monster.
-            Until(commands, () =>
+            Game.Until(commands, () =>
             {
-                if (PlayersTurn() && Battle.RoundCount < 3)
+                if (Game.PlayersTurn() && Battle.RoundCount < 3)
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }
-                return PlayersTurn() && Battle.RoundCount == 3;
+                return Game.PlayersTurn() && Battle.RoundCount == 3;
             });
             Assert.True(Battle.EnemyEntity.RoleState.Hp < enemyHp);
 
             Game.Run(commands, $"tap {Form}/Menu", "wait 1");
             Assert.Contains("ButtonRestartBattle : Button", Commands.Dump("OptionMenu/Canvas/OptionMenu"));
             commands.Run("click OptionMenu/Canvas/OptionMenu/ButtonRestartBattle");
-            var states = Until(commands, PlayersTurn);
+            var states = Game.Until(commands, Game.PlayersTurn);
             Assert.Equal(new[] {"Main: RestartBattle", "Main: EnterBattle", "Main: Battle/BattleStart"}, states.Take(3));
             Assert.Equal(1, Battle.RoundCount);
             Assert.Equal(enemyHp, Battle.EnemyEntity.RoleState.Hp);
@@ -405,9 +375,9 @@ namespace Tests
             // The page is BattleManager's debug option ShowRewards (off in the scene), set as the inspector would.
             Commands commands = ToPlayersTurn();
             Engine.SetField(Battle, "_showRewards", true);
-            Until(commands, () =>
+            Game.Until(commands, () =>
             {
-                if (PlayersTurn())
+                if (Game.PlayersTurn())
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }

@@ -1,6 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using NodeCanvas.StateMachines;
 using Player;
+using RensaNix.SyreTia.Battle;
+using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.Utility;
 using Stubs;
 using UnityEngine.SceneManagement;
 
@@ -48,6 +53,45 @@ namespace Tests
         public static string State()
         {
             return ((IDescribed) Engine.Find("MainProcedureManager").GetComponent<FSMOwner>()).Describe();
+        }
+
+        /// <summary>A new run at level 0 (the lessons turned off in Settings) with both generators from this seed, as a
+        /// fresh start of the player has them, waiting on the board.</summary>
+        public static Commands LevelZeroRun(string folder, int seed)
+        {
+            UnityEngine.Random.InitState(seed);
+            ZzRandom.InitState(seed);
+            Commands commands = Boot(folder);
+            Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
+            NewRun(commands, false);
+            return commands;
+        }
+
+        /// <summary>The battle waits for the player's move.</summary>
+        public static bool PlayersTurn()
+        {
+            return State() == "Main: Battle/PlayerAction" &&
+                   GameManagerEntry.GetManager<BattleManager>().PlayerEntity.BattlePlayerController.ActiveController;
+        }
+
+        /// <summary>Runs frames until done (at most a minute of game time); the states passed, in order.</summary>
+        public static List<string> Until(Commands commands, Func<bool> done, int frames = 30 * 60)
+        {
+            var states = new List<string>();
+            for (int i = 0; i < frames; i++)
+            {
+                string state = State();
+                if (states.Count == 0 || states[states.Count - 1] != state)
+                {
+                    states.Add(state);
+                }
+                if (done())
+                {
+                    break;
+                }
+                commands.Run("frames 1");
+            }
+            return states;
         }
     }
 }

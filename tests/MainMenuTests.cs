@@ -36,12 +36,6 @@ namespace Tests
             new Commands(TextWriter.Null).Run("wait 2");
         }
 
-        /// <summary>A fresh data folder: a first start.</summary>
-        private static string NewFolder()
-        {
-            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        }
-
         /// <summary>Runs the player's commands, one a line.</summary>
         private static void Run(params string[] lines)
         {
@@ -117,7 +111,7 @@ namespace Tests
         [Fact]
         public void StoreLoginWaitShowsTheAnswerClosesAndStopSkipsIt()
         {
-            Engine.Reset(NewFolder());
+            Engine.Reset(Game.NewFolder());
             SceneTable.Register();
             SceneManager.LoadScene(SceneTable.FirstScene);
             Run("frames 2");
@@ -145,7 +139,7 @@ namespace Tests
         [Fact]
         public void StartTipsAskForAMissingNameAndTheNameIsSavedAndShown()
         {
-            string folder = NewFolder();
+            string folder = Game.NewFolder();
             BootToMenu(folder);
             Assert.False(Open(MainMenuConsts.UIFormName.StartTips));
             Assert.False(Open(MainMenuConsts.UIFormName.InputName));
@@ -170,7 +164,7 @@ namespace Tests
         [Fact]
         public void ChoosingALanguageChangesTheMenuTexts()
         {
-            BootToMenu(NewFolder());
+            BootToMenu(Game.NewFolder());
             Assert.Equal("新游戏", Text("Canvas/MainMenu/ButtonNewGame/Text"));
             Run("click Canvas/MainMenu/_btnSelectLanguage");
             Assert.True(Open(MainMenuConsts.UIFormName.SelectLanguage));
@@ -185,7 +179,7 @@ namespace Tests
         [Fact]
         public void SettingsApplyAndTheVolumesAreKept()
         {
-            string folder = NewFolder();
+            string folder = Game.NewFolder();
             BootToMenu(folder);
             Run("click Canvas/MainMenu/ButtonSettings",
                 "toggle Canvas/Settings/ToggleFullScreen off", "select Canvas/Settings/DropdownResolution 1",
@@ -214,7 +208,7 @@ namespace Tests
         [Fact]
         public void GameModeOffersHardAndEndlessAsThePassRecordsAllow()
         {
-            string folder = NewFolder();
+            string folder = Game.NewFolder();
             BootToMenu(folder);
             Run("click Canvas/MainMenu/Buttonmode");
             Assert.False(Interactable("Canvas/GameMode/ButtonHellMode"));
@@ -243,7 +237,7 @@ namespace Tests
         [Fact]
         public void StatisticsCountThePassRecordsOfEachMode()
         {
-            string folder = NewFolder();
+            string folder = Game.NewFolder();
             SavePasses(folder, 0, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
             BootToMenu(folder);
             Run("click Canvas/MainMenu/ButtonStatistics");
@@ -257,7 +251,7 @@ namespace Tests
         [Fact]
         public void QuitAsksFirstNoGoesBackAndYesQuits()
         {
-            BootToMenu(NewFolder());
+            BootToMenu(Game.NewFolder());
             Run("click Canvas/MainMenu/ButtonQuit", "wait 1");
             Assert.True(Open(MainMenuConsts.UIFormName.ConfirmQuit));
             Run("click Canvas/ConfirmQuit/_btnNo");
@@ -276,7 +270,7 @@ namespace Tests
         public void LockedClassesStayLockedWhenTheStoreAnswersUnpaid()
         {
             Store.Reset();
-            BootToMenu(NewFolder());
+            BootToMenu(Game.NewFolder());
             Run("click Canvas/MainMenu/ButtonNewGame", "tap Canvas/ChooseClass/Slot1");
             Assert.True(Active("Canvas/ChooseClass/_uiFormConfirmPurchase"));
             Run("click Canvas/ChooseClass/_uiFormConfirmPurchase/_btnYes");
@@ -296,7 +290,7 @@ namespace Tests
         [Fact]
         public void KeysDamaiTurnFullScreenOn()
         {
-            BootToMenu(NewFolder());
+            BootToMenu(Game.NewFolder());
             Run("click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/ToggleFullScreen off", "click Canvas/Settings/ButtonBack");
             Run("key d", "key a", "key m", "key a");
             Assert.False(Screen.fullScreen);

@@ -13,17 +13,6 @@ namespace Tests
     /// <summary>The map's jobs, driven with the player's commands as the README's "A run on the board" shows.</summary>
     public class MapTests
     {
-        /// <summary>A new run at level 0 (the lessons turned off in Settings), waiting on the board.</summary>
-        private static Commands NewRun(string folder, int seed)
-        {
-            Random.InitState(seed);
-            RensaNix.SyreTia.Utility.ZzRandom.InitState(seed);
-            Commands commands = Game.Boot(folder);
-            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
-            Game.NewRun(commands, false);
-            return commands;
-        }
-
         /// <summary>The board as it is drawn: each floor tile, landmark and tree shown, by name and place.</summary>
         private static List<string> Board()
         {
@@ -42,7 +31,7 @@ namespace Tests
         [Fact]
         public void GoRollsTheDiceAndWalksThatManyCellsAtTheCostOfHungerAndTime()
         {
-            Commands commands = NewRun(Game.NewFolder(), 2);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
             RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
             Vector3 start = player.transform.position;
             float time = player.TimeDay;
@@ -69,7 +58,7 @@ namespace Tests
         public void ContinueBringsTheSavedRunBackOnTheSameBoard()
         {
             string folder = Game.NewFolder();
-            Commands commands = NewRun(folder, 2);
+            Commands commands = Game.LevelZeroRun(folder, 2);
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5");
             RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
             (Vector3 at, float starve, float time, int level, int hp) saved =
@@ -95,7 +84,7 @@ namespace Tests
         [Fact]
         public void AChestsGetAllTakesItsBattlePropIntoTheBattlePackAndItsCoins()
         {
-            Commands commands = NewRun(Game.NewFolder(), 1);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
             const string panel = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
             // This board's first throw finds two chests: equipment, left with Abandon, then a battle prop and coins.
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {panel}/AbandonButton/Button", "wait 3");
@@ -116,7 +105,7 @@ namespace Tests
         /// earrings, attack +2, a dice ability) is taken through its tip.</summary>
         private static Commands TakeTheFirstEquipment(int seed = 1)
         {
-            Commands commands = NewRun(Game.NewFolder(), seed);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), seed);
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1");
             Assert.Contains("Text : TextMeshProUGUI(text \"拿取\")", Commands.Dump("UI/ItemTip/ButtonGroup/Get"));
             Game.Run(commands, "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
@@ -167,7 +156,7 @@ namespace Tests
         [Fact]
         public void TheCollectionTabsShowTheCollectedStoriesAndTheAchievements()
         {
-            Commands commands = NewRun(Game.NewFolder(), 2);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
             const string page = "UI/TabUI/TabPanel/StoryCollect";
             Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1", "toggle UI/TabUI/TabPanel/TabContainer/TabTwo on", "wait 1");
             Assert.Equal("", Commands.Dump("UI/TabUI/TabPanel/RoleInfoUI"));
@@ -215,7 +204,7 @@ namespace Tests
         public void UsingAPropFromThePackAppliesItAndUsesItUp()
         {
             // This board's first chest (seed 27) holds an ointment and a money bag (+5 coins), taken with Get all.
-            Commands commands = NewRun(Game.NewFolder(), 27);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 27);
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/AbandonButton/Button", "wait 3",
                 $"click {Chest}/GetAllButton/Button", "wait 8");
             Assert.Equal("Main: Idle", Game.State());
@@ -235,7 +224,7 @@ namespace Tests
         [Fact]
         public void ADragOnTheMapPansTheCameraTheOtherWay()
         {
-            Commands commands = NewRun(Game.NewFolder(), 2);
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
             Transform camera = GameDef.Get.Camera.transform;
             Vector3 start = camera.position;
             commands.Run("drag 960 540 1160 440");
