@@ -173,10 +173,17 @@ namespace Tests
                 {
                     commands.Run($"tap {Controller}/ButtonConfirm");
                 }
-                return Game.State() == "Main: Idle";
+                return Game.State() == "Main: Treasure";
             });
             Assert.Equal(new[] {"Main: Battle/RoleDead", "Main: Battle/CheckRoundResult", "Main: Battle/BattleWin", "Main: Battle/ShowRewards",
-                "Main: Battle/ExitAnim", "Main: LeaveEvent", "Main: BeforeIdle", "Main: AfterBeforeIdle", "Main: Idle"}, states.Skip(states.Count - 9));
+                "Main: Battle/ExitAnim", "Main: Treasure"}, states.Skip(states.Count - 6));
+            // The loot window shows the monster's drops and coins; Get all takes them, and the board waits again.
+            commands.Run("wait 2");
+            int money = GameDef.Get.Player.Money;
+            Assert.Contains("Image(sprite \"Coin\")", Commands.Dump(Game.Chest));
+            states = Game.TakeLoot(commands);
+            Assert.Equal(new[] {"Main: LeaveEvent", "Main: BeforeIdle", "Main: AfterBeforeIdle", "Main: Idle"}, states.Skip(states.Count - 4));
+            Assert.True(GameDef.Get.Player.Money > money);
             Assert.Contains(monster, SingletonBehaviour<LoadSave>.Instance.Unlcok.DefeatMonsterIds);
             Assert.False(Battle.IsInBattle);
             Assert.Equal("", Commands.Dump("BattleRoot"));
@@ -293,7 +300,8 @@ namespace Tests
                 }
                 return Game.State() == "Main: Battle/BattleWin";
             });
-            states = Game.Until(commands, Game.PlayersTurn);
+            states = Game.Until(commands, () => Game.State() == "Main: Treasure");
+            states.AddRange(Game.TakeLoot(commands, Game.PlayersTurn));
             Assert.True(states.Contains("Main: BeforeIdle"), string.Join(", ", states));
             Assert.DoesNotContain("Main: Idle", states);
             Assert.Equal(2, Battle.EnemyEntity.TrueId);
@@ -390,7 +398,7 @@ namespace Tests
             Assert.Equal(offered[1].GetContentDescription(), Engine.Find(Form + "/RewardPage/Reward1/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
 
             Game.Run(commands, $"tap {Form}/RewardPage/Reward1", "wait 2");
-            Assert.Equal("Main: Idle", Game.State());
+            Assert.Equal("Main: Treasure", Game.State());
             Assert.Equal(new[] {offered[1].Id}, Battle.PlayerEntity.RoleState.RewardEntities.Select(reward => reward.Id));
             Assert.Empty(Engine.Exceptions);
         }

@@ -74,6 +74,22 @@ namespace Tests
                    GameManagerEntry.GetManager<BattleManager>().PlayerEntity.BattlePlayerController.ActiveController;
         }
 
+        public const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
+
+        /// <summary>Empties the loot window after a won battle as a person does (Get all on props and coins, Abandon on
+        /// equipment); the states passed until the board waits again (or done holds).</summary>
+        public static List<string> TakeLoot(Commands commands, Func<bool> done = null)
+        {
+            return Until(commands, () =>
+            {
+                if (State() == "Main: Treasure")
+                {
+                    Run(commands, $"click {Chest}/GetAllButton/Button", "wait 1", $"click {Chest}/AbandonButton/Button", "wait 1");
+                }
+                return done == null ? State() == "Main: Idle" : done();
+            });
+        }
+
         /// <summary>Runs frames until done (at most a minute of game time); the states passed, in order.</summary>
         public static List<string> Until(Commands commands, Func<bool> done, int frames = 30 * 60)
         {

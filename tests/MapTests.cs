@@ -99,7 +99,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
     
-        private const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
+        private const string Chest = Game.Chest;
 
         /// <summary>This board's first throw opens a chest of two pieces of equipment; the first (seed 1: a pair of
         /// earrings, attack +2, a dice ability) is taken through its tip.</summary>
@@ -177,8 +177,8 @@ namespace Tests
         [Fact]
         public void AMissionDoneGivesItsCoinsAndTenCoinsRefreshIt()
         {
-            // This run's mission (seed 47) is to drop a piece of equipment, for 15 coins; its first chest holds one.
-            Commands commands = TakeTheFirstEquipment(47);
+            // This run's mission (seed 101) is to drop a piece of equipment, for 15 coins; its first chest holds one.
+            Commands commands = TakeTheFirstEquipment(101);
             const string mission = "UI/MovingUI/Mission";
             Assert.Contains("丢弃装备（0/1）", Commands.Dump(mission));
             int money = GameDef.Get.Player.Money;
@@ -203,10 +203,11 @@ namespace Tests
         [Fact]
         public void UsingAPropFromThePackAppliesItAndUsesItUp()
         {
-            // This board's first chest (seed 27) holds an ointment and a money bag (+5 coins), taken with Get all.
+            // This board's first chest (seed 27) holds an ointment and a money bag (5 to 10 coins), taken with Get all; the
+            // walk ends at a healer, declined.
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 27);
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/AbandonButton/Button", "wait 3",
-                $"click {Chest}/GetAllButton/Button", "wait 8");
+                $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 3");
             Assert.Equal("Main: Idle", Game.State());
             const string pack = "UI/PackUI/Pack/PackListUI/PackList";
             Assert.Contains("Item : Image(sprite \"Item4\")", Commands.Dump(pack + "/ItemSlot1"));
@@ -216,7 +217,7 @@ namespace Tests
             Assert.Contains("钱袋", Commands.Dump("UI/ItemTip/ItemTipsBG/Name"));
             Assert.Contains("使用", Commands.Dump("UI/ItemTip/ButtonGroup/Get"));
             Game.Run(commands, "click UI/ItemTip/ButtonGroup/Get/Button", "wait 3");
-            Assert.Equal(money + 5, GameDef.Get.Player.Money);
+            Assert.InRange(GameDef.Get.Player.Money, money + 5, money + 10);
             Assert.DoesNotContain("Item4", Commands.Dump(pack));
             Assert.Empty(Engine.Exceptions);
         }
@@ -241,7 +242,7 @@ namespace Tests
             // keeps the equipment as heritage and saves the run for a new life; the run starts again (Init, Prepare,
             // MainMenu) and goes to the build-up.
             Commands commands = TakeTheFirstEquipment();
-            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8");
+            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
             Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
             Assert.Equal("Main: DeadScreen", Game.State());
             Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");

@@ -89,8 +89,8 @@ namespace Tests
             Assert.True(won || states.Contains("Main: Battle/StayInDead"));
             if (won)
             {
-                // Back on the board, ready for the next move.
-                commands.Run("wait 1");
+                // Back on the board after the loot, ready for the next move.
+                Game.TakeLoot(commands);
                 Assert.Equal("Main: Idle", Game.State());
                 Assert.Equal("", Commands.Dump("BattleRoot"));
             }

@@ -164,6 +164,11 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             WriteSnapshot(SaveData.SaveAfterBuild(christina));
         }
 
+        public void SaveNextLevel()
+        {
+            WriteSnapshot(SaveData.SaveNextLevel());
+        }
+
         public void SaveAfterBuildNextLevel()
         {
             WriteSnapshot(SaveData.SaveAfterBuildNextLevel());

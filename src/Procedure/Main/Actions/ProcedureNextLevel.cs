@@ -1,0 +1,33 @@
+using NodeCanvas.Framework;
+using RensaNix.SyreTia.GameFramework.LoadSave;
+using RensaNix.SyreTia.GameFramework.Template;
+using RensaNix.SyreTia.Map;
+
+namespace RensaNix.SyreTia.Procedure.Main.Actions
+{
+    /// <summary>
+    /// After the level's boss the player goes up a level and the endless count goes on. From the
+    /// last level (MaxLevel, or MaxLevelInEndless in endless mode) the level wraps to 0 and
+    /// PassAll leads to the pass summary; otherwise the next level is saved for the build-up after
+    /// a level, so the tutorial (level -1) goes on to level 0.
+    /// </summary>
+    public class ProcedureNextLevel : ActionTask
+    {
+        protected override void OnExecute()
+        {
+            var playerM = GameDef.Get.Player;
+            var loadSave = SingletonBehaviour<LoadSave>.Instance;
+            int maxLevel = loadSave.IfEndlessMode() ? GameDef.Get.MaxLevelInEndless : GameDef.Get.MaxLevel;
+            bool passAll = playerM.Level == maxLevel - 1;
+
+            loadSave.Unlcok.PlusLevelCount();
+            playerM.Level++;
+            if (!passAll)
+            {
+                loadSave.SaveNextLevel();
+            }
+            ownerBlackboard.SetValue("PassAll", passAll);
+            EndAction(true);
+        }
+    }
+}
