@@ -165,10 +165,10 @@ namespace Player
                 Single(1, CurseType.CantThrowDice, false, 1),
                 Single(2, CurseType.RecoverDiscount, true, 20),
                 Single(3, CurseType.RecoverDiscount, true, 20),
-                Single(4, CurseType.CantDropItem, false, 10),
-                Single(5, CurseType.CantDropItem, false, 10),
+                Single(4, CurseType.CantDropItem, false, (int) DropType.Item, 10),
+                Single(5, CurseType.CantDropItem, false, (int) DropType.Equip, 10),
                 Single(6, CurseType.CantOpenShop, false),
-                Single(7, CurseType.ConsumeMoneyAfterGo, true, 1),
+                Single(7, CurseType.ConsumeMoneyAfterGo, true, (int) DropType.Money, 1),
                 Single(8, CurseType.CantGetMoreCoin, false, 50),
                 Single(9, CurseType.ConsumeMoreStarveAfterGo, true, -1),
                 Single(10, CurseType.CantUseItem, false),
@@ -309,10 +309,14 @@ namespace Player
             // Go plays its button's clip, whose end saves the build and closes the window.
             Engine.Build("UI/BuildUpUI/Bg/GoButtonBg", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .On("jilei_go", 1f, nameof(DiceAnim.CloseBuildUpUI));
-            // A page of known equipment: BuildUpUIManager.CellCount cells.
+            // The class switch plays huanjuese on the class's face, whose event shows the class picked.
+            Engine.Build("UI/BuildUpUI/Bg/PlayerFaceBg", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
+                .On("huanjuese", 0.5f, nameof(DiceAnim.ChangePlayer));
+            // A page of known equipment: BuildUpUIManager.CellCount cells, named as the manager parses them (a
+            // six-letter name and the cell's index).
             for (int i = 0; i < 12; i++)
             {
-                Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Show{i}");
+                Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Button{i}");
             }
 
             Add<MainEventUIManager>("UI/MainEventUI");
@@ -341,7 +345,8 @@ namespace Player
             {
                 Button($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
             }
-            Add<PassInfoUIManager>("UI/PassInfoUI");
+            // The map's pass history button opens and closes the pass records.
+            OnClick("UI/MovingUI/RightButtons/PassInfoButton", Add<PassInfoUIManager>("UI/PassInfoUI").TogglePassInfoUI);
             Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
             for (int i = 0; i < 3; i++)
             {

@@ -222,6 +222,69 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
     
+        /// <summary>A new level-0 run on this seed, whose first throw ends on a cell whose event waits.</summary>
+        private static Commands FirstCell(int seed)
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), seed);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6");
+            Assert.Equal("Main: CellEvent", Game.State());
+            return commands;
+        }
+
+        [Fact]
+        public void AGainCellOffersThreeFindsAndTheOneTakenChangesTheRole()
+        {
+            // Seed 4: the first cell is a gain (RoleEventEnum.Gain): three of the level's finds, one to take.
+            Commands commands = FirstCell(4);
+            const string choices = "UI/MainEventUI/Panel/ChooseContainer";
+            Assert.Contains("拿取（攻击1~1）", Commands.Dump(choices + "/Choose0"));
+            Assert.Contains("Choose2", Commands.Dump(choices));
+            int attack = Attack();
+            Game.Run(commands, $"click {choices}/Choose0", "wait 2");
+            Assert.Equal(attack + 1, Attack());
+            Game.Until(commands, () => Game.State() == "Main: Idle", 300);
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ARandomEventsChoiceIsPlayedAndTheBoardGoesOn()
+        {
+            // Seed 1: past the dice's chest, the walk ends on a random event, an overturned cart: coins (5 to 10) or goods.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/AbandonButton/Button", "wait 3",
+                $"click {Chest}/GetAllButton/Button", "wait 8");
+            Assert.Equal("Main: CellEvent", Game.State());
+            Assert.Contains("一辆马车侧翻在地", Commands.Dump("UI/MainEventUI/Panel/BgText"));
+            int money = GameDef.Get.Player.Money;
+            Game.Run(commands, "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 1");
+            Assert.InRange(GameDef.Get.Player.Money, money + 5, money + 10);
+            Assert.Equal("", Commands.Dump("UI/MainEventUI"));
+            Game.Until(commands, () => Game.State() == "Main: Idle", 300);
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ATreasureCellOpensItsChestWithTheRewardsItsEventRolled()
+        {
+            // Seed 16: the first cell is a chest of three pieces of equipment, then a prop and coins.
+            Commands commands = FirstCell(16);
+            Assert.Contains("Image(sprite \"Equip1503\")", Commands.Dump(Chest + "/ItemSlot0"));
+            Assert.Contains("Image(sprite \"Equip1003\")", Commands.Dump(Chest + "/ItemSlot2"));
+            Game.Run(commands, $"click {Chest}/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
+            Assert.Contains("Item : Image(sprite \"Equip1503\")", Commands.Dump("UI/EquipBar"));
+
+            // One piece of equipment is taken from a chest; its prop comes next, taken with Get all.
+            commands.Run("wait 3");
+            Assert.Contains("Image(sprite \"Item1001\")", Commands.Dump(Chest + "/ItemSlot0"));
+            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 3");
+            Assert.NotNull(GameManagerEntry.GetManager<PackListUIManager>().FindItem(1001));
+            Game.Until(commands, () => Game.State() == "Main: Idle", 300);
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Empty(Engine.Exceptions);
+        }
+
         [Fact]
         public void ADragOnTheMapPansTheCameraTheOtherWay()
         {

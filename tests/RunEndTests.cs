@@ -1,0 +1,102 @@
+using System.Linq;
+using Player;
+using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.GameFramework.Christina;
+using RensaNix.SyreTia.GameFramework.LoadSave;
+using RensaNix.SyreTia.GameFramework.Template;
+using RensaNix.SyreTia.Map;
+using Stubs;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The ends of a level and of a life, and the in-run menu, driven as the README's "After the battle" shows.</summary>
+    public class RunEndTests
+    {
+        private const string Build = "UI/BuildUpUI/Bg";
+
+        [Fact]
+        public void TheTutorialsSkipGoesUpToLevelZeroThroughTheBuildUpAfterALevel()
+        {
+            string folder = Game.NewFolder();
+            Commands commands = Game.Boot(folder);
+            Game.NewRun(commands, false);
+            Assert.Equal(-1, GameDef.Get.Player.Level);
+
+            // Yes to the lesson's question goes to the boss at once: the level goes up, and is saved for the build-up.
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
+            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
+            Assert.Equal(0, SingletonBehaviour<LoadSave>.Instance.LoadInherit().PlayerSaveInst.level);
+
+            Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Equal(0, GameDef.Get.Player.Level);
+            Assert.Equal("", Commands.Dump("UI/LearnUI"));
+            Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheLastLevelsBossIsAPassWhoseSummaryIsRecordedAndTheNextRunStartsAtLevelZero()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            // GameDef's editor button "pass the last level" stands for the last boss beaten.
+            GameDef.Get.Pass2();
+            var states = Game.Until(commands, () => Game.State() == "Main: PassInfo");
+            Assert.Equal(new[] {"Main: NextLevel", "Main: PassInfo"}, states);
+            commands.Run("wait 1");
+            PassInfo pass = SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList.Single();
+            Assert.Equal(0, pass.Mode);
+            string summary = Commands.Dump("UI/PassInfoUI/Panel");
+            Assert.Contains("UserName : TextMeshProUGUI(text \"Default\")", summary);
+            Assert.Contains("Name : TextMeshProUGUI(text \"流浪者\")", summary);
+
+            Game.Run(commands, "click UI/PassInfoUI/Panel/Go/Button", "wait 3");
+            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
+            Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Equal(0, GameDef.Get.Player.Level);
+
+            // The map's pass history button lists the records of this mode; Esc closes it.
+            Game.Run(commands, "click UI/MovingUI/RightButtons/PassInfoButton", "wait 1");
+            Assert.Contains("Item(Clone)", Commands.Dump("UI/PassInfoUI/Panel/Scroll View/Viewport/Content"));
+            Game.Run(commands, "key escape", "wait 1");
+            Assert.Equal("", Commands.Dump("UI/PassInfoUI"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheDeathScreenShowsTheLifeAndHoldGoesOnFromTheSaveWithoutTheBuildUp()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
+            Assert.Equal("Main: DeadScreen", Game.State());
+            Assert.Matches("到达关卡：1\\\\n轮次：0\\\\n存活时间：\\d+秒", Commands.Dump("UI/DeadInfoUI/Panel/Bg/Info/OtherText"));
+
+            commands.Run("click UI/DeadInfoUI/Panel/Bg/Hold");
+            var states = Game.Until(commands, () => Game.State() == "Main: Idle");
+            Assert.Equal(new[] {"Main: AfterDeadScreen", "Main: Init", "Main: BeforeIdle", "Main: AfterBeforeIdle", "Main: Idle"}, states);
+            Assert.Equal(40, GameManagerEntry.GetManager<ChristinaManager>().Player.Hp);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheInRunMenuOpensWithEscapeShowsItsSettingsAndQuitsToTheMainMenu()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            Game.Run(commands, "key escape", "wait 1");
+            Assert.Contains("ButtonGiveUp : Button", Commands.Dump("OptionMenu/Canvas/OptionMenu"));
+            Game.Run(commands, "click OptionMenu/Canvas/OptionMenu/ButtonSettings", "wait 1");
+            Assert.Contains("MasterVolume : Slider", Commands.Dump("OptionMenu/Canvas/Settings"));
+            Game.Run(commands, "click OptionMenu/Canvas/Settings/ButtonBack", "wait 1");
+            Assert.Equal("", Commands.Dump("OptionMenu/Canvas/Settings"));
+
+            Game.Run(commands, "click OptionMenu/Canvas/OptionMenu/ButtonQuit", "wait 3");
+            Assert.Equal("Start", SceneManager.GetActiveScene().name);
+            Assert.Equal(1, SceneManager.sceneCount);
+            Assert.Contains("ButtonOK : Button", Commands.Dump("Canvas/StartTips"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using Player;
+using RensaNix.SyreTia.Data;
+using RensaNix.SyreTia.Data.Equip;
+using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.GameFramework.Christina;
+using RensaNix.SyreTia.GameFramework.IAP;
+using RensaNix.SyreTia.GameFramework.LoadSave;
+using RensaNix.SyreTia.GameFramework.Template;
+using RensaNix.SyreTia.Map;
+using RensaNix.SyreTia.Utility;
+using Stubs;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The modes of a run: hard mode's curses, and the build-up that starts a new life after a death.</summary>
+    public class RunModeTests
+    {
+        private const string Chest = Game.Chest;
+
+        /// <summary>A normal clear in the save, as a cleared run leaves it (class 0, 600 s), then a fresh start of
+        /// the player with both generators from this seed and the lessons turned off: the main menu.</summary>
+        private static Commands AfterANormalClear(string folder, int seed)
+        {
+            Game.Boot(folder);
+            LoadSave save = SingletonBehaviour<LoadSave>.Instance;
+            ArchiveRoleData role = GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0);
+            save.Unlcok.PassInfoList.Add(new PassInfo(LoadSave.Mode.Normal, 1, "Default", 600, role, new List<ArchiveEquipmentData>()));
+            save.SaveUnlockOnly();
+            PlayerPrefs.Save();
+            UnityEngine.Random.InitState(seed);
+            ZzRandom.InitState(seed);
+            Commands commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
+            return commands;
+        }
+
+        [Fact]
+        public void HardModesFirstIdleAsksForACurseWhichIsKeptAndAltersTheRun()
+        {
+            // Hard level 1 from the GameMode form, then a new run: the board's first idle offers three of level 1's
+            // curses (seed 3: the first costs one more hunger a move) for one pick.
+            Commands commands = AfterANormalClear(Game.NewFolder(), 3);
+            Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonHellMode",
+                "click Canvas/GameMode/ModeLevel/Level1", "click Canvas/GameMode/Confirm/ButtonYes");
+            Game.NewRun(commands, false);
+            const string select = "UI/CurseSelectUI/Bg";
+            Assert.Contains("选择一个诅咒（还剩1个）", Commands.Dump(select + "/Title"));
+            Assert.Contains("每次移动额外消耗1点饱食度。", Commands.Dump(select + "/Panel/Curse0"));
+            Game.Run(commands, $"click {select}/Panel/Curse0", "wait 1");
+            Assert.Equal("", Commands.Dump("UI/CurseSelectUI"));
+
+            // The pick (curse 9) is the run's curse, and the save keeps it for hard level 1.
+            Curse curses = GameDef.Get.CurseIns;
+            Assert.True(curses.IsMeetOut(9).Result);
+            Assert.False(curses.IsMeetOut(7).Result);
+            Assert.Equal(new List<int> {9}, SingletonBehaviour<LoadSave>.Instance.LoadUnlock().CurseIns.HardLevel[1].CursesIds);
+
+            // A walk costs the dice's count of hunger, and the curse one more.
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 0.5");
+            int dice = int.Parse(Commands.Dump("GameDef/Player/SortingGroup/map_dice_A/Number/Text").Split('"')[1]);
+            Game.Until(commands, () => Game.State() == "Main: ShowCellInfo");
+            Assert.Equal(30 - dice - 1, GameDef.Get.Player.Starve);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheBuildUpAfterADeathSwitchesToABoughtClassForTheNewLife()
+        {
+            // Class 2 bought (class 1 not): a death as a person gives up (seed 1: the first chest's earrings on), Go on
+            // the death screen, then the build-up, whose first opening shows its lesson.
+            Store.MarkBought(IAPManager.Role2ProductId);
+            try
+            {
+                Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
+                Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1",
+                    "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2", $"click {Chest}/GetAllButton/Button", "wait 8",
+                    "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
+                Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6",
+                    "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+                Assert.Equal("Main: BuildUp", Game.State());
+                const string build = "UI/BuildUpUI/Bg";
+                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
+
+                // After a death the equipment slots are put away (all locked, so no known equipment can be picked into
+                // them): the life to come starts with the class alone.
+                Assert.Equal("", Commands.Dump(build + "/EquipChooseBg/EquipChoose"));
+                Assert.Contains("选择要携带出发的装备。", Commands.Dump(build + "/EquipChooseBg/EquipText"));
+
+                // Next skips class 1, not bought, for class 2 (the alchemist: 30 HP, attack 3); Go starts the new life
+                // with it, and its first idle still offers the equipment carried over.
+                Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
+                Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");
+                Assert.DoesNotContain("流浪者", Commands.Dump(build + "/PlayerInfo"));
+                Game.Run(commands, $"click {build}/GoButtonBg/Go", "wait 8");
+                Assert.Equal("Main: Idle", Game.State());
+                var christina = GameManagerEntry.GetManager<ChristinaManager>();
+                Assert.Equal((2, 30, 3), (christina.PlayerRole.ClassId, christina.PlayerRole.Save().CurrentHp, christina.Player.Attack));
+                Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
+                Assert.Empty(Engine.Exceptions);
+            }
+            finally
+            {
+                Store.Reset();
+            }
+        }
+    }
+}
