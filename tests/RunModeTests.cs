@@ -19,6 +19,7 @@ namespace Tests
     public class RunModeTests
     {
         private const string Chest = Game.Chest;
+        private const string Build = "UI/BuildUpUI/Bg";
 
         /// <summary>A normal clear in the save, as a cleared run leaves it (class 0, 600 s), then a fresh start of
         /// the player with both generators from this seed and the lessons turned off: the main menu.</summary>
@@ -35,6 +36,49 @@ namespace Tests
             Commands commands = Game.Boot(folder);
             Game.Run(commands, "click Canvas/MainMenu/ButtonSettings", "toggle Canvas/Settings/LearnTipsPanel/Toggle off", "key escape", "wait 1");
             return commands;
+        }
+
+        [Fact]
+        public void AnEndlessWorldRoundsFaithUpgradesAreKeptAndRaiseTheNextRunsStats()
+        {
+            // Endless mode opens after a hard clear; its first idle asks for one curse (world round 0).
+            string folder = Game.NewFolder();
+            Game.Boot(folder);
+            SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList.Add(new PassInfo(LoadSave.Mode.High, 1, "Default", 600,
+                GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0), new List<ArchiveEquipmentData>()));
+            SingletonBehaviour<LoadSave>.Instance.SaveUnlockOnly();
+            PlayerPrefs.Save();
+            Commands commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonInfiniteMode", "click Canvas/GameMode/Confirm/ButtonYes");
+            Game.NewRun(commands, false);
+            Game.Run(commands, "click UI/CurseSelectUI/Bg/Panel/Curse0", "wait 1");
+
+            // GameDef's editor button "pass this level" stands for each boss beaten: the world round's five levels,
+            // each through the build-up after a level; the last is the round's pass, and the faith window opens.
+            for (int level = 0; level < 4; level++)
+            {
+                GameDef.Get.Pass();
+                Game.Until(commands, () => Game.State() == "Main: BuildUpAfterLevel");
+                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", $"click {Build}/GoButtonBg/Go", "wait 8");
+                Assert.Equal((level + 1, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+            }
+            GameDef.Get.Pass();
+            commands.Run("wait 6");
+            Assert.Equal("Main: PassInfo", Game.State());
+            // Five tries, each at 100% while an ability is five levels behind: one for each of the four.
+            Assert.Contains("x5", Commands.Dump("UI/FaithUI/Panel/Bg1/KilledBoss"));
+            for (int i = 0; i < 4; i++)
+            {
+                Game.Run(commands, $"click UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+            }
+            Assert.Equal(new[] {1, 1, 1, 1}, SingletonBehaviour<LoadSave>.Instance.LoadUnlock().EndlessUpNewIns.AbiLevel);
+
+            // The next run (level 0 again, after the build-up) starts with the upgrades: HP +5, attack +1.
+            Game.Run(commands, "click UI/FaithUI/Panel/Go/Button", "wait 3", $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal((0, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+            var player = GameManagerEntry.GetManager<ChristinaManager>().Player;
+            Assert.Equal((45, 5), (player.MaxHp, player.Attack));
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
