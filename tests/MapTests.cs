@@ -49,6 +49,7 @@ namespace Tests
             Assert.NotEqual(start, player.transform.position);
             Assert.Equal(30 - dice, player.Starve);
             Assert.Contains($"StarveText : TextMeshProUGUI(text \"{30 - dice}/30\")", Commands.Dump("UI/MovingUI/TimeHpStarve"));
+            Assert.Contains("HpText : TextMeshProUGUI(text \"40/40\")", Commands.Dump("UI/MovingUI/TimeHpStarve"));
             Assert.True(player.TimeDay > time);
             Assert.Contains("DialogUI : DialogUIManager", Commands.Dump("UI/DialogUI"));
             Assert.Empty(Engine.Exceptions);

@@ -47,11 +47,13 @@ namespace RensaNix.SyreTia.GameFramework.Christina
 
         /// <summary>
         /// Rebuilds the role from the archive. Current Hp is not taken from it here: the equipment
-        /// bar restores it through RecoverCurrentHp or RecoverMaxHp once the equipment is on.
+        /// bar restores it through RecoverCurrentHp or RecoverMaxHp once the equipment is on. The
+        /// map's Hp views (Player.OnUpdateHp) follow the new role's Hp from here on.
         /// </summary>
         public void LoadArchive(ArchiveRoleData archive)
         {
             PlayerRole = PlayerRole.Load(archive);
+            PlayerRole.RoleState.GetAttribute(AttributeName.Hp).AddListener((sender, args) => GameDef.Get.Player.OnUpdateHp?.Invoke());
             SetPlayerMesh(archive.Class);
         }
 
