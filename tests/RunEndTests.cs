@@ -38,6 +38,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBuildUpAfterALevelTakesThePickedEquipmentToTheNextLevelOnce()
+        {
+            // Seed 16: the first cell's chest gives a piece of equipment (unlocked as it drops), taken to the bar.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 16);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6", $"click {Game.Chest}/ItemSlot0/Item", "wait 1",
+                "click UI/ItemTip/ButtonGroup/Get/Button", "wait 5", $"click {Game.Chest}/GetAllButton/Button", "wait 5");
+            // GameDef's editor button "pass this level" stands for the boss beaten.
+            GameDef.Get.Pass();
+            Game.Until(commands, () => Game.State() == "Main: BuildUpAfterLevel");
+
+            // The known piece, picked from the shown ones into a slot, and the next level starts with it.
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/EquipShowBg/EquipShow/Button0",
+                "wait 1", "click UI/ItemTip/SelectUI/Buttons/Yes", "wait 1");
+            Assert.Contains("Item : Image(sprite \"Equip1503\")", Commands.Dump($"{Build}/EquipChooseBg/EquipChoose/Choose0"));
+            Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal((1, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+            Assert.Single(Commands.Dump("UI/EquipBar").Split('\n'), line => line.Contains("Equip1503"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void TheLastLevelsBossIsAPassWhoseSummaryIsRecordedAndTheNextRunStartsAtLevelZero()
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);

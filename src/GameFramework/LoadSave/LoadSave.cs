@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Equip;
+using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
 
@@ -239,7 +240,19 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             _liveSeconds = save.LiveTime;
             _startTimeAll = Time.unscaledTime;
             _startTimeLive = Time.unscaledTime;
+            CleanRunCells();
             save.LoadData();
+        }
+
+        /// <summary>
+        /// The equipment bar and the pack take the saved run's contents in place of what they
+        /// show, so they are emptied first (the equipment taken off the role that wore it, which
+        /// the load replaces).
+        /// </summary>
+        private static void CleanRunCells()
+        {
+            GameManagerEntry.GetManager<EquipBarUIManager>().CleanAllCells();
+            GameManagerEntry.GetManager<PackListUIManager>().CleanAllCells();
         }
 
         public void LoadBuildUp()
@@ -261,6 +274,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 Debug.LogError("#LoadSave# no save to restart the battle from");
                 return;
             }
+            CleanRunCells();
             save.LoadBattleRestart();
         }
 
