@@ -48,7 +48,6 @@ namespace Player
             Engine.Build("BuffManager", typeof(BuffManager));
             Engine.Build("GiftManager", typeof(GiftManager));
             Engine.Build("BattlePropsManager", typeof(BattlePropsManager));
-            Engine.Build("RewardManager", typeof(RewardManager));
             Engine.Build("PoolManager", typeof(PoolManager));
             Engine.Build("ResourcesManager", typeof(ResourcesManager));
             BuildBattlePool();

@@ -8,6 +8,7 @@ using RensaNix.SyreTia.Data;
 using NodeCanvas.StateMachines;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.Map;
+using RensaNix.SyreTia.Map.Battle.Item;
 using RensaNix.SyreTia.OptionMenu;
 using RensaNix.SyreTia.OptionMenu.UI;
 using RensaNix.SyreTia.Procedure.Main;
@@ -46,6 +47,8 @@ namespace Player
             Engine.Build("AbilityManager", typeof(AbilityManager));
             Engine.Build("ChristinaManager", typeof(ChristinaManager));
             Engine.Build("AudioManager", typeof(AudioManager));
+            // The rewards are rolled on the map (the shop's blessing) as in battles: the shop takes the manager at its start.
+            Engine.Build("RewardManager", typeof(RewardManager));
             BuildBoard();
             Engine.Build("EventManager", typeof(EventManager));
             Engine.Build("ControlDayTime", typeof(ControlDayTime));
@@ -287,9 +290,13 @@ namespace Player
                 Add<UnityEngine.UI.Image>(slot + "/Item");
                 Add<TextMeshProUGUI>(slot + "/Coin/TextMeshPro Text");
             }
-            for (int i = 0; i < 4; i++)
+            // Ten pieces of equipment, as the shop rolls them (passive ones first), four props and two runes.
+            for (int i = 0; i < 10; i++)
             {
                 Goods($"UI/ShopUI/Panel/EquipContainer/Bg/EquipGridContainer/ItemSlot{i}");
+            }
+            for (int i = 0; i < 4; i++)
+            {
                 Goods($"UI/ShopUI/Panel/PropContainer/Bg/PropGridContainer/ItemSlot{i}");
             }
             for (int i = 0; i < 2; i++)
@@ -348,11 +355,14 @@ namespace Player
             // The map's pass history button opens and closes the pass records.
             OnClick("UI/MovingUI/RightButtons/PassInfoButton", Add<PassInfoUIManager>("UI/PassInfoUI").TogglePassInfoUI);
             Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
+            Add<RewardMapUIManager>("UI/RewardMapUI").Reward = Add<UIRewardPage>("UI/RewardMapUI");
             for (int i = 0; i < 3; i++)
             {
                 var item = Engine.Build($"UI/RewardMapUI/Items/Reward{i}", typeof(UIRewardItem), typeof(Animator)).GetComponent<UIRewardItem>();
                 item.Index = i;
                 Add<TextMeshProUGUI>($"UI/RewardMapUI/Items/Reward{i}/Description");
+                // Each reward is taken with a tap, as on the battle's page.
+                OnTapOf(item.gameObject, item.OnTap);
             }
             Add<CurseSelectUI>("UI/CurseSelectUI");
             for (int i = 0; i < 3; i++)

@@ -1,12 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using NodeCanvas.StateMachines;
 using Player;
 using RensaNix.SyreTia.Battle;
+using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 using Stubs;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 namespace Tests
@@ -88,6 +94,57 @@ namespace Tests
                 }
                 return done == null ? State() == "Main: Idle" : done();
             });
+        }
+
+        public static bool Shown(string path, bool clickable = false)
+        {
+            GameObject go = Engine.Find(path);
+            return go != null && go.activeInHierarchy && (!clickable || go.GetComponent<Button>().interactable);
+        }
+
+        /// <summary>Plays the run on until done, as a person might (at most 400 s of game time): Go on the board,
+        /// Choose0 at events (Choose1 when Choose0 can't be paid), Get all or Abandon at chests, three dice and Confirm
+        /// in battles, and at forks the road whose prompt holds the text road, else the first.</summary>
+        public static void Play(Commands commands, Func<bool> done, string road = null)
+        {
+            const string hand = "BattleCanvas/UIFormBattle/PlayerController";
+            const string choose = "UI/MainEventUI/Panel/ChooseContainer/Choose";
+            Until(commands, () =>
+            {
+                var prompts = Engine.Find("SelectUIPoolYes/SelectUIYes").GetComponentsInChildren<SelectUIPrefab>()
+                    .Where(prompt => prompt.gameObject.activeInHierarchy).ToList();
+                var way = prompts.FirstOrDefault(prompt => road != null && prompt.GetComponentsInChildren<TextMeshProUGUI>().Any(text => text.text.Contains(road)))
+                          ?? prompts.FirstOrDefault();
+                GameObject yes = way?.transform.Find("SelectPanel/Yes/Yes").gameObject;
+                PlayerEntity fighter = GameManagerEntry.GetManager<BattleManager>().PlayerEntity;
+                if (done())
+                {
+                    return true;
+                }
+                if (State() == "Main: Idle")
+                {
+                    commands.Run("click UI/MovingUI/RightButtons/Go");
+                }
+                else if (yes != null && yes.GetComponent<Button>().interactable)
+                {
+                    // The player's click path names the first prompt only: another is clicked as the command clicks.
+                    Pointer.Click(yes);
+                    commands.Run("frames 1");
+                }
+                else if (Shown(choose + "0"))
+                {
+                    Run(commands, Shown(choose + "0", true) ? $"click {choose}0" : $"click {choose}1", "wait 1");
+                }
+                else if (Shown(Chest))
+                {
+                    Run(commands, Shown(Chest + "/GetAllButton/Button") ? $"click {Chest}/GetAllButton/Button" : $"click {Chest}/AbandonButton/Button", "wait 1");
+                }
+                else if (PlayersTurn())
+                {
+                    Run(commands, fighter.SiteDices.Count < 3 && fighter.HandDices.Count > 0 ? $"tap {hand}/HandDiceBar/HandCard(Clone)" : $"tap {hand}/ButtonConfirm", "wait 1");
+                }
+                return false;
+            }, 30 * 400);
         }
 
         /// <summary>Runs frames until done (at most a minute of game time); the states passed, in order.</summary>

@@ -3,6 +3,8 @@ using System.Linq;
 using Player;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
+using RensaNix.SyreTia.GameFramework.LoadSave;
+using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
 using Stubs;
 using UnityEngine;
@@ -263,6 +265,32 @@ namespace Tests
             Assert.Equal("", Commands.Dump("UI/MainEventUI"));
             Game.Until(commands, () => Game.State() == "Main: Idle", 300);
             Assert.Equal("Main: Idle", Game.State());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AStoryCellsEventIsCollectedAndItsChoicePlayed()
+        {
+            // Seed 5, played on (as Game.Play does) to its first story cell: the story's first page, collected as it shows.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 5);
+            Game.Play(commands, () => Game.State() == "Main: CellEvent" && BoardManager.GetCurrentNode().nodeEvent.otherParams[0] == 5f);
+            commands.Run("wait 1");
+            Assert.Equal(new[] {5f, 1000f, 1002f}, BoardManager.GetCurrentNode().nodeEvent.otherParams);
+            Assert.True(SingletonBehaviour<LoadSave>.Instance.Unlcok.StoryCollectExist(1000));
+            Assert.Contains("Choose1 : Button", Commands.Dump("UI/MainEventUI/Panel/ChooseContainer"));
+
+            // Its first answer: rest and drink (HP 3 to 5), after a wound (the map's own HP change).
+            var role = GameManagerEntry.GetManager<ChristinaManager>().Player;
+            GameDef.Get.Player.UpdateHp(-10);
+            int hp = role.Hp;
+            Game.Run(commands, "click UI/MainEventUI/Panel/ChooseContainer/Choose0", "wait 2");
+            Assert.InRange(role.Hp, hp + 3, hp + 5);
+            Game.Until(commands, () => Game.State() == "Main: Idle", 300);
+            Assert.Equal("Main: Idle", Game.State());
+
+            // The collection tab counts it beside the shop's story.
+            Game.Run(commands, "wait 3", "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1", "toggle UI/TabUI/TabPanel/TabContainer/TabTwo on", "wait 1");
+            Assert.Contains("已收集故事：2/17", Commands.Dump("UI/TabUI/TabPanel/StoryCollect/Panel/Count"));
             Assert.Empty(Engine.Exceptions);
         }
 

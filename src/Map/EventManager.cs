@@ -1272,26 +1272,29 @@ namespace RensaNix.SyreTia.Map
             // -5, -3, Split, Money, 10, 20] runs Hp(-5, -3) and then Money(10, 20). SetEvents must
             // have been called first.
             this._curSentences = new List<string>();
+            // The groups are read from this call's list: an event may play another list before
+            // the loop is done (food eaten by DropAnItemOrEat), which replaces _eventList.
+            float[] eventList = _eventList;
             List<float> parameters = new List<float>();
 
             string var = "#EventManger# PlayEvent eventList:";
-            for (int i = 0; i < _eventList.Length; i++)
+            for (int i = 0; i < eventList.Length; i++)
             {
                 if (i == 0)
                 {
                     // The index argument {1} is passed but not used by the format string, which
                     // only prints the type name and value.
-                    var = string.Format("{0},{2}{3}", var, i, ((RoleEventEnum)(int)_eventList[i]), _eventList[i]);
+                    var = string.Format("{0},{2}{3}", var, i, ((RoleEventEnum)(int)eventList[i]), eventList[i]);
                 }
                 else
                 {
-                    var = string.Format("{0},{2}", var, i, _eventList[i]);
+                    var = string.Format("{0},{2}", var, i, eventList[i]);
                 }
                 // The marker is compared exactly, so data must carry Utils.SplitNum as the same
                 // float.
-                if (_eventList[i] != Utils.SplitNum)
+                if (eventList[i] != Utils.SplitNum)
                 {
-                    parameters.Add(_eventList[i]);
+                    parameters.Add(eventList[i]);
                 }
                 else
                 {
