@@ -374,6 +374,20 @@ namespace Tests
             Assert.Equal(new[] {"Main: RestartBattle", "Main: EnterBattle", "Main: Battle/BattleStart"}, states.Take(3));
             Assert.Equal(1, Battle.RoundCount);
             Assert.Equal(enemyHp, Battle.EnemyEntity.RoleState.Hp);
+
+            // The battle played again to its end (the monster left with 1 HP): back on the board, the map's cameras are
+            // on again.
+            Battle.EnemyEntity.TakeTrueEffect(1 - enemyHp);
+            Game.Until(commands, () =>
+            {
+                if (Game.PlayersTurn())
+                {
+                    commands.Run($"tap {Controller}/ButtonConfirm");
+                }
+                return Game.State() == "Main: Treasure";
+            });
+            Game.TakeLoot(commands);
+            Assert.True(Engine.Find("GameDef/Player/MovingCamera/Main Camera").activeInHierarchy);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -98,7 +98,8 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
         /// <summary>
         /// Mirrors the OnStop teardown of ProcedureLeaveBattle, minus clearing coroutine tasks and
-        /// the temporary dice abilities.
+        /// the temporary dice abilities, and turns the map's cameras back on as the exit animation
+        /// does.
         /// </summary>
         private void LeaveBattle()
         {
@@ -134,6 +135,9 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
             RecycleResources();
             _battleManager.DeactivateBattle();
+            // As the exit animation does: the map's cameras come back before the battle is entered
+            // again, which turns them off once more.
+            GameManagerEntry.GetManager<ControlDayTime>().EnableCamera();
             _monster.UnloadModel();
             _monster.RoleState.Release();
             _monster.SetRole(null);
