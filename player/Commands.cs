@@ -93,13 +93,32 @@ namespace Player
                 value = path.Substring(end + 1).Trim();
                 path = quoted ? path.Substring(1, end - 1) : path.Substring(0, end);
             }
-            GameObject go = Engine.Find(path);
+            GameObject go = Find(path);
             string why = go == null ? $"no object at {path}" : act(go, value);
             if (why != null)
             {
                 _out.WriteLine($"Nothing happened: {why}");
             }
             Engine.Step();
+        }
+
+        /// <summary>The object at a hierarchy path; a part "Name[N]" is the N-th (from 1) active child of that name, where
+        /// several share it (a fork's prompts).</summary>
+        private static GameObject Find(string path)
+        {
+            int open = path.IndexOf('[');
+            int close = path.IndexOf(']', open + 1);
+            int cut = path.LastIndexOf('/', Math.Max(open, 0));
+            if (open < 0 || close < 0 || cut < 0 || !int.TryParse(path.Substring(open + 1, close - open - 1), out int n))
+            {
+                return Engine.Find(path);
+            }
+            Transform parent = Engine.Find(path.Substring(0, cut))?.transform;
+            string name = path.Substring(cut + 1, open - cut - 1);
+            Transform chosen = parent == null ? null : Enumerable.Range(0, parent.childCount).Select(parent.GetChild)
+                .Where(child => child.name == name && child.gameObject.activeSelf).Skip(n - 1).FirstOrDefault();
+            string rest = path.Substring(close + 1).TrimStart('/');
+            return chosen == null || rest.Length == 0 ? chosen?.gameObject : chosen.Find(rest)?.gameObject;
         }
 
         /// <summary>A finger put down at (x1, y1) on the screen, moved to (x2, y2) and lifted, a frame each.</summary>
@@ -126,7 +145,7 @@ namespace Player
             var text = new StringBuilder();
             if (path != null)
             {
-                GameObject go = Engine.Find(path);
+                GameObject go = Find(path);
                 if (go == null)
                 {
                     text.AppendLine($"No object at {path}");

@@ -111,11 +111,12 @@ namespace Tests
             const string choose = "UI/MainEventUI/Panel/ChooseContainer/Choose";
             Until(commands, () =>
             {
+                // The fork's prompts, in the order the player's path "Prompt(Clone)[N]" counts them.
                 var prompts = Engine.Find("SelectUIPoolYes/SelectUIYes").GetComponentsInChildren<SelectUIPrefab>()
-                    .Where(prompt => prompt.gameObject.activeInHierarchy).ToList();
-                var way = prompts.FirstOrDefault(prompt => road != null && prompt.GetComponentsInChildren<TextMeshProUGUI>().Any(text => text.text.Contains(road)))
-                          ?? prompts.FirstOrDefault();
-                GameObject yes = way?.transform.Find("SelectPanel/Yes/Yes").gameObject;
+                    .Where(prompt => prompt.gameObject.activeInHierarchy && prompt.name == "Prompt(Clone)").ToList();
+                int way = prompts.FindIndex(prompt => road != null && prompt.GetComponentsInChildren<TextMeshProUGUI>().Any(text => text.text.Contains(road)));
+                way = Math.Max(way, 0);
+                GameObject yes = prompts.Count == 0 ? null : prompts[way].transform.Find("SelectPanel/Yes/Yes").gameObject;
                 PlayerEntity fighter = GameManagerEntry.GetManager<BattleManager>().PlayerEntity;
                 if (done())
                 {
@@ -127,9 +128,7 @@ namespace Tests
                 }
                 else if (yes != null && yes.GetComponent<Button>().interactable)
                 {
-                    // The player's click path names the first prompt only: another is clicked as the command clicks.
-                    Pointer.Click(yes);
-                    commands.Run("frames 1");
+                    commands.Run($"click SelectUIPoolYes/SelectUIYes/Prompt(Clone)[{way + 1}]/SelectPanel/Yes/Yes");
                 }
                 else if (Shown(choose + "0"))
                 {
