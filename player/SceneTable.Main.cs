@@ -50,7 +50,10 @@ namespace Player
             // The rewards are rolled on the map (the shop's blessing) as in battles: the shop takes the manager at its start.
             Engine.Build("RewardManager", typeof(RewardManager));
             BuildBoard();
-            Engine.Build("EventManager", typeof(EventManager));
+            // The timed effects' icons, by RoleEventEnum less 100 (attack, -, crit, armor): art, blank here.
+            var events = Add<EventManager>("EventManager");
+            events.ContinueEventsSpritesPos = new List<Sprite> {new Sprite {name = "AttackUp"}, null, new Sprite {name = "CritUp"}, new Sprite {name = "ArmorUp"}};
+            events.ContinueEventsSpritesNeg = new List<Sprite> {new Sprite {name = "AttackDown"}, null, new Sprite {name = "CritDown"}, new Sprite {name = "ArmorDown"}};
             Engine.Build("ControlDayTime", typeof(ControlDayTime));
             Engine.Build("ControlUI3DCamera", typeof(ControlUI3DCamera), typeof(Colorful.HueSaturationValue), typeof(Colorful.BrightnessContrastGamma));
             Engine.Build("SteamUtils", typeof(SteamUtils));

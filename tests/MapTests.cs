@@ -295,6 +295,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AHealersTonicIsATimedEffectShownInTheHudWithItsRounds()
+        {
+            // Seed 13: the first cell is a random event, a healer; her tonic is armor for a few rounds.
+            Commands commands = FirstCell(13);
+            Assert.Contains("讨一剂补药（数轮内获得护甲）", Commands.Dump("UI/MainEventUI/Panel/ChooseContainer/Choose2"));
+            var role = GameManagerEntry.GetManager<ChristinaManager>().Player;
+            int armor = role.InitArmor;
+            Game.Run(commands, "click UI/MainEventUI/Panel/ChooseContainer/Choose2", "wait 2");
+            EventContinue tonic = GameManagerEntry.GetManager<EventManager>().EventSave.Single();
+            Assert.Equal(armor + (int) tonic.value, role.InitArmor);
+            string hud = Commands.Dump("UI/MovingUI/ContinueEvents/Viewport/Content");
+            Assert.Contains("Image : Image(sprite \"ArmorUp\")", hud);
+            Assert.Contains($"Value : TextMeshProUGUI(text \"{(int) tonic.value}\")", hud);
+            Assert.Contains($"Round : TextMeshProUGUI(text \"{tonic.round}\")", hud);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void ATreasureCellOpensItsChestWithTheRewardsItsEventRolled()
         {
             // Seed 16: the first cell is a chest of three pieces of equipment, then a prop and coins.
