@@ -103,6 +103,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ARunQuitBetweenADeathAndItsBuildUpGoesToTheBuildUpWhenContinued()
+        {
+            string folder = Game.NewFolder();
+            Commands commands = Game.LevelZeroRun(folder, 2);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6",
+                "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+            Assert.Equal("Main: BuildUp", Game.State());
+
+            // Quit there; the next start's Continue goes to the build-up, whose Go starts the new life.
+            UnityEngine.PlayerPrefs.Save();
+            commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+            Assert.Equal("Main: BuildUp", Game.State());
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.False(SingletonBehaviour<LoadSave>.Instance.LoadInherit().LoadFromBuildUp);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void TheInRunMenuOpensWithEscapeShowsItsSettingsAndQuitsToTheMainMenu()
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);

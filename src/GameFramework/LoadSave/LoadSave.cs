@@ -77,6 +77,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             if (save != null)
             {
                 Unlcok.Load(save.Unlock);
+                _loadFromBuildUp = save.LoadFromBuildUp;
             }
             _startTimeAll = Time.unscaledTime;
             _startTimeLive = Time.unscaledTime;
@@ -131,6 +132,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 Debug.LogWarning("#LoadSave# nothing to save");
                 return;
             }
+            save.LoadFromBuildUp = _loadFromBuildUp;
             WriteSave(save);
             _allSeconds = save.AllSecond;
             _liveSeconds = save.LiveTime;
@@ -197,6 +199,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         public void ResetToDefault()
         {
             Unlcok.CurseIns.Clean();
+            _loadFromBuildUp = false;
             WriteSave(NewGameSave());
         }
 
@@ -324,14 +327,30 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
 
         #region 构筑
 
+        /// <summary>
+        /// The flag is kept in the stored save as well, so a run quit between a death and its
+        /// build-up goes to the build-up when it is continued.
+        /// </summary>
         public void SetLoadFromBuildUp()
         {
             _loadFromBuildUp = true;
+            StoreLoadFromBuildUp();
         }
 
         public void CleanLoadFromBuildUp()
         {
             _loadFromBuildUp = false;
+            StoreLoadFromBuildUp();
+        }
+
+        private void StoreLoadFromBuildUp()
+        {
+            SaveData save = ReadSave();
+            if (save != null && save.LoadFromBuildUp != _loadFromBuildUp)
+            {
+                save.LoadFromBuildUp = _loadFromBuildUp;
+                WriteSave(save);
+            }
         }
 
         public bool IfLoadFromBuildUp()

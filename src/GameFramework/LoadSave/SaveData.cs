@@ -31,6 +31,10 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         public UnlockInfo Unlock;
         public int AllSecond = 0;
         public int LiveTime = 0;
+        /// <summary>
+        /// A death is waiting for its build-up: the next start of the run goes there first.
+        /// </summary>
+        public bool LoadFromBuildUp;
 
         /// <summary>
         /// AllSecond gets the total play time and LiveTime the current life's time, both taken from
