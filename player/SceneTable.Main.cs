@@ -44,7 +44,7 @@ namespace Player
             Engine.Build("MainProcedureManager", typeof(MainProcedureManager));
             Engine.Build("DataManager", typeof(DataManager));
             // ChristinaManager.LoadArchive builds the role's abilities with the AbilityManager.
-            Engine.Build("AbilityManager", typeof(AbilityManager));
+            Abilities();
             Engine.Build("ChristinaManager", typeof(ChristinaManager));
             Engine.Build("AudioManager", typeof(AudioManager));
             // The rewards are rolled on the map (the shop's blessing) as in battles: the shop takes the manager at its start.

@@ -65,6 +65,15 @@ namespace Player
             return Button(path);
         }
 
+        /// <summary>The AbilityManager: the abilities' descriptions show their numbers in the tips' red and their
+        /// conditions in the tips' dark brown.</summary>
+        private static void Abilities()
+        {
+            var abilities = Add<AbilityManager>("AbilityManager");
+            abilities.HighlightColor = new Color(0xAE / 255f, 0x25 / 255f, 0x0A / 255f);
+            abilities.ConditionHighlightColor = new Color(0x38 / 255f, 0x2C / 255f, 0x16 / 255f);
+        }
+
         /// <summary>A button whose click the scene sends to a method (a listener set in the inspector).</summary>
         private static void OnClick(string path, UnityAction call, string term = null)
         {
@@ -87,7 +96,7 @@ namespace Player
             EventSystem();
             Engine.Build("MainMenuManager", typeof(MainMenuManager), typeof(MainMenuNavigation));
             Engine.Build("DataManager", typeof(DataManager));
-            Engine.Build("AbilityManager", typeof(AbilityManager));
+            Abilities();
             Engine.Build("AudioManager", typeof(AudioManager));
 
             var mainMenu = Add<UIFormMainMenu>("Canvas/MainMenu");
