@@ -132,8 +132,11 @@ namespace Tests
             Assert.Contains("MasterVolume : Slider", Commands.Dump("OptionMenu/Canvas/Settings"));
             Game.Run(commands, "click OptionMenu/Canvas/Settings/ButtonBack", "wait 1");
             Assert.Equal("", Commands.Dump("OptionMenu/Canvas/Settings"));
+            Game.Run(commands, "click OptionMenu/Canvas/OptionMenu/ButtonBack", "wait 1");
+            Assert.Equal("", Commands.Dump("OptionMenu/Canvas/OptionMenu"));
 
-            Game.Run(commands, "click OptionMenu/Canvas/OptionMenu/ButtonQuit", "wait 3");
+            // The HUD's menu button opens it too; Quit goes back to the "Start" scene.
+            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonQuit", "wait 3");
             Assert.Equal("Start", SceneManager.GetActiveScene().name);
             Assert.Equal(1, SceneManager.sceneCount);
             Assert.Contains("ButtonOK : Button", Commands.Dump("Canvas/StartTips"));
