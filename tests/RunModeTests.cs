@@ -21,14 +21,14 @@ namespace Tests
         private const string Chest = Game.Chest;
         private const string Build = "UI/BuildUpUI/Bg";
 
-        /// <summary>A normal clear in the save, as a cleared run leaves it (class 0, 600 s), then a fresh start of
-        /// the player with both generators from this seed and the lessons turned off: the main menu.</summary>
-        private static Commands AfterANormalClear(string folder, int seed)
+        /// <summary>A clear of this mode in the save, as a cleared run leaves it (class 0, 600 s), then a fresh start
+        /// of the player with both generators from this seed and the lessons turned off: the main menu.</summary>
+        private static Commands AfterAClear(string folder, int seed, int mode = LoadSave.Mode.Normal)
         {
             Game.Boot(folder);
             LoadSave save = SingletonBehaviour<LoadSave>.Instance;
             ArchiveRoleData role = GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0);
-            save.Unlcok.PassInfoList.Add(new PassInfo(LoadSave.Mode.Normal, 1, "Default", 600, role, new List<ArchiveEquipmentData>()));
+            save.Unlcok.PassInfoList.Add(new PassInfo(mode, 1, "Default", 600, role, new List<ArchiveEquipmentData>()));
             save.SaveUnlockOnly();
             PlayerPrefs.Save();
             UnityEngine.Random.InitState(seed);
@@ -42,13 +42,7 @@ namespace Tests
         public void AnEndlessWorldRoundsFaithUpgradesAreKeptAndRaiseTheNextRunsStats()
         {
             // Endless mode opens after a hard clear; its first idle asks for one curse (world round 0).
-            string folder = Game.NewFolder();
-            Game.Boot(folder);
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList.Add(new PassInfo(LoadSave.Mode.High, 1, "Default", 600,
-                GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0), new List<ArchiveEquipmentData>()));
-            SingletonBehaviour<LoadSave>.Instance.SaveUnlockOnly();
-            PlayerPrefs.Save();
-            Commands commands = Game.Boot(folder);
+            Commands commands = AfterAClear(Game.NewFolder(), 1, LoadSave.Mode.High);
             Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonInfiniteMode", "click Canvas/GameMode/Confirm/ButtonYes");
             Game.NewRun(commands, false);
             Game.Run(commands, "click UI/CurseSelectUI/Bg/Panel/Curse0", "wait 1");
@@ -86,7 +80,7 @@ namespace Tests
         {
             // Hard level 1 from the GameMode form, then a new run: the board's first idle offers three of level 1's
             // curses (seed 3: the first costs one more hunger a move) for one pick.
-            Commands commands = AfterANormalClear(Game.NewFolder(), 3);
+            Commands commands = AfterAClear(Game.NewFolder(), 3);
             Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonHellMode",
                 "click Canvas/GameMode/ModeLevel/Level1", "click Canvas/GameMode/Confirm/ButtonYes");
             Game.NewRun(commands, false);
