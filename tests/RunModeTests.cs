@@ -75,15 +75,73 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        /// <summary>A new run at hard level 1 (picked on the GameMode form after a normal clear), seed 3: the board's first
+        /// idle asks for its curse.</summary>
+        private static Commands HardRun()
+        {
+            Commands commands = AfterAClear(Game.NewFolder(), 3);
+            Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonHellMode",
+                "click Canvas/GameMode/ModeLevel/Level1", "click Canvas/GameMode/Confirm/ButtonYes");
+            Game.NewRun(commands, false);
+            return commands;
+        }
+
+        [Fact]
+        public void CursesOnTheMapCutGainsCapTheMoneyAndMakeHungerWound()
+        {
+            Commands commands = HardRun();
+            Game.Run(commands, "click UI/CurseSelectUI/Bg/Panel/Curse0", "wait 1");
+            RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
+            var role = GameManagerEntry.GetManager<ChristinaManager>().Player;
+            // The level's curses as a saved run brings them back.
+            void Cursed(params int[] ids)
+            {
+                GameDef.Get.CurseIns.Load(new CurseSave {HardLevel = new List<AnArray> {new AnArray(), new AnArray {CursesIds = new List<int>(ids)}}});
+                GameDef.Get.CurseIns.InitCursesWithSelectUI(null);
+            }
+
+            // 2: hunger gains cut by 20%, by 40% when picked twice; 3: HP gains cut by 20%.
+            Cursed(2);
+            player.Starve = 10;
+            player.Starve += 10;
+            Assert.Equal(18, player.Starve);
+            Cursed(2, 2);
+            player.Starve += 10;
+            Assert.Equal(24, player.Starve);
+            Cursed(3);
+            player.UpdateHp(-20);
+            player.UpdateHp(10);
+            Assert.Equal(role.MaxHp - 12, role.Hp);
+
+            // 8: money stops at 50; 16: hunger lost costs as much HP.
+            Cursed(8);
+            player.Money = 80;
+            Assert.Equal(50, player.Money);
+            Cursed(16);
+            int hp = role.Hp;
+            player.Starve -= 3;
+            Assert.Equal(hp - 3, role.Hp);
+
+            // 7: each move costs a coin.
+            Cursed(7);
+            player.Money = 10;
+            commands.Run("click UI/MovingUI/RightButtons/Go");
+            Game.Until(commands, () => Game.State() == "Main: ShowCellInfo");
+            Assert.Equal(9, player.Money);
+
+            // Without them, gains are whole again.
+            Cursed(9);
+            player.Money = 80;
+            Assert.Equal(80, player.Money);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         [Fact]
         public void HardModesFirstIdleAsksForACurseWhichIsKeptAndAltersTheRun()
         {
             // Hard level 1 from the GameMode form, then a new run: the board's first idle offers three of level 1's
             // curses (seed 3: the first costs one more hunger a move) for one pick.
-            Commands commands = AfterAClear(Game.NewFolder(), 3);
-            Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonHellMode",
-                "click Canvas/GameMode/ModeLevel/Level1", "click Canvas/GameMode/Confirm/ButtonYes");
-            Game.NewRun(commands, false);
+            Commands commands = HardRun();
             const string select = "UI/CurseSelectUI/Bg";
             Assert.Contains("选择一个诅咒（还剩1个）", Commands.Dump(select + "/Title"));
             Assert.Contains("每次移动额外消耗1点饱食度。", Commands.Dump(select + "/Panel/Curse0"));
