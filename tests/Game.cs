@@ -81,6 +81,13 @@ namespace Tests
         }
 
         public const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
+        public const string BuildUp = "UI/BuildUpUI/Bg";
+
+        /// <summary>Gives the life up on the map, as a person does: the HUD's menu, then Give up; the death screen follows.</summary>
+        public static void GiveUp(Commands commands)
+        {
+            Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
+        }
 
         /// <summary>Empties the loot window after a won battle as a person does (Get all on props and coins, Abandon on
         /// equipment); the states passed until the board waits again (or done holds).</summary>

@@ -353,11 +353,11 @@ namespace Tests
             // MainMenu) and goes to the build-up.
             Commands commands = TakeTheFirstEquipment();
             Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
-            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
+            Game.GiveUp(commands);
             Assert.Equal("Main: DeadScreen", Game.State());
             Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
             Assert.Equal("Main: BuildUp", Game.State());
-            const string build = "UI/BuildUpUI/Bg";
+            const string build = Game.BuildUp;
             Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
             // The other classes are not bought: the next class is the same one.
             Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");

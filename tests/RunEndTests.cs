@@ -14,7 +14,7 @@ namespace Tests
     /// <summary>The ends of a level and of a life, and the in-run menu, driven as the README's "After the battle" shows.</summary>
     public class RunEndTests
     {
-        private const string Build = "UI/BuildUpUI/Bg";
+        private const string Build = Game.BuildUp;
 
         [Fact]
         public void TheTutorialsSkipGoesUpToLevelZeroThroughTheBuildUpAfterALevel()
@@ -91,7 +91,7 @@ namespace Tests
         public void TheDeathScreenShowsTheLifeAndHoldGoesOnFromTheSaveWithoutTheBuildUp()
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
-            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6");
+            Game.GiveUp(commands);
             Assert.Equal("Main: DeadScreen", Game.State());
             Assert.Matches("到达关卡：1\\\\n轮次：0\\\\n存活时间：\\d+秒", Commands.Dump("UI/DeadInfoUI/Panel/Bg/Info/OtherText"));
 
@@ -107,8 +107,8 @@ namespace Tests
         {
             string folder = Game.NewFolder();
             Commands commands = Game.LevelZeroRun(folder, 2);
-            Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6",
-                "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+            Game.GiveUp(commands);
+            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
             Assert.Equal("Main: BuildUp", Game.State());
 
             // Quit there; the next start's Continue goes to the build-up, whose Go starts the new life.

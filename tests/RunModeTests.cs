@@ -19,7 +19,7 @@ namespace Tests
     public class RunModeTests
     {
         private const string Chest = Game.Chest;
-        private const string Build = "UI/BuildUpUI/Bg";
+        private const string Build = Game.BuildUp;
 
         /// <summary>A clear of this mode in the save, as a cleared run leaves it (class 0, 600 s), then a fresh start
         /// of the player with both generators from this seed and the lessons turned off: the main menu.</summary>
@@ -174,10 +174,10 @@ namespace Tests
                 Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1",
                     "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2", $"click {Chest}/GetAllButton/Button", "wait 8",
                     "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
-                Game.Run(commands, "click UI/MovingUI/RightButtons/MenuButton", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonGiveUp", "wait 6",
-                    "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+                Game.GiveUp(commands);
+                Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
                 Assert.Equal("Main: BuildUp", Game.State());
-                const string build = "UI/BuildUpUI/Bg";
+                const string build = Game.BuildUp;
                 Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
 
                 // After a death the equipment slots are put away (all locked, so no known equipment can be picked into
