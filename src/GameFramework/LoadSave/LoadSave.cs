@@ -333,22 +333,29 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public void SetLoadFromBuildUp()
         {
-            _loadFromBuildUp = true;
-            StoreLoadFromBuildUp();
+            StoreLoadFromBuildUp(true);
         }
 
         public void CleanLoadFromBuildUp()
         {
-            _loadFromBuildUp = false;
-            StoreLoadFromBuildUp();
+            StoreLoadFromBuildUp(false);
         }
 
-        private void StoreLoadFromBuildUp()
+        /// <summary>
+        /// The stored save holds the same flag as this manager (read in Awake, written with every
+        /// snapshot), so it is rewritten only when the flag changes.
+        /// </summary>
+        private void StoreLoadFromBuildUp(bool value)
         {
-            SaveData save = ReadSave();
-            if (save != null && save.LoadFromBuildUp != _loadFromBuildUp)
+            if (_loadFromBuildUp == value)
             {
-                save.LoadFromBuildUp = _loadFromBuildUp;
+                return;
+            }
+            _loadFromBuildUp = value;
+            SaveData save = ReadSave();
+            if (save != null)
+            {
+                save.LoadFromBuildUp = value;
                 WriteSave(save);
             }
         }
