@@ -12,6 +12,7 @@ using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.Map;
 using RensaNix.SyreTia.Map.Battle.Item;
 using RensaNix.SyreTia.Role;
+using RensaNix.SyreTia.UI;
 using RensaNix.SyreTia.Utility;
 using Stubs;
 using Xunit;
@@ -149,62 +150,11 @@ namespace Tests
         }
 
         [Fact]
-        public void RoundEndAbilitiesAddToTheOwnersTotalAndAttackAndTakeFromTheEnemysTotalForTheRound()
+        public void DiceAbilitiesDrawAndDestroyDiceStrikeHealAndGuardAtTheTurnsEndAndChangeTheTotalsAtTheRoundsEnd()
         {
             Commands commands = ToPlayersTurn();
-            // Boost (+3 to the owner's total), Drain (-2 to the enemy's), Rage (+2 attack): the data's ids 15, 16 and 3, sure to cast.
-            DiceEntity boost = WithAbility(0, 15, 1f, 3), drain = WithAbility(1, 16, 1f, -2), rage = WithAbility(2, 3, 1f, 2);
-            Toss(commands, 3);
-            Assert.Equal(new[] {boost, drain, rage}, Player.SiteDices);
-            int site = Player.SiteDices.Sum(dice => dice.Point), enemy = Enemy.TotalPoint;
-            Assert.Equal(site, Player.TotalPoint);
-
-            // They cast at the round's end, before the totals are compared.
-            commands.Run($"tap {Controller}/ButtonConfirm");
-            bool boosted = false, drained = false, raged = false;
-            Game.Until(commands, () =>
-            {
-                boosted |= Player.TotalPoint == site + 3;
-                drained |= Enemy.TotalPoint == Math.Max(enemy - 2, 0) && Enemy.RoleState.TotalPointPlusMinus == -2;
-                raged |= Player.RoleState.Attack == 4 + 2;
-                return Game.State() == "Main: Battle/CheckRoundResult";
-            });
-            Assert.True(boosted && drained && raged, $"{boosted} {drained} {raged}");
-            // The boost and the rage last the round.
-            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
-            Assert.Equal((0, 4), (Player.RoleState.TotalPointPlusMinus, Player.RoleState.Attack));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
-        public void TurnEndAbilitiesOnTheSiteStrikeHealAndGuard()
-        {
-            Commands commands = ToPlayersTurn();
-            // Strike (-3 physical to the enemy), Mend (+4 HP), Guard (+5 armor), as the data's ids 1, 2 and 34.
-            WithAbility(0, 1, 1f, -3);
-            WithAbility(1, 2, 1f, 4);
-            WithAbility(2, 34, 1f, 5);
-            Player.TakeTrueEffect(-10);
-            int hp = Player.RoleState.Hp, armor = Player.RoleState.Armor;
-            int enemyHp = Enemy.RoleState.Hp, enemyArmor = Enemy.RoleState.Armor;
-            Toss(commands, 3);
-            // A die left in the hand does nothing at the turn's end.
-            WithAbility(0, 2, 1f, 4);
-
-            commands.Run($"tap {Controller}/ButtonConfirm");
-            Game.Until(commands, () => Game.State() == "Main: Battle/PlayerActionEnd");
-            Game.Until(commands, () => Game.State() != "Main: Battle/PlayerActionEnd");
-            Assert.Equal(hp + 4, Player.RoleState.Hp);
-            Assert.Equal(armor + 5, Player.RoleState.Armor);
-            Assert.Equal(enemyHp - Math.Max(3 - enemyArmor, 0), Enemy.RoleState.Hp);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
-        public void HandAndDestroyAbilitiesDrawToTheOwnerAndDestroyTheEnemysDice()
-        {
-            Commands commands = ToPlayersTurn();
-            // Refill (2 dice drawn), Shatter Hand (2 of the enemy's hand), Shatter Site (1 of the enemy's site): ids 8, 6, 7.
+            // Round 1 (the monster first): Refill (2 dice drawn), Shatter Hand (2 of the enemy's hand), Shatter Site (1 of
+            // the enemy's site): the data's ids 8, 6, 7.
             WithAbility(0, 8, 1f, 2);
             WithAbility(1, 6, 1f, 2);
             WithAbility(2, 7, 1f, 1);
@@ -223,6 +173,49 @@ namespace Tests
                 return Game.State() == "Main: Battle/CheckRoundResult";
             });
             Assert.True(drawn && handDestroyed && siteDestroyed, $"{drawn} {handDestroyed} {siteDestroyed}");
+
+            // Round 2 (the player first): Strike (-3 physical to the enemy), Mend (+4 HP), Guard (+5 armor), as the
+            // data's ids 1, 2 and 34, cast from the site as the player's turn ends.
+            Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
+            WithAbility(0, 1, 1f, -3);
+            WithAbility(1, 2, 1f, 4);
+            WithAbility(2, 34, 1f, 5);
+            Player.TakeTrueEffect(-10);
+            int hp = Player.RoleState.Hp, armor = Player.RoleState.Armor;
+            int enemyHp = Enemy.RoleState.Hp, enemyArmor = Enemy.RoleState.Armor;
+            Toss(commands, 3);
+            // A die left in the hand does nothing at the turn's end.
+            WithAbility(0, 2, 1f, 4);
+
+            commands.Run($"tap {Controller}/ButtonConfirm");
+            Game.Until(commands, () => Game.State() == "Main: Battle/PlayerActionEnd");
+            Game.Until(commands, () => Game.State() != "Main: Battle/PlayerActionEnd");
+            Assert.Equal(hp + 4, Player.RoleState.Hp);
+            Assert.Equal(armor + 5, Player.RoleState.Armor);
+            Assert.Equal(enemyHp - Math.Max(3 - enemyArmor, 0), Enemy.RoleState.Hp);
+
+            // Round 3 (the monster first): Boost (+3 to the owner's total), Drain (-2 to the enemy's), Rage (+2 attack):
+            // the data's ids 15, 16 and 3, cast at the round's end, before the totals are compared.
+            Game.Until(commands, () => Battle.RoundCount == 3 && Game.PlayersTurn());
+            DiceEntity boost = WithAbility(0, 15, 1f, 3), drain = WithAbility(1, 16, 1f, -2), rage = WithAbility(2, 3, 1f, 2);
+            Toss(commands, 3);
+            Assert.Equal(new[] {boost, drain, rage}, Player.SiteDices);
+            int site = Player.SiteDices.Sum(dice => dice.Point), enemy = Enemy.TotalPoint;
+            Assert.Equal(site, Player.TotalPoint);
+
+            commands.Run($"tap {Controller}/ButtonConfirm");
+            bool boosted = false, drained = false, raged = false;
+            Game.Until(commands, () =>
+            {
+                boosted |= Player.TotalPoint == site + 3;
+                drained |= Enemy.TotalPoint == Math.Max(enemy - 2, 0) && Enemy.RoleState.TotalPointPlusMinus == -2;
+                raged |= Player.RoleState.Attack == 4 + 2;
+                return Game.State() == "Main: Battle/CheckRoundResult";
+            });
+            Assert.True(boosted && drained && raged, $"{boosted} {drained} {raged}");
+            // The boost and the rage last the round.
+            Game.Until(commands, () => Battle.RoundCount == 4 && Game.PlayersTurn());
+            Assert.Equal((0, 4), (Player.RoleState.TotalPointPlusMinus, Player.RoleState.Attack));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -335,7 +328,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ArmorPropsAddTheirArmorAndAShareOfTheArmorHeld()
+        public void BattlePropsAddArmorAndAShareOfItHealAShareOfTheMaxHpAndThinTheEnemysDeck()
         {
             // Props 3403 (+5 armor) and 3401 (+50% of the armor held) in the two battle slots.
             Commands commands = ToPlayersTurn(null, 3403, 3401);
@@ -344,14 +337,13 @@ namespace Tests
             Assert.Equal(7, Player.RoleState.Armor);
             Game.Run(commands, $"tap {Controller}/BattleItems/Item1", "wait 1.5");
             Assert.Equal(10, Player.RoleState.Armor);
-            Assert.Empty(Engine.Exceptions);
-        }
 
-        [Fact]
-        public void HealPropHealsAShareOfTheMaxHpAndDiscardPropThinsTheEnemysDeck()
-        {
-            // Props 3201 (+30% of max HP) and 3602 (2 dice of the enemy's deck discarded).
-            Commands commands = ToPlayersTurn(null, 3201, 3602);
+            // Props 3201 (+30% of max HP) and 3602 (2 dice of the enemy's deck discarded) in the emptied slots, which
+            // take them as a battle's start does.
+            GameManagerEntry.GetManager<PackListUIManager>().Load(new List<int> {3201, 3602});
+            var controller = Engine.Find(Controller).GetComponent<UIFormPlayerController>();
+            controller.UIBattleItems.ForEach(item => item.EnterBattle());
+            controller.ActivateControllerUI();
             Player.TakeTrueEffect(-20);
             int hp = Player.RoleState.Hp, deck = Enemy.CardDeck.Count();
             Game.Run(commands, $"tap {Controller}/BattleItems/Item0", "wait 1.5");

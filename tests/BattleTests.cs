@@ -212,6 +212,7 @@ namespace Tests
         {
             ToPlayersTurn();
             Assert.DoesNotContain("ButtonRunaway", Commands.Dump(Controller));
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
@@ -264,6 +265,7 @@ namespace Tests
             Game.Run(commands, $"tap {Controller}/BattleItems/Item0", "wait 1.5");
             Assert.Equal(0, Battle.PlayerEntity.TotalPoint);
             Assert.NotNull(GameManagerEntry.GetManager<PackListUIManager>().FindItem(3501));
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
@@ -325,6 +327,7 @@ namespace Tests
             string[] turns = states.Where(state => state == "Main: Battle/EnemyPrepare" || state == "Main: Battle/PlayerAction" || state == "Main: Battle/UpdateRound")
                 .Select(state => state.Substring("Main: Battle/".Length)).ToArray();
             Assert.Equal(new[] {"EnemyPrepare", "PlayerAction", "UpdateRound", "PlayerAction", "EnemyPrepare", "UpdateRound"}, turns);
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]

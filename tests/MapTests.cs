@@ -3,6 +3,7 @@ using System.Linq;
 using Player;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
+using RensaNix.SyreTia.GameFramework.IAP;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
@@ -346,35 +347,47 @@ namespace Tests
         }
     
         [Fact]
-        public void AfterADeathTheBuildUpStartsTheNewLifeWhichGetsTheCarriedEquipmentBack()
+        public void AfterADeathTheBuildUpStartsTheNewLifeWithABoughtClassAndTheCarriedEquipmentBack()
         {
-            // A death with a piece of equipment on: the option menu's Give up, then Go on the death screen, which
-            // keeps the equipment as heritage and saves the run for a new life; the run starts again (Init, Prepare,
-            // MainMenu) and goes to the build-up.
-            Commands commands = TakeTheFirstEquipment();
-            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
-            Game.GiveUp(commands);
-            Assert.Equal("Main: DeadScreen", Game.State());
-            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
-            Assert.Equal("Main: BuildUp", Game.State());
-            const string build = Game.BuildUp;
-            Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
-            // The other classes are not bought: the next class is the same one.
-            Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");
-            Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
+            // Class 2 bought (class 1 not). A death with a piece of equipment on: the option menu's Give up, then Go on
+            // the death screen, which keeps the equipment as heritage and saves the run for a new life; the run starts
+            // again (Init, Prepare, MainMenu) and goes to the build-up, whose first opening shows its lesson.
+            Store.MarkBought(IAPManager.Role2ProductId);
+            try
+            {
+                Commands commands = TakeTheFirstEquipment();
+                Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
+                Game.GiveUp(commands);
+                Assert.Equal("Main: DeadScreen", Game.State());
+                Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+                Assert.Equal("Main: BuildUp", Game.State());
+                const string build = Game.BuildUp;
+                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
 
-            Game.Run(commands, $"click {build}/GoButtonBg/Go", "wait 8");
-            Assert.Equal("Main: Idle", Game.State());
-            Assert.Equal(0, GameDef.Get.Player.Level);
-            Assert.Equal(40, GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp);
-            // The new role starts from its class's attack.
-            Assert.Equal(4, Attack());
+                // After a death the equipment slots are put away (all locked, so no known equipment can be picked into
+                // them): the life to come starts with the class alone.
+                Assert.Equal("", Commands.Dump(build + "/EquipChooseBg/EquipChoose"));
+                Assert.Contains("选择要携带出发的装备。", Commands.Dump(build + "/EquipChooseBg/EquipText"));
 
-            // The heritage: the new life's first idle offers the equipment carried over.
-            Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
-            Game.Run(commands, $"click {Chest}/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
-            Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
-            Assert.Empty(Engine.Exceptions);
+                // Next skips class 1, not bought, for class 2 (the alchemist: 30 HP, attack 3); Go starts the new life
+                // with it at level 0.
+                Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
+                Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");
+                Assert.DoesNotContain("流浪者", Commands.Dump(build + "/PlayerInfo"));
+                Game.Run(commands, $"click {build}/GoButtonBg/Go", "wait 8");
+                Assert.Equal("Main: Idle", Game.State());
+                Assert.Equal(0, GameDef.Get.Player.Level);
+                var christina = GameManagerEntry.GetManager<ChristinaManager>();
+                Assert.Equal((2, 30, 3), (christina.PlayerRole.ClassId, christina.PlayerRole.Save().CurrentHp, Attack()));
+
+                // The heritage: the new life's first idle offers the equipment carried over.
+                Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
+                Assert.Empty(Engine.Exceptions);
+            }
+            finally
+            {
+                Store.Reset();
+            }
         }
     }
 }

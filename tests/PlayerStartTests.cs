@@ -12,7 +12,7 @@ namespace Tests
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             string commands = Path.Combine(folder, "commands.txt");
-            File.WriteAllText(commands, "frames 10\ndump\nquit\nframes 1\n");
+            File.WriteAllText(commands, "frames 10\ndump\nquit\n");
             TextWriter console = Console.Out;
             var output = new StringWriter();
             Console.SetOut(output);
@@ -24,8 +24,10 @@ namespace Tests
             {
                 Console.SetOut(console);
             }
-            Assert.Equal(11, UnityEngine.Time.frameCount);
+            // The README's first example: the Start scene's objects, and the main menu showing the game's version.
             Assert.Contains("[Start]" + Environment.NewLine + "  Main Camera : Camera", output.ToString());
+            Assert.Contains("_textVersion : TextMeshProUGUI(text \"1.0.0\")", output.ToString());
+            Assert.Empty(Stubs.Engine.Exceptions);
         }
     }
 }

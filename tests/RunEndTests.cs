@@ -17,12 +17,14 @@ namespace Tests
         private const string Build = Game.BuildUp;
 
         [Fact]
-        public void TheTutorialsSkipGoesUpToLevelZeroThroughTheBuildUpAfterALevel()
+        public void TheFirstRunIsTheTutorialWhoseSkipGoesUpToLevelZeroAndTheNextRunStartsThere()
         {
             string folder = Game.NewFolder();
             Commands commands = Game.Boot(folder);
             Game.NewRun(commands, false);
+            Assert.Equal("Main: Idle", Game.State());
             Assert.Equal(-1, GameDef.Get.Player.Level);
+            Assert.Contains("Choose1 : Button", Commands.Dump("UI/LearnUI"));
 
             // Yes to the lesson's question goes to the boss at once: the level goes up, and is saved for the build-up.
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
@@ -34,6 +36,13 @@ namespace Tests
             Assert.Equal(0, GameDef.Get.Player.Level);
             Assert.Equal("", Commands.Dump("UI/LearnUI"));
             Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList);
+
+            // The tutorial is played once (PlayerPrefs FirstTime): a new run over the save starts at level 0.
+            Game.NewRun(Game.Boot(folder), true);
+            Assert.Equal("Main: Idle", Game.State());
+            Assert.Equal(0, GameDef.Get.Player.Level);
+            Assert.Equal("", Commands.Dump("UI/LearnUI"));
+            Assert.Contains("Go : Button", Commands.Dump("UI/MovingUI/RightButtons"));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -50,7 +59,7 @@ namespace Tests
 
             // The known piece, picked from the shown ones into a slot, and the next level starts with it.
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/EquipShowBg/EquipShow/Button0",
-                "wait 1", "click UI/ItemTip/SelectUI/Buttons/Yes", "wait 1");
+                "wait 1", "click UI/SelectPanel/Buttons/Yes", "wait 1");
             Assert.Contains("Item : Image(sprite \"Equip1503\")", Commands.Dump($"{Build}/EquipChooseBg/EquipChoose/Choose0"));
             Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal((1, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));

@@ -4,7 +4,6 @@ using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.Data.Equip;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
-using RensaNix.SyreTia.GameFramework.IAP;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
@@ -15,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The modes of a run: hard mode's curses, and the build-up that starts a new life after a death.</summary>
+    /// <summary>The modes of a run: hard mode's curses, and endless mode's world rounds.</summary>
     public class RunModeTests
     {
         private const string Chest = Game.Chest;
@@ -160,47 +159,6 @@ namespace Tests
             Game.Until(commands, () => Game.State() == "Main: ShowCellInfo");
             Assert.Equal(30 - dice - 1, GameDef.Get.Player.Starve);
             Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
-        public void TheBuildUpAfterADeathSwitchesToABoughtClassForTheNewLife()
-        {
-            // Class 2 bought (class 1 not): a death as a person gives up (seed 1: the first chest's earrings on), Go on
-            // the death screen, then the build-up, whose first opening shows its lesson.
-            Store.MarkBought(IAPManager.Role2ProductId);
-            try
-            {
-                Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
-                Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1",
-                    "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2", $"click {Chest}/GetAllButton/Button", "wait 8",
-                    "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
-                Game.GiveUp(commands);
-                Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
-                Assert.Equal("Main: BuildUp", Game.State());
-                const string build = Game.BuildUp;
-                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
-
-                // After a death the equipment slots are put away (all locked, so no known equipment can be picked into
-                // them): the life to come starts with the class alone.
-                Assert.Equal("", Commands.Dump(build + "/EquipChooseBg/EquipChoose"));
-                Assert.Contains("选择要携带出发的装备。", Commands.Dump(build + "/EquipChooseBg/EquipText"));
-
-                // Next skips class 1, not bought, for class 2 (the alchemist: 30 HP, attack 3); Go starts the new life
-                // with it, and its first idle still offers the equipment carried over.
-                Assert.Contains("流浪者", Commands.Dump(build + "/PlayerInfo"));
-                Game.Run(commands, $"click {build}/PlayerFaceBg/NextButtonBg/Next", "wait 1");
-                Assert.DoesNotContain("流浪者", Commands.Dump(build + "/PlayerInfo"));
-                Game.Run(commands, $"click {build}/GoButtonBg/Go", "wait 8");
-                Assert.Equal("Main: Idle", Game.State());
-                var christina = GameManagerEntry.GetManager<ChristinaManager>();
-                Assert.Equal((2, 30, 3), (christina.PlayerRole.ClassId, christina.PlayerRole.Save().CurrentHp, christina.Player.Attack));
-                Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
-                Assert.Empty(Engine.Exceptions);
-            }
-            finally
-            {
-                Store.Reset();
-            }
         }
     }
 }
