@@ -298,5 +298,14 @@ namespace Tests
             Assert.True(Screen.fullScreen);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void TheClassScreensAbilityTappedOnAFirstStartStaysOnTheFirstWhileTheSecondIsLocked()
+        {
+            BootToMenu(Game.NewFolder());
+            Run("click Canvas/MainMenu/ButtonNewGame", "wait 1", "tap Canvas/ChooseClass/Slot0/ActiveAbility");
+            Assert.Equal(0, Engine.Find("Canvas/ChooseClass").GetComponent<UIFormChooseClass>().GetClassChooseData(0).AbilityIndex);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

@@ -301,7 +301,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         }
 
         /// <summary>
-        /// The unlock information with the stored save's read into it.
+        /// The unlock information with the stored save's read into it, its counters sized for every
+        /// class once DataManager has loaded them (the class screen reads them by class id).
         /// </summary>
         public UnlockInfo LoadUnlock()
         {
@@ -309,6 +310,11 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             if (save != null)
             {
                 Unlcok.Load(save.Unlock);
+            }
+            DataManager data = GameManagerEntry.GetManager<DataManager>();
+            if (data != null && data.ClassCache.Count > 0)
+            {
+                Unlcok.InitAilityCAndPassLC();
             }
             return Unlcok;
         }
