@@ -4,6 +4,7 @@ using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
+using RensaNix.SyreTia.MainMenu;
 using RensaNix.SyreTia.Map;
 using Stubs;
 using UnityEngine.SceneManagement;
@@ -140,6 +141,27 @@ namespace Tests
             Assert.Equal("Start", SceneManager.GetActiveScene().name);
             Assert.Equal(1, SceneManager.sceneCount);
             Assert.Contains("ButtonOK : Button", Commands.Dump("Canvas/StartTips"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ClearingTheThirdLevelUnlocksTheClasssSecondAbilityOnTheClassScreen()
+        {
+            string folder = Game.NewFolder();
+            Commands commands = Game.LevelZeroRun(folder, 2);
+            // GameDef's editor button "pass this level" stands for each boss beaten: levels 0, 1 and 2.
+            for (int level = 0; level < 3; level++)
+            {
+                GameDef.Get.Pass();
+                Game.Until(commands, () => Game.State() == "Main: BuildUpAfterLevel");
+                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
+            }
+            Assert.Equal((3, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+
+            UnityEngine.PlayerPrefs.Save();
+            commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonNewGame", "wait 1", "tap Canvas/ChooseClass/Slot0/ActiveAbility");
+            Assert.Equal(1, Engine.Find("Canvas/ChooseClass").GetComponent<UIFormChooseClass>().GetClassChooseData(0).AbilityIndex);
             Assert.Empty(Engine.Exceptions);
         }
     }

@@ -21,6 +21,8 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
             bool passAll = playerM.Level == maxLevel - 1;
 
             loadSave.Unlcok.PlusLevelCount();
+            // The class's clear of this level counts towards its second active ability.
+            loadSave.Unlcok.PlayerPassCountPlus();
             playerM.Level++;
             if (!passAll)
             {
