@@ -164,5 +164,23 @@ namespace Tests
             Assert.Equal(1, Engine.Find("Canvas/ChooseClass").GetComponent<UIFormChooseClass>().GetClassChooseData(0).AbilityIndex);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void ARunQuitInTheBuildUpAfterALevelGoesBackThereWhenContinued()
+        {
+            string folder = Game.NewFolder();
+            Commands commands = Game.Boot(folder);
+            Game.NewRun(commands, false);
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
+            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
+
+            UnityEngine.PlayerPrefs.Save();
+            commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
+            Assert.Equal((0, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

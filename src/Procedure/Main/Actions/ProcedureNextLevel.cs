@@ -26,6 +26,8 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
             playerM.Level++;
             if (!passAll)
             {
+                // As after a death, a run quit before its build-up goes there when continued.
+                loadSave.SetLoadFromBuildUp();
                 loadSave.SaveNextLevel();
             }
             ownerBlackboard.SetValue("PassAll", passAll);
