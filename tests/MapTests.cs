@@ -376,5 +376,24 @@ namespace Tests
             Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void AHeritageTakenButNotYetSavedIsOfferedAgainAfterQuitAndContinue()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            string folder = Application.persistentDataPath;
+            Game.Run(commands, $"click {Chest}/GetAllButton/Button", "wait 8", "click UI/MainEventUI/Panel/ChooseContainer/Choose1", "wait 5");
+            Game.GiveUp(commands);
+            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5", $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
+            Game.Run(commands, $"click {Chest}/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
+            Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
+
+            // Quit before the next throw saves what was taken: the heritage is still in the save, and offered again.
+            PlayerPrefs.Save();
+            commands = Game.Boot(folder);
+            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 8");
+            Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

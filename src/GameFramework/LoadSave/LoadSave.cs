@@ -214,18 +214,12 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         }
 
         /// <summary>
-        /// The heritage is taken: cleared in the run and in the stored save, so a reload cannot
-        /// offer it again.
+        /// The heritage is taken: cleared in the run only. The stored save keeps it until the next
+        /// snapshot, which holds the pieces taken instead, so a reload before then offers it again.
         /// </summary>
         public void CleanHeritageIns()
         {
             GameDef.Get.HeritageIns = null;
-            SaveData save = ReadSave();
-            if (save != null && save.PlayerSaveInst != null)
-            {
-                save.PlayerSaveInst.heritageInstance = null;
-                WriteSave(save);
-            }
         }
 
         #endregion
