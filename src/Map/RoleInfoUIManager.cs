@@ -56,7 +56,9 @@ namespace RensaNix.SyreTia.Map
 
 		/// <summary>
 		/// Runs once, triggered lazily by whichever public entry is called first. It relies on
-		/// fixed child names such as "light0"–"light2" and on the table layouts.
+		/// fixed child names such as "light0"–"light2" and on the table layouts. The first entry
+		/// may come while the sheet is closed (a load, or OpenRoleUI before it shows it), so the
+		/// texts are found on inactive objects too.
 		/// </summary>
 		private void Init()
 		{
@@ -71,9 +73,9 @@ namespace RensaNix.SyreTia.Map
 			_equipUIM.DragItems.ForEach(x => x.OnEquipDropAction += UpdatePassiveDiceAbility);
 
 			_textRoleName = (TextMeshProUGUI)base.transform.RecursiveFind("ValueInfo")
-				.Find("ValueName").GetComponentInChildren<TextMeshProUGUI>();
+				.Find("ValueName").GetComponentInChildren<TextMeshProUGUI>(true);
 			_textRoleValue = base.transform.RecursiveFind("ValueInfo").Find("Value")
-				.GetComponentInChildren<TextMeshProUGUI>();
+				.GetComponentInChildren<TextMeshProUGUI>(true);
 
 			LightList = new List<Transform>();
 			Transform parent = base.transform.Find("Bg1");
@@ -124,8 +126,8 @@ namespace RensaNix.SyreTia.Map
 			for (int i = 1; i < pointRangeTable.childCount; i++)
 			{
 				var uiElement = new UIMaxPointElement();
-				var text = pointRangeTable.GetChild(i).GetComponentInChildren<TextMeshProUGUI>();
-				var num = pointNumTable.GetChild(i).GetComponentInChildren<TextMeshProUGUI>();
+				var text = pointRangeTable.GetChild(i).GetComponentInChildren<TextMeshProUGUI>(true);
+				var num = pointNumTable.GetChild(i).GetComponentInChildren<TextMeshProUGUI>(true);
 				uiElement.TextPointRange = text;
 				uiElement.TextNum = num;
 				_maxPointElements.Add(uiElement);
