@@ -214,18 +214,12 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         }
 
         /// <summary>
-        /// The heritage is taken: cleared in the run and in the stored save, so a reload cannot
-        /// offer it again.
+        /// The heritage is taken: cleared in the run only. The stored save keeps it until the next
+        /// snapshot, which holds the pieces taken instead, so a reload before then offers it again.
         /// </summary>
         public void CleanHeritageIns()
         {
             GameDef.Get.HeritageIns = null;
-            SaveData save = ReadSave();
-            if (save != null && save.PlayerSaveInst != null)
-            {
-                save.PlayerSaveInst.heritageInstance = null;
-                WriteSave(save);
-            }
         }
 
         #endregion
@@ -301,7 +295,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         }
 
         /// <summary>
-        /// The unlock information with the stored save's read into it.
+        /// The unlock information with the stored save's read into it, its counters sized for every
+        /// class once DataManager has loaded them (the class screen reads them by class id).
         /// </summary>
         public UnlockInfo LoadUnlock()
         {
@@ -309,6 +304,11 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             if (save != null)
             {
                 Unlcok.Load(save.Unlock);
+            }
+            DataManager data = GameManagerEntry.GetManager<DataManager>();
+            if (data != null && data.ClassCache.Count > 0)
+            {
+                Unlcok.InitAilityCAndPassLC();
             }
             return Unlcok;
         }

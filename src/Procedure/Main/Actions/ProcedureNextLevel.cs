@@ -21,9 +21,13 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
             bool passAll = playerM.Level == maxLevel - 1;
 
             loadSave.Unlcok.PlusLevelCount();
+            // The class's clear of this level counts towards its second active ability.
+            loadSave.Unlcok.PlayerPassCountPlus();
             playerM.Level++;
             if (!passAll)
             {
+                // As after a death, a run quit before its build-up goes there when continued.
+                loadSave.SetLoadFromBuildUp();
                 loadSave.SaveNextLevel();
             }
             ownerBlackboard.SetValue("PassAll", passAll);
