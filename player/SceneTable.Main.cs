@@ -68,6 +68,8 @@ namespace Player
             Engine.Build("OptionMenu", typeof(OptionMenuManager));
             var optionForms = new List<OptionMenuUIForm> {Add<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Add<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
             Engine.SetField(Add<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
+            // The game speed slider runs in tenths over 1x, as the main menu's does (value 0..10 is speed 1..2).
+            Add<UnityEngine.UI.Slider>("OptionMenu/Canvas/Settings/GameSpeedSlider").maxValue = 10f;
 
             // Pool roots found by name; the pool itself is the root's first child.
             foreach (string pool in new[] {"FlySpritePool/FlySprite", "SimpleImagePool/SimpleImage", "ShowItemTipPool/ShowItemTip",

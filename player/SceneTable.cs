@@ -103,12 +103,13 @@ namespace Player
             var startTips = Add<UIFormStartTips>("Canvas/StartTips");
             var selectLanguage = Add<UIFormSelectLanguage>("Canvas/SelectLanguage");
             var chooseClass = Add<UIFormChooseClass>("Canvas/ChooseClass");
+            var statistics = Add<UIFormStatistics>("Canvas/Statistics");
             var forms = new List<MainMenuUIForm>
             {
                 mainMenu, Add<UIFormSelectArchive>("Canvas/SelectArchive"), Add<UIFormConfirmOverwrite>("Canvas/ConfirmOverwrite"),
                 Add<UIFormSettings>("Canvas/Settings"), Add<UIFormLoading>("Canvas/Loading"), chooseClass,
                 Add<UIFormInputName>("Canvas/InputName"), startTips,
-                Add<UIFormGameMode>("Canvas/GameMode"), Add<UIFormStatistics>("Canvas/Statistics"), Add<UIFormWarning>("Canvas/Warning"),
+                Add<UIFormGameMode>("Canvas/GameMode"), statistics, Add<UIFormWarning>("Canvas/Warning"),
                 Add<UIFormWaitLogin>("Canvas/WaitLogin"), selectLanguage,
                 Add<UIFormConfirmQuit>("Canvas/ConfirmQuit"),
             };
@@ -164,6 +165,8 @@ namespace Player
             Button("Canvas/Statistics/ButtonNormalMode", mode + "Easy");
             Button("Canvas/Statistics/ButtonHellMode", mode + "Hard");
             Button("Canvas/Statistics/ButtonInfiniteMode", mode + "Infinite");
+            // Statistics has no back button of its own making, and Esc passes it by: its back button closes it.
+            OnClick("Canvas/Statistics/ButtonBack", statistics.Close);
 
             // The four class slots of the choose-class screen, each with its gestures. A class is picked by tapping its
             // slot, which checks the purchase; ClassRoot/Class holds no buttons, since the form would make each one

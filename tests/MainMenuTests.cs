@@ -298,5 +298,18 @@ namespace Tests
             Assert.True(Screen.fullScreen);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void StatisticsBackButtonClosesTheFormAndShowsTheMenuAgain()
+        {
+            BootToMenu(Game.NewFolder());
+            Run("click Canvas/MainMenu/ButtonStatistics", "key escape");
+            Assert.True(Open(MainMenuConsts.UIFormName.Statistics));
+            Assert.False(Active("Canvas/MainMenu/ButtonNewGame"));
+            Run("click Canvas/Statistics/ButtonBack");
+            Assert.False(Open(MainMenuConsts.UIFormName.Statistics));
+            Assert.True(Active("Canvas/MainMenu/ButtonNewGame"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

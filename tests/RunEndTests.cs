@@ -142,5 +142,18 @@ namespace Tests
             Assert.Contains("ButtonOK : Button", Commands.Dump("Canvas/StartTips"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void TheInRunSettingsShowTheStoredGameSpeedAndSetItInTenths()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            UnityEngine.PlayerPrefs.SetFloat("GameSpeed", 1.5f);
+            Game.Run(commands, "key escape", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonSettings", "wait 1");
+            Assert.Contains("GameSpeedSlider : Slider(value 5 of 0..10)", Commands.Dump("OptionMenu/Canvas/Settings"));
+            Assert.Equal(1.5f, UnityEngine.PlayerPrefs.GetFloat("GameSpeed"));
+            Game.Run(commands, "slide OptionMenu/Canvas/Settings/GameSpeedSlider 8");
+            Assert.Equal((1.8f, 1.8f), (UnityEngine.PlayerPrefs.GetFloat("GameSpeed"), UnityEngine.Time.timeScale));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
