@@ -450,17 +450,30 @@ namespace Player
             Add<PackListUIManager>("UI/PackUI/Pack/PackListUI");
             for (int i = 0; i < 12; i++)
             {
-                Engine.Build($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
+                DropAnim($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
             }
             for (int i = 0; i < 2; i++)
             {
-                Engine.Build($"UI/PackUI/PackForBattle/ItemSlot{i}");
+                DropAnim($"UI/PackUI/PackForBattle/ItemSlot{i}");
             }
             Add<EquipBarUIManager>("UI/EquipBar");
+            for (int i = 0; i < 6; i++)
+            {
+                DropAnim($"UI/EquipBar/ItemSlot{i}");
+            }
 
-            Add<ItemTipUIManager>("UI/ItemTip");
-            Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
-                .GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
+            // The tip and its confirm panel are siblings, each finding the other by name; the tip's SelectUI is the panel.
+            GameObject select = Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents));
+            select.GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
+            Add<ItemTipUIManager>("UI/ItemTip").SelectUI = select.GetComponent<SelectUIManager>();
+        }
+
+        /// <summary>A slot of the pack or the equipment bar, with its drop animation: hidden until an item is dropped
+        /// from the slot, and hidden again by its clip's end.</summary>
+        private static void DropAnim(string slot)
+        {
+            Engine.Build(slot + "/DropAnim", typeof(UnityEngine.UI.Image), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().On("", 1f, nameof(DiceAnim.CloseDropAnim)).gameObject.SetActive(false);
         }
 
         /// <summary>The player's class model, put in this container when a run loads (ClassData.Model, a prefab whose

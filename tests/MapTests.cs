@@ -376,5 +376,28 @@ namespace Tests
             Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
             Assert.Empty(Engine.Exceptions);
         }
+    
+
+        [Fact]
+        public void AnItemsTipIsOneWindowBesideItsConfirmPanel()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1");
+            string tip = Commands.Dump("UI/ItemTip");
+            Assert.Single(tip.Split('\n'), line => line.Contains("ItemTipUIManager"));
+            Assert.DoesNotContain("SelectUI", tip);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ADroppedItemsAnimationShowsInItsSlotAndCloses()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            Game.Run(commands, "click UI/EquipBar/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Cancel/Button", "frames 1");
+            Assert.Contains("DropAnim : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar/ItemSlot0"));
+            Game.Run(commands, "wait 2");
+            Assert.DoesNotContain("DropAnim", Commands.Dump("UI/EquipBar/ItemSlot0"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

@@ -50,7 +50,7 @@ namespace Tests
 
             // The known piece, picked from the shown ones into a slot, and the next level starts with it.
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/EquipShowBg/EquipShow/Button0",
-                "wait 1", "click UI/ItemTip/SelectUI/Buttons/Yes", "wait 1");
+                "wait 1", "click UI/SelectPanel/Buttons/Yes", "wait 1");
             Assert.Contains("Item : Image(sprite \"Equip1503\")", Commands.Dump($"{Build}/EquipChooseBg/EquipChoose/Choose0"));
             Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal((1, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
