@@ -14,6 +14,7 @@ using RensaNix.SyreTia.OptionMenu.UI;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.UI;
 using Stubs;
+using DigitalRubyShared;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -79,6 +80,12 @@ namespace Player
             }
             SelectUIPool("SelectUIPool/SelectUI");
             SelectUIPool("SelectUIPoolYes/SelectUIYes");
+            // The death screen's icons of the equipment unlocked in the life: the image (the copy's first child) shows
+            // the piece's tip while pressed.
+            Engine.Build("SimpleImagePool/SimpleImage/EquipIcon/Image", typeof(UnityEngine.UI.Image), typeof(DeadInfoTip), typeof(LongPressGestureRecognizerComponentScript));
+            GameObject icon = Engine.Find("SimpleImagePool/SimpleImage/EquipIcon");
+            icon.SetActive(false);
+            Add<SimpleObjectPool>("SimpleImagePool/SimpleImage").prefab = icon;
         }
 
         /// <summary>The pool of the prompts shown at a fork of the board ("take this road?"), with its prefab: Yes and
@@ -278,6 +285,11 @@ namespace Player
             Engine.Build("UI/MovingUI/RightButtons/RoleInfoButton", typeof(Animator));
             Button("UI/MovingUI/Mission/GetRewardButton");
             Button("UI/MovingUI/Mission/RefreshButton");
+            // The HUD's marks that show a tip while pressed, each told by its name.
+            foreach (string mark in new[] {"RightButtons/Curses", "RightButtons/Money", "RightButtons/Rewards", "ProgressBar/BarImage"})
+            {
+                Engine.Build("UI/MovingUI/" + mark, typeof(MovingUITip), typeof(LongPressGestureRecognizerComponentScript));
+            }
         }
 
         /// <summary>The map's windows: shop, build-up, story events, dialog, lessons, loading, death, faith, pass,
@@ -331,7 +343,10 @@ namespace Player
                 Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Button{i}");
             }
 
-            Add<MainEventUIManager>("UI/MainEventUI");
+            // The story's picture shows the letter while pressed; the letter starts hidden.
+            var mainEvent = Add<MainEventUIManager>("UI/MainEventUI");
+            OnGesture<LongPressGestureRecognizerComponentScript>("UI/MainEventUI/Panel/BgText/Mask/ImageBg/Image", mainEvent.ToggleLetter);
+            Engine.Build("UI/MainEventUI/LetterBg").SetActive(false);
             // The event's panel plays Close, whose end hides the window and goes on with the choice.
             Engine.Build("UI/MainEventUI/Panel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .Triggers("Close").On("Close", 1f, nameof(DiceAnim.CloseMainEvent));
@@ -353,12 +368,25 @@ namespace Player
             Add<FadeInOutUIManager>("UI/FadeInOutUI");
             Add<DeadInfoUIManager>("UI/DeadInfoUI");
             Add<FaithUIManager>("UI/FaithUI");
+            // Each faith ability: its button lights its Light while pointed at, and its icon (the grandchild whose
+            // grandparent's name ends in the index) shows the ability's tip while pressed.
             for (int i = 0; i < 4; i++)
             {
                 Button($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+                Add<FaithLight>($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+                Engine.Build($"UI/FaithUI/Panel/Bg2/Ab{i}/Bg{i}/AbIcon", typeof(FaithTip), typeof(LongPressGestureRecognizerComponentScript));
             }
             // The map's pass history button opens and closes the pass records.
-            OnClick("UI/MovingUI/RightButtons/PassInfoButton", Add<PassInfoUIManager>("UI/PassInfoUI").TogglePassInfoUI);
+            var passInfo = Add<PassInfoUIManager>("UI/PassInfoUI");
+            OnClick("UI/MovingUI/RightButtons/PassInfoButton", passInfo.TogglePassInfoUI);
+            // A row of the pass records (a prefab, kept under a hidden holder): its texts are found by name, and its
+            // equipment icons, as many as the equipment bar holds, show the piece's tip while pressed.
+            for (int i = 0; i < 6; i++)
+            {
+                Engine.Build($"UI/PassInfoUI/Prefabs/Item/BgContent/Equip/{i}", typeof(UnityEngine.UI.Image), typeof(PassInfoUITip), typeof(LongPressGestureRecognizerComponentScript));
+            }
+            passInfo.Item = Engine.Find("UI/PassInfoUI/Prefabs/Item");
+            Engine.Find("UI/PassInfoUI/Prefabs").SetActive(false);
             Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
             Add<RewardMapUIManager>("UI/RewardMapUI").Reward = Add<UIRewardPage>("UI/RewardMapUI");
             for (int i = 0; i < 3; i++)

@@ -399,5 +399,35 @@ namespace Tests
             Assert.DoesNotContain("DropAnim", Commands.Dump("UI/EquipBar/ItemSlot0"));
             Assert.Empty(Engine.Exceptions);
         }
+    
+
+        [Fact]
+        public void TheHudsMarksShowTheirTipsWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            const string title = "UI/ToolTipBg/ToolTip/Title";
+            commands.Run("longpress UI/MovingUI/RightButtons/Money");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipCoinTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            commands.Run("longpress UI/MovingUI/ProgressBar/BarImage");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipProgressTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AStorysPictureShowsItsLetterWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 5);
+            Game.Play(commands, () => Game.State() == "Main: CellEvent" && BoardManager.GetCurrentNode().nodeEvent.otherParams[0] == 5f);
+            commands.Run("wait 1");
+            const string picture = "UI/MainEventUI/Panel/BgText/Mask/ImageBg/Image";
+            Assert.DoesNotContain("LetterBg", Commands.Dump("UI/MainEventUI"));
+            var shown = new List<bool>();
+            Engine.Find(picture).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                .AddListener(_ => shown.Add(Engine.Find("UI/MainEventUI/LetterBg").activeSelf));
+            commands.Run("longpress " + picture);
+            Assert.Equal(new[] {true, false}, shown);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

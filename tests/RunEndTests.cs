@@ -155,5 +155,43 @@ namespace Tests
             Assert.Equal((1.8f, 1.8f), (UnityEngine.PlayerPrefs.GetFloat("GameSpeed"), UnityEngine.Time.timeScale));
             Assert.Empty(Engine.Exceptions);
         }
+    
+
+        private static string TipsName()
+        {
+            return Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text;
+        }
+
+        [Fact]
+        public void TheDeathScreensUnlockedEquipmentShowsItsTipWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            var equipment = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetEquipmentEntity(2002, 0);
+            GameDef.Get.Player.AddUnlcokEquip(equipment);
+            Game.GiveUp(commands);
+            const string icon = "UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content/EquipIcon(Clone)/Image";
+            Assert.Contains("Image : Image(sprite \"Equip2002\")", Commands.Dump(icon));
+            commands.Run("longpress " + icon);
+            Assert.Equal(equipment.Name, TipsName());
+            Assert.Equal("", Commands.Dump("UI/ItemTip"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void APassRecordShowsItsEquipmentWithItsTipWhilePressed()
+        {
+            // Seed 16: the first cell's chest gives a piece of equipment, taken to the bar.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 16);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6", $"click {Game.Chest}/ItemSlot0/Item", "wait 1",
+                "click UI/ItemTip/ButtonGroup/Get/Button", "wait 5", $"click {Game.Chest}/GetAllButton/Button", "wait 5");
+            GameDef.Get.Pass2();
+            Game.Until(commands, () => Game.State() == "Main: PassInfo");
+            commands.Run("wait 1");
+            const string equip = "UI/PassInfoUI/Panel/Scroll View/Viewport/Content/Item(Clone)/BgContent/Equip";
+            Assert.Contains("0 : Image(sprite \"Equip1503\")", Commands.Dump(equip));
+            commands.Run($"longpress {equip}/0");
+            Assert.Equal(GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetEquipmentData(1503).Name.ToString(), TipsName());
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

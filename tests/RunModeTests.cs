@@ -202,5 +202,19 @@ namespace Tests
                 Store.Reset();
             }
         }
+    
+
+        [Fact]
+        public void AFaithAbilitysIconShowsItsTipWhilePressed()
+        {
+            Commands commands = AfterAClear(Game.NewFolder(), 1, LoadSave.Mode.High);
+            Game.Run(commands, "click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonInfiniteMode", "click Canvas/GameMode/Confirm/ButtonYes");
+            Game.NewRun(commands, false);
+            Game.Run(commands, "click UI/CurseSelectUI/Bg/Panel/Curse0", "wait 1", "click UI/MovingUI/RightButtons/EndlessButton", "wait 1",
+                "longpress UI/FaithUI/Panel/Bg2/Ab1/Bg1/AbIcon");
+            Assert.Equal(I2.Loc.ScriptLocalization.UI_Faith.AttackTitle, Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
