@@ -224,7 +224,7 @@ namespace Player
         }
 
         /// <summary>PoolBoss, with the prefab of a hand card: a die the player taps to toss it (the other effects
-        /// are the blank prefabs PoolBoss makes by name).</summary>
+        /// are the blank prefabs PoolBoss makes by name), and its categories.</summary>
         private static void BuildBattlePool()
         {
             var pool = Add<PoolBoss>("PoolBoss");
@@ -236,6 +236,15 @@ namespace Player
             Engine.SetField(item, "CategoryName", "Entity");
             var items = new Dictionary<string, PoolBoss.PoolItemInstanceList> {{"HandCard", item}};
             Engine.SetField(pool, "_items", items);
+            // The categories, as the game despawns them: hand cards are entities, and effects go by their name (active
+            // abilities, dice and passive abilities, props and runes); the rest is battle.
+            PoolBoss.PoolCategory Category(string name, params string[] names) => new PoolBoss.PoolCategory {CatName = name, ItemNames = new List<string>(names)};
+            Engine.SetField(pool, "_categories", new List<PoolBoss.PoolCategory>
+            {
+                Category("Entity", "HandCard"), Category("ActiveEffect", "ActiveAbility_*"),
+                Category("AbilityEffect", "DiceAbility_*", "PassiveAbility_*", "Ability_*", "DivisionTips"),
+                Category("Props", "Props_*", "Rune_*", "Item*"), Category("Battle", "*"),
+            });
         }
 
         /// <summary>An object saved shown, so that the scene's Awake calls find what is under it, and hidden until

@@ -416,5 +416,18 @@ namespace Tests
             Assert.Equal(new[] {offered[1].Id}, Battle.PlayerEntity.RoleState.RewardEntities.Select(reward => reward.Id));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void ARestartTakesTheLastBattlesEffectsAway()
+        {
+            // Class 0's active ability plays its effect, which stays until the battle's effects are taken away.
+            Commands commands = ToPlayersTurn();
+            Game.Run(commands, $"tap {Controller}/ActiveAbility", "wait 1.5");
+            Assert.Contains("ActiveAbility_1_a(Clone)", Commands.Dump(Form));
+            Game.Run(commands, $"tap {Form}/Menu", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonRestartBattle");
+            Game.Until(commands, Game.PlayersTurn);
+            Assert.DoesNotContain("ActiveAbility_1_a(Clone)", Commands.Dump(Form));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

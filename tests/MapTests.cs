@@ -376,7 +376,6 @@ namespace Tests
             Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
             Assert.Empty(Engine.Exceptions);
         }
-    
 
         [Fact]
         public void AnItemsTipIsOneWindowBesideItsConfirmPanel()
@@ -399,7 +398,6 @@ namespace Tests
             Assert.DoesNotContain("DropAnim", Commands.Dump("UI/EquipBar/ItemSlot0"));
             Assert.Empty(Engine.Exceptions);
         }
-    
 
         [Fact]
         public void TheHudsMarksShowTheirTipsWhilePressed()

@@ -202,7 +202,6 @@ namespace Tests
                 Store.Reset();
             }
         }
-    
 
         [Fact]
         public void AFaithAbilitysIconShowsItsTipWhilePressed()

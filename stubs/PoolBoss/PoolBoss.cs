@@ -1,5 +1,6 @@
 // Stand-in for Dark Tonic's PoolBoss, written from the game's use: items are the prefabs of that name (from
-// Resources: blank prefabs here, so every spawned clone follows the scene-object rules), each in a category;
+// Resources: blank prefabs here, so every spawned clone follows the scene-object rules), each in a category of
+// those set on the scene's PoolBoss;
 // Spawn reuses a despawned clone or makes one, Despawn deactivates a clone and keeps it for reuse, and both
 // broadcast OnSpawned / OnDespawned to the clone's behaviours as PoolBoss does.
 using System;
@@ -27,8 +28,16 @@ namespace DarkTonic.PoolBoss
             }
         }
 
+        /// <summary>A category of the pool, as set on the scene's PoolBoss: its name and the items it holds.</summary>
+        public class PoolCategory
+        {
+            public string CatName;
+            public List<string> ItemNames = new List<string>();
+        }
+
         private static PoolBoss _instance;
         private readonly Dictionary<string, PoolItemInstanceList> _items = new Dictionary<string, PoolItemInstanceList>();
+        [SerializeField] private List<PoolCategory> _categories = new List<PoolCategory>();
 
         /// <summary>The pool of the loaded scenes: one placed in a scene, else one made on first use (an inactive
         /// root "PoolBoss" in the active scene, which holds the despawned clones). A new one, with nothing in it,
@@ -174,7 +183,7 @@ namespace DarkTonic.PoolBoss
             {
                 return null;
             }
-            item = new PoolItemInstanceList {SourceTrans = prefab.transform, CategoryName = CategoryOf(itemName)};
+            item = new PoolItemInstanceList {SourceTrans = prefab.transform, CategoryName = Instance.CategoryOf(itemName)};
             items[itemName] = item;
             return item;
         }
@@ -184,28 +193,18 @@ namespace DarkTonic.PoolBoss
             return PoolItemInfoByName(transName) != null;
         }
 
-        /// <summary>The pool's categories, as the game despawns them: hand cards are entities, and effects go by
-        /// their name (active abilities, dice and passive abilities, props and runes); the rest is battle.</summary>
-        private static string CategoryOf(string itemName)
+        /// <summary>The category of an item, as the scene's categories list it: the first whose names hold the item's
+        /// name, or a prefix of it ending in '*'; null when none does.</summary>
+        private string CategoryOf(string itemName)
         {
-            if (itemName == "HandCard")
+            foreach (PoolCategory category in _categories)
             {
-                return "Entity";
+                if (category.ItemNames.Exists(name => name.EndsWith("*") ? itemName.StartsWith(name.TrimEnd('*'), StringComparison.Ordinal) : name == itemName))
+                {
+                    return category.CatName;
+                }
             }
-            if (itemName.StartsWith("ActiveAbility_"))
-            {
-                return "ActiveEffect";
-            }
-            if (itemName.StartsWith("DiceAbility_") || itemName.StartsWith("PassiveAbility_") || itemName.StartsWith("Ability_") ||
-                itemName == "DivisionTips")
-            {
-                return "AbilityEffect";
-            }
-            if (itemName.StartsWith("Props_") || itemName.StartsWith("Rune_") || itemName.StartsWith("Item"))
-            {
-                return "Props";
-            }
-            return "Battle";
+            return null;
         }
 
         private static void DespawnAll(PoolItemInstanceList item)
