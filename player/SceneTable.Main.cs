@@ -526,8 +526,9 @@ namespace Player
         /// stand-in's states have no clips: each lasts Animator.PlaceholderStateLength). A trigger leads to the state
         /// of its name. An event fires once each time its state is played (on any layer), when the state has run
         /// that fraction of its length, and calls the method of that name on the object's components, as Unity's
-        /// events do; a state may go on to another at its end, as an exit transition does. The state "" is the clip
-        /// the object plays by itself whenever it is shown. Kept in serialized fields, so copies of a prefab keep it.</summary>
+        /// events do (or shows a child, as a clip's active curve does); a state may go on to another at its end, as an
+        /// exit transition does. The state "" is the clip the object plays by itself whenever it is shown. Kept in
+        /// serialized fields, so copies of a prefab keep it.</summary>
         private sealed class ClipEvents : MonoBehaviour
         {
             private const int Layers = 2;
@@ -551,6 +552,12 @@ namespace Player
                     Events.Add(string.Join("|", state ?? "", time.ToString(System.Globalization.CultureInfo.InvariantCulture), method));
                 }
                 return this;
+            }
+
+            /// <summary>The state's clip shows a child of the object (its active curve) when it has run that far.</summary>
+            public ClipEvents Shows(string state, float time, string child)
+            {
+                return On(state, time, "Show " + child);
             }
 
             /// <summary>At its end the state goes on to the next one.</summary>
@@ -657,6 +664,11 @@ namespace Player
 
             private void Call(string method)
             {
+                if (method.StartsWith("Show "))
+                {
+                    transform.Find(method.Substring(5)).gameObject.SetActive(true);
+                    return;
+                }
                 foreach (Component component in GetComponents<Component>())
                 {
                     var info = component.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);

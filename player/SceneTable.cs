@@ -119,6 +119,10 @@ namespace Player
             OnClick("Canvas/MainMenu/ButtonNewGame", mainMenu.StartNewGame, menu + "NewGame");
             OnClick("Canvas/MainMenu/ButtonContinue", mainMenu.OpenSelectArchiveUI, menu + "Continue");
             OnClick("Canvas/MainMenu/Buttonmode", mainMenu.ShowGameMode);
+            // The mode button is saved hidden, so the menu's Awake leaves it out of the buttons it hides while a form is
+            // open, and the menu's own clip shows it: its caption, the mode, stays shown (and found) as the forms change it.
+            Engine.Find("Canvas/MainMenu/Buttonmode").SetActive(false);
+            Engine.Build("Canvas/MainMenu", typeof(Animator), typeof(ClipEvents)).GetComponent<ClipEvents>().Shows("", 0f, "Buttonmode");
             OnClick("Canvas/MainMenu/ButtonStatistics", mainMenu.ShowStatistics, menu + "Statistics");
             OnClick("Canvas/MainMenu/ButtonSettings", mainMenu.OpenSettingsUI, menu + "Settings");
             OnClick("Canvas/MainMenu/ButtonStartTips", mainMenu.ShowStartTips, menu + "StartTips");

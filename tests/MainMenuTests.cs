@@ -311,5 +311,15 @@ namespace Tests
             Assert.True(Active("Canvas/MainMenu/ButtonNewGame"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void TheModeButtonsCaptionStaysShownAndFollowsTheLanguageChosenInSettings()
+        {
+            BootToMenu(Game.NewFolder());
+            Run("click Canvas/MainMenu/ButtonSettings", "select Canvas/Settings/DropdownLanguage 0");
+            Assert.False(Active("Canvas/MainMenu/ButtonNewGame"));
+            Assert.Contains("Text : TextMeshProUGUI(text \"Normal\")", Commands.Dump("Canvas/MainMenu/Buttonmode"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

@@ -232,7 +232,7 @@ namespace RensaNix.SyreTia.MainMenu
         /// </summary>
         public void RefreshGameMode()
         {
-            var buttonText = _buttonGameMode.GetComponentInChildren<TextMeshProUGUI>(true);
+            var buttonText = _buttonGameMode.GetComponentInChildren<TextMeshProUGUI>();
 
             switch ((Map.Mode)SingletonBehaviour<GameFramework.LoadSave.LoadSave>.Instance.ReadMode())
             {
