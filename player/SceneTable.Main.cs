@@ -14,6 +14,7 @@ using RensaNix.SyreTia.OptionMenu.UI;
 using RensaNix.SyreTia.Procedure.Main;
 using RensaNix.SyreTia.UI;
 using Stubs;
+using DigitalRubyShared;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -68,6 +69,8 @@ namespace Player
             Engine.Build("OptionMenu", typeof(OptionMenuManager));
             var optionForms = new List<OptionMenuUIForm> {Add<UIFormOptionMenu>("OptionMenu/Canvas/OptionMenu"), Add<UIFormOptionSettings>("OptionMenu/Canvas/Settings")};
             Engine.SetField(Add<OptionMenuUIFormManager>("OptionMenu/Canvas"), "_uiForms", optionForms);
+            // The game speed slider runs in tenths over 1x, as the main menu's does (value 0..10 is speed 1..2).
+            Add<UnityEngine.UI.Slider>("OptionMenu/Canvas/Settings/GameSpeedSlider").maxValue = 10f;
 
             // Pool roots found by name; the pool itself is the root's first child.
             foreach (string pool in new[] {"FlySpritePool/FlySprite", "SimpleImagePool/SimpleImage", "ShowItemTipPool/ShowItemTip",
@@ -77,6 +80,12 @@ namespace Player
             }
             SelectUIPool("SelectUIPool/SelectUI");
             SelectUIPool("SelectUIPoolYes/SelectUIYes");
+            // The death screen's icons of the equipment unlocked in the life: the image (the copy's first child) shows
+            // the piece's tip while pressed.
+            Engine.Build("SimpleImagePool/SimpleImage/EquipIcon/Image", typeof(UnityEngine.UI.Image), typeof(DeadInfoTip), typeof(LongPressGestureRecognizerComponentScript));
+            GameObject icon = Engine.Find("SimpleImagePool/SimpleImage/EquipIcon");
+            icon.SetActive(false);
+            Add<SimpleObjectPool>("SimpleImagePool/SimpleImage").prefab = icon;
         }
 
         /// <summary>The pool of the prompts shown at a fork of the board ("take this road?"), with its prefab: Yes and
@@ -276,6 +285,11 @@ namespace Player
             Engine.Build("UI/MovingUI/RightButtons/RoleInfoButton", typeof(Animator));
             Button("UI/MovingUI/Mission/GetRewardButton");
             Button("UI/MovingUI/Mission/RefreshButton");
+            // The HUD's marks that show a tip while pressed, each told by its name.
+            foreach (string mark in new[] {"RightButtons/Curses", "RightButtons/Money", "RightButtons/Rewards", "ProgressBar/BarImage"})
+            {
+                Engine.Build("UI/MovingUI/" + mark, typeof(MovingUITip), typeof(LongPressGestureRecognizerComponentScript));
+            }
         }
 
         /// <summary>The map's windows: shop, build-up, story events, dialog, lessons, loading, death, faith, pass,
@@ -329,7 +343,10 @@ namespace Player
                 Button($"UI/BuildUpUI/Bg/EquipShowBg/EquipShow/Button{i}");
             }
 
-            Add<MainEventUIManager>("UI/MainEventUI");
+            // The story's picture shows the letter while pressed; the letter starts hidden.
+            var mainEvent = Add<MainEventUIManager>("UI/MainEventUI");
+            OnGesture<LongPressGestureRecognizerComponentScript>("UI/MainEventUI/Panel/BgText/Mask/ImageBg/Image", mainEvent.ToggleLetter);
+            Engine.Build("UI/MainEventUI/LetterBg").SetActive(false);
             // The event's panel plays Close, whose end hides the window and goes on with the choice.
             Engine.Build("UI/MainEventUI/Panel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .Triggers("Close").On("Close", 1f, nameof(DiceAnim.CloseMainEvent));
@@ -351,12 +368,25 @@ namespace Player
             Add<FadeInOutUIManager>("UI/FadeInOutUI");
             Add<DeadInfoUIManager>("UI/DeadInfoUI");
             Add<FaithUIManager>("UI/FaithUI");
+            // Each faith ability: its button lights its Light while pointed at, and its icon (the grandchild whose
+            // grandparent's name ends in the index) shows the ability's tip while pressed.
             for (int i = 0; i < 4; i++)
             {
                 Button($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+                Add<FaithLight>($"UI/FaithUI/Panel/Bg2/Ab{i}/B{i}");
+                Engine.Build($"UI/FaithUI/Panel/Bg2/Ab{i}/Bg{i}/AbIcon", typeof(FaithTip), typeof(LongPressGestureRecognizerComponentScript));
             }
             // The map's pass history button opens and closes the pass records.
-            OnClick("UI/MovingUI/RightButtons/PassInfoButton", Add<PassInfoUIManager>("UI/PassInfoUI").TogglePassInfoUI);
+            var passInfo = Add<PassInfoUIManager>("UI/PassInfoUI");
+            OnClick("UI/MovingUI/RightButtons/PassInfoButton", passInfo.TogglePassInfoUI);
+            // A row of the pass records (a prefab, kept under a hidden holder): its texts are found by name, and its
+            // equipment icons, as many as the equipment bar holds, show the piece's tip while pressed.
+            for (int i = 0; i < 6; i++)
+            {
+                Engine.Build($"UI/PassInfoUI/Prefabs/Item/BgContent/Equip/{i}", typeof(UnityEngine.UI.Image), typeof(PassInfoUITip), typeof(LongPressGestureRecognizerComponentScript));
+            }
+            passInfo.Item = Engine.Find("UI/PassInfoUI/Prefabs/Item");
+            Engine.Find("UI/PassInfoUI/Prefabs").SetActive(false);
             Engine.Build("UI/RewardMapUI", typeof(RewardMapUIManager), typeof(UIRewardPage));
             Add<RewardMapUIManager>("UI/RewardMapUI").Reward = Add<UIRewardPage>("UI/RewardMapUI");
             for (int i = 0; i < 3; i++)
@@ -448,17 +478,30 @@ namespace Player
             Add<PackListUIManager>("UI/PackUI/Pack/PackListUI");
             for (int i = 0; i < 12; i++)
             {
-                Engine.Build($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
+                DropAnim($"UI/PackUI/Pack/PackListUI/PackList/ItemSlot{i}");
             }
             for (int i = 0; i < 2; i++)
             {
-                Engine.Build($"UI/PackUI/PackForBattle/ItemSlot{i}");
+                DropAnim($"UI/PackUI/PackForBattle/ItemSlot{i}");
             }
             Add<EquipBarUIManager>("UI/EquipBar");
+            for (int i = 0; i < 6; i++)
+            {
+                DropAnim($"UI/EquipBar/ItemSlot{i}");
+            }
 
-            Add<ItemTipUIManager>("UI/ItemTip");
-            Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
-                .GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
+            // The tip and its confirm panel are siblings, each finding the other by name; the tip's SelectUI is the panel.
+            GameObject select = Engine.Build("UI/SelectPanel", typeof(SelectUIManager), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents));
+            select.GetComponent<ClipEvents>().Triggers("Yes", "No").On("Yes", 1f, nameof(DiceAnim.CloseSelectUI)).On("No", 1f, nameof(DiceAnim.CloseSelectUI));
+            Add<ItemTipUIManager>("UI/ItemTip").SelectUI = select.GetComponent<SelectUIManager>();
+        }
+
+        /// <summary>A slot of the pack or the equipment bar, with its drop animation: hidden until an item is dropped
+        /// from the slot, and hidden again by its clip's end.</summary>
+        private static void DropAnim(string slot)
+        {
+            Engine.Build(slot + "/DropAnim", typeof(UnityEngine.UI.Image), typeof(Animator), typeof(DiceAnim), typeof(ClipEvents))
+                .GetComponent<ClipEvents>().On("", 1f, nameof(DiceAnim.CloseDropAnim)).gameObject.SetActive(false);
         }
 
         /// <summary>The player's class model, put in this container when a run loads (ClassData.Model, a prefab whose
@@ -483,8 +526,9 @@ namespace Player
         /// stand-in's states have no clips: each lasts Animator.PlaceholderStateLength). A trigger leads to the state
         /// of its name. An event fires once each time its state is played (on any layer), when the state has run
         /// that fraction of its length, and calls the method of that name on the object's components, as Unity's
-        /// events do; a state may go on to another at its end, as an exit transition does. The state "" is the clip
-        /// the object plays by itself whenever it is shown. Kept in serialized fields, so copies of a prefab keep it.</summary>
+        /// events do (or shows a child, as a clip's active curve does); a state may go on to another at its end, as an
+        /// exit transition does. The state "" is the clip the object plays by itself whenever it is shown. Kept in
+        /// serialized fields, so copies of a prefab keep it.</summary>
         private sealed class ClipEvents : MonoBehaviour
         {
             private const int Layers = 2;
@@ -508,6 +552,12 @@ namespace Player
                     Events.Add(string.Join("|", state ?? "", time.ToString(System.Globalization.CultureInfo.InvariantCulture), method));
                 }
                 return this;
+            }
+
+            /// <summary>The state's clip shows a child of the object (its active curve) when it has run that far.</summary>
+            public ClipEvents Shows(string state, float time, string child)
+            {
+                return On(state, time, "Show " + child);
             }
 
             /// <summary>At its end the state goes on to the next one.</summary>
@@ -614,6 +664,11 @@ namespace Player
 
             private void Call(string method)
             {
+                if (method.StartsWith("Show "))
+                {
+                    transform.Find(method.Substring(5)).gameObject.SetActive(true);
+                    return;
+                }
                 foreach (Component component in GetComponents<Component>())
                 {
                     var info = component.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);

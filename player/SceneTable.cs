@@ -103,12 +103,13 @@ namespace Player
             var startTips = Add<UIFormStartTips>("Canvas/StartTips");
             var selectLanguage = Add<UIFormSelectLanguage>("Canvas/SelectLanguage");
             var chooseClass = Add<UIFormChooseClass>("Canvas/ChooseClass");
+            var statistics = Add<UIFormStatistics>("Canvas/Statistics");
             var forms = new List<MainMenuUIForm>
             {
                 mainMenu, Add<UIFormSelectArchive>("Canvas/SelectArchive"), Add<UIFormConfirmOverwrite>("Canvas/ConfirmOverwrite"),
                 Add<UIFormSettings>("Canvas/Settings"), Add<UIFormLoading>("Canvas/Loading"), chooseClass,
                 Add<UIFormInputName>("Canvas/InputName"), startTips,
-                Add<UIFormGameMode>("Canvas/GameMode"), Add<UIFormStatistics>("Canvas/Statistics"), Add<UIFormWarning>("Canvas/Warning"),
+                Add<UIFormGameMode>("Canvas/GameMode"), statistics, Add<UIFormWarning>("Canvas/Warning"),
                 Add<UIFormWaitLogin>("Canvas/WaitLogin"), selectLanguage,
                 Add<UIFormConfirmQuit>("Canvas/ConfirmQuit"),
             };
@@ -118,6 +119,10 @@ namespace Player
             OnClick("Canvas/MainMenu/ButtonNewGame", mainMenu.StartNewGame, menu + "NewGame");
             OnClick("Canvas/MainMenu/ButtonContinue", mainMenu.OpenSelectArchiveUI, menu + "Continue");
             OnClick("Canvas/MainMenu/Buttonmode", mainMenu.ShowGameMode);
+            // The mode button is saved hidden, so the menu's Awake leaves it out of the buttons it hides while a form is
+            // open, and the menu's own clip shows it: its caption, the mode, stays shown (and found) as the forms change it.
+            Engine.Find("Canvas/MainMenu/Buttonmode").SetActive(false);
+            Engine.Build("Canvas/MainMenu", typeof(Animator), typeof(ClipEvents)).GetComponent<ClipEvents>().Shows("", 0f, "Buttonmode");
             OnClick("Canvas/MainMenu/ButtonStatistics", mainMenu.ShowStatistics, menu + "Statistics");
             OnClick("Canvas/MainMenu/ButtonSettings", mainMenu.OpenSettingsUI, menu + "Settings");
             OnClick("Canvas/MainMenu/ButtonStartTips", mainMenu.ShowStartTips, menu + "StartTips");
@@ -164,6 +169,8 @@ namespace Player
             Button("Canvas/Statistics/ButtonNormalMode", mode + "Easy");
             Button("Canvas/Statistics/ButtonHellMode", mode + "Hard");
             Button("Canvas/Statistics/ButtonInfiniteMode", mode + "Infinite");
+            // Statistics has no back button of its own making, and Esc passes it by: its back button closes it.
+            OnClick("Canvas/Statistics/ButtonBack", statistics.Close);
 
             // The four class slots of the choose-class screen, each with its gestures. A class is picked by tapping its
             // slot, which checks the purchase; ClassRoot/Class holds no buttons, since the form would make each one

@@ -307,5 +307,28 @@ namespace Tests
             Assert.Equal(0, Engine.Find("Canvas/ChooseClass").GetComponent<UIFormChooseClass>().GetClassChooseData(0).AbilityIndex);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void StatisticsBackButtonClosesTheFormAndShowsTheMenuAgain()
+        {
+            BootToMenu(Game.NewFolder());
+            Run("click Canvas/MainMenu/ButtonStatistics", "key escape");
+            Assert.True(Open(MainMenuConsts.UIFormName.Statistics));
+            Assert.False(Active("Canvas/MainMenu/ButtonNewGame"));
+            Run("click Canvas/Statistics/ButtonBack");
+            Assert.False(Open(MainMenuConsts.UIFormName.Statistics));
+            Assert.True(Active("Canvas/MainMenu/ButtonNewGame"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheModeButtonsCaptionStaysShownAndFollowsTheLanguageChosenInSettings()
+        {
+            BootToMenu(Game.NewFolder());
+            Run("click Canvas/MainMenu/ButtonSettings", "select Canvas/Settings/DropdownLanguage 0");
+            Assert.False(Active("Canvas/MainMenu/ButtonNewGame"));
+            Assert.Contains("Text : TextMeshProUGUI(text \"Normal\")", Commands.Dump("Canvas/MainMenu/Buttonmode"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

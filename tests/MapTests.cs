@@ -426,5 +426,56 @@ namespace Tests
             Assert.Contains("Text : TextMeshProUGUI(text \"1\\n\\n\\n3\")", Commands.Dump("UI/TabUI/TabPanel/RoleInfoUI/Tables/TablePointRange"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void AnItemsTipIsOneWindowBesideItsConfirmPanel()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5", $"click {Chest}/ItemSlot0/Item", "wait 1");
+            string tip = Commands.Dump("UI/ItemTip");
+            Assert.Single(tip.Split('\n'), line => line.Contains("ItemTipUIManager"));
+            Assert.DoesNotContain("SelectUI", tip);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ADroppedItemsAnimationShowsInItsSlotAndCloses()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            Game.Run(commands, "click UI/EquipBar/ItemSlot0/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Cancel/Button", "frames 1");
+            Assert.Contains("DropAnim : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar/ItemSlot0"));
+            Game.Run(commands, "wait 2");
+            Assert.DoesNotContain("DropAnim", Commands.Dump("UI/EquipBar/ItemSlot0"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheHudsMarksShowTheirTipsWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            const string title = "UI/ToolTipBg/ToolTip/Title";
+            commands.Run("longpress UI/MovingUI/RightButtons/Money");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipCoinTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            commands.Run("longpress UI/MovingUI/ProgressBar/BarImage");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipProgressTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AStorysPictureShowsItsLetterWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 5);
+            Game.Play(commands, () => Game.State() == "Main: CellEvent" && BoardManager.GetCurrentNode().nodeEvent.otherParams[0] == 5f);
+            commands.Run("wait 1");
+            const string picture = "UI/MainEventUI/Panel/BgText/Mask/ImageBg/Image";
+            Assert.DoesNotContain("LetterBg", Commands.Dump("UI/MainEventUI"));
+            var shown = new List<bool>();
+            Engine.Find(picture).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                .AddListener(_ => shown.Add(Engine.Find("UI/MainEventUI/LetterBg").activeSelf));
+            commands.Run("longpress " + picture);
+            Assert.Equal(new[] {true, false}, shown);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

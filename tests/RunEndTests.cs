@@ -175,6 +175,40 @@ namespace Tests
         }
 
         [Fact]
+        public void TheInRunSettingsShowTheStoredGameSpeedAndSetItInTenths()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            UnityEngine.PlayerPrefs.SetFloat("GameSpeed", 1.5f);
+            Game.Run(commands, "key escape", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonSettings", "wait 1");
+            Assert.Contains("GameSpeedSlider : Slider(value 5 of 0..10)", Commands.Dump("OptionMenu/Canvas/Settings"));
+            Assert.Equal(1.5f, UnityEngine.PlayerPrefs.GetFloat("GameSpeed"));
+            Game.Run(commands, "slide OptionMenu/Canvas/Settings/GameSpeedSlider 8");
+            Assert.Equal((1.8f, 1.8f), (UnityEngine.PlayerPrefs.GetFloat("GameSpeed"), UnityEngine.Time.timeScale));
+            Assert.Empty(Engine.Exceptions);
+        }
+    
+
+        private static string TipsName()
+        {
+            return Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text;
+        }
+
+        [Fact]
+        public void TheDeathScreensUnlockedEquipmentShowsItsTipWhilePressed()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            var equipment = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetEquipmentEntity(2002, 0);
+            GameDef.Get.Player.AddUnlcokEquip(equipment);
+            Game.GiveUp(commands);
+            const string icon = "UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content/EquipIcon(Clone)/Image";
+            Assert.Contains("Image : Image(sprite \"Equip2002\")", Commands.Dump(icon));
+            commands.Run("longpress " + icon);
+            Assert.Equal(equipment.Name, TipsName());
+            Assert.Equal("", Commands.Dump("UI/ItemTip"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void ARunQuitInTheBuildUpAfterALevelGoesBackThereWhenContinued()
         {
             string folder = Game.NewFolder();
@@ -189,6 +223,23 @@ namespace Tests
             Assert.Equal("Main: BuildUpAfterLevel", Game.State());
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal((0, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void APassRecordShowsItsEquipmentWithItsTipWhilePressed()
+        {
+            // Seed 16: the first cell's chest gives a piece of equipment, taken to the bar.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 16);
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6", $"click {Game.Chest}/ItemSlot0/Item", "wait 1",
+                "click UI/ItemTip/ButtonGroup/Get/Button", "wait 5", $"click {Game.Chest}/GetAllButton/Button", "wait 5");
+            GameDef.Get.Pass2();
+            Game.Until(commands, () => Game.State() == "Main: PassInfo");
+            commands.Run("wait 1");
+            const string equip = "UI/PassInfoUI/Panel/Scroll View/Viewport/Content/Item(Clone)/BgContent/Equip";
+            Assert.Contains("0 : Image(sprite \"Equip1503\")", Commands.Dump(equip));
+            commands.Run($"longpress {equip}/0");
+            Assert.Equal(GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetEquipmentData(1503).Name.ToString(), TipsName());
             Assert.Empty(Engine.Exceptions);
         }
     }
