@@ -125,7 +125,7 @@ namespace RensaNix.SyreTia.MainMenu
         {
             // The first language source must exist. Replace mode overwrites that source's terms
             // with the CSV content, and the CSV is read with comma separators.
-            LocalizationManager.Sources[0].Import_CSV(string.Empty, CSVfile, LanguageSourceData.eSpreadsheetUpdateMode.Replace, ',');
+            LocalizationManager.Sources[0].Import_CSV(string.Empty, CSVfile, eSpreadsheetUpdateMode.Replace, ',');
             // Refreshes text that is already on screen so it shows the imported terms.
             LocalizationManager.LocalizeAll(false);
         }

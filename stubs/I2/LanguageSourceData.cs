@@ -7,16 +7,16 @@ using System.Text;
 
 namespace I2.Loc
 {
+    public enum eSpreadsheetUpdateMode
+    {
+        None,
+        Replace,
+        Merge,
+        AddNewTerms,
+    }
+
     public class LanguageSourceData
     {
-        public enum eSpreadsheetUpdateMode
-        {
-            None,
-            Replace,
-            Merge,
-            AddNewTerms,
-        }
-
         internal sealed class Language
         {
             internal string Name;

@@ -146,7 +146,7 @@ namespace I2.Loc
             string builtIn = ReadBuiltInSource();
             if (builtIn != null)
             {
-                _sources[0].Import_CSV(string.Empty, builtIn, LanguageSourceData.eSpreadsheetUpdateMode.Replace, ',');
+                _sources[0].Import_CSV(string.Empty, builtIn, eSpreadsheetUpdateMode.Replace, ',');
             }
             if (string.IsNullOrEmpty(_currentLanguage))
             {
