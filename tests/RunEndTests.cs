@@ -1,11 +1,15 @@
 using System.Linq;
 using Player;
+using RensaNix.SyreTia.Data;
+using RensaNix.SyreTia.Item.Equipment;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
 using Stubs;
+using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -140,6 +144,19 @@ namespace Tests
             Assert.Equal("Start", SceneManager.GetActiveScene().name);
             Assert.Equal(1, SceneManager.sceneCount);
             Assert.Contains("ButtonOK : Button", Commands.Dump("Canvas/StartTips"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheDeathScreenShowsEachUnlockedEquipmentsIconOnTheIconsOwnImage()
+        {
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            EquipmentEntity equip = GameManagerEntry.GetManager<DataManager>().GetEquipmentEntity(1001, 0);
+            GameDef.Get.Player.AddUnlcokEquip(equip);
+            Game.GiveUp(commands);
+            Transform shown = Engine.Find("UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content").transform.GetChild(0);
+            Assert.Empty(shown.GetChild(0).GetComponents<SimpleObjectPool>());
+            Assert.Same(equip.Icon, shown.GetChild(0).GetComponent<Image>().sprite);
             Assert.Empty(Engine.Exceptions);
         }
     }
