@@ -57,8 +57,8 @@ namespace Player
                     break;
                 case "select":
                     Act(argument, true, (go, n) => go.GetComponents<TMP_Dropdown>().Length > 0
-                        ? Pointer.Use<TMP_Dropdown>(go, dropdown => dropdown.value = int.Parse(n, CultureInfo.InvariantCulture))
-                        : Pointer.Use<Dropdown>(go, dropdown => dropdown.value = int.Parse(n, CultureInfo.InvariantCulture)));
+                        ? Pick<TMP_Dropdown>(go, dropdown => dropdown.Show(), dropdown => { dropdown.value = int.Parse(n, CultureInfo.InvariantCulture); dropdown.Hide(); })
+                        : Pick<Dropdown>(go, dropdown => dropdown.Show(), dropdown => { dropdown.value = int.Parse(n, CultureInfo.InvariantCulture); dropdown.Hide(); }));
                     break;
                 case "toggle":
                     Act(argument, true, (go, state) => Pointer.Use<Toggle>(go, toggle => toggle.isOn = state == "on"));
@@ -100,6 +100,19 @@ namespace Player
                 _out.WriteLine($"Nothing happened: {why}");
             }
             Engine.Step();
+        }
+
+        /// <summary>A click opens the dropdown's list, which stays open for a frame; a click on an option picks it and
+        /// closes the list.</summary>
+        private static string Pick<T>(GameObject go, Action<T> open, Action<T> pick) where T : Selectable
+        {
+            string why = Pointer.Use(go, open);
+            if (why == null)
+            {
+                Engine.Step();
+                why = Pointer.Use(go, pick);
+            }
+            return why;
         }
 
         /// <summary>The object at a hierarchy path; a part "Name[N]" is the N-th (from 1) active child of that name, where

@@ -157,6 +157,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ARoleSheetDropdownsListIsOpenOnlyWhileAPickIsMadeAndItsHighlightGoesOffAfter()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            const string dropdown = "UI/TabUI/TabPanel/RoleInfoUI/Tables/TableAbility/Row1/1Dropdown";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
+            // The pointer over the dropdown lights its row (the sheet's hover, RoleInfoUITip), then the pick is made.
+            GameObject light = Engine.Find("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light1");
+            light.SetActive(true);
+            Game.Run(commands, $"select {dropdown} 1", "wait 1");
+            Assert.False(light.activeSelf);
+            Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void TheCollectionTabsShowTheCollectedStoriesAndTheAchievements()
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);

@@ -1,5 +1,5 @@
 // Stand-in for what uGUI's Dropdown and TextMesh Pro's TMP_Dropdown share, written from the game's use: the options,
-// the chosen one and its event. Namespace Stubs: not a library type.
+// the chosen one and its event, and the list that Show opens and Hide closes. Namespace Stubs: not a library type.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,6 +51,25 @@ namespace Stubs
                 _value = Mathf.Clamp(value, 0, _options.Count - 1);
                 RefreshShownValue();
                 _onValueChanged.Invoke(_value);
+            }
+        }
+
+        /// <summary>Opens the list: a "Dropdown List" child, made from the list's template (art, blank here).</summary>
+        public void Show()
+        {
+            if (transform.FindExisting("Dropdown List") == null)
+            {
+                Engine.MakeBlankChild(transform, "Dropdown List");
+            }
+        }
+
+        /// <summary>Closes the list: its "Dropdown List" is destroyed.</summary>
+        public void Hide()
+        {
+            Transform list = transform.FindExisting("Dropdown List");
+            if (list != null)
+            {
+                Destroy(list.gameObject);
             }
         }
 

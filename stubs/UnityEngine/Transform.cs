@@ -181,7 +181,8 @@ namespace UnityEngine
             return children[index];
         }
 
-        /// <summary>Finds a child by name or by path with '/'; null when there is none.</summary>
+        /// <summary>Finds a child by name or by path with '/'; null when there is none. A dropdown's "Dropdown List"
+        /// is never made blank: it is there only while the list is open.</summary>
         public Transform Find(string path)
         {
             Transform found = FindExisting(path);
@@ -192,7 +193,12 @@ namespace UnityEngine
             Transform current = this;
             foreach (string part in path.Split('/'))
             {
-                current = current.FindExisting(part) ?? Engine.MakeBlankChild(current, part);
+                Transform child = current.FindExisting(part);
+                if (child == null && part == "Dropdown List")
+                {
+                    return null;
+                }
+                current = child ?? Engine.MakeBlankChild(current, part);
             }
             return current;
         }
