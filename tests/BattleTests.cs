@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Player;
 using RensaNix.SyreTia.Battle;
@@ -73,6 +74,19 @@ namespace Tests
             Assert.Equal(4, player.HandDices.Count);
             Assert.Equal(deck - 1, player.CardDeck.Count());
             Assert.Empty(player.SiteDices);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheMapsButtonsGetNoClickDuringABattleWhileTheMapsCamerasAreOff()
+        {
+            Commands commands = ToPlayersTurn();
+            var cell = BoardManager.GetCurrentNode().nodeEvent;
+            var said = new StringWriter();
+            new Commands(said).Run("click UI/MovingUI/RightButtons/GoBattle");
+            Assert.Contains("GoBattle is under canvas UI, whose camera UI_3d_fix_Camera is off", said.ToString());
+            Assert.Same(cell, BoardManager.GetCurrentNode().nodeEvent);
+            Assert.Equal("Main: Battle/PlayerAction", Game.State());
             Assert.Empty(Engine.Exceptions);
         }
 

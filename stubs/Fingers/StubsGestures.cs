@@ -1,5 +1,5 @@
 // Stand-in for the person's touches as FingersLite sees them, written from the game's use: a tap or a long
-// press on a view object takes every enabled recognizer of that kind watching it through Began and Ended.
+// press on a shown view object takes every enabled recognizer of that kind watching it through Began and Ended.
 // Namespace Stubs: for the player's commands and tests.
 using System.Linq;
 using DigitalRubyShared;
@@ -28,6 +28,10 @@ namespace Stubs
             if (!go.activeInHierarchy)
             {
                 return $"{go.name} is not active";
+            }
+            if (Pointer.Unseen(go) != null)
+            {
+                return Pointer.Unseen(go);
             }
             T[] recognizers = Object.FindObjectsOfType<T>()
                 .Where(r => r.isActiveAndEnabled && (r.GestureView != null ? r.GestureView : r.gameObject) == go).ToArray();

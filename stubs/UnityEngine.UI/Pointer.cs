@@ -1,6 +1,7 @@
 // Stand-in for the person's pointer on Unity's UI (the EventSystem's input module), written from the game's use:
 // pressing on an object selects its control and sends pointer enter/exit; a click reaches an active,
-// interactable Button. Namespace Stubs: for the player's commands and tests.
+// interactable Button that is shown (not under a canvas whose camera is off). Namespace Stubs: for the player's
+// commands and tests.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -30,6 +31,10 @@ namespace Stubs
             {
                 return $"{go.name} is not active";
             }
+            if (Unseen(go) != null)
+            {
+                return Unseen(go);
+            }
             Press(go);
             string why = !control.enabled ? "is disabled" : !control.interactable ? "is not interactable" : null;
             if (why == null)
@@ -38,6 +43,23 @@ namespace Stubs
             }
             Release(go);
             return why == null ? null : $"{go.name} {why}";
+        }
+
+        /// <summary>Why the object can't be reached: a canvas above it whose camera (Screen Space - Camera) is off is
+        /// neither drawn nor raycast. Null when nothing hides it.</summary>
+        internal static string Unseen(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                foreach (Canvas canvas in t.gameObject.GetComponents<Canvas>())
+                {
+                    if (canvas.worldCamera != null && !canvas.worldCamera.isActiveAndEnabled)
+                    {
+                        return $"{go.name} is under canvas {canvas.name}, whose camera {canvas.worldCamera.name} is off";
+                    }
+                }
+            }
+            return null;
         }
 
         /// <summary>A finger down on the object: on a UI object (a Graphic, or under a Canvas) the pointer is over UI
