@@ -358,6 +358,7 @@ namespace Tests
             Assert.True(camera.position.x < start.x, camera.position + " from " + start);
             Assert.True(camera.position.y > start.y, camera.position + " from " + start);
             Assert.Equal(start.z, camera.position.z);
+            Assert.Contains($"Main Camera : Camera(position {camera.position})", Commands.Dump("GameDef/Player/MovingCamera"));
             Assert.Empty(Engine.Exceptions);
         }
     

@@ -312,9 +312,14 @@ namespace UnityEngine
     /// Camera maths only; nothing renders. Screen pixels come from Screen.width/height; the
     /// camera covers the whole screen.
     /// </summary>
-    public class Camera : Behaviour
+    public class Camera : Behaviour, Stubs.IDescribed
     {
         private float? _aspect;
+
+        string Stubs.IDescribed.Describe()
+        {
+            return "position " + transform.position;
+        }
 
         /// <summary>The first enabled, active camera tagged "MainCamera", or null.</summary>
         public static Camera main => FindMain();
