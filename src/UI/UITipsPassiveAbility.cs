@@ -1,4 +1,3 @@
-using DigitalRubyShared;
 using TMPro;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Passive;
@@ -8,8 +7,8 @@ namespace RensaNix.SyreTia.UI
 {
     /// <summary>
     /// Icon of one passive ability on a role panel. It shows the ability's icon and an optional
-    /// number (a counter or threshold set by the ability), greys out while the ability is off or
-    /// unusable, and lets the player switch the ability on and off with a tap while interactable.
+    /// number (a counter or threshold set by the ability), and greys out while the ability is off or
+    /// unusable.
     /// </summary>
     public class UITipsPassiveAbility : UIBaseTips
     {
@@ -28,8 +27,7 @@ namespace RensaNix.SyreTia.UI
         public bool Interactable { get; set; }
 
         /// <summary>
-        /// Set by abilities that forbid switching this passive by hand; it blocks taps even while
-        /// Interactable is true.
+        /// Set by abilities that forbid switching this passive by hand.
         /// </summary>
         public bool LockInteractable { get; set; }
 
@@ -121,26 +119,6 @@ namespace RensaNix.SyreTia.UI
                 : I2.Loc.ScriptLocalization.CodeText_BattleTips.Passive_OnOff_Disable;
             infos[0] = infos[0] + "\n" + onOff;
             return infos;
-        }
-
-        /// <summary>
-        /// A finished tap switches the ability on or off, unless the icon is not interactable or is
-        /// locked.
-        /// </summary>
-        public void OnTap(GestureRecognizer gesture)
-        {
-            if (gesture.State != GestureRecognizerState.Ended)
-            {
-                return;
-            }
-
-            if (!Interactable || LockInteractable)
-            {
-                return;
-            }
-
-            _ability.ToggleActivate();
-            RefreshPassiveUI();
         }
     }
 }

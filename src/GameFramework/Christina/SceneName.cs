@@ -7,7 +7,5 @@ namespace RensaNix.SyreTia.GameFramework.Christina
     public enum SceneName
     {
         Start, //主菜单
-        Main, //地图
-        Battle, //战斗（叠加在Main上）
     }
 }
