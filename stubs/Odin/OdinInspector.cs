@@ -1,5 +1,5 @@
 // Stand-in for Odin Inspector's attributes (Sirenix.OdinInspector), written from the game's use: they only
-// shape the editor's inspector, so here they are plain attributes that hold the values they are given.
+// shape the editor's inspector, so here they are plain attributes that take the values they are given.
 using System;
 
 namespace Sirenix.OdinInspector
@@ -36,19 +36,7 @@ namespace Sirenix.OdinInspector
     {
         public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false, float order = 0f)
         {
-            GroupID = group;
-            ShowLabel = showLabel;
-            CenterLabel = centerLabel;
-            Order = order;
         }
-
-        public string GroupID { get; }
-
-        public bool ShowLabel { get; }
-
-        public bool CenterLabel { get; }
-
-        public float Order { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -60,10 +48,7 @@ namespace Sirenix.OdinInspector
 
         public ButtonAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
@@ -71,13 +56,7 @@ namespace Sirenix.OdinInspector
     {
         public FoldoutGroupAttribute(string groupName, float order = 0f)
         {
-            GroupID = groupName;
-            Order = order;
         }
-
-        public string GroupID { get; }
-
-        public float Order { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -90,10 +69,7 @@ namespace Sirenix.OdinInspector
     {
         public IndentAttribute(int indentLevel = 1)
         {
-            IndentLevel = indentLevel;
         }
-
-        public int IndentLevel { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -102,13 +78,7 @@ namespace Sirenix.OdinInspector
         public InlineEditorAttribute(InlineEditorModes inlineEditorMode = InlineEditorModes.GUIOnly,
             InlineEditorObjectFieldModes objectFieldMode = InlineEditorObjectFieldModes.Boxed)
         {
-            EditorMode = inlineEditorMode;
-            ObjectFieldMode = objectFieldMode;
         }
-
-        public InlineEditorModes EditorMode { get; }
-
-        public InlineEditorObjectFieldModes ObjectFieldMode { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -116,10 +86,7 @@ namespace Sirenix.OdinInspector
     {
         public LabelWidthAttribute(float width)
         {
-            Width = width;
         }
-
-        public float Width { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -139,13 +106,7 @@ namespace Sirenix.OdinInspector
 
         public PreviewFieldAttribute(float height, ObjectFieldAlignment alignment = ObjectFieldAlignment.Left)
         {
-            Height = height;
-            Alignment = alignment;
         }
-
-        public float Height { get; }
-
-        public ObjectFieldAlignment Alignment { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -153,10 +114,7 @@ namespace Sirenix.OdinInspector
     {
         public PropertyOrderAttribute(float order)
         {
-            Order = order;
         }
-
-        public float Order { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -169,13 +127,7 @@ namespace Sirenix.OdinInspector
     {
         public TableColumnWidthAttribute(int width, bool resizable = true)
         {
-            Width = width;
-            Resizable = resizable;
         }
-
-        public int Width { get; }
-
-        public bool Resizable { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
@@ -192,22 +144,7 @@ namespace Sirenix.OdinInspector
         public TitleAttribute(string title, string subtitle = null, TitleAlignments titleAlignment = TitleAlignments.Left,
             bool horizontalLine = true, bool bold = true)
         {
-            Title = title;
-            Subtitle = subtitle;
-            TitleAlignment = titleAlignment;
-            HorizontalLine = horizontalLine;
-            Bold = bold;
         }
-
-        public string Title { get; }
-
-        public string Subtitle { get; }
-
-        public TitleAlignments TitleAlignment { get; }
-
-        public bool HorizontalLine { get; }
-
-        public bool Bold { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
@@ -216,28 +153,7 @@ namespace Sirenix.OdinInspector
         public TitleGroupAttribute(string title, string subtitle = null, TitleAlignments alignment = TitleAlignments.Left,
             bool horizontalLine = true, bool boldTitle = true, bool indent = false, float order = 0f)
         {
-            GroupID = title;
-            Subtitle = subtitle;
-            Alignment = alignment;
-            HorizontalLine = horizontalLine;
-            BoldTitle = boldTitle;
-            Indent = indent;
-            Order = order;
         }
-
-        public string GroupID { get; }
-
-        public string Subtitle { get; }
-
-        public TitleAlignments Alignment { get; }
-
-        public bool HorizontalLine { get; }
-
-        public bool BoldTitle { get; }
-
-        public bool Indent { get; }
-
-        public float Order { get; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
@@ -245,12 +161,6 @@ namespace Sirenix.OdinInspector
     {
         public VerticalGroupAttribute(string groupId, float order = 0f)
         {
-            GroupID = groupId;
-            Order = order;
         }
-
-        public string GroupID { get; }
-
-        public float Order { get; }
     }
 }

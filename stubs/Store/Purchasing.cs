@@ -88,25 +88,19 @@ namespace UnityEngine.Purchasing
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
     {
-        internal ProductMetadata(string localizedPriceString, decimal localizedPrice, string isoCurrencyCode)
+        internal ProductMetadata(string localizedPriceString)
         {
             this.localizedPriceString = localizedPriceString;
-            this.localizedPrice = localizedPrice;
-            this.isoCurrencyCode = isoCurrencyCode;
         }
 
         public string localizedPriceString { get; }
-        public decimal localizedPrice { get; }
-        public string isoCurrencyCode { get; }
     }
 
     public class Product
@@ -114,7 +108,7 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata("$0.01", 0.01m, "USD");
+            metadata = new ProductMetadata("$0.01");
         }
 
         public ProductDefinition definition { get; }
@@ -133,8 +127,6 @@ namespace UnityEngine.Purchasing
         {
             _products = products.ToArray();
         }
-
-        public Product[] all => _products.ToArray();
 
         /// <summary>Null for an id that was not configured.</summary>
         public Product WithID(string id)

@@ -180,12 +180,6 @@ namespace UnityEngine
                 _constant = constant;
             }
 
-            public float constant
-            {
-                get => _constant;
-                set => _constant = value;
-            }
-
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
@@ -197,12 +191,6 @@ namespace UnityEngine
             public MinMaxGradient(Color color)
             {
                 _color = color;
-            }
-
-            public Color color
-            {
-                get => _color;
-                set => _color = value;
             }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
@@ -280,23 +268,6 @@ namespace UnityEngine
 
         public bool isPlaying => _playing;
 
-        public void Play(bool withChildren = true)
-        {
-            foreach (var system in Systems(withChildren)) system._playing = true;
-        }
-
-        /// <summary>Stops emitting; particles already held stay until Clear.</summary>
-        public void Stop(bool withChildren = true)
-        {
-            foreach (var system in Systems(withChildren)) system._playing = false;
-        }
-
-        /// <summary>Removes every particle (and its custom data).</summary>
-        public void Clear(bool withChildren = true)
-        {
-            foreach (var system in Systems(withChildren)) system.SetParticleCount(0);
-        }
-
         /// <summary>True while playing or holding particles; with children, true if any system below is.</summary>
         public bool IsAlive(bool withChildren = true)
         {
@@ -357,12 +328,6 @@ namespace UnityEngine
                 case ParticleSystemCustomData.Custom2: return _custom2;
                 default: throw new ArgumentOutOfRangeException(nameof(streamIndex));
             }
-        }
-
-        private void SetParticleCount(int count)
-        {
-            if (count < _particles.Count) _particles.RemoveRange(count, _particles.Count - count);
-            ResizeCustomData(count);
         }
 
         private void ResizeCustomData(int count)

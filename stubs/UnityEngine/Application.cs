@@ -40,11 +40,6 @@ namespace UnityEngine
             get { return SystemLanguage.English; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static void Quit()
         {
             Stubs.Engine.QuitRequested = true;

@@ -22,8 +22,6 @@ namespace UnityEngine
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string menuName { get; set; }
-        public string fileName { get; set; }
-        public int order { get; set; }
     }
 
     /// <summary>Adds the given component types wherever this component is added.</summary>
@@ -43,11 +41,6 @@ namespace UnityEngine
     public sealed class MultilineAttribute : PropertyAttribute
     {
         public readonly int lines;
-
-        public MultilineAttribute()
-        {
-            lines = 3;
-        }
 
         public MultilineAttribute(int lines)
         {
@@ -88,11 +81,6 @@ namespace UnityEngine
     {
         public readonly float height;
 
-        public SpaceAttribute()
-        {
-            height = 8f;
-        }
-
         public SpaceAttribute(float height)
         {
             this.height = height;
@@ -104,17 +92,10 @@ namespace UnityEngine
     public sealed class ColorUsageAttribute : PropertyAttribute
     {
         public readonly bool showAlpha = true;
-        public readonly bool hdr;
 
         public ColorUsageAttribute(bool showAlpha)
         {
             this.showAlpha = showAlpha;
-        }
-
-        public ColorUsageAttribute(bool showAlpha, bool hdr)
-        {
-            this.showAlpha = showAlpha;
-            this.hdr = hdr;
         }
     }
 }

@@ -24,11 +24,6 @@ namespace UnityEngine
             set { gameObject.tag = value; }
         }
 
-        public bool CompareTag(string tagName)
-        {
-            return gameObject.CompareTag(tagName);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -37,16 +32,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return gameObject.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return gameObject.TryGetComponent(out component);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -62,11 +47,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return gameObject.GetComponentInParent<T>();
         }
     }
 
@@ -126,25 +106,6 @@ namespace UnityEngine
             coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in coroutines.ToArray())
-            {
-                if (coroutine.Runs(routine))
-                {
-                    coroutine.Stop();
-                }
-            }
         }
 
         public void StopAllCoroutines()

@@ -1,6 +1,6 @@
 // Stand-in for Unity's coroutines and yield instructions, written from the game's use: a coroutine resumes
-// after the frame's Updates, and waits on seconds of game time, real time, conditions, the end of the frame,
-// a nested coroutine or IEnumerator, and an AsyncOperation.
+// after the frame's Updates, and waits on seconds of game time, the end of the frame, a nested coroutine or
+// IEnumerator, and an AsyncOperation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,105 +30,13 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            _until = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < _until; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
-        private Action<AsyncOperation> _completed;
-
         public bool isDone { get; private set; }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    _completed += value;
-                }
-            }
-            remove { _completed -= value; }
-        }
 
         internal void Complete()
         {
             isDone = true;
-            _completed?.Invoke(this);
         }
     }
 
@@ -158,11 +66,6 @@ namespace UnityEngine
         }
 
         internal bool finished { get; private set; }
-
-        internal bool Runs(IEnumerator routine)
-        {
-            return _stack.Count > 0 && _stack.ToArray()[_stack.Count - 1] == routine;
-        }
 
         internal void Stop()
         {

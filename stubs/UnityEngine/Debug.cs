@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Debug and its logger, written from the game's use: messages go to standard output
 // (Stubs.Engine.Out) while Debug.unityLogger.logEnabled is on.
-using System;
 
 namespace UnityEngine
 {
@@ -44,11 +43,6 @@ namespace UnityEngine
             unityLogger.Log(LogType.Log, message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogFormat(string format, params object[] args)
         {
             Log(string.Format(format, args));
@@ -59,24 +53,9 @@ namespace UnityEngine
             unityLogger.Log(LogType.Warning, message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             unityLogger.Log(LogType.Error, message);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
-        public static void LogException(Exception exception)
-        {
-            unityLogger.Log(LogType.Exception, exception);
         }
     }
 }

@@ -48,12 +48,6 @@ namespace UnityEngine.Events
             if (listener != null) _listeners.Add(listener);
         }
 
-        /// <summary>Removes every registration equal to the listener (same method and target).</summary>
-        internal void RemoveDelegate(Delegate listener)
-        {
-            if (listener != null) _listeners.RemoveAll(d => d.Equals(listener));
-        }
-
         /// <summary>
         /// A snapshot, so listeners added or removed while the event runs take effect from the
         /// next Invoke on.
@@ -71,8 +65,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => AddDelegate(call);
 
-        public void RemoveListener(UnityAction call) => RemoveDelegate(call);
-
         /// <summary>Calls each listener in order; an exception from a listener propagates and stops the rest.</summary>
         public void Invoke()
         {
@@ -85,8 +77,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddDelegate(call);
-
-        public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
 
         /// <summary>Calls each listener in order; an exception from a listener propagates and stops the rest.</summary>
         public void Invoke(T0 arg0)

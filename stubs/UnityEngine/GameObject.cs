@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Stubs;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -17,24 +16,8 @@ namespace UnityEngine
         internal bool blank;
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, Engine.ActiveSceneForNewObjects())
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, Engine.ActiveSceneForNewObjects(),
-            Array.Exists(components, t => typeof(RectTransform).IsAssignableFrom(t)))
-        {
-            foreach (Type type in components)
-            {
-                if (!typeof(Transform).IsAssignableFrom(type))
-                {
-                    AddComponent(type);
-                }
-            }
         }
 
         internal GameObject(string name, SceneData scene, bool rectTransform = false)
@@ -82,11 +65,6 @@ namespace UnityEngine
             }
         }
 
-        public Scene scene
-        {
-            get { return new Scene(sceneData); }
-        }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value)
@@ -108,11 +86,6 @@ namespace UnityEngine
         internal void SetActiveSilently(bool value)
         {
             _activeSelf = value;
-        }
-
-        public bool CompareTag(string tagName)
-        {
-            return tag == tagName;
         }
 
         public T AddComponent<T>() where T : Component
@@ -145,12 +118,6 @@ namespace UnityEngine
         public Component GetComponent(string type)
         {
             return components.Find(c => c.GetType().Name == type && !c.destroyed);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !component.Equals(null);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)

@@ -15,9 +15,6 @@ namespace UnityEngine
         internal readonly Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
         internal readonly Dictionary<string, Vector2> TextureOffsets = new Dictionary<string, Vector2>();
 
-        internal bool IsEmpty =>
-            Floats.Count == 0 && Colors.Count == 0 && Textures.Count == 0 && TextureOffsets.Count == 0;
-
         internal void Clear()
         {
             Floats.Clear();
@@ -80,7 +77,6 @@ namespace UnityEngine
         public Color GetColor(string name) => ShaderPropertySheet.Get(Properties.Colors, name);
 
         public void SetTexture(string name, Texture value) => ShaderPropertySheet.Set(Properties.Textures, name, value);
-        public Texture GetTexture(string name) => ShaderPropertySheet.Get(Properties.Textures, name);
 
         public void SetTextureOffset(string name, Vector2 value) =>
             ShaderPropertySheet.Set(Properties.TextureOffsets, name, value);
@@ -96,18 +92,11 @@ namespace UnityEngine
     {
         internal readonly ShaderPropertySheet Properties = new ShaderPropertySheet();
 
-        public bool isEmpty => Properties.IsEmpty;
-
-        public void Clear() => Properties.Clear();
-
         public void SetFloat(string name, float value) => ShaderPropertySheet.Set(Properties.Floats, name, value);
-        public float GetFloat(string name) => ShaderPropertySheet.Get(Properties.Floats, name);
 
         public void SetColor(string name, Color value) => ShaderPropertySheet.Set(Properties.Colors, name, value);
-        public Color GetColor(string name) => ShaderPropertySheet.Get(Properties.Colors, name);
 
         public void SetTexture(string name, Texture value) => ShaderPropertySheet.Set(Properties.Textures, name, value);
-        public Texture GetTexture(string name) => ShaderPropertySheet.Get(Properties.Textures, name);
     }
 
     /// <summary>Placeholder for an image asset; no art exists here.</summary>
@@ -115,24 +104,19 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Base of textures: only a size, since no pixels are uploaded anywhere.</summary>
+    /// <summary>Base of textures: no pixels are uploaded anywhere.</summary>
     public class Texture : Object
     {
-        public virtual int width { get; protected set; }
-        public virtual int height { get; protected set; }
     }
 
     /// <summary>
-    /// A texture that keeps the encoded bytes given to LoadImage. Pixels are not decoded:
-    /// GetPixelBilinear returns <see cref="fillColor"/> everywhere.
+    /// A texture whose pixels are not decoded: GetPixelBilinear returns <see cref="fillColor"/>
+    /// everywhere.
     /// </summary>
     public class Texture2D : Texture
     {
         /// <summary>The colour every sample returns; white unless the engine sets another.</summary>
         internal Color fillColor = Color.white;
-
-        /// <summary>The PNG or JPEG bytes of the last successful LoadImage, else null.</summary>
-        internal byte[] encodedData;
 
         /// <summary>A texture asset read from data: a blank 1x1 placeholder.</summary>
         private Texture2D() : this(1, 1)
@@ -143,8 +127,6 @@ namespace UnityEngine
         {
             if (width <= 0 || height <= 0)
                 throw new ArgumentException("Texture dimensions must be positive: " + width + "x" + height);
-            this.width = width;
-            this.height = height;
         }
 
         /// <summary>Nothing is uploaded anywhere, so this does nothing.</summary>
@@ -157,21 +139,14 @@ namespace UnityEngine
         /// at every UV.
         /// </summary>
         public Color GetPixelBilinear(float u, float v) => fillColor;
-
-        internal void Resize(int newWidth, int newHeight)
-        {
-            width = newWidth;
-            height = newHeight;
-        }
     }
 
     /// <summary>Image decoding entry point; as in Unity, LoadImage is an extension of Texture2D.</summary>
     public static class ImageConversion
     {
         /// <summary>
-        /// Reads a PNG or JPEG header, resizes the texture to the image's size and keeps the
-        /// bytes; true on success. Like Unity, other data (or an empty array) gives false and
-        /// leaves the texture as it was. Pixels are not decoded.
+        /// Reads a PNG or JPEG header; true when it gives the image's size. Like Unity, other data
+        /// (or an empty array) gives false. Pixels are not decoded.
         /// </summary>
         public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false)
         {
@@ -179,11 +154,7 @@ namespace UnityEngine
             if (data == null || data.Length == 0) return false;
 
             int w, h;
-            if (!TryReadPngSize(data, out w, out h) && !TryReadJpegSize(data, out w, out h)) return false;
-
-            tex.Resize(w, h);
-            tex.encodedData = (byte[])data.Clone();
-            return true;
+            return TryReadPngSize(data, out w, out h) || TryReadJpegSize(data, out w, out h);
         }
 
         private static bool TryReadPngSize(byte[] d, out int w, out int h)
@@ -389,7 +360,6 @@ namespace UnityEngine
         private float _alpha = 1f;
 
         public void SetAlpha(float alpha) => _alpha = alpha;
-        public float GetAlpha() => _alpha;
     }
 
     public class Light : Behaviour

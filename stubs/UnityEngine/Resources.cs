@@ -14,15 +14,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes;
@@ -31,11 +22,6 @@ namespace UnityEngine
         public string text
         {
             get { return Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF'); }
-        }
-
-        public byte[] bytes
-        {
-            get { return _bytes; }
         }
     }
 
@@ -67,11 +53,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static Object Load(string path, Type systemTypeInstance)

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement, written from the game's use: scenes load on the next frame, their
 // objects come from the player's scene table (Stubs.Engine.Scenes), and sceneLoaded is raised once they are awake.
-using System.Collections.Generic;
 using Stubs;
 using UnityEngine.Events;
 
@@ -25,51 +24,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return data?.name; }
         }
-
-        public bool isLoaded
-        {
-            get { return data != null && data.loaded; }
-        }
-
-        public int handle
-        {
-            get { return data?.handle ?? 0; }
-        }
-
-        public bool IsValid()
-        {
-            return data != null;
-        }
-
-        public int rootCount
-        {
-            get { return data?.roots.Count ?? 0; }
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return data == null ? new GameObject[0] : data.roots.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b)
-        {
-            return a.data == b.data;
-        }
-
-        public static bool operator !=(Scene a, Scene b)
-        {
-            return a.data != b.data;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Scene scene && scene.data == data;
-        }
-
-        public override int GetHashCode()
-        {
-            return handle;
-        }
     }
 
     public static class SceneManager
@@ -91,21 +45,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return new Scene(Engine.activeScene);
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            return new Scene(Engine.loadedScenes.Find(s => s.name == name));
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded)
-            {
-                return false;
-            }
-            Engine.activeScene = scene.data;
-            return true;
         }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

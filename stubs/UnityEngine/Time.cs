@@ -4,27 +4,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float unscaledFrameTime = 1f / 30f;
-
         public static float time { get; internal set; }
 
         public static float deltaTime { get; internal set; }
 
         public static float unscaledTime { get; internal set; }
-
-        public static float unscaledDeltaTime { get; internal set; }
-
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return time - Stubs.Engine.levelLoadTime; }
-        }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale { get; set; } = 1f;
 

@@ -75,12 +75,6 @@ namespace UnityEngine
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
@@ -89,16 +83,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -122,11 +106,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers)
         {
             _localRotation = _localRotation * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
 
         public void SetParent(Transform newParent)
@@ -235,11 +214,6 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent != null ? _parent.children.IndexOf(this) : Engine.RootsOf(gameObject).IndexOf(gameObject);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (_parent != null)
@@ -268,18 +242,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
@@ -289,26 +251,12 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         [SerializeField] private Vector2 _sizeDelta = new Vector2(100f, 100f);
-        [SerializeField] private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-        [SerializeField] private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 _pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta
         {
             get { return _sizeDelta; }
             set { _sizeDelta = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get { return _anchorMin; }
-            set { _anchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return _anchorMax; }
-            set { _anchorMax = value; }
         }
 
         public Vector2 pivot

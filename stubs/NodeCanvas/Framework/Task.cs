@@ -30,11 +30,6 @@ namespace NodeCanvas.Framework
             get { return _agent != null ? _agent : _owner; }
         }
 
-        public IBlackboard blackboard
-        {
-            get { return _owner != null ? _owner.blackboard : null; }
-        }
-
         public IBlackboard ownerBlackboard
         {
             get { return _owner != null ? _owner.blackboard : null; }
