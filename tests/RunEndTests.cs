@@ -1,5 +1,6 @@
 using System.Linq;
 using Player;
+using RensaNix.SyreTia.Data;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
@@ -7,6 +8,8 @@ using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.MainMenu;
 using RensaNix.SyreTia.Map;
 using Stubs;
+using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -201,6 +204,10 @@ namespace Tests
             GameDef.Get.Player.AddUnlcokEquip(equipment);
             Game.GiveUp(commands);
             const string icon = "UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content/EquipIcon(Clone)/Image";
+            // The icon is on the pooled copy's own image, the copy's first child (no blank pool child before it).
+            Transform shown = Engine.Find("UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content").transform.GetChild(0);
+            Assert.Empty(shown.GetComponentsInChildren<SimpleObjectPool>());
+            Assert.Same(equipment.Icon, shown.GetChild(0).GetComponent<Image>().sprite);
             Assert.Contains("Image : Image(sprite \"Equip2002\")", Commands.Dump(icon));
             commands.Run("longpress " + icon);
             Assert.Equal(equipment.Name, TipsName());
