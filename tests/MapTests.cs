@@ -427,24 +427,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRoleSheetOpensInARunContinuedIntoTheBuildUpAfterADeath()
-        {
-            string folder = Game.NewFolder();
-            Commands commands = Game.LevelZeroRun(folder, 2);
-            Game.GiveUp(commands);
-            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
-            PlayerPrefs.Save();
-            commands = Game.Boot(folder);
-            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7",
-                "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
-            Assert.Equal("Main: Idle", Game.State());
-
-            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
-            Assert.Contains("Text : TextMeshProUGUI(text \"1\\n\\n\\n3\")", Commands.Dump("UI/TabUI/TabPanel/RoleInfoUI/Tables/TablePointRange"));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
         public void AnItemsTipIsOneWindowBesideItsConfirmPanel()
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 1);

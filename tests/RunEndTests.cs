@@ -50,13 +50,20 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        [Fact]
-        public void TheBuildUpAfterALevelTakesThePickedEquipmentToTheNextLevelOnce()
+        /// <summary>A level-0 run from seed 16, whose first cell's chest gives a piece of equipment (1503, unlocked as it
+        /// drops), taken to the bar; its props and coins taken too.</summary>
+        private static Commands WithTheFirstChestsEquipment()
         {
-            // Seed 16: the first cell's chest gives a piece of equipment (unlocked as it drops), taken to the bar.
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 16);
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6", $"click {Game.Chest}/ItemSlot0/Item", "wait 1",
                 "click UI/ItemTip/ButtonGroup/Get/Button", "wait 5", $"click {Game.Chest}/GetAllButton/Button", "wait 5");
+            return commands;
+        }
+
+        [Fact]
+        public void TheBuildUpAfterALevelTakesThePickedEquipmentToTheNextLevelOnce()
+        {
+            Commands commands = WithTheFirstChestsEquipment();
             // GameDef's editor button "pass this level" stands for the boss beaten.
             GameDef.Get.Pass();
             Game.Until(commands, () => Game.State() == "Main: BuildUpAfterLevel");
@@ -116,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ARunQuitBetweenADeathAndItsBuildUpGoesToTheBuildUpWhenContinued()
+        public void ARunQuitBetweenADeathAndItsBuildUpGoesToTheBuildUpWhenContinuedAndItsRoleSheetOpens()
         {
             string folder = Game.NewFolder();
             Commands commands = Game.LevelZeroRun(folder, 2);
@@ -132,6 +139,10 @@ namespace Tests
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal("Main: Idle", Game.State());
             Assert.False(SingletonBehaviour<LoadSave>.Instance.LoadInherit().LoadFromBuildUp);
+
+            // The role sheet, first set up while closed on this path, finds its texts.
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            Assert.Contains("Text : TextMeshProUGUI(text \"1\\n\\n\\n3\")", Commands.Dump("UI/TabUI/TabPanel/RoleInfoUI/Tables/TablePointRange"));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -236,10 +247,7 @@ namespace Tests
         [Fact]
         public void APassRecordShowsItsEquipmentWithItsTipWhilePressed()
         {
-            // Seed 16: the first cell's chest gives a piece of equipment, taken to the bar.
-            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 16);
-            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 6", $"click {Game.Chest}/ItemSlot0/Item", "wait 1",
-                "click UI/ItemTip/ButtonGroup/Get/Button", "wait 5", $"click {Game.Chest}/GetAllButton/Button", "wait 5");
+            Commands commands = WithTheFirstChestsEquipment();
             GameDef.Get.Pass2();
             Game.Until(commands, () => Game.State() == "Main: PassInfo");
             commands.Run("wait 1");
