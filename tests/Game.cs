@@ -55,6 +55,16 @@ namespace Tests
             Run(commands, "wait 5");
         }
 
+        /// <summary>Quits, with PlayerPrefs saved as on quitting, and starts the game again on this folder: Continue and the
+        /// archive's slot bring the saved run back.</summary>
+        public static Commands Continue(string folder)
+        {
+            PlayerPrefs.Save();
+            Commands commands = Boot(folder);
+            Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+            return commands;
+        }
+
         /// <summary>The main procedure's state, as its owner shows it ("Main: Idle", "Main: Battle/PlayerAction").</summary>
         public static string State()
         {

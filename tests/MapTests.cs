@@ -419,9 +419,8 @@ namespace Tests
             Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar"));
 
             // Quit before the next throw saves what was taken: the heritage is still in the save, and offered again.
-            PlayerPrefs.Save();
-            commands = Game.Boot(folder);
-            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 8");
+            commands = Game.Continue(folder);
+            commands.Run("wait 1");
             Assert.Contains("Item : Button, DragItem, Image(sprite \"Equip1004\")", Commands.Dump(Chest));
             Assert.Empty(Engine.Exceptions);
         }

@@ -132,9 +132,7 @@ namespace Tests
             Assert.Equal("Main: BuildUp", Game.State());
 
             // Quit there; the next start's Continue goes to the build-up, whose Go starts the new life.
-            UnityEngine.PlayerPrefs.Save();
-            commands = Game.Boot(folder);
-            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+            commands = Game.Continue(folder);
             Assert.Equal("Main: BuildUp", Game.State());
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal("Main: Idle", Game.State());
@@ -235,9 +233,7 @@ namespace Tests
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
             Assert.Equal("Main: BuildUpAfterLevel", Game.State());
 
-            UnityEngine.PlayerPrefs.Save();
-            commands = Game.Boot(folder);
-            Game.Run(commands, "click Canvas/MainMenu/ButtonContinue", "wait 1", "click Canvas/SelectArchive/ButtonArchive", "wait 7");
+            commands = Game.Continue(folder);
             Assert.Equal("Main: BuildUpAfterLevel", Game.State());
             Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Build}/GoButtonBg/Go", "wait 8");
             Assert.Equal((0, "Main: Idle"), (GameDef.Get.Player.Level, Game.State()));
