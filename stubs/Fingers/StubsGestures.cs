@@ -25,13 +25,10 @@ namespace Stubs
         /// inspector's settings are not here) watches its own object.</summary>
         private static string Touch<T>(GameObject go, string kind) where T : GestureRecognizerComponentScript
         {
-            if (!go.activeInHierarchy)
+            string unseen = Pointer.Unseen(go);
+            if (unseen != null)
             {
-                return $"{go.name} is not active";
-            }
-            if (Pointer.Unseen(go) != null)
-            {
-                return Pointer.Unseen(go);
+                return unseen;
             }
             T[] recognizers = Object.FindObjectsOfType<T>()
                 .Where(r => r.isActiveAndEnabled && (r.GestureView != null ? r.GestureView : r.gameObject) == go).ToArray();

@@ -27,13 +27,10 @@ namespace Stubs
             {
                 return $"{go.name} has no {typeof(T).Name}";
             }
-            if (!go.activeInHierarchy)
+            string unseen = Unseen(go);
+            if (unseen != null)
             {
-                return $"{go.name} is not active";
-            }
-            if (Unseen(go) != null)
-            {
-                return Unseen(go);
+                return unseen;
             }
             Press(go);
             string why = !control.enabled ? "is disabled" : !control.interactable ? "is not interactable" : null;
@@ -45,10 +42,14 @@ namespace Stubs
             return why == null ? null : $"{go.name} {why}";
         }
 
-        /// <summary>Why the object can't be reached: a canvas above it whose camera (Screen Space - Camera) is off is
-        /// neither drawn nor raycast. Null when nothing hides it.</summary>
+        /// <summary>Why the object can't be reached: it is not active, or a canvas above it whose camera (Screen Space -
+        /// Camera) is off is neither drawn nor raycast. Null when nothing hides it.</summary>
         internal static string Unseen(GameObject go)
         {
+            if (!go.activeInHierarchy)
+            {
+                return $"{go.name} is not active";
+            }
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 foreach (Canvas canvas in t.gameObject.GetComponents<Canvas>())
