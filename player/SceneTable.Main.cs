@@ -202,7 +202,7 @@ namespace Player
 
         /// <summary>A pool of the board's pieces. Its prefab is an asset, not a child of the pool (the board empties its
         /// pools' children when a new life builds it again): a prefab whose looks are not here.</summary>
-        private static void BoardPool(string path)
+        private static GameObject BoardPool(string path)
         {
             var pool = Add<SimpleObjectPool>(path);
             GameObject blank = pool.prefab;
@@ -211,6 +211,7 @@ namespace Player
             {
                 Object.Destroy(blank);
             }
+            return pool.prefab;
         }
 
         /// <summary>The board: its level textures, and the pools it builds the map from (floor tiles, trees,
@@ -236,9 +237,14 @@ namespace Player
             board.BackGroundSize = 10;
 
             Engine.Build("GameObjectPool");
-            BoardPool("FloorPool/FloorBrickNew");
-            BoardPool("FloorPool/FloorSoilNew");
-            BoardPool("FloorPool/FloorRNew");
+            foreach (string floor in new[] {"FloorBrickNew", "FloorSoilNew", "FloorRNew"})
+            {
+                // A floor holds Floor and a second child before the landmark InitSprite puts under it: the code
+                // takes a floor's landmark as its child 2 (TreeNode.CleanLandMark, BoardManager.SetLandMarkMaterial).
+                Transform piece = BoardPool("FloorPool/" + floor).transform;
+                piece.Find("Floor");
+                piece.GetChild(1);
+            }
             foreach (string tree in new[] {"shu2_49", "shu2_50", "shu2_51", "shu1_01"})
             {
                 BoardPool("TreePool/" + tree);

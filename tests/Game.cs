@@ -90,6 +90,21 @@ namespace Tests
                    GameManagerEntry.GetManager<BattleManager>().PlayerEntity.BattlePlayerController.ActiveController;
         }
 
+        /// <summary>The board's pieces shown (floors, their landmarks, trees, scenery), by name and place, sorted.</summary>
+        public static List<string> Board()
+        {
+            var shown = new List<string>();
+            foreach (Transform piece in Engine.Find("BoardManager").GetComponentsInChildren<Transform>())
+            {
+                if (piece.gameObject.activeInHierarchy && piece.name.EndsWith("(Clone)"))
+                {
+                    shown.Add(piece.name + piece.position);
+                }
+            }
+            shown.Sort(System.StringComparer.Ordinal);
+            return shown;
+        }
+
         public const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
         public const string BuildUp = "UI/BuildUpUI/Bg";
 

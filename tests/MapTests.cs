@@ -17,20 +17,6 @@ namespace Tests
     public class MapTests
     {
         /// <summary>The board as it is drawn: each floor tile, landmark and tree shown, by name and place.</summary>
-        private static List<string> Board()
-        {
-            var shown = new List<string>();
-            foreach (Transform piece in Engine.Find("BoardManager").GetComponentsInChildren<Transform>())
-            {
-                if (piece.gameObject.activeInHierarchy && piece.name.EndsWith("(Clone)"))
-                {
-                    shown.Add(piece.name + piece.position);
-                }
-            }
-            shown.Sort(System.StringComparer.Ordinal);
-            return shown;
-        }
-
         [Fact]
         public void GoRollsTheDiceAndWalksThatManyCellsAtTheCostOfHungerAndTime()
         {
@@ -67,7 +53,7 @@ namespace Tests
             RensaNix.SyreTia.Map.Player player = GameDef.Get.Player;
             (Vector3 at, float starve, float time, int level, int hp) saved =
                 (player.transform.position, player.Starve, player.TimeDay, player.Level, GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp);
-            List<string> board = Board();
+            List<string> board = Game.Board();
             Assert.True(board.Count > 10, string.Join(", ", board));
 
             PlayerPrefs.Save();
@@ -80,7 +66,7 @@ namespace Tests
             player = GameDef.Get.Player;
             Assert.Equal(saved, (player.transform.position, player.Starve, player.TimeDay, player.Level,
                 GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save().CurrentHp));
-            Assert.Equal(board, Board());
+            Assert.Equal(board, Game.Board());
             Assert.StartsWith("Main: ", Game.State());
             Assert.Empty(Engine.Exceptions);
         }
@@ -346,6 +332,9 @@ namespace Tests
             Assert.NotNull(GameManagerEntry.GetManager<PackListUIManager>().FindItem(1001));
             Game.Until(commands, () => Game.State() == "Main: Idle", 300);
             Assert.Equal("Main: Idle", Game.State());
+            // The opened chest's cell shows a plain dot: its chest's mark went back to its pool.
+            string cell = GameDef.Get.Player.transform.position.ToString();
+            Assert.Equal(new[] {"Dot(Clone)" + cell}, Game.Board().Where(piece => piece.EndsWith(cell) && !piece.StartsWith("Floor")));
             Assert.Empty(Engine.Exceptions);
         }
 

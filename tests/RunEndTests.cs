@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Player;
 using RensaNix.SyreTia.Data;
@@ -40,6 +41,12 @@ namespace Tests
             Assert.Equal(0, GameDef.Get.Player.Level);
             Assert.Equal("", Commands.Dump("UI/LearnUI"));
             Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList);
+            // The tutorial's landmarks are taken off the floors the new board reuses: the continued run's board, built
+            // afresh, has the same floors and marks (its trees and the backgrounds' clouds aside).
+            Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5");
+            List<string> board = Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")).ToList();
+            Game.Continue(folder);
+            Assert.Equal(board, Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")));
 
             // The tutorial is played once (PlayerPrefs FirstTime): a new run over the save starts at level 0.
             Game.NewRun(Game.Boot(folder), true);
