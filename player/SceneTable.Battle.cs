@@ -151,8 +151,8 @@ namespace Player
         }
 
         /// <summary>A role's panel: its six site dice (each shows its point and its tips on a long press) and its
-        /// three passive ability icons; the rest (hp bar, attack, armor, deck, total point...) as the scene rules
-        /// make it.</summary>
+        /// three passive ability icons (each shows its tips on a long press, and a tap switches it on or off); the
+        /// rest (hp bar, attack, armor, deck, total point...) as the scene rules make it.</summary>
         private static UIFormRole RolePanel(string path)
         {
             var panel = Add<UIFormRole>(path);
@@ -168,8 +168,10 @@ namespace Player
             var passives = new List<UITipsPassiveAbility>();
             for (int i = 0; i < BattleConfig.MaxActivatePassiveAbility; i++)
             {
-                passives.Add(Engine.Build($"{path}/Passives/Passive{i}", typeof(UITipsPassiveAbility), typeof(Animator), typeof(LongPressGestureRecognizerComponentScript))
-                    .GetComponent<UITipsPassiveAbility>());
+                var passive = Engine.Build($"{path}/Passives/Passive{i}", typeof(UITipsPassiveAbility), typeof(Animator), typeof(LongPressGestureRecognizerComponentScript))
+                    .GetComponent<UITipsPassiveAbility>();
+                OnTapOf(passive.gameObject, passive.OnTap);
+                passives.Add(passive);
             }
             Engine.SetField(panel, "_uiPassiveAbilityIcons", passives);
             // The role's speech bubble (the lessons of the first run); tapped to go on.

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
+using RensaNix.SyreTia.Data.Base;
 using RensaNix.SyreTia.GameFramework.Base;
+using RensaNix.SyreTia.GameFramework.Christina;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using RensaNix.SyreTia.Map;
@@ -444,6 +447,33 @@ namespace Tests
             Game.Run(commands, $"tap {Form}/Menu", "wait 1", "click OptionMenu/Canvas/OptionMenu/ButtonRestartBattle");
             Game.Until(commands, Game.PlayersTurn);
             Assert.DoesNotContain("ActiveAbility_1_a(Clone)", Commands.Dump(Form));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void PassiveIconTappedOnThePlayersTurnSwitchesThePassiveAndIsNotSwitchedOnTheMonstersTurn()
+        {
+            // A passive installed on the board as equipment installs it (Sharp Edge: 2 more physical damage dealt).
+            Commands commands = NewRun();
+            var data = new PassiveAbilityValueData {Id = 30, Parameters = new[] {-2f}};
+            var passive = BasePassiveAbility.Create(data, data.Parameters, BasePassiveAbility.PassiveAbilityAttachType.Equip);
+            passive.IsEffective = true;
+            GameManagerEntry.GetManager<ChristinaManager>().Player.InstallPassiveAbility(passive);
+            commands.Run("click UI/MovingUI/RightButtons/GoBattle");
+            string icon = Form + "/PlayerRole/Passives/Passive0";
+
+            // The monster moves first in round 1: the icon is not interactable.
+            Game.Until(commands, () => Game.State() == "Main: Battle/EnemyAction");
+            Game.Run(commands, $"tap {icon}", "frames 1");
+            Assert.True(passive.IsEffective);
+
+            // On the player's turn a tap switches it off, and its tips say so; a second tap switches it on again.
+            Game.Until(commands, Game.PlayersTurn);
+            Game.Run(commands, $"tap {icon}", $"longpress {icon}", "frames 1");
+            Assert.False(passive.IsEffective);
+            Assert.EndsWith("未生效", Engine.Find(Form + "/Tips/Passive/Line0/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
+            commands.Run($"tap {icon}");
+            Assert.True(passive.IsEffective);
             Assert.Empty(Engine.Exceptions);
         }
     }

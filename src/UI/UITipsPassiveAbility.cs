@@ -1,3 +1,4 @@
+using DigitalRubyShared;
 using TMPro;
 using UnityEngine;
 using RensaNix.SyreTia.Ability.Passive;
@@ -7,8 +8,8 @@ namespace RensaNix.SyreTia.UI
 {
     /// <summary>
     /// Icon of one passive ability on a role panel. It shows the ability's icon and an optional
-    /// number (a counter or threshold set by the ability), and greys out while the ability is off or
-    /// unusable.
+    /// number (a counter or threshold set by the ability), greys out while the ability is off or
+    /// unusable, and lets the player switch the ability on and off with a tap while interactable.
     /// </summary>
     public class UITipsPassiveAbility : UIBaseTips
     {
@@ -27,7 +28,8 @@ namespace RensaNix.SyreTia.UI
         public bool Interactable { get; set; }
 
         /// <summary>
-        /// Set by abilities that forbid switching this passive by hand.
+        /// Set by abilities that forbid switching this passive by hand; it blocks taps even while
+        /// Interactable is true.
         /// </summary>
         public bool LockInteractable { get; set; }
 
@@ -119,6 +121,26 @@ namespace RensaNix.SyreTia.UI
                 : I2.Loc.ScriptLocalization.CodeText_BattleTips.Passive_OnOff_Disable;
             infos[0] = infos[0] + "\n" + onOff;
             return infos;
+        }
+
+        /// <summary>
+        /// A finished tap switches the ability on or off, unless the icon is not interactable or is
+        /// locked.
+        /// </summary>
+        public void OnTap(GestureRecognizer gesture)
+        {
+            if (gesture.State != GestureRecognizerState.Ended)
+            {
+                return;
+            }
+
+            if (!Interactable || LockInteractable)
+            {
+                return;
+            }
+
+            _ability.ToggleActivate();
+            RefreshPassiveUI();
         }
     }
 }
