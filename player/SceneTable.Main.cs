@@ -336,6 +336,28 @@ namespace Player
             // The class switch plays huanjuese on the class's face, whose event shows the class picked.
             Engine.Build("UI/BuildUpUI/Bg/PlayerFaceBg", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .On("huanjuese", 0.5f, nameof(DiceAnim.ChangePlayer));
+            // The class's ability, shown after a death: a tap switches it once the second is unlocked, a long press
+            // shows its description (the ability's text, then the title the tip writes: child 1).
+            Add<TextMeshProUGUI>("UI/BuildUpUI/Bg/PlayerFaceBg/Description/TextMeshPro Text");
+            Add<TextMeshProUGUI>("UI/BuildUpUI/Bg/PlayerFaceBg/Description/Title");
+            Engine.Build("UI/BuildUpUI/Bg/PlayerFaceBg/ActiveAbility", typeof(Animator), typeof(BuildUpTip),
+                typeof(TapGestureRecognizerComponentScript), typeof(LongPressGestureRecognizerComponentScript));
+            // The buttons, each in an animated background holding a Light that the manager puts out: a click lights its
+            // own. The filters' tips light theirs and show what each filter keeps while pressed; the others' backgrounds
+            // light theirs.
+            foreach (string filter in new[] {"SimpleOrLegend/SimpleButtonBg/Simple", "SimpleOrLegend/LegendButtonBg/Legend",
+                         "AllOrUnlock/AllButtonBg/All", "AllOrUnlock/UnlockButtonBg/Unlock", "GemOrEquip/GemButtonBg/Gem", "GemOrEquip/EquipButtonBg/Equip"})
+            {
+                Button("UI/BuildUpUI/Bg/" + filter);
+                Engine.Build("UI/BuildUpUI/Bg/" + filter, typeof(BuildShowCellsTips), typeof(LongPressGestureRecognizerComponentScript));
+                Add<Animator>("UI/BuildUpUI/Bg/" + filter.Substring(0, filter.LastIndexOf('/')));
+            }
+            foreach (string button in new[] {"PlayerFaceBg/NextButtonBg/Next", "PlayerFaceBg/PrevButtonBg/Prev",
+                         "NextOrPrev/PrevButtonBg/Prev", "NextOrPrev/NextButtonBg/Next", "GoButtonBg/Go"})
+            {
+                Button("UI/BuildUpUI/Bg/" + button);
+                Engine.Build("UI/BuildUpUI/Bg/" + button.Substring(0, button.LastIndexOf('/')), typeof(Animator), typeof(BuildUpNormalTip));
+            }
             // A page of known equipment: BuildUpUIManager.CellCount cells, named as the manager parses them (a
             // six-letter name and the cell's index).
             for (int i = 0; i < 12; i++)

@@ -475,5 +475,63 @@ namespace Tests
             Assert.Equal(new[] {true, false}, shown);
             Assert.Empty(Engine.Exceptions);
         }
+
+        private static string Text(string path)
+        {
+            return Engine.Find(path).GetComponent<TMPro.TMP_Text>().text;
+        }
+
+        [Fact]
+        public void AfterADeathTheClasssAbilityShowsItsDescriptionWhilePressedAndATapSwitchesItOnceTheSecondIsUnlocked()
+        {
+            // Levels 0 to 2 passed (GameDef's "pass this level") unlock the class's second ability; then a death.
+            Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
+            for (int level = 0; level < 3; level++)
+            {
+                GameDef.Get.Pass();
+                Game.Until(commands, () => Game.State() == "Main: BuildUpAfterLevel");
+                Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
+            }
+            Game.GiveUp(commands);
+            Game.Run(commands, "click UI/DeadInfoUI/Panel/Bg/Go", "wait 5");
+            const string face = Game.BuildUp + "/PlayerFaceBg";
+            GameObject description = Engine.Find(face + "/Description");
+            var shown = new List<bool>();
+            Engine.Find(face + "/ActiveAbility").GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                .AddListener(_ => shown.Add(description.activeSelf));
+            commands.Run($"longpress {face}/ActiveAbility");
+            Assert.Equal(new[] {true, false}, shown);
+            Assert.Equal("技能（已解锁）", Text(face + "/Description/Title"));
+
+            // A tap shows the class's second ability, and Go starts the new life with it.
+            string first = Text(face + "/Description/TextMeshPro Text");
+            commands.Run($"tap {face}/ActiveAbility");
+            Assert.NotEqual(first, Text(face + "/Description/TextMeshPro Text"));
+            Game.Run(commands, $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
+            int second = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().ClassCache[0].ActiveAbilities[1].Id;
+            Assert.Equal(second, (int) GameManagerEntry.GetManager<ChristinaManager>().Player.ActiveAbilities[0].Type);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheBuildUpsFiltersShowWhatTheyKeepWhilePressedAndAClickLightsOneButtonAndPutsOutTheOthers()
+        {
+            // A new run's first question skips to the build-up after level 0, with its lesson.
+            Commands commands = Game.Boot(Game.NewFolder());
+            Game.NewRun(commands, false);
+            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
+            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
+            const string legend = Game.BuildUp + "/SimpleOrLegend/LegendButtonBg";
+            commands.Run($"longpress {legend}/Legend");
+            Assert.Equal("传说", Text("UI/ToolTipBg/ToolTip/Title"));
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+
+            // A filter lights its own Light, Go its background's and puts the filter's out.
+            commands.Run($"click {legend}/Legend");
+            Assert.True(Game.Shown(legend + "/Light"));
+            commands.Run($"click {Game.BuildUp}/GoButtonBg/Go");
+            Assert.Equal((true, false), (Game.Shown(Game.BuildUp + "/GoButtonBg/Light"), Game.Shown(legend + "/Light")));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
