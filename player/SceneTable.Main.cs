@@ -78,6 +78,10 @@ namespace Player
             {
                 Engine.Build(pool, typeof(SimpleObjectPool));
             }
+            // The HUD's wave icons (EventManager.ContinueSprite's copies) show their timed event's effect while pressed.
+            GameObject wave = Engine.Build("ContinueEventImage/ContinueEvent/WaveIcon", typeof(EventContinueTip), typeof(LongPressGestureRecognizerComponentScript));
+            wave.SetActive(false);
+            Add<SimpleObjectPool>("ContinueEventImage/ContinueEvent").prefab = wave;
             SelectUIPool("SelectUIPool/SelectUI");
             SelectUIPool("SelectUIPoolYes/SelectUIYes");
             // The death screen's icons of the equipment unlocked in the life: the image (the copy's first child) shows
@@ -298,13 +302,14 @@ namespace Player
         {
             Add<ShopUIManager>("UI/ShopUI");
             // The shop's panel plays Close, whose end hides the window (DiceAnim.CloseMainEvent closes either
-            // window); each goods slot is a button showing the goods' image, with its price beside it.
+            // window); each goods slot is a button showing the goods' image, with its price beside it. A greyed slot (and
+            // the blessing's button) says why while pressed: ShopUITip reads the slot's digit and its grid from the names.
             Engine.Build("UI/ShopUI/Panel", typeof(Animator), typeof(DiceAnim), typeof(ClipEvents)).GetComponent<ClipEvents>()
                 .Triggers("Close").On("Close", 1f, nameof(DiceAnim.CloseMainEvent));
             void Goods(string slot)
             {
                 Button(slot + "/Item");
-                Add<UnityEngine.UI.Image>(slot + "/Item");
+                Engine.Build(slot + "/Item", typeof(UnityEngine.UI.Image), typeof(ShopUITip), typeof(LongPressGestureRecognizerComponentScript));
                 Add<TextMeshProUGUI>(slot + "/Coin/TextMeshPro Text");
             }
             // Ten pieces of equipment, as the shop rolls them (passive ones first), four props and two runes.
@@ -321,6 +326,7 @@ namespace Player
                 Goods($"UI/ShopUI/Panel/RuneContainer/Bg/RuneGridContainer/ItemSlot{i}");
             }
             Button("UI/ShopUI/Panel/RewardContainer/Bg/Button");
+            Engine.Build("UI/ShopUI/Panel/RewardContainer/Bg/Button", typeof(ShopUITip), typeof(LongPressGestureRecognizerComponentScript));
             Button("UI/ShopUI/Panel/LeaveButton/Button");
 
             // The build-up has its own canvas, on the same UI camera.

@@ -475,5 +475,19 @@ namespace Tests
             Assert.Equal(new[] {true, false}, shown);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void AWaveIconInTheHudShowsItsTimedEffectWhilePressed()
+        {
+            // Seed 13: the healer's tonic, armor for a few rounds, shown by a copy of EventManager.ContinueSprite.
+            Commands commands = FirstCell(13);
+            Game.Run(commands, "click UI/MainEventUI/Panel/ChooseContainer/Choose2", "wait 2");
+            EventContinue tonic = GameManagerEntry.GetManager<EventManager>().EventSave.Single();
+            commands.Run("longpress UI/MovingUI/ContinueEvents/Viewport/Content/WaveIcon(Clone)");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipEventContinueTitle, Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Contains($">+{(int) tonic.value}</color> <color=#382C16>护甲（持续）", Engine.Find("UI/ToolTipBg/ToolTip/Desc").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

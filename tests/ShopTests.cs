@@ -92,5 +92,18 @@ namespace Tests
             Assert.DoesNotContain("Item1001", Commands.Dump("UI/PackUI/Pack/PackListUI/PackList"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void AGreyedPieceOrBlessingSaysWhileLongPressedThatTheCoinsAreTooFew()
+        {
+            Commands commands = ToTheShop(5);
+            commands.Run($"longpress {Shop}/RewardContainer/Bg/Button");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_ShopUITip.CoinNotEnough, Text("UI/ItemTip/ToolTipBg/ToolTip/Desc"));
+            // A piece greyed by its price alone (the bar has room and holds no such piece) tells it too, beside its details.
+            commands.Run($"longpress {Shop}/EquipContainer/Bg/EquipGridContainer/ItemSlot0/Item");
+            Assert.Equal(GameManagerEntry.GetManager<ShopUIManager>().GetEquipWithCellId(0).Name, Text("UI/ItemTip/ItemTipsBG/Name"));
+            Assert.Equal("", Commands.Dump("UI/ItemTip"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
