@@ -312,6 +312,11 @@ namespace Tests
             Assert.Contains("Image : Image(sprite \"ArmorUp\")", hud);
             Assert.Contains($"Value : TextMeshProUGUI(text \"{(int) tonic.value}\")", hud);
             Assert.Contains($"Round : TextMeshProUGUI(text \"{tonic.round}\")", hud);
+            // Its icon, a copy of EventManager.ContinueSprite, shows the effect while pressed.
+            commands.Run("longpress UI/MovingUI/ContinueEvents/Viewport/Content/WaveIcon(Clone)");
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipEventContinueTitle, Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Contains($">+{(int) tonic.value}</color> <color=#382C16>护甲（持续）", Engine.Find("UI/ToolTipBg/ToolTip/Desc").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -499,27 +504,6 @@ namespace Tests
             Game.Run(commands, $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
             int second = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().ClassCache[0].ActiveAbilities[1].Id;
             Assert.Equal(second, (int) GameManagerEntry.GetManager<ChristinaManager>().Player.ActiveAbilities[0].Type);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
-        public void TheBuildUpsFiltersShowWhatTheyKeepWhilePressedAndAClickLightsOneButtonAndPutsOutTheOthers()
-        {
-            // A new run's first question skips to the build-up after level 0, with its lesson.
-            Commands commands = Game.Boot(Game.NewFolder());
-            Game.NewRun(commands, false);
-            Game.Run(commands, "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1", "click UI/LearnUI/Cover/Panel/ChooseContainer/Choose0", "wait 1");
-            Assert.Equal("Main: BuildUpAfterLevel", Game.State());
-            const string legend = Game.BuildUp + "/SimpleOrLegend/LegendButtonBg";
-            commands.Run($"longpress {legend}/Legend");
-            Assert.Equal("传说", Text("UI/ToolTipBg/ToolTip/Title"));
-            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
-
-            // A filter lights its own Light, Go its background's and puts the filter's out.
-            commands.Run($"click {legend}/Legend");
-            Assert.True(Game.Shown(legend + "/Light"));
-            commands.Run($"click {Game.BuildUp}/GoButtonBg/Go");
-            Assert.Equal((true, false), (Game.Shown(Game.BuildUp + "/GoButtonBg/Light"), Game.Shown(legend + "/Light")));
             Assert.Empty(Engine.Exceptions);
         }
     }

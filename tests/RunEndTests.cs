@@ -36,7 +36,17 @@ namespace Tests
             Assert.Equal("Main: BuildUpAfterLevel", Game.State());
             Assert.Equal(0, SingletonBehaviour<LoadSave>.Instance.LoadInherit().PlayerSaveInst.level);
 
-            Game.Run(commands, $"click {Build}/GoButtonBg/Go", "wait 8");
+            // The build-up's filters tell what they keep while pressed; a click lights the button's Light, and Go
+            // lights its own and puts the filter's out.
+            const string legend = Build + "/SimpleOrLegend/LegendButtonBg";
+            commands.Run($"longpress {legend}/Legend");
+            Assert.Equal("传说", Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
+            commands.Run($"click {legend}/Legend");
+            Assert.True(Game.Shown(legend + "/Light"));
+            commands.Run($"click {Build}/GoButtonBg/Go");
+            Assert.Equal((true, false), (Game.Shown(Build + "/GoButtonBg/Light"), Game.Shown(legend + "/Light")));
+            commands.Run("wait 8");
             Assert.Equal("Main: Idle", Game.State());
             Assert.Equal(0, GameDef.Get.Player.Level);
             Assert.Equal("", Commands.Dump("UI/LearnUI"));
