@@ -447,8 +447,17 @@ namespace Player
             Page(1, stories.SetWindowActive, stories.SetWindowNative);
             Page(2, achievements.SetWindowActive, achievements.SetWindowNative);
             // The role sheet's tables, each a header row then a row per card (dice) or passive slot; a dropdown's
-            // name starts with its slot's digit.
+            // name starts with its slot's digit, and shows its pick's image in its CaptionImage. Pointed at, a
+            // dropdown lights its row and shows its slot's tip (an EventTrigger's PointerEnter entry); a passive
+            // slot's tip shows while pressed too.
             const string role = "UI/TabUI/TabPanel/RoleInfoUI/Tables/";
+            void Slot(string path, UnityEngine.Events.UnityAction enter)
+            {
+                Add<UnityEngine.UI.Dropdown>(path).captionImage = Add<UnityEngine.UI.Image>(path + "/CaptionImage");
+                var entry = new EventTrigger.Entry {eventID = EventTriggerType.PointerEnter};
+                SceneWiring.AddPersistentListener<BaseEventData>(entry.callback, _ => enter());
+                Add<EventTrigger>(path).triggers.Add(entry);
+            }
             foreach (string table in new[] {"TableAbility", "TablePassiveAbility", "TablePointRange", "TableNum"})
             {
                 if (table != "TablePassiveAbility")
@@ -458,9 +467,13 @@ namespace Player
             }
             for (int i = 0; i < 3; i++)
             {
-                Add<UnityEngine.UI.Dropdown>($"{role}TableAbility/Row{i}/{i}Dropdown");
+                string dice = $"{role}TableAbility/Row{i}/{i}Dropdown";
+                Add<UnityEngine.UI.Dropdown>(dice);
+                Slot(dice, Add<RoleInfoUITip>(dice).OnPointerEnter);
                 Add<UnityEngine.UI.Image>($"{role}TablePassiveAbility/Row{i}/Slot/Icon");
-                Add<UnityEngine.UI.Dropdown>($"{role}TablePassiveAbility/Row{i}/Slot/{i}Dropdown");
+                string passive = $"{role}TablePassiveAbility/Row{i}/Slot/{i}Dropdown";
+                Engine.Build(passive, typeof(UnityEngine.UI.Dropdown), typeof(LongPressGestureRecognizerComponentScript));
+                Slot(passive, Add<RoleInfoUITipP>(passive).OnPointerEnter);
                 Add<TextMeshProUGUI>($"{role}TablePointRange/Row{i}/Text");
                 Add<TextMeshProUGUI>($"{role}TableNum/Row{i}/Text");
             }

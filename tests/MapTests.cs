@@ -166,7 +166,6 @@ namespace Tests
             Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
             // The pointer over the dropdown lights its row (the sheet's hover, RoleInfoUITip), then the pick is made.
             GameObject light = Engine.Find("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light1");
-            light.SetActive(true);
             Game.Run(commands, $"select {dropdown} 1", "wait 1");
             Assert.False(light.activeSelf);
             Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
@@ -473,6 +472,52 @@ namespace Tests
                 .AddListener(_ => shown.Add(Engine.Find("UI/MainEventUI/LetterBg").activeSelf));
             commands.Run("longpress " + picture);
             Assert.Equal(new[] {true, false}, shown);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheRoleSheetsSlotsShowTheirTipsWhilePointedAtOrPressed()
+        {
+            // The bound dice slot picked again: pointed at, it lights its row and shows its equipment's tip; the list
+            // closed, both go out.
+            Commands commands = TakeTheFirstEquipment();
+            const string sheet = "UI/TabUI/TabPanel/RoleInfoUI";
+            const string dice = sheet + "/Tables/TableAbility/Row0/0Dropdown";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1", $"select {dice} 1");
+            string name = GameManagerEntry.GetManager<RoleInfoUIManager>().GetEquip(0).Name;
+            Assert.Contains($"Title : TextMeshProUGUI(text \"{name}\")", Commands.Dump(dice));
+            Assert.True(Game.Shown(sheet + "/Bg1/light0"));
+            commands.Run("frames 1");
+            Assert.False(Game.Shown(sheet + "/Bg1/light0") || Game.Shown(dice + "/ToolTipBg"));
+            Assert.Empty(Engine.Exceptions);
+
+            // A gem (seed 16: 1503) in passive slot 0: pressed, the slot lights and shows its tip until released.
+            commands = TakeTheFirstEquipment(16);
+            const string passive = sheet + "/Tables/TablePassiveAbility/Row0/Slot/0Dropdown";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            var shown = new List<bool>();
+            Engine.Find(passive).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                .AddListener(_ => shown.Add(Game.Shown(passive + "/ToolTipBg")));
+            commands.Run("longpress " + passive);
+            Assert.Equal(new[] {true, false}, shown);
+            Assert.True(Game.Shown(sheet + "/Bg3/ActiveAbilityInfo/light0"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheEquipmentBarsEmptySlotsShowTheirTipsWhilePressed()
+        {
+            Commands commands = TakeTheFirstEquipment();
+            var shown = new List<string>();
+            foreach (int slot in new[] {1, 4})
+            {
+                string item = $"UI/EquipBar/ItemSlot{slot}/Item";
+                Engine.Find(item).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                    .AddListener(_ => shown.Add(Game.Shown("UI/ItemTip") ? Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text : ""));
+                commands.Run("longpress " + item);
+            }
+            // The dice equipment's slots (0..2) and the gems' (3..5).
+            Assert.Equal(new[] {"饰品", "", "宝石", ""}, shown);
             Assert.Empty(Engine.Exceptions);
         }
     }

@@ -118,9 +118,20 @@ namespace UnityEngine.UI
             }
         }
 
+        /// <summary>Shows the chosen option's image (set in the scene).</summary>
+        public Image captionImage;
+
         protected override string TextOf(OptionData option)
         {
             return option.text;
+        }
+
+        protected override void ShowImage(OptionData option)
+        {
+            if (captionImage != null)
+            {
+                captionImage.sprite = option?.image;
+            }
         }
     }
 }

@@ -80,10 +80,16 @@ namespace Stubs
             RefreshShownValue();
         }
 
-        /// <summary>Shows the chosen option's text in the caption.</summary>
+        /// <summary>Shows the chosen option's text (and image) in the caption.</summary>
         public void RefreshShownValue()
         {
-            _caption = _value >= 0 && _value < _options.Count ? TextOf(_options[_value]) ?? "" : "";
+            TOption shown = _value >= 0 && _value < _options.Count ? _options[_value] : null;
+            _caption = shown != null ? TextOf(shown) ?? "" : "";
+            ShowImage(shown);
+        }
+
+        protected virtual void ShowImage(TOption option)
+        {
         }
 
         internal override string Description()

@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.EventSystems, written from the game's use: the EventSystem that knows the selected
-// object and whether the pointer is over UI, the base of UI components, and the pointer enter/exit handlers.
+// object and whether the pointer is over UI, the base of UI components, the pointer enter/exit handlers, and the
+// EventTrigger that sends a pointer-enter to its PointerEnter entries.
+using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -17,6 +20,40 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
+    }
+
+    public enum EventTriggerType
+    {
+        PointerEnter = 0,
+    }
+
+    /// <summary>Sends the pointer's events to the entries set in the inspector for them.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerEnter;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+            {
+                if (entry.eventID == EventTriggerType.PointerEnter)
+                {
+                    entry.callback.Invoke(eventData);
+                }
+            }
+        }
     }
 
     public class BaseEventData
