@@ -113,6 +113,16 @@ namespace Tests
             Commands commands = TakeTheFirstEquipment();
             Assert.Contains("Item : Image(sprite \"Equip1004\")", Commands.Dump("UI/EquipBar/ItemSlot0"));
             Assert.Equal(6, Attack());
+            // An empty slot tells what it takes while pressed: the dice equipment's slots (0..2), the gems' (3..5).
+            var shown = new List<string>();
+            foreach (int slot in new[] {1, 4})
+            {
+                string item = $"UI/EquipBar/ItemSlot{slot}/Item";
+                Engine.Find(item).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                    .AddListener(_ => shown.Add(Game.Shown("UI/ItemTip") ? Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text : ""));
+                commands.Run("longpress " + item);
+            }
+            Assert.Equal(new[] {"饰品", "", "宝石", ""}, shown);
 
             // The bar's slot opens the tip with Drop (and no Use for equipment).
             Game.Run(commands, "click UI/EquipBar/ItemSlot0/Item", "wait 1");
@@ -150,11 +160,16 @@ namespace Tests
             const string dropdown = "UI/TabUI/TabPanel/RoleInfoUI/Tables/TableAbility/Row1/1Dropdown";
             Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
             Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
-            // The pointer over the dropdown lights its row (the sheet's hover, RoleInfoUITip), then the pick is made.
-            GameObject light = Engine.Find("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light1");
-            light.SetActive(true);
+            // Pointed at, a slot lights its row and shows its equipment's tip (RoleInfoUITip, by an EventTrigger): the
+            // bound slot picked again; its list closed, both go out.
+            const string bound = "UI/TabUI/TabPanel/RoleInfoUI/Tables/TableAbility/Row0/0Dropdown";
+            commands.Run($"select {bound} 1");
+            Assert.Contains($"Title : TextMeshProUGUI(text \"{GameManagerEntry.GetManager<RoleInfoUIManager>().GetEquip(0).Name}\")", Commands.Dump(bound));
+            Assert.True(Game.Shown("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light0"));
+            commands.Run("frames 1");
+            Assert.False(Game.Shown("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light0") || Game.Shown(bound + "/ToolTipBg"));
             Game.Run(commands, $"select {dropdown} 1", "wait 1");
-            Assert.False(light.activeSelf);
+            Assert.False(Game.Shown("UI/TabUI/TabPanel/RoleInfoUI/Bg1/light1"));
             Assert.DoesNotContain("Dropdown List", Commands.Dump(dropdown));
             Assert.Empty(Engine.Exceptions);
         }
@@ -504,6 +519,23 @@ namespace Tests
             Game.Run(commands, $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
             int second = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().ClassCache[0].ActiveAbilities[1].Id;
             Assert.Equal(second, (int) GameManagerEntry.GetManager<ChristinaManager>().Player.ActiveAbilities[0].Type);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ARoleSheetsPassiveSlotShowsItsGemsTipWhilePressed()
+        {
+            // A gem (seed 16: 1503) in passive slot 0: pressed, the slot lights and shows its tip until released.
+            Commands commands = TakeTheFirstEquipment(16);
+            const string sheet = "UI/TabUI/TabPanel/RoleInfoUI";
+            const string passive = sheet + "/Tables/TablePassiveAbility/Row0/Slot/0Dropdown";
+            Game.Run(commands, "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            var shown = new List<bool>();
+            Engine.Find(passive).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
+                .AddListener(_ => shown.Add(Game.Shown(passive + "/ToolTipBg")));
+            commands.Run("longpress " + passive);
+            Assert.Equal(new[] {true, false}, shown);
+            Assert.True(Game.Shown(sheet + "/Bg3/ActiveAbilityInfo/light0"));
             Assert.Empty(Engine.Exceptions);
         }
     }
