@@ -429,7 +429,7 @@ namespace Tests
             Assert.Equal("Main: Battle/ShowRewards", Game.State());
             var offered = GameManagerEntry.GetManager<RewardManager>().RewardEntities;
             Assert.Equal(3, offered.Count);
-            Assert.Equal(offered[1].GetContentDescription(), Engine.Find(Form + "/RewardPage/Reward1/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal(offered[1].GetContentDescription(), Game.Text(Form + "/RewardPage/Reward1/Text"));
 
             Game.Run(commands, $"tap {Form}/RewardPage/Reward1", "wait 2");
             Assert.Equal("Main: Treasure", Game.State());
@@ -471,7 +471,7 @@ namespace Tests
             Game.Until(commands, Game.PlayersTurn);
             Game.Run(commands, $"tap {icon}", $"longpress {icon}", "frames 1");
             Assert.False(passive.IsEffective);
-            Assert.EndsWith("未生效", Engine.Find(Form + "/Tips/Passive/Line0/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.EndsWith("未生效", Game.Text(Form + "/Tips/Passive/Line0/Text"));
             commands.Run($"tap {icon}");
             Assert.True(passive.IsEffective);
             Assert.Empty(Engine.Exceptions);

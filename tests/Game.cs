@@ -105,6 +105,12 @@ namespace Tests
             return shown;
         }
 
+        /// <summary>The text an object at a hierarchy path shows.</summary>
+        public static string Text(string path)
+        {
+            return Engine.Find(path).GetComponent<TMP_Text>().text;
+        }
+
         public const string Chest = "UI/TreasureUI/baoxiang/baoxiang_0/ShowItemPanel";
         public const string BuildUp = "UI/BuildUpUI/Bg";
 

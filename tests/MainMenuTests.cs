@@ -58,11 +58,6 @@ namespace Tests
             return GameManagerEntry.GetManager<MainMenuUIFormManager>().ContainUIForm(form);
         }
 
-        private static string Text(string path)
-        {
-            return Engine.Find(path).GetComponent<TMP_Text>().text;
-        }
-
         private static bool Active(string path)
         {
             return Engine.Find(path).activeInHierarchy;
@@ -116,13 +111,13 @@ namespace Tests
             SceneManager.LoadScene(SceneTable.FirstScene);
             Run("frames 2");
             Assert.True(Open(MainMenuConsts.UIFormName.WaitLogin));
-            Assert.Equal(ScriptLocalization.UI_WaitLogin.Logining, Text("Canvas/WaitLogin/_textLoginInfo"));
+            Assert.Equal(ScriptLocalization.UI_WaitLogin.Logining, Game.Text("Canvas/WaitLogin/_textLoginInfo"));
             Run("click Canvas/WaitLogin/_buttonStop");
             Assert.False(Open(MainMenuConsts.UIFormName.WaitLogin));
             Assert.True(Open(MainMenuConsts.UIFormName.StartTips));
 
             Run("click Canvas/StartTips/ButtonOK", "click Canvas/MainMenu/ButtonLogin");
-            Assert.Equal(ScriptLocalization.UI_WaitLogin.LoginSuccess, Text("Canvas/WaitLogin/_textLoginInfo"));
+            Assert.Equal(ScriptLocalization.UI_WaitLogin.LoginSuccess, Game.Text("Canvas/WaitLogin/_textLoginInfo"));
             Assert.False(Active("Canvas/WaitLogin/_buttonStop"));
             Run("wait 1.1");
             Assert.False(Open(MainMenuConsts.UIFormName.WaitLogin));
@@ -130,7 +125,7 @@ namespace Tests
             // The stand-in store always connects: its failure answer is given by hand.
             GameManagerEntry.GetManager<MainMenuUIFormManager>().OpenUIForm(MainMenuConsts.UIFormName.WaitLogin);
             SingletonBehaviour<IAPManager>.Instance.OnInitFail();
-            Assert.Equal(ScriptLocalization.UI_WaitLogin.LoginFail, Text("Canvas/WaitLogin/_textLoginInfo"));
+            Assert.Equal(ScriptLocalization.UI_WaitLogin.LoginFail, Game.Text("Canvas/WaitLogin/_textLoginInfo"));
             Run("wait 1.1");
             Assert.False(Open(MainMenuConsts.UIFormName.WaitLogin));
             Assert.Empty(Engine.Exceptions);
@@ -143,7 +138,7 @@ namespace Tests
             BootToMenu(folder);
             Assert.False(Open(MainMenuConsts.UIFormName.StartTips));
             Assert.False(Open(MainMenuConsts.UIFormName.InputName));
-            Assert.Equal("Default", Text("Canvas/MainMenu/_textUserName"));
+            Assert.Equal("Default", Game.Text("Canvas/MainMenu/_textUserName"));
             Run("click Canvas/MainMenu/ButtonStartTips");
             Assert.True(Open(MainMenuConsts.UIFormName.StartTips));
 
@@ -154,10 +149,10 @@ namespace Tests
             Assert.True(Open(MainMenuConsts.UIFormName.InputName));
             Run("type Canvas/InputName/InputField Alice", "click Canvas/InputName/ButtonConfirm");
             Assert.False(Open(MainMenuConsts.UIFormName.InputName));
-            Assert.Equal("Alice", Text("Canvas/MainMenu/_textUserName"));
+            Assert.Equal("Alice", Game.Text("Canvas/MainMenu/_textUserName"));
 
             Boot(folder);
-            Assert.Equal("Alice", Text("Canvas/MainMenu/_textUserName"));
+            Assert.Equal("Alice", Game.Text("Canvas/MainMenu/_textUserName"));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -165,15 +160,15 @@ namespace Tests
         public void ChoosingALanguageChangesTheMenuTexts()
         {
             BootToMenu(Game.NewFolder());
-            Assert.Equal("新游戏", Text("Canvas/MainMenu/ButtonNewGame/Text"));
+            Assert.Equal("新游戏", Game.Text("Canvas/MainMenu/ButtonNewGame/Text"));
             Run("click Canvas/MainMenu/_btnSelectLanguage");
             Assert.True(Open(MainMenuConsts.UIFormName.SelectLanguage));
             Run("click Canvas/SelectLanguage/ButtonEnglish");
             Assert.Equal("en", LocalizationManager.CurrentLanguageCode);
-            Assert.Equal("New Game", Text("Canvas/MainMenu/ButtonNewGame/Text"));
+            Assert.Equal("New Game", Game.Text("Canvas/MainMenu/ButtonNewGame/Text"));
             Assert.Empty(Engine.Exceptions);
             Assert.False(Open(MainMenuConsts.UIFormName.SelectLanguage));
-            Assert.Equal("Normal", Text("Canvas/MainMenu/Buttonmode/Text"));
+            Assert.Equal("Normal", Game.Text("Canvas/MainMenu/Buttonmode/Text"));
         }
 
         [Fact]
@@ -191,9 +186,9 @@ namespace Tests
             Screen.SetResolution(1920, 1080, true);
             Assert.Equal(0, PlayerPrefs.GetInt("ShowLearnTips"));
             Assert.Equal(1.5f, PlayerPrefs.GetFloat("GameSpeed"));
-            Assert.Equal("1.5", Text("Canvas/Settings/GameSpeedPanel/TextValue"));
+            Assert.Equal("1.5", Game.Text("Canvas/Settings/GameSpeedPanel/TextValue"));
             Assert.Equal("English", LocalizationManager.CurrentLanguage);
-            Assert.Equal("Settings", Text("Canvas/MainMenu/ButtonSettings/Text"));
+            Assert.Equal("Settings", Game.Text("Canvas/MainMenu/ButtonSettings/Text"));
             Assert.Empty(Engine.Exceptions);
             Run("click Canvas/Settings/ButtonBack");
             Assert.False(Open(MainMenuConsts.UIFormName.Settings));
@@ -224,14 +219,14 @@ namespace Tests
             Assert.Equal((LoadSave.Mode.High, 2), (save.ReadMode(), save.LoadUnlock().HardLevel));
             Assert.Empty(Engine.Exceptions);
             Assert.False(Open(MainMenuConsts.UIFormName.GameMode));
-            Assert.Equal(ScriptLocalization.UI_Start_GameMode.Mode_Hard + " 2", Text("Canvas/MainMenu/Buttonmode/Text"));
+            Assert.Equal(ScriptLocalization.UI_Start_GameMode.Mode_Hard + " 2", Game.Text("Canvas/MainMenu/Buttonmode/Text"));
 
             Run("click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonInfiniteMode",
                 "click Canvas/GameMode/ModeRound/RoundUp", "click Canvas/GameMode/ModeRound/RoundUp");
             Assert.False(Interactable("Canvas/GameMode/ModeRound/RoundUp"));
             Run("click Canvas/GameMode/Confirm/ButtonYes");
             Assert.Equal((LoadSave.Mode.Endless, 10), (save.ReadMode(), save.LoadUnlock().EndlessUpNewIns.LevelCount));
-            Assert.Equal(ScriptLocalization.UI_Start_GameMode.Mode_Infinite, Text("Canvas/MainMenu/Buttonmode/Text"));
+            Assert.Equal(ScriptLocalization.UI_Start_GameMode.Mode_Infinite, Game.Text("Canvas/MainMenu/Buttonmode/Text"));
         }
 
         [Fact]
@@ -241,10 +236,10 @@ namespace Tests
             SavePasses(folder, 0, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
             BootToMenu(folder);
             Run("click Canvas/MainMenu/ButtonStatistics");
-            Assert.Equal("2/-1\n-1/-1\n-1/-1\n2\n", Text("Canvas/Statistics/ModeDesc/PassTimes"));
-            Assert.StartsWith("00:20:00/-1\n", Text("Canvas/Statistics/ModeDesc/GameLength"));
+            Assert.Equal("2/-1\n-1/-1\n-1/-1\n2\n", Game.Text("Canvas/Statistics/ModeDesc/PassTimes"));
+            Assert.StartsWith("00:20:00/-1\n", Game.Text("Canvas/Statistics/ModeDesc/GameLength"));
             Run("click Canvas/Statistics/ButtonHellMode");
-            Assert.Equal("1/-1\n-1/-1\n-1/-1\n1\n", Text("Canvas/Statistics/ModeDesc/PassTimes"));
+            Assert.Equal("1/-1\n-1/-1\n-1/-1\n1\n", Game.Text("Canvas/Statistics/ModeDesc/PassTimes"));
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -16,7 +16,6 @@ namespace Tests
     /// <summary>The map's jobs, driven with the player's commands as the README's "A run on the board" shows.</summary>
     public class MapTests
     {
-        /// <summary>The board as it is drawn: each floor tile, landmark and tree shown, by name and place.</summary>
         [Fact]
         public void GoRollsTheDiceAndWalksThatManyCellsAtTheCostOfHungerAndTime()
         {
@@ -119,7 +118,7 @@ namespace Tests
             {
                 string item = $"UI/EquipBar/ItemSlot{slot}/Item";
                 Engine.Find(item).GetComponent<DigitalRubyShared.LongPressGestureRecognizerComponentScript>().GestureStateUpdated
-                    .AddListener(_ => shown.Add(Game.Shown("UI/ItemTip") ? Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text : ""));
+                    .AddListener(_ => shown.Add(Game.Shown("UI/ItemTip") ? Game.Text("UI/ItemTip/ItemTipsBG/Name") : ""));
                 commands.Run("longpress " + item);
             }
             Assert.Equal(new[] {"饰品", "", "宝石", ""}, shown);
@@ -329,8 +328,8 @@ namespace Tests
             Assert.Contains($"Round : TextMeshProUGUI(text \"{tonic.round}\")", hud);
             // Its icon, a copy of EventManager.ContinueSprite, shows the effect while pressed.
             commands.Run("longpress UI/MovingUI/ContinueEvents/Viewport/Content/WaveIcon(Clone)");
-            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipEventContinueTitle, Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
-            Assert.Contains($">+{(int) tonic.value}</color> <color=#382C16>护甲（持续）", Engine.Find("UI/ToolTipBg/ToolTip/Desc").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipEventContinueTitle, Game.Text("UI/ToolTipBg/ToolTip/Title"));
+            Assert.Contains($">+{(int) tonic.value}</color> <color=#382C16>护甲（持续）", Game.Text("UI/ToolTipBg/ToolTip/Desc"));
             Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
             Assert.Empty(Engine.Exceptions);
         }
@@ -462,9 +461,9 @@ namespace Tests
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
             const string title = "UI/ToolTipBg/ToolTip/Title";
             commands.Run("longpress UI/MovingUI/RightButtons/Money");
-            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipCoinTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipCoinTitle, Game.Text(title));
             commands.Run("longpress UI/MovingUI/ProgressBar/BarImage");
-            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipProgressTitle, Engine.Find(title).GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_MovingUITip.MovingTipProgressTitle, Game.Text(title));
             Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
             Assert.Empty(Engine.Exceptions);
         }
@@ -483,11 +482,6 @@ namespace Tests
             commands.Run("longpress " + picture);
             Assert.Equal(new[] {true, false}, shown);
             Assert.Empty(Engine.Exceptions);
-        }
-
-        private static string Text(string path)
-        {
-            return Engine.Find(path).GetComponent<TMPro.TMP_Text>().text;
         }
 
         [Fact]
@@ -510,12 +504,12 @@ namespace Tests
                 .AddListener(_ => shown.Add(description.activeSelf));
             commands.Run($"longpress {face}/ActiveAbility");
             Assert.Equal(new[] {true, false}, shown);
-            Assert.Equal("技能（已解锁）", Text(face + "/Description/Title"));
+            Assert.Equal("技能（已解锁）", Game.Text(face + "/Description/Title"));
 
             // A tap shows the class's second ability, and Go starts the new life with it.
-            string first = Text(face + "/Description/TextMeshPro Text");
+            string first = Game.Text(face + "/Description/TextMeshPro Text");
             commands.Run($"tap {face}/ActiveAbility");
-            Assert.NotEqual(first, Text(face + "/Description/TextMeshPro Text"));
+            Assert.NotEqual(first, Game.Text(face + "/Description/TextMeshPro Text"));
             Game.Run(commands, $"click {Game.BuildUp}/GoButtonBg/Go", "wait 8");
             int second = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().ClassCache[0].ActiveAbilities[1].Id;
             Assert.Equal(second, (int) GameManagerEntry.GetManager<ChristinaManager>().Player.ActiveAbilities[0].Type);

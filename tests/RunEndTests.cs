@@ -40,7 +40,7 @@ namespace Tests
             // lights its own and puts the filter's out.
             const string legend = Build + "/SimpleOrLegend/LegendButtonBg";
             commands.Run($"longpress {legend}/Legend");
-            Assert.Equal("传说", Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("传说", Game.Text("UI/ToolTipBg/ToolTip/Title"));
             Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
             commands.Run($"click {legend}/Legend");
             Assert.True(Game.Shown(legend + "/Light"));
@@ -53,10 +53,11 @@ namespace Tests
             Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList);
             // The tutorial's landmarks are taken off the floors the new board reuses: the continued run's board, built
             // afresh, has the same floors and marks (its trees and the backgrounds' clouds aside).
+            List<string> FloorsAndMarks() => Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")).ToList();
             Game.Run(commands, "click UI/MovingUI/RightButtons/Go", "wait 5");
-            List<string> board = Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")).ToList();
+            List<string> board = FloorsAndMarks();
             Game.Continue(folder);
-            Assert.Equal(board, Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")));
+            Assert.Equal(board, FloorsAndMarks());
 
             // The tutorial is played once (PlayerPrefs FirstTime): a new run over the save starts at level 0.
             Game.NewRun(Game.Boot(folder), true);
@@ -219,7 +220,7 @@ namespace Tests
 
         private static string TipsName()
         {
-            return Engine.Find("UI/ItemTip/ItemTipsBG/Name").GetComponent<TMPro.TMP_Text>().text;
+            return Game.Text("UI/ItemTip/ItemTipsBG/Name");
         }
 
         [Fact]

@@ -169,7 +169,7 @@ namespace Tests
             Game.NewRun(commands, false);
             Game.Run(commands, "click UI/CurseSelectUI/Bg/Panel/Curse0", "wait 1", "click UI/MovingUI/RightButtons/EndlessButton", "wait 1",
                 "longpress UI/FaithUI/Panel/Bg2/Ab1/Bg1/AbIcon");
-            Assert.Equal(I2.Loc.ScriptLocalization.UI_Faith.AttackTitle, Engine.Find("UI/ToolTipBg/ToolTip/Title").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(I2.Loc.ScriptLocalization.UI_Faith.AttackTitle, Game.Text("UI/ToolTipBg/ToolTip/Title"));
             Assert.Equal("", Commands.Dump("UI/ToolTipBg"));
             Assert.Empty(Engine.Exceptions);
         }

@@ -37,25 +37,20 @@ namespace Tests
             return commands;
         }
 
-        private static string Text(string path)
-        {
-            return Engine.Find(path).GetComponent<TextMeshProUGUI>().text;
-        }
-
         [Fact]
         public void TheShopSellsPropsEquipmentAndABlessingForTheirPricesAndLeaveGoesBackToTheBoard()
         {
             Commands commands = ToTheShop(200);
             var player = GameDef.Get.Player;
             const string prop = Shop + "/PropContainer/Bg/PropGridContainer/ItemSlot1";
-            int price = int.Parse(Text(prop + "/Coin/TextMeshPro Text"));
+            int price = int.Parse(Game.Text(prop + "/Coin/TextMeshPro Text"));
             Game.Run(commands, $"click {prop}/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
             Assert.Equal(200 - price, player.Money);
             Assert.Contains("Item : Image(sprite \"Item1000\")", Commands.Dump("UI/PackUI/Pack/PackListUI/PackList/ItemSlot6"));
 
             const string equip = Shop + "/EquipContainer/Bg/EquipGridContainer/ItemSlot0";
             int money = player.Money;
-            price = int.Parse(Text(equip + "/Coin/TextMeshPro Text"));
+            price = int.Parse(Game.Text(equip + "/Coin/TextMeshPro Text"));
             string icon = Engine.Find(equip + "/Item").GetComponent<UnityEngine.UI.Image>().sprite.name;
             Game.Run(commands, $"click {equip}/Item", "wait 1", "click UI/ItemTip/ButtonGroup/Get/Button", "wait 2");
             Assert.Equal(money - price, player.Money);
@@ -98,10 +93,10 @@ namespace Tests
         {
             Commands commands = ToTheShop(5);
             commands.Run($"longpress {Shop}/RewardContainer/Bg/Button");
-            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_ShopUITip.CoinNotEnough, Text("UI/ItemTip/ToolTipBg/ToolTip/Desc"));
+            Assert.Equal(I2.Loc.ScriptLocalization.Data_MapInScript_ShopUITip.CoinNotEnough, Game.Text("UI/ItemTip/ToolTipBg/ToolTip/Desc"));
             // A piece greyed by its price alone (the bar has room and holds no such piece) tells it too, beside its details.
             commands.Run($"longpress {Shop}/EquipContainer/Bg/EquipGridContainer/ItemSlot0/Item");
-            Assert.Equal(GameManagerEntry.GetManager<ShopUIManager>().GetEquipWithCellId(0).Name, Text("UI/ItemTip/ItemTipsBG/Name"));
+            Assert.Equal(GameManagerEntry.GetManager<ShopUIManager>().GetEquipWithCellId(0).Name, Game.Text("UI/ItemTip/ItemTipsBG/Name"));
             Assert.Equal("", Commands.Dump("UI/ItemTip"));
             Assert.Empty(Engine.Exceptions);
         }
