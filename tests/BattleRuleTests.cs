@@ -150,7 +150,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DiceAbilitiesDrawAndDestroyDiceStrikeHealAndGuardAtTheTurnsEndAndChangeTheTotalsAtTheRoundsEnd()
+        public void DiceAbilitiesDrawAndDestroyDiceHurtTheirOwnerHealAndGuardAtTheTurnsEndAndChangeTheTotalsAtTheRoundsEnd()
         {
             Commands commands = ToPlayersTurn();
             // Round 1 (the monster first): Refill (2 dice drawn), Shatter Hand (2 of the enemy's hand), Shatter Site (1 of
@@ -174,7 +174,7 @@ namespace Tests
             });
             Assert.True(drawn && handDestroyed && siteDestroyed, $"{drawn} {handDestroyed} {siteDestroyed}");
 
-            // Round 2 (the player first): Strike (-3 physical to the enemy), Mend (+4 HP), Guard (+5 armor), as the
+            // Round 2 (the player first): Backlash (-3 physical to its owner), Mend (+4 HP), Guard (+5 armor), as the
             // data's ids 1, 2 and 34, cast from the site as the player's turn ends.
             Game.Until(commands, () => Battle.RoundCount == 2 && Game.PlayersTurn());
             WithAbility(0, 1, 1f, -3);
@@ -182,7 +182,7 @@ namespace Tests
             WithAbility(2, 34, 1f, 5);
             Player.TakeTrueEffect(-10);
             int hp = Player.RoleState.Hp, armor = Player.RoleState.Armor;
-            int enemyHp = Enemy.RoleState.Hp, enemyArmor = Enemy.RoleState.Armor;
+            int enemyHp = Enemy.RoleState.Hp;
             Toss(commands, 3);
             // A die left in the hand does nothing at the turn's end.
             WithAbility(0, 2, 1f, 4);
@@ -190,9 +190,9 @@ namespace Tests
             commands.Run($"tap {Controller}/ButtonConfirm");
             Game.Until(commands, () => Game.State() == "Main: Battle/PlayerActionEnd");
             Game.Until(commands, () => Game.State() != "Main: Battle/PlayerActionEnd");
-            Assert.Equal(hp + 4, Player.RoleState.Hp);
-            Assert.Equal(armor + 5, Player.RoleState.Armor);
-            Assert.Equal(enemyHp - Math.Max(3 - enemyArmor, 0), Enemy.RoleState.Hp);
+            Assert.Equal(hp + 4 - Math.Max(3 - armor, 0), Player.RoleState.Hp);
+            Assert.Equal(armor - Math.Min(3, armor) + 5, Player.RoleState.Armor);
+            Assert.Equal(enemyHp, Enemy.RoleState.Hp);
 
             // Round 3 (the monster first): Boost (+3 to the owner's total), Drain (-2 to the enemy's), Rage (+2 attack):
             // the data's ids 15, 16 and 3, cast at the round's end, before the totals are compared.

@@ -291,17 +291,19 @@ namespace Tests
             Commands commands = NewRun();
             // The map's dice walk onto a battle cell (README, "A run on the board").
             commands.Run("click UI/MovingUI/RightButtons/Go");
-            var states = Game.Until(commands, Game.PlayersTurn);
-            Assert.Contains("Main: CellEvent", states);
-            Assert.True(states.Contains("Main: Battle/PlayerAction"), string.Join(", ", states) + string.Join("\n", Engine.Exceptions));
+            // The first turn's start, before a die of either side is cast.
+            var states = Game.Until(commands, () => Game.State() == "Main: Battle/PlayerAction" || Game.State() == "Main: Battle/EnemyAction");
             var enemy = Battle.EnemyEntity;
             var data = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetMonsterData(enemy.TrueId);
             // Normal mode: the level formulas leave the data's values as they are.
             Assert.Equal(data.MaxHp, enemy.RoleState.MaxHp);
             Assert.Equal(data.MaxHp, enemy.RoleState.Hp);
+            states.AddRange(Game.Until(commands, Game.PlayersTurn));
+            Assert.Contains("Main: CellEvent", states);
+            Assert.True(states.Contains("Main: Battle/PlayerAction"), string.Join(", ", states) + string.Join("\n", Engine.Exceptions));
             Assert.Equal(data.Attack, enemy.RoleState.Attack);
             Assert.Equal(data.AI, enemy.MonsterState.AI);
-            Assert.Contains($"\"{data.MaxHp}/{data.MaxHp}\"", Text(Form + "/EnemyRole/_hpBar/Text"));
+            Assert.Contains($"\"{enemy.RoleState.Hp}/{data.MaxHp}\"", Text(Form + "/EnemyRole/_hpBar/Text"));
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -36,9 +36,9 @@ namespace RensaNix.SyreTia.Ability.Entity
                 var animateCast = AnimateCast();
                 yield return CastParseEffect(null, () =>
                 {
-                    // The damage is cast by Owner against Owner.Enemy with _value. The description
+                    // The damage is cast by Owner against Owner itself with _value. The description
                     // shows the absolute value of _value.
-                    Owner.CastPhysicalEffect(Owner.Enemy, _value);
+                    Owner.CastPhysicalEffect(Owner, _value);
                 }).ToYieldInstruction();
                 yield return animateCast;
             }
