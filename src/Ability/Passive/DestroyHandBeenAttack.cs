@@ -44,8 +44,8 @@ namespace RensaNix.SyreTia.Ability.Passive
 
         protected override IEnumerator AfterComparePoint()
         {
-            // A tied point comparison never triggers; any non-zero result, win or loss, may.
-            if (Owner.GetComparePoint() == 0) yield break;
+            // Only a lost point comparison (being attacked) may trigger; a tie or a win never does.
+            if (Owner.GetComparePoint() >= 0) yield break;
 
             // A roll above the chance skips the cast, so a chance of 1 or more always passes the
             // check.
