@@ -6,7 +6,7 @@ using Debug = UnityEngine.Debug;
 namespace RensaNix.SyreTia.Ability.Passive
 {
     /// <summary>
-    /// 增加受到的物理伤害
+    /// 增加受到的魔法伤害
     /// </summary>
     public class ModifyMagicDamageTaken : BasePassiveAbility
     {
@@ -27,7 +27,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         private AttributeModifier _attributeModifier;
 
         /// <summary>
-        /// One value: a flat amount added to physical damage taken, truncated to an integer.
+        /// One value: a flat amount added to magic damage taken, truncated to an integer.
         /// </summary>
         public override void ParseParameters(float[] parameters)
         {
@@ -37,11 +37,11 @@ namespace RensaNix.SyreTia.Ability.Passive
         }
 
         /// <summary>
-        /// Despite the type name, this modifies physical damage taken, not magic.
+        /// Modifies magic damage taken, as the type name says.
         /// </summary>
         protected override void OnActivate()
         {
-            RoleAttribute attribute = _roleState.GetAttribute(AttributeName.PhysicalDamageTaken);
+            RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamageTaken);
             _attributeModifier = new AttributeModifier(_modifiedValue, 0f, -1);
             // Registered as an equipment modifier so it stays until deactivation removes it.
             attribute.AddModifier(ModifierType.Equipment, _attributeModifier);
@@ -56,7 +56,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         {
             if (_attributeModifier != null)
             {
-                RoleAttribute attribute = _roleState.GetAttribute(AttributeName.PhysicalDamageTaken);
+                RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamageTaken);
                 attribute.RemoveModifier(ModifierType.Equipment, _attributeModifier);
                 // Cleared so the same modifier is never removed twice.
                 _attributeModifier = null;

@@ -6,12 +6,12 @@ using Debug = UnityEngine.Debug;
 namespace RensaNix.SyreTia.Battle.Ability.Passive
 {
     /// <summary>
-    /// 物理伤害增加  
+    /// 魔法伤害增加  
     /// </summary>
     public class ModifyMagicDamage : BasePassiveAbility
     {
         /// <summary>
-        /// Despite the type name, this raises physical damage.
+        /// Raises magic damage, as the type name says.
         /// </summary>
         public override PassiveAbilityType Type => _type;
 
@@ -28,11 +28,11 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         }
 
         /// <summary>
-        /// Adds a flat physical damage bonus while active, whether or not in battle.
+        /// Adds a flat magic damage bonus while active, whether or not in battle.
         /// </summary>
         protected override void OnActivate()
         {
-            RoleAttribute attribute = _roleState.GetAttribute(AttributeName.PhysicalDamage);
+            RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamage);
             _modifier = new AttributeModifier(_damage, 0f, -1);
             attribute.AddModifier(ModifierType.Equipment, _modifier);
         }
@@ -44,7 +44,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         {
             if (_modifier != null)
             {
-                RoleAttribute attribute = _roleState.GetAttribute(AttributeName.PhysicalDamage);
+                RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamage);
                 attribute.RemoveModifier(ModifierType.Equipment, _modifier);
                 // Cleared so a later deactivation cannot remove the same modifier again.
                 _modifier = null;
