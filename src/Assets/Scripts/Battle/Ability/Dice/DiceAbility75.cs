@@ -31,8 +31,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
         protected override IEnumerator CastCoroutine(Role.RoleEntity caster, Role.RoleEntity receiver)
         {
 
-            // With no site dice this is null and the loops below throw.
-            var minDices = Owner.SiteDices.GroupBy(dice => dice.Point).OrderBy(grp => grp.Key).FirstOrDefault();
+            // With no site dice this is empty and the loops below do nothing.
+            var minDices = Owner.SiteDices.GroupBy(dice => dice.Point).OrderBy(grp => grp.Key).Take(1).SelectMany(grp => grp).ToList();
 
             yield return AnimateCast();
             UniRx.ObservableYieldInstruction<UniRx.Unit> yieldInstruction = null;
