@@ -26,8 +26,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         protected override void HandleAttributeChange(object sender, AttributeChangeEventArgs args)
         {
             var diff = args.CurrentValue - args.LastValue;
-            // Fires on CurrentHp increases, even though the description speaks of losing HP.
-            if (diff > 0)
+            // Fires on CurrentHp decreases, as the description speaks of losing HP.
+            if (diff < 0)
             {
                 var atkAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // Based on the current Attack at this moment, truncated. For example, 50 attack ×
