@@ -49,10 +49,10 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         {
             if (IsMatchRound(_round))
             {
-                // The reads are the Armor totals, but the writes below go to BaseValue. Any armour
-                // modifier is therefore added again on top of the swapped value.
-                int ownerArmor=Owner.RoleState.Armor;
-                int enemyArmor=Owner.Enemy.RoleState.Armor;
+                // The reads and the writes below both use BaseValue, so each side keeps its own
+                // armour modifiers on top of the swapped value.
+                var ownerArmor=Owner.RoleState.GetAttribute(AttributeName.Armor).BaseValue;
+                var enemyArmor=Owner.Enemy.RoleState.GetAttribute(AttributeName.Armor).BaseValue;
                 var ownerArmorAttr = Owner.RoleState.GetAttribute(AttributeName.Armor);
                 // Both values were captured above, so writing the owner first does not affect the
                 // enemy's new value.
