@@ -334,8 +334,8 @@ namespace RensaNix.SyreTia.Battle
 
         /// <summary>
         /// Converts the card in place and keeps its queue position. Only loader membership and Id
-        /// change. The DiceEntity built at construction is kept as is, and AbilityCounter is not
-        /// adjusted for the old or new Id.
+        /// change. The DiceEntity built at construction is kept as is, and AbilityCounter moves
+        /// one count from the old Id to the new Id.
         /// </summary>
         private void ChangeToTrapCard(PresetCardInfo presetCardInfo, int diceAbilityId)
         {
@@ -344,7 +344,10 @@ namespace RensaNix.SyreTia.Battle
             CardLoaderStats[fromType].PresetCards.Remove(presetCardInfo);
             presetCardInfo.CardType = CardLoaderStats[DiceLoaderType.Fourth].CardPointEntity;
             CardLoaderStats[DiceLoaderType.Fourth].PresetCards.Add(presetCardInfo);
+            _abilityCounter[presetCardInfo.Id]--;
             presetCardInfo.Id = diceAbilityId;
+            if (AbilityCounter.ContainsKey(presetCardInfo.Id)) AbilityCounter[presetCardInfo.Id]++;
+            else AbilityCounter.Add(presetCardInfo.Id, 1);
         }
 
         public void AddCard(int count, DiceLoaderType loaderType, bool attachAbility, AddCardPos addCardPos)
@@ -438,12 +441,14 @@ namespace RensaNix.SyreTia.Battle
                 // Each recycled card gets a new PresetCardInfo and a new DiceEntity, built from
                 // the type of its loader and the ability Id of the spent die. OnRecycle and the
                 // passive hooks run per die, before any card enters the queue. AbilityCounter is
-                // not incremented here.
+                // incremented for each recycled card.
                 var cardType = _owner.RoleState.CardPointDatas.First(cardType => cardType.LoaderType == diceEntity.LoaderType);
                 var id = diceEntity.DiceAbility.Id;
                 var presetCardInfo = new PresetCardInfo(_owner, cardType, id);
                 tmpRecyclePresetCards.Add(presetCardInfo);
                 CardLoaderStats[presetCardInfo.CardType.LoaderType].PresetCards.Add(presetCardInfo);
+                if (AbilityCounter.ContainsKey(presetCardInfo.Id)) AbilityCounter[presetCardInfo.Id]++;
+                else AbilityCounter.Add(presetCardInfo.Id, 1);
                 diceEntity.DiceAbility.RuntimeAbility.OnRecycle();
 
                 foreach (var passiveAbility in _owner.RoleState.PassiveAbilities)
