@@ -156,11 +156,10 @@ namespace RensaNix.SyreTia.Data.Event
 
                 foreach (var pool in otherParams)
                 {
-                    // A -1 pool stops the whole roll and leaves otherParams holding the raw pool
-                    // ids.
+                    // A -1 pool ends the list of pool ids.
                     if (pool == -1)
                     {
-                        return;
+                        break;
                     }
 
                     // Ids above 100 are equipment pools and the rest are prop pools.
