@@ -461,7 +461,7 @@ namespace RensaNix.SyreTia.Dice
         private void CalculatePoint()
         {
             // 优先选择预设的点数
-            if (PresetPoint!=-1)
+            if (PresetPoint >= 0)
             {
                 Debug.Log("Set PresetPoint:" + PresetPoint);
                 SetBasePoint(PresetPoint, false);
