@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using Player;
 using RensaNix.SyreTia.Data;
+using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
 using RensaNix.SyreTia.GameFramework.Template;
 using Stubs;
@@ -43,6 +45,15 @@ namespace Tests
             Assert.Equal(2, save.LoadUnlock().HardLevel);
             Assert.True(save.LoadUnlock().IfEquipUnlock(1001));
             Assert.False(save.LoadUnlock().IfEquipUnlock(1002));
+
+            // A save made when there was one class: loaded, its per-class lists grow to every class at once.
+            save.Unlcok.AbilityCollect = new List<int> {1};
+            save.Unlcok.PassLayerCounter = new List<PlayerPassCounter> {new PlayerPassCounter()};
+            save.SaveUnlockOnly();
+            save = Restart(folder);
+            int classes = GameManagerEntry.GetManager<DataManager>().ClassCache.Count;
+            Assert.Equal(classes, save.LoadUnlock().AbilityCollect.Count);
+            Assert.Equal(classes, save.Unlcok.PassLayerCounter.Count);
         }
     }
 }

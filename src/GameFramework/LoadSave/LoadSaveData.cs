@@ -188,13 +188,13 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                     PassLayerCounter.Add(new PlayerPassCounter());
                 }
             }
-            // Adds at most one entry per call, so a save made with one class fewer catches up in
-            // one call; a gap of two or more classes stays short by the difference.
-            if (AbilityCollect != null && manager != null && AbilityCollect.Count < classCount)
+            // Adds entries until each list holds one per class, so a save made with fewer classes
+            // catches up in one call.
+            while (AbilityCollect != null && manager != null && AbilityCollect.Count < classCount)
             {
                 AbilityCollect.Add(1);
             }
-            if (PassLayerCounter != null && manager != null && PassLayerCounter.Count < classCount)
+            while (PassLayerCounter != null && manager != null && PassLayerCounter.Count < classCount)
             {
                 PassLayerCounter.Add(new PlayerPassCounter());
             }
