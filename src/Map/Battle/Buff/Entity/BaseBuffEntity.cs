@@ -233,6 +233,7 @@ namespace RensaNix.SyreTia.Map.Battle.Buff.Entity {
                 
                 case EffectMode.CastEffect:
                     yield return TargetEffectCoroutine(effectTargets, effectNames, delays, dynamicTarget);
+                    callback?.Invoke();
                     break;
                 
                 
