@@ -71,9 +71,10 @@ namespace RensaNix.SyreTia.Map
         public void DoLerp(DayTime nextDayTime, float fromTime, float toTime, ControlDayTime set, int indexTmp)
         {
             bool isGoToStart = (this.index == indexTmp ? false : true);
-            // Fraction of this range reached at toTime. For example, with range 60 to 120 and
-            // toTime 90, Percent is 0.5. When heading to the range end it is always 1.
-            float Percent = (!isGoToStart ? (toTime - this.startTime) / (this.endTime - this.startTime) : 1f);
+            // Fraction of the remaining way from fromTime to the range end covered at toTime. For
+            // example, with range end 120, fromTime 60 and toTime 90, Percent is 0.5. When heading
+            // to the range end it is always 1.
+            float Percent = (!isGoToStart ? (toTime - fromTime) / (this.endTime - fromTime) : 1f);
             float TotalTime = (!isGoToStart ? toTime : this.endTime) - fromTime;
 
             // The tween lasts 0.3 seconds per unit of game time covered.
@@ -278,7 +279,7 @@ namespace RensaNix.SyreTia.Map
         {
             // time - 1 puts a time that sits exactly on a boundary into the range that ends there.
             // For example, 1/2 of OneDay maps to slot 0, not slot 1.
-            nowTime.SetCurrentRange(GetIndexFromTime(time - 1));
+            nowTime.SetCurrentRange(GetIndexFromTime(time == 0 ? GameDef.Get.OneDay - 1 : time - 1));
         }
 
         public void EnterOther()
