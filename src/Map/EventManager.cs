@@ -1375,6 +1375,9 @@ namespace RensaNix.SyreTia.Map
                 // ZzRandom.Range with an int upper bound is used here as exclusive. If every entry
                 // is filtered out, ret is empty and this index fails.
                 rideWithOne = (int)ret[ZzRandom.Range(0, ret.Count)];
+                toItemId.Clear();
+                toItemId.Add(GameDef.Get.Player.Level + 10 * rideWithOne);
+                toItemId.Add(-1);
             }
             else
             {
