@@ -45,6 +45,7 @@ namespace RensaNix.SyreTia.Map
 
         private MainEvent _evt;
         private int _currentId;
+        private int _currentPage;
         private Question _questionUse;
         private bool _bEnd;
 
@@ -189,14 +190,14 @@ namespace RensaNix.SyreTia.Map
         }
 
         /// <summary>
-        /// Refreshes the first page only, with justUpdate true: the story text and drop roll stay
+        /// Refreshes the current page, with justUpdate true: the story text and drop roll stay
         /// fixed, and only the buttons and letter are redone.
         /// </summary>
         public void UpdateUI()
         {
             if (gameObject.activeSelf)
             {
-                GoToPage(0, true);
+                GoToPage(_currentPage, true);
             }
         }
 
@@ -217,6 +218,7 @@ namespace RensaNix.SyreTia.Map
                 return;
             }
 
+            _currentPage = pageId;
             _bg.sprite = _evt.Pages[pageId].Bg;
 
             string[] contents = null;
@@ -329,7 +331,7 @@ namespace RensaNix.SyreTia.Map
                 else if (question.Event.Length < 2)
                 {
                     trans.Find("Text").GetComponent<TextMeshProUGUI>().text = question.EventContent;
-                    trans.GetComponent<Button>().onClick.AddListener(() => { GoToPage(pageId + 1, true); });
+                    trans.GetComponent<Button>().onClick.AddListener(() => { GoToPage(pageId + 1, false); });
                 }
                 else
                 {
@@ -757,16 +759,16 @@ namespace RensaNix.SyreTia.Map
                     }
                     break;
                 case RoleEventEnum.Attack:
-                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.Attack, param[0]);
+                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.Attack, param[1]);
                     break;
                 case RoleEventEnum.AvoidBattle:
-                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.AvoidBattle, param[0]);
+                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.AvoidBattle, param[1]);
                     break;
                 case RoleEventEnum.Crit:
-                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.Crit, param[0]);
+                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.Crit, param[1]);
                     break;
                 case RoleEventEnum.ArmorContinue:
-                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.ArmorContinue, param[0]);
+                    result = string.Format(ScriptLocalization.Data_MapInScript_EventDescriptInMainEvent.ArmorContinue, param[1]);
                     break;
             }
 
