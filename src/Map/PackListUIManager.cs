@@ -541,12 +541,18 @@ namespace RensaNix.SyreTia.Map
                     DragItem drag = GetFirstNullItemBattle(itemData.Id);
                     // drag is null when the bar is full; the pack-full window has already been
                     // shown by then.
-                    drag.SetItem(itemData);
+                    if (drag != null)
+                    {
+                        drag.SetItem(itemData);
+                    }
                 }
                 else
                 {
                     DragItem drag = GetFirstNullItem(itemData.Id);
-                    drag.SetItem(itemData);
+                    if (drag != null)
+                    {
+                        drag.SetItem(itemData);
+                    }
                 }
             }
         }
