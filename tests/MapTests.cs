@@ -149,6 +149,11 @@ namespace Tests
             Assert.Equal("0,3,0", Binds());
             Game.Run(commands, $"select {table}/Row1/1Dropdown 0", "wait 1");
             Assert.Equal("0,0,0", Binds());
+            // A second copy of the equipment, with the same dice ability, on the bar: the sheet opens again.
+            var bar = GameManagerEntry.GetManager<EquipBarUIManager>();
+            bar.LoadEquip(1, bar.GetAllDiceEquips()[0].Id);
+            Game.Run(commands, "key escape", "wait 1", "click UI/MovingUI/RightButtons/RoleInfoButton", "wait 1");
+            Assert.True(Game.Shown(table + "/Row0/0Dropdown"));
             Assert.Empty(Engine.Exceptions);
         }
 

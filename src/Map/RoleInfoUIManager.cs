@@ -536,8 +536,8 @@ namespace RensaNix.SyreTia.Map
 			_equipsTmp = _equipUIM.GetAllDiceEquips();
 			Debug.Log("#SetAbility# count: " + _equipsTmp.Count);
 
-			// Maps each card's LoaderType value to its bound equipment. Dictionary.Add throws if
-			// two cards share a LoaderType, or if two equipment entries match one card.
+			// Maps each card's LoaderType value to its bound equipment. Only the first matching
+			// equipment is kept for each LoaderType.
 			_cardToEquip = new Dictionary<int, EquipmentEntity>();
 			//根据卡牌中的绑定技能id，匹配装备中对应骰子技能id对应的装备
 			foreach (var card in _christinaManager.Player.NormalCardPointDatas)
@@ -549,7 +549,8 @@ namespace RensaNix.SyreTia.Map
 					    && equip.DiceAbilities[0].Id == card.BindAbility)
 					{
 						Debug.Log("#SetAbility# Id: " + (int)card.LoaderType + " id: " + equip.Id);
-						_cardToEquip.Add((int)card.LoaderType, equip);
+						if (!_cardToEquip.ContainsKey((int)card.LoaderType))
+							_cardToEquip.Add((int)card.LoaderType, equip);
 					}
 				}
 			}
