@@ -95,23 +95,26 @@ namespace RensaNix.SyreTia.Map
         {
             if (gameObject.activeSelf == true)
             {
-                // The object goes back to the pool before the callback runs, so a handler that
-                // reuses the pool may get this same instance back.
-                gameObject.GetComponent<PooledObject>().pool.ReturnObject(this.gameObject);
-
-                if (NowButton != null)
-                {
-                    // Myindex is passed before being reset to 0 below, so handlers see the index
-                    // set by the caller.
-                    NowButton(Myindex);
-                    NowButton = null;
-                }
+                Action<int> nowButton = NowButton;
+                int index = Myindex;
+                NowButton = null;
 
                 ClickYesButton = null;
                 ClickNoButton = null;
                 // 恢复no按键可被选中
                 _noButton.interactable = true;
                 Myindex = 0;
+
+                // The object goes back to the pool before the callback runs, so a handler that
+                // reuses the pool may get this same instance back.
+                gameObject.GetComponent<PooledObject>().pool.ReturnObject(this.gameObject);
+
+                if (nowButton != null)
+                {
+                    // The index captured before the reset is passed, so handlers see the index
+                    // set by the caller.
+                    nowButton(index);
+                }
             }
         }
     }
