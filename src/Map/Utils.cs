@@ -183,9 +183,8 @@ namespace RensaNix.SyreTia.Map
                 case RoleEventEnum.LoseAnItem:
                     return ScriptLocalization.Data_MapInScript_EventDescript.Event_LoseAnItem;
                 case RoleEventEnum.DropAnItemOrEat:
-                    // DropAnItemOrEat, DropAnReward and StartElitesBattle reuse the LoseAnItem
-                    // text here. The formatters replace this for the first two but not for
-                    // StartElitesBattle.
+                    // DropAnItemOrEat and DropAnReward reuse the LoseAnItem text here. The
+                    // formatters replace this for both.
                     return ScriptLocalization.Data_MapInScript_EventDescript.Event_LoseAnItem;
                 case RoleEventEnum.DropAnReward:
                     return ScriptLocalization.Data_MapInScript_EventDescript.Event_LoseAnItem;
@@ -199,7 +198,7 @@ namespace RensaNix.SyreTia.Map
                     // returns empty for unmapped events rather than throwing.
                     return string.Empty;
                 case RoleEventEnum.StartElitesBattle:
-                    return ScriptLocalization.Data_MapInScript_EventDescript.Event_LoseAnItem;
+                    return ScriptLocalization.Data_MapInScript_EventDescript.Event_StartABattle;
                 case RoleEventEnum.EventNowEnd:
                     return ScriptLocalization.Data_MapInScript_EventDescript.Event_EventNowEnd;
                 case RoleEventEnum.Attack:
