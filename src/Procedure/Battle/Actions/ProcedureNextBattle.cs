@@ -193,8 +193,6 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
             // Tear TARGET
             _monster.RoleState.SetBuffRoleEntity(_monster);
-            _monster.RoleState.SetBuffRoleEntity(_monster);
-            _monster.RoleState.CallBuffBattleStart();
             _monster.RoleState.CallBuffBattleStart();
 
             _monster.BindAttributeListener();
