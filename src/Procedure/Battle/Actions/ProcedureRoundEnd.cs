@@ -280,6 +280,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
             // The deck receives AnyOneDead as a callback so it can stop on a death by itself.
             yield return roleFirst.CardDeck.OnRoundEnd(AnyOneDead);
+            if (AnyOneDead()) yield break;
 
             foreach (var passiveAbility in roleSecond.RoleState.PassiveAbilities)
             {
@@ -300,6 +301,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             }
 
             yield return roleSecond.CardDeck.OnRoundEnd(AnyOneDead);
+            if (AnyOneDead()) yield break;
 
             // Only the player's buffs get this after-settle pass.
             yield return _playerEntity.RoleState.RaiseBuffAfterSettleAction();
