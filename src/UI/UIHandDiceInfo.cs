@@ -32,6 +32,7 @@ namespace RensaNix.SyreTia.UI
         List<Renderer> _setColorRenderers;
         ParticleSystem _lightParticleSystem;
         ParticleSystem.MainModule _mainModule;
+        int _showRequest;
 
         public bool Interactable = false;
 
@@ -163,6 +164,7 @@ namespace RensaNix.SyreTia.UI
 
         public void ShowImmediate(bool visible = true)
         {
+            _showRequest++;
             _visibleObject.SetActive(visible);
             _uiTipsHandDice.enabled = visible;
         }
@@ -179,6 +181,7 @@ namespace RensaNix.SyreTia.UI
         /// </summary>
         IEnumerator ShowCoroutine(bool visible)
         {
+            int request = ++_showRequest;
             if (IsVisible() != visible)
             {
                 if (!visible)
@@ -189,6 +192,10 @@ namespace RensaNix.SyreTia.UI
                     Animator.Update(0);
                     yield return new WaitForFixedUpdate();
                     Animator.updateMode = AnimatorUpdateMode.Normal;
+                    if (request != _showRequest)
+                    {
+                        yield break;
+                    }
                 }
                 ShowImmediate(visible);
             }

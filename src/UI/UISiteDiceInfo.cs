@@ -42,6 +42,7 @@ namespace RensaNix.SyreTia.UI
         private ParticleSystem _lightStartParticle;
         private ParticleSystem _lightEndParticle;
         private ParticleSystem.MainModule _mainModule;
+        private int _showRequest;
 
         public UISiteDiceInfo(Transform root)
         {
@@ -288,6 +289,7 @@ namespace RensaNix.SyreTia.UI
 
         public void ShowImmediate(bool visible)
         {
+            _showRequest++;
             // XOR is true only when the current state differs from the requested one, so an
             // already matching slot is left alone.
             if (IsVisible() ^ visible) Root.gameObject.SetActive(visible);
@@ -299,6 +301,7 @@ namespace RensaNix.SyreTia.UI
         /// </summary>
         private IEnumerator ShowCoroutine(bool visible)
         {
+            int request = ++_showRequest;
             if (IsVisible() ^ visible)
             {
                 if (!visible)
@@ -312,6 +315,10 @@ namespace RensaNix.SyreTia.UI
                     Animator.Update(0);
                     yield return new WaitForFixedUpdate();
                     Animator.updateMode = AnimatorUpdateMode.Normal;
+                    if (request != _showRequest)
+                    {
+                        yield break;
+                    }
                 }
 
                 Root.gameObject.SetActive(visible);
