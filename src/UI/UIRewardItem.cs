@@ -68,15 +68,14 @@ namespace RensaNix.SyreTia.UI
 
         
         public void OnTap(GestureRecognizer gesture) {
-            if (gesture.State == GestureRecognizerState.Ended) {
+            if (gesture.State == GestureRecognizerState.Ended && Interactive) {
                 _clickSubject.OnNext(true);
             }
         }
 
         private void Click()
         {
-            // A tap while not interactive is still consumed by DistinctUntilChanged and does
-            // nothing until the next OnEnable.
+            // A tap while not interactive does nothing.
             if (Interactive == false)
                 return;
 
