@@ -33,6 +33,7 @@ namespace RensaNix.SyreTia.UI
         private RewardManager _rewardManager;
         private float _brightnessStart;
         private float _gaussianBlurStart;
+        private bool _startSaved;
 
         private void Awake()
         {
@@ -103,14 +104,19 @@ namespace RensaNix.SyreTia.UI
                 var gaussianBlur = BattleCamera.GetComponent<GaussianBlur>();
                 // Start values are saved so HideTransition can go back to them; HideTransition
                 // before any Open tweens toward the field defaults.
-                _brightnessStart = brightness.Brightness;
-                _gaussianBlurStart = gaussianBlur.Amount;
+                if (!_startSaved)
+                {
+                    _brightnessStart = brightness.Brightness;
+                    _gaussianBlurStart = gaussianBlur.Amount;
+                    _startSaved = true;
+                }
+                DOTween.Kill(this);
                 // Brightness goes to -30 and blur amount to 1 over 1 s; these tweens are not
                 // killed if the hide starts earlier.
                 DOTween.To(() => brightness.Brightness, value => brightness.Brightness = value, POST_PROCESSING_BRIGHTNESS,
-                    _CameraAnimationFadeIn);
+                    _CameraAnimationFadeIn).SetTarget(this);
                 DOTween.To(() => gaussianBlur.Amount, value => gaussianBlur.Amount = value, POST_PROCESSING_GAUSSIAN,
-                    _CameraAnimationFadeIn);
+                    _CameraAnimationFadeIn).SetTarget(this);
             }
         }
         
@@ -150,9 +156,10 @@ namespace RensaNix.SyreTia.UI
                 var brightness = BattleCamera.GetComponent<BrightnessContrastGamma>();
                 var gaussianBlur = BattleCamera.GetComponent<GaussianBlur>();
                 DOTween.To(() => brightness.Brightness, value => brightness.Brightness = value,
-                    _brightnessStart, _CameraAnimationFadeOut);
+                    _brightnessStart, _CameraAnimationFadeOut).SetTarget(this);
                 DOTween.To(() => gaussianBlur.Amount, value => gaussianBlur.Amount = value,
-                    _gaussianBlurStart, _CameraAnimationFadeOut);
+                    _gaussianBlurStart, _CameraAnimationFadeOut).SetTarget(this)
+                    .OnComplete(() => _startSaved = false);
             }
         }
 
@@ -163,8 +170,7 @@ namespace RensaNix.SyreTia.UI
 
         private void UpdateRewardsUI()
         {
-            // A count mismatch is only logged; with fewer rewards than items, the loop below
-            // indexes past the end of the reward list.
+            // A count mismatch is only logged; items beyond the rewards are hidden.
             if (_uiRewardItems.Length != _rewardEntities.Count)
             {
                 Debug.LogError($"UI Count:{_uiRewardItems.Length} != Entity Count:{_rewardEntities.Count}");
@@ -172,7 +178,11 @@ namespace RensaNix.SyreTia.UI
 
             for (int i = 0; i < _uiRewardItems.Length; i++)
             {
-                _uiRewardItems[i].SetDescription(_rewardEntities[i].GetContentDescription(), _rewardEntities[i].Image);
+                _uiRewardItems[i].gameObject.SetActive(i < _rewardEntities.Count);
+                if (i < _rewardEntities.Count)
+                {
+                    _uiRewardItems[i].SetDescription(_rewardEntities[i].GetContentDescription(), _rewardEntities[i].Image);
+                }
             }
         }
     }
