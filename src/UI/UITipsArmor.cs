@@ -21,6 +21,7 @@ namespace RensaNix.SyreTia.UI
         private Animator _animator;
         private Transform _effectRoot;
         private PoolManager _poolManager;
+        private readonly CompositeDisposable _armorTimers = new CompositeDisposable();
 
         public Transform EffectRoot => _effectRoot;
 
@@ -54,8 +55,8 @@ namespace RensaNix.SyreTia.UI
 
         private void HandleArmorChange(object sender, AttributeChangeEventArgs attribute)
         {
-            // Effects and text change 0.2 seconds after the change. The subscription is not kept,
-            // so it still fires after UnbindRole.
+            // Effects and text change 0.2 seconds after the change. The subscription is kept and
+            // disposed on UnbindRole.
             Observable.Timer(TimeSpan.FromSeconds(0.2))
                 .Subscribe(_ =>
                 {
@@ -72,7 +73,8 @@ namespace RensaNix.SyreTia.UI
                     }
 
                     UpdateArmor((int)attribute.CurrentValue);
-                });
+                })
+                .AddTo(_armorTimers);
         }
 
         private void UpdateArmor(int armor)
@@ -84,6 +86,7 @@ namespace RensaNix.SyreTia.UI
         {
             var armor = _role.RoleState.GetAttribute(AttributeName.Armor);
             armor.RemoveListener(HandleArmorChange);
+            _armorTimers.Clear();
             _role = null;
         }
     }
