@@ -201,7 +201,7 @@ namespace Tests
             states = Game.TakeLoot(commands);
             Assert.Equal(new[] {"Main: LeaveEvent", "Main: BeforeIdle", "Main: AfterBeforeIdle", "Main: Idle"}, states.Skip(states.Count - 4));
             Assert.True(GameDef.Get.Player.Money > money);
-            Assert.Contains(monster, SingletonBehaviour<LoadSave>.Instance.Unlcok.DefeatMonsterIds);
+            Assert.Contains(monster, SingletonBehaviour<LoadSave>.Instance.Unlock.DefeatMonsterIds);
             Assert.False(Battle.IsInBattle);
             Assert.Equal("", Commands.Dump("BattleRoot"));
             Assert.Contains("Go : Button", Commands.Dump("UI/MovingUI/RightButtons"));
@@ -273,7 +273,7 @@ namespace Tests
         {
             Commands commands = ToPlayersTurn(3501);
             // Hard mode, level 0, with curse 10 picked (as CurseSelectUI saves it).
-            var unlock = SingletonBehaviour<LoadSave>.Instance.Unlcok;
+            var unlock = SingletonBehaviour<LoadSave>.Instance.Unlock;
             unlock.Cmode = (int) Mode.Hard;
             unlock.HardLevel = 0;
             GameDef.Get.CurseIns.Load(new CurseSave {HardLevel = new List<AnArray> {new AnArray {CursesIds = new List<int> {10}}}});

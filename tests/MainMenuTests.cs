@@ -77,9 +77,9 @@ namespace Tests
             ArchiveRoleData role = GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0);
             foreach ((int mode, int level) in passes)
             {
-                save.Unlcok.PassInfoList.Add(new PassInfo(mode, level, "Default", 600, role, new List<ArchiveEquipmentData>()));
+                save.Unlock.PassInfoList.Add(new PassInfo(mode, level, "Default", 600, role, new List<ArchiveEquipmentData>()));
             }
-            save.Unlcok.EndlessUpNewIns.WorldRoundMax = worldRoundMax;
+            save.Unlock.EndlessUpNewIns.WorldRoundMax = worldRoundMax;
             save.SaveUnlockOnly();
         }
 

@@ -298,7 +298,7 @@ namespace Tests
             Game.Play(commands, () => Game.State() == "Main: CellEvent" && BoardManager.GetCurrentNode().nodeEvent.otherParams[0] == 5f);
             commands.Run("wait 1");
             Assert.Equal(new[] {5f, 1000f, 1002f}, BoardManager.GetCurrentNode().nodeEvent.otherParams);
-            Assert.True(SingletonBehaviour<LoadSave>.Instance.Unlcok.StoryCollectExist(1000));
+            Assert.True(SingletonBehaviour<LoadSave>.Instance.Unlock.StoryCollectExist(1000));
             Assert.Contains("Choose1 : Button", Commands.Dump("UI/MainEventUI/Panel/ChooseContainer"));
 
             // Its first answer: rest and drink (HP 3 to 5), after a wound (the map's own HP change).

@@ -50,7 +50,7 @@ namespace Tests
             Assert.Equal("Main: Idle", Game.State());
             Assert.Equal(0, GameDef.Get.Player.Level);
             Assert.Equal("", Commands.Dump("UI/LearnUI"));
-            Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList);
+            Assert.Empty(SingletonBehaviour<LoadSave>.Instance.Unlock.PassInfoList);
             // The tutorial's landmarks are taken off the floors the new board reuses: the continued run's board, built
             // afresh, has the same floors and marks (its trees and the backgrounds' clouds aside).
             List<string> FloorsAndMarks() => Game.Board().Where(piece => !piece.StartsWith("shu") && !piece.StartsWith("Cloud")).ToList();
@@ -105,7 +105,7 @@ namespace Tests
             var states = Game.Until(commands, () => Game.State() == "Main: PassInfo");
             Assert.Equal(new[] {"Main: NextLevel", "Main: PassInfo"}, states);
             commands.Run("wait 1");
-            PassInfo pass = SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList.Single();
+            PassInfo pass = SingletonBehaviour<LoadSave>.Instance.Unlock.PassInfoList.Single();
             Assert.Equal(0, pass.Mode);
             string summary = Commands.Dump("UI/PassInfoUI/Panel");
             Assert.Contains("UserName : TextMeshProUGUI(text \"Default\")", summary);

@@ -27,7 +27,7 @@ namespace Tests
             Game.Boot(folder);
             LoadSave save = SingletonBehaviour<LoadSave>.Instance;
             ArchiveRoleData role = GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0);
-            save.Unlcok.PassInfoList.Add(new PassInfo(mode, 1, "Default", 600, role, new List<ArchiveEquipmentData>()));
+            save.Unlock.PassInfoList.Add(new PassInfo(mode, 1, "Default", 600, role, new List<ArchiveEquipmentData>()));
             save.SaveUnlockOnly();
             PlayerPrefs.Save();
             UnityEngine.Random.InitState(seed);

@@ -30,7 +30,7 @@ namespace Tests
             LoadSave save = Restart(folder);
             Assert.True(save.IfNewGame());
             save.SetMode(LoadSave.Mode.High, 2);
-            save.Unlcok.UnlockEquip(1001);
+            save.Unlock.UnlockEquip(1001);
             save.SaveUnlockOnly();
             save.UpdatePlayerInfo(new ArchiveRoleData());
             Assert.False(save.IfNewGame());
@@ -47,13 +47,13 @@ namespace Tests
             Assert.False(save.LoadUnlock().IfEquipUnlock(1002));
 
             // A save made when there was one class: loaded, its per-class lists grow to every class at once.
-            save.Unlcok.AbilityCollect = new List<int> {1};
-            save.Unlcok.PassLayerCounter = new List<PlayerPassCounter> {new PlayerPassCounter()};
+            save.Unlock.AbilityCollect = new List<int> {1};
+            save.Unlock.PassLayerCounter = new List<PlayerPassCounter> {new PlayerPassCounter()};
             save.SaveUnlockOnly();
             save = Restart(folder);
             int classes = GameManagerEntry.GetManager<DataManager>().ClassCache.Count;
             Assert.Equal(classes, save.LoadUnlock().AbilityCollect.Count);
-            Assert.Equal(classes, save.Unlcok.PassLayerCounter.Count);
+            Assert.Equal(classes, save.Unlock.PassLayerCounter.Count);
         }
     }
 }

@@ -1073,7 +1073,7 @@ namespace RensaNix.SyreTia.Map
         public int GetRound()
         {
             // Reads the world round from the endless upgrade save.
-            return SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns.GetWorldRound();
+            return SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns.GetWorldRound();
         }
 
         public int GetAdditionalLevel()
@@ -1733,15 +1733,15 @@ namespace RensaNix.SyreTia.Map
                 GameDef.Get.MissionIns.Init();
             }
 
-            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 5;
-            OnBoardLoad?.Invoke(SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode);
+            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == 5;
+            OnBoardLoad?.Invoke(SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode);
 
             //无尽模式升级属性：
             if (ifEndless && boardSave.RealDead)
             {
                 Debug.Log("#EndlessMode# 升级了属性, 需要确认是否在人物初始化后升级属性，而不是继续叠加");
                 LoadSave tmpLoad = SingletonBehaviour<LoadSave>.Instance;
-                EndlessUpNew tmpEndless = tmpLoad.Unlcok.EndlessUpNewIns;
+                EndlessUpNew tmpEndless = tmpLoad.Unlock.EndlessUpNewIns;
                 int hp = tmpEndless.AbiLevel[0] * GameDef.Get.EndlessParamIns.HpUp;
                 int attack = tmpEndless.AbiLevel[1] * GameDef.Get.EndlessParamIns.AttackUp;
                 int armor = tmpEndless.AbiLevel[2] * GameDef.Get.EndlessParamIns.ArmorUpP;
@@ -1759,7 +1759,7 @@ namespace RensaNix.SyreTia.Map
 
             if (ifEndless)
             {
-                EndlessUpNew upNew = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns;
+                EndlessUpNew upNew = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns;
                 evtM.EndlessHpMaxUpSwitch = upNew.AbiLevel[0] >= GameDef.Get.EndlessParamIns.LevelUnlock;
                 if (upNew.AbiLevel[1] >= GameDef.Get.EndlessParamIns.LevelUnlock)
                 {
@@ -1779,9 +1779,9 @@ namespace RensaNix.SyreTia.Map
                 evtM.EndlessHpMaxUpSwitch = false;
             }
 
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.AddStoryCollect(1600);
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.HardLevelAchieveUnlock();
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.CheckAllUnlock();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.AddStoryCollect(1600);
+            SingletonBehaviour<LoadSave>.Instance.Unlock.HardLevelAchieveUnlock();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.CheckAllUnlock();
             // Order matters: state is reset and the old tree returned before pools are rebuilt and
             // the map regenerated from the restored seed.
             ResetAll(boardSave);

@@ -345,17 +345,17 @@ namespace RensaNix.SyreTia.Map
         {
             // The counters are initialised before they are read, so indexing by class id finds an
             // entry.
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.InitAilityCAndPassLC();
-            List<int> counters = SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect;
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAilityCAndPassLC();
+            List<int> counters = SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect;
             Debug.Log($"#Build# abilityCount: {counters[_currentClassId]}");
             // A counter value of 1 means an ability unlock has not been shown yet. Once the
             // animation plays, the counter is set to 2 so it plays only once.
             if (counters[_currentClassId] == 1)
             {
-                if (SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityIsUnLock(_currentClassId))
+                if (SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityIsUnLock(_currentClassId))
                 {
                     AddNewAbility();
-                    SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect[_currentClassId] = 2;
+                    SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect[_currentClassId] = 2;
                     Debug.Log($"#Build# After: {counters[_currentClassId]}");
                 }
             }
@@ -401,9 +401,9 @@ namespace RensaNix.SyreTia.Map
         public bool CanUpdateAbilityId()
         {
             if (!_dead) return false;
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.InitAilityCAndPassLC();
-            Debug.Log($"#Build# classId: {_currentClassId}" + $"counter: {SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect[_currentClassId]}");
-            return SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityIsUnLock(_currentClassId);
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAilityCAndPassLC();
+            Debug.Log($"#Build# classId: {_currentClassId}" + $"counter: {SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect[_currentClassId]}");
+            return SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityIsUnLock(_currentClassId);
         }
 
         public void UpdateAbilityId()
@@ -1114,7 +1114,7 @@ namespace RensaNix.SyreTia.Map
             {
                 // An entry is owned (1) if it is in the unlock collection and locked (0)
                 // otherwise. Show-cell lock icons and ChooseThisOne branch on this value.
-                x.State = SingletonBehaviour<LoadSave>.Instance.Unlcok.EquipCollect.Contains(x.Id) ? 1 : 0;
+                x.State = SingletonBehaviour<LoadSave>.Instance.Unlock.EquipCollect.Contains(x.Id) ? 1 : 0;
             });
             RefreshShowUI();
         }
@@ -1301,7 +1301,7 @@ namespace RensaNix.SyreTia.Map
         {
             _equipsShowList.ForEach((x) =>
             {
-                SingletonBehaviour<LoadSave>.Instance.Unlcok.UnlockEquip(x.Id);
+                SingletonBehaviour<LoadSave>.Instance.Unlock.UnlockEquip(x.Id);
             });
             RefreshShowUI();
         }

@@ -96,7 +96,7 @@ namespace RensaNix.SyreTia.Map
 
         public void LoadCursesOnly()
         {
-            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlcok;
+            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlock;
             Mode cMode = (Mode)unlock.Cmode;
             if(cMode == Mode.empty)
             {
@@ -127,7 +127,7 @@ namespace RensaNix.SyreTia.Map
 
         public void InitCursesWithSelectUI(Action end)
         {
-            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlcok;
+            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlock;
             Mode cMode = (Mode)unlock.Cmode;
             if (cMode == Mode.empty)
             {
@@ -176,7 +176,7 @@ namespace RensaNix.SyreTia.Map
         private CurseResult IsMeet(int id = -1)
         {
             // No curse ever applies when no mode is set.
-            if (id == -1 || SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 0)
+            if (id == -1 || SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == 0)
             {
                 return new CurseResult { Result = false, Params = null };
             }
@@ -244,13 +244,13 @@ namespace RensaNix.SyreTia.Map
             // list.
             _currentCusesInHardAll = save.HardLevel == null ? new List<AnArray> { } : save.HardLevel;
             _currentCusesInEndlessAll = save.EndlessLevel == null ? new List<AnArray> { } : save.EndlessLevel;
-            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlcok;
+            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlock;
             Debug.Log($"#Curse# Load Hard {_currentCusesInHardAll.Count} Endless: {_currentCusesInEndlessAll.Count}");
         }
 
         public void CleanCurses()
         {
-            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlcok;
+            UnlockInfo unlock = SingletonBehaviour<LoadSave>.Instance.Unlock;
             Mode cMode = (Mode)unlock.Cmode;
             int levelIndex = cMode == Mode.Hard ? unlock.HardLevel : unlock.EndlessUpNewIns.GetWorldRound();
             if (cMode == Mode.empty)

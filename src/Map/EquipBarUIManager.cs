@@ -349,14 +349,14 @@ namespace RensaNix.SyreTia.Map
                 // Only still-locked equipment counts down. When the count reaches zero or below, a
                 // notice shows after a 1 s delay, the unlock is written to the save and the
                 // equipment is added to the player's unlocked list.
-                if (SingletonBehaviour<LoadSave>.Instance.Unlcok.IfEquipUnlock(equip.Id) == false)
+                if (SingletonBehaviour<LoadSave>.Instance.Unlock.IfEquipUnlock(equip.Id) == false)
                 {
                     equip.TickLockCount();
                     if (equip.LockCount <= 0)
                     {
                         UnityEngine.Debug.Log("Unlock equip.save: " + equip.Save().Id);
                         this.fadeUIM.SetWindowActive(null, equip.Icon, I2.Loc.ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 1.0f);
-                        SingletonBehaviour<LoadSave>.Instance.Unlcok.UnlockEquip(equip.Id);
+                        SingletonBehaviour<LoadSave>.Instance.Unlock.UnlockEquip(equip.Id);
                         playerM.AddUnlcokEquip(equip);
                     }
                 }
@@ -372,7 +372,7 @@ namespace RensaNix.SyreTia.Map
             int level = this.playerM.Level;
             // Newbie challenge mode always builds equipment at level 0, whatever the player's
             // level.
-            if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == (int)ChallengeMode.Newbie)
+            if (SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == (int)ChallengeMode.Newbie)
             {
                 level = 0;
             }

@@ -310,9 +310,9 @@ namespace RensaNix.SyreTia.Map
             //主事件flag触发
             for (int i = start; i <= end; i++)
             {
-                if (!SingletonBehaviour<LoadSave>.Instance.Unlcok.StoryCollectExist(i))
+                if (!SingletonBehaviour<LoadSave>.Instance.Unlock.StoryCollectExist(i))
                 {
-                    SingletonBehaviour<LoadSave>.Instance.Unlcok.AddStoryCollect(i);
+                    SingletonBehaviour<LoadSave>.Instance.Unlock.AddStoryCollect(i);
 
                     //飞出动画
                     GameObject tmpsprite = _flySpritePool.GetComponent<SimpleObjectPool>().GetObject(mainUIM.transform.position);

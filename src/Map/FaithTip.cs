@@ -36,7 +36,7 @@ namespace RensaNix.SyreTia.Map
                 // is 48), e.g. "Ab2" gives 2. Only single digits work.
                 int index = (one.transform.parent.parent.gameObject.name)[2] - 48;
                 var params_ = GameDef.Get.EndlessParamIns;
-                var endlessUnlock = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns;
+                var endlessUnlock = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns;
 
                 // The index maps to EndlessUp; values outside these four cases show nothing.
                 switch ((EndlessUp)index)

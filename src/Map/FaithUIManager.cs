@@ -135,7 +135,7 @@ namespace RensaNix.SyreTia.Map
                 return;
             }
 
-            var endless = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns;
+            var endless = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns;
             endless.AbiLevel[index]++;
 
             // Only a successful upgrade is written to the save.
@@ -159,7 +159,7 @@ namespace RensaNix.SyreTia.Map
         private void SetOtherText()
         {
             _clickedTimes.text = string.Format("x{0}", ClickTimes);
-            var endless = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns;
+            var endless = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns;
             var worldRound = endless.GetWorldRound();
             // The best round is raised here on display; it is stored only by the next
             // SaveUnlockOnly.
@@ -204,7 +204,7 @@ namespace RensaNix.SyreTia.Map
                 }
                 //回调
                 _cb = func;
-                EndlessUpNew endless = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns;
+                EndlessUpNew endless = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns;
                 // Passing grants MaxLevelInEndless tries, otherwise LevelCount mod
                 // MaxLevelInEndless. E.g. with a maximum of 5, LevelCount 12 gives 2.
                 ClickTimes = !pass ? endless.LevelCount % GameDef.Get.MaxLevelInEndless : GameDef.Get.MaxLevelInEndless;

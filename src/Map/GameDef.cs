@@ -242,7 +242,7 @@ namespace RensaNix.SyreTia.Map {
 
         [FoldoutGroup("成就 - 打败个怪物")]
         public void FeatAMonster() {
-            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.AddMonster(-1);
+            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.AddMonster(-1);
         }
 
         [FoldoutGroup("地图 - Debug")]
@@ -416,7 +416,7 @@ namespace RensaNix.SyreTia.Map {
         [FoldoutGroup("存档 - 装备 - 解锁所有装备")]
         [Button("解锁所有装备")]
         void UnlockAllEquip() {
-            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.UnlockAllEquip();
+            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.UnlockAllEquip();
         }
 
         [FoldoutGroup("任务 - 直接添加任务")]
@@ -578,7 +578,7 @@ namespace RensaNix.SyreTia.Map {
             PackListUIManager packListUiManager = GameManagerEntry.GetManager<PackListUIManager>();
             var player = GameDef.Get.Player;
             // 若不是无尽模式则为null
-            if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.Cmode != 1) {
+            if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.Cmode != 1) {
                 Debug.Log(String.Format("#EndlessMode# 保存遗产 pass: {0} level: {1}" , pass, player.Level));
                 // A passed run keeps its equipment and pack but restarts at level 0. A run that
                 // did not pass also keeps the player's current level.

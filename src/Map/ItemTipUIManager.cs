@@ -503,7 +503,7 @@ namespace RensaNix.SyreTia.Map
                     _idImage.sprite = bNormal ? _simpleJewelry : _legendJewelry;
                 }
 
-                bool bUnlock = SingletonBehaviour<LoadSave>.Instance.Unlcok.IfEquipUnlock(EquipInfo.Id);
+                bool bUnlock = SingletonBehaviour<LoadSave>.Instance.Unlock.IfEquipUnlock(EquipInfo.Id);
                 List<string> phase = new List<string>();
                 string sType = !bPassive
                     ? I2.Loc.ScriptLocalization.Data_MapInScript_ItemTipUIManager.ItemTipEquip
@@ -593,7 +593,7 @@ namespace RensaNix.SyreTia.Map
                     _idImage.sprite = bNormal ? _simpleJewelry : _legendJewelry;
                 }
 
-                bool bUnlock = SingletonBehaviour<LoadSave>.Instance.Unlcok.IfEquipUnlock(EquipInfo.Id);
+                bool bUnlock = SingletonBehaviour<LoadSave>.Instance.Unlock.IfEquipUnlock(EquipInfo.Id);
                 string sLock = !bUnlock ? I2.Loc.ScriptLocalization.Data_MapInScript_ItemTipUIManager.ItemTipLock : I2.Loc.ScriptLocalization.Data_MapInScript_ItemTipUIManager.ItemTipUnLock;
                 string sType = !bPassive ? I2.Loc.ScriptLocalization.Data_MapInScript_ItemTipUIManager.ItemTipEquip : I2.Loc.ScriptLocalization.Data_MapInScript_ItemTipUIManager.ItemTipGem;
                 // Lock text is left out here because the compare format below places it as its own

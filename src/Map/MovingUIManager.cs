@@ -250,19 +250,19 @@ namespace RensaNix.SyreTia.Map
         {
             // The killed-boss counter is shown only in mode 5. In any other mode the label is
             // hidden and its text is left as it was.
-            int mode = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode;
+            int mode = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode;
             if (mode != 5)
             {
                 _killedBoss.gameObject.SetActive(false);
                 return;
             }
-            _killedBoss.text = SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns.GetWorldRound().ToString();
+            _killedBoss.text = SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns.GetWorldRound().ToString();
         }
         public void SetCurrentMode()
         {
             string text = string.Empty;
-            int mode = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode;
-            int hardLevel = SingletonBehaviour<LoadSave>.Instance.Unlcok.HardLevel;
+            int mode = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode;
+            int hardLevel = SingletonBehaviour<LoadSave>.Instance.Unlock.HardLevel;
             // Any other mode leaves the label empty.
             switch ((Mode)mode)
             {

@@ -90,9 +90,9 @@ namespace RensaNix.SyreTia.Map
         public void CreateItems()
         {
             // 获得当前模式的通关信息
-            var mode = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode;
+            var mode = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode;
             // Only clears from the currently selected mode are shown.
-            pass = SingletonBehaviour<LoadSave>.Instance.Unlcok.PassInfoList.Where(x => x.Mode == mode).ToList();
+            pass = SingletonBehaviour<LoadSave>.Instance.Unlock.PassInfoList.Where(x => x.Mode == mode).ToList();
             // 排序
             pass.Sort((t1, t2) => t1.HardLevel == t2.HardLevel ? t1.Time.CompareTo(t2.Time) : t1.HardLevel.CompareTo(t2.HardLevel));
             // 如果没有通关信息，显示提示

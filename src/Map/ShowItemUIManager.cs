@@ -359,10 +359,10 @@ namespace RensaNix.SyreTia.Map
 					Transform item = _itemSlots[i].Find ("Item");
 					item.GetComponent<DragItem> ().SetEquip (equipEnt);
 					// Non-simple gear is unlocked and announced the first time it drops.
-					if (!dataM.IsSimpleEquip (equipEnt.Id) && !SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlcok.IfEquipUnlock (equipEnt.Id))
+					if (!dataM.IsSimpleEquip (equipEnt.Id) && !SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlock.IfEquipUnlock (equipEnt.Id))
 					{
 						Debug.Log ($"#ShowUIM# Unlock equip.save: {equipEnt.Save ().Id}");
-						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlcok.UnlockEquip (equipEnt.Id);
+						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlock.UnlockEquip (equipEnt.Id);
 						playerM.AddUnlcokEquip(equipEnt);
 							fadeUIM.SetWindowActive (null, equipEnt.Icon, ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 0f);
 					}

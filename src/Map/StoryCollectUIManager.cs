@@ -56,7 +56,7 @@ namespace RensaNix.SyreTia.Map
             }
 
             _unlockTip.text = string.Format(ScriptLocalization.Data_MapInScript_StoryCollectUI.StoryUnlockTip,
-            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.GetStoryCollect().Count,
+            SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.GetStoryCollect().Count,
             dataM.MainEventCache.Count);
 
             for (int i = 0; i < _buttonContainer.childCount; i++)
@@ -78,7 +78,7 @@ namespace RensaNix.SyreTia.Map
                     int t = ee.Key;
                     if(t >= range[0] && t < range[1])
                     {
-                        if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.StoryCollectExist(t))
+                        if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.StoryCollectExist(t))
                         {
                             _buttonContainer.GetChild(i).gameObject.SetActive(true);
                             bHave = true;
@@ -135,7 +135,7 @@ namespace RensaNix.SyreTia.Map
                 int t = ee.Key;
                 if (t >= range[0] && t < range[1])
                 {
-                    if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.StoryCollectExist(t))
+                    if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlock.StoryCollectExist(t))
                     {
                         // Takes the text before the first '&' of the first page, then needs at
                         // least one '#' in it; without one, splitText[1] throws.

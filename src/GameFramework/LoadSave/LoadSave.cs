@@ -13,7 +13,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
 {
     /// <summary>
     /// 存档管理器. The run snapshot (SaveData) is one JSON file under persistentDataPath, written
-    /// whole by every save; the unlock information (Unlcok) lives in memory for the whole session
+    /// whole by every save; the unlock information (Unlock) lives in memory for the whole session
     /// and goes into that file with every snapshot, or alone through SaveUnlockOnly.
     /// </summary>
     public class LoadSave : SingletonBehaviour<LoadSave>
@@ -45,7 +45,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         public int MainAbilityUnlockLayer = 3;
 
         //解锁信息，跨局保留
-        public UnlockInfo Unlcok { get; private set; } = new UnlockInfo();
+        public UnlockInfo Unlock { get; private set; } = new UnlockInfo();
 
         //死亡原因
         public bool KilledByMonster { get; set; }
@@ -76,7 +76,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             SaveData save = ReadSave();
             if (save != null)
             {
-                Unlcok.Load(save.Unlock);
+                Unlock.Load(save.Unlock);
                 _loadFromBuildUp = save.LoadFromBuildUp;
             }
             _startTimeAll = Time.unscaledTime;
@@ -144,7 +144,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         private SaveData NewGameSave()
         {
             SaveData save = SaveData.InitAll();
-            save.Unlock = Unlcok;
+            save.Unlock = Unlock;
             return save;
         }
 
@@ -185,10 +185,10 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         {
             if (GameDef.Get != null)
             {
-                Unlcok.CurseIns = GameDef.Get.CurseIns.Save();
+                Unlock.CurseIns = GameDef.Get.CurseIns.Save();
             }
             SaveData save = ReadSave() ?? NewGameSave();
-            save.Unlock = Unlcok;
+            save.Unlock = Unlock;
             WriteSave(save);
         }
 
@@ -198,7 +198,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public void ResetToDefault()
         {
-            Unlcok.CurseIns.Clean();
+            Unlock.CurseIns.Clean();
             _loadFromBuildUp = false;
             WriteSave(NewGameSave());
         }
@@ -303,14 +303,14 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             SaveData save = ReadSave();
             if (save != null)
             {
-                Unlcok.Load(save.Unlock);
+                Unlock.Load(save.Unlock);
             }
             DataManager data = GameManagerEntry.GetManager<DataManager>();
             if (data != null && data.ClassCache.Count > 0)
             {
-                Unlcok.InitAilityCAndPassLC();
+                Unlock.InitAilityCAndPassLC();
             }
-            return Unlcok;
+            return Unlock;
         }
 
         /// <summary>
@@ -381,18 +381,18 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
 
         public int ReadMode()
         {
-            return Unlcok.Cmode;
+            return Unlock.Cmode;
         }
 
         public bool IfEndlessMode()
         {
-            return Unlcok.Cmode == Mode.Endless;
+            return Unlock.Cmode == Mode.Endless;
         }
 
         public void SetMode(int mode, int hardLevel)
         {
-            Unlcok.Cmode = mode;
-            Unlcok.HardLevel = hardLevel;
+            Unlock.Cmode = mode;
+            Unlock.HardLevel = hardLevel;
             SaveUnlockOnly();
         }
 
@@ -401,9 +401,9 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public void SetMode(int mode, int hardLevel, int worldRound)
         {
-            Unlcok.Cmode = mode;
-            Unlcok.HardLevel = hardLevel;
-            Unlcok.EndlessUpNewIns.LevelCount = worldRound * LevelsPerWorldRound;
+            Unlock.Cmode = mode;
+            Unlock.HardLevel = hardLevel;
+            Unlock.EndlessUpNewIns.LevelCount = worldRound * LevelsPerWorldRound;
             SaveUnlockOnly();
         }
 
@@ -413,7 +413,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public int IfCanHard()
         {
-            List<PassInfo> passes = Unlcok.PassInfoList;
+            List<PassInfo> passes = Unlock.PassInfoList;
             if (!passes.Any(x => x.Mode == Mode.Normal))
             {
                 return 0;
@@ -427,12 +427,12 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public bool IfCanEndless()
         {
-            return Unlcok.PassInfoList.Any(x => x.Mode == Mode.High);
+            return Unlock.PassInfoList.Any(x => x.Mode == Mode.High);
         }
 
         public int ReadWorldRoundMax()
         {
-            return Unlcok.EndlessUpNewIns.WorldRoundMax;
+            return Unlock.EndlessUpNewIns.WorldRoundMax;
         }
 
         #endregion

@@ -125,7 +125,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             if (LoadSave.Instance.IfEndlessMode())
             {
                 EndlessUpNewIns.LevelCount++;
-                Debug.Log($"#EndlessMode#LevelCount: {LoadSave.Instance.Unlcok.EndlessUpNewIns.LevelCount}");
+                Debug.Log($"#EndlessMode#LevelCount: {LoadSave.Instance.Unlock.EndlessUpNewIns.LevelCount}");
             }
         }
 
@@ -436,7 +436,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             var christianManager = GameManagerEntry.GetManager<ChristinaManager>();
             var passTime = LoadSave.Instance.LoadLiveTime();
             var saveEquipmentDataList = equipBarUiManager.Save();
-            var passInfo = new PassInfo(LoadSave.Instance.Unlcok.Cmode,LoadSave.Instance.Unlcok.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christianManager.PlayerRole.Save(),saveEquipmentDataList);
+            var passInfo = new PassInfo(LoadSave.Instance.Unlock.Cmode,LoadSave.Instance.Unlock.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christianManager.PlayerRole.Save(),saveEquipmentDataList);
             PassInfoList.Add(passInfo);
             // Ascending Time, so the fastest clear comes first.
             PassInfoList.Sort((p1, p2) => p1.Time - p2.Time);

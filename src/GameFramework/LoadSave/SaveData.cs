@@ -92,7 +92,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 ChristinaSaveInst = GameManagerEntry.GetManager<ChristinaManager>().PlayerRole.Save(),
                 BuildSaveInst = GameManagerEntry.GetManager<BuildUpUIManager>().Save(),
                 EventContinueInst = GameManagerEntry.GetManager<EventManager>().Save(),
-                Unlock = LoadSave.Instance.Unlcok
+                Unlock = LoadSave.Instance.Unlock
             };
 
             // Unlock points at the live LoadSave object rather than a copy, so writing CurseIns
@@ -140,7 +140,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             save.BuildSaveInst = GameManagerEntry.GetManager<BuildUpUIManager>().Save();
 
             save.EventContinueInst = GameManagerEntry.GetManager<EventManager>().Save();
-            save.Unlock = LoadSave.Instance.Unlcok;
+            save.Unlock = LoadSave.Instance.Unlock;
 
             save.Unlock.CurseIns = GameDef.Get.CurseIns.Save();
             save.UpdateTime();
@@ -168,7 +168,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                     save.EquipsSaveInst.Add(e.Equip);
                 }
             }
-            save.Unlock = LoadSave.Instance.Unlcok;
+            save.Unlock = LoadSave.Instance.Unlock;
             save.Unlock.CurseIns = GameDef.Get.CurseIns.Save();
             save.UpdateTime();
             return save;
@@ -199,7 +199,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
 
             var playerRole = christina.CastToRoleState();
             save.ChristinaSaveInst = playerRole.Save();
-            save.Unlock = LoadSave.Instance.Unlcok;
+            save.Unlock = LoadSave.Instance.Unlock;
             save.Unlock.CurseIns = GameDef.Get.CurseIns.Save();
             save.UpdateTime();
             // LiveTime is set to zero after UpdateTime, and the live timer is restarted, because a
@@ -239,7 +239,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             // This overwrites the default PlayerSave built just above.
             save.PlayerSaveInst = GameDef.Get.Player.SaveForDie();
             save.BuildSaveInst = GameManagerEntry.GetManager<BuildUpUIManager>().Save();
-            save.Unlock = LoadSave.Instance.Unlcok;
+            save.Unlock = LoadSave.Instance.Unlock;
             save.Unlock.CurseIns = GameDef.Get.CurseIns.Save();
             save.UpdateTime();
             save.LiveTime = 0;
@@ -253,8 +253,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public void LoadData()
         {
-            LoadSave.Instance.Unlcok.Load(Unlock);
-            GameDef.Get.CurseIns.Load(LoadSave.Instance.Unlcok.CurseIns);
+            LoadSave.Instance.Unlock.Load(Unlock);
+            GameDef.Get.CurseIns.Load(LoadSave.Instance.Unlock.CurseIns);
             if (ChristinaSaveInst == null)
             {
                 // 没有任何进度，第一次游戏的默认状态。数据完备性。
@@ -294,8 +294,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         /// </summary>
         public void LoadBuildUp()
         {
-            LoadSave.Instance.Unlcok.Load(Unlock);
-            GameDef.Get.CurseIns.Load(LoadSave.Instance.Unlcok.CurseIns);
+            LoadSave.Instance.Unlock.Load(Unlock);
+            GameDef.Get.CurseIns.Load(LoadSave.Instance.Unlock.CurseIns);
             GameDef.Get.CurseIns.LoadCursesOnly();
             PlayerSaveInst = GameDef.Get.Player.Load(PlayerSaveInst);
             GameDef.Get.Player.Level = PlayerSaveInst.level;

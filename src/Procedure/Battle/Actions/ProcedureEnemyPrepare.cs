@@ -48,7 +48,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
         private IEnumerator ExecuteCoroutine()
         {
-            var mode = (Mode) LoadSave.Instance.Unlcok.Cmode;
+            var mode = (Mode) LoadSave.Instance.Unlock.Cmode;
             var battleConfig = GameManagerEntry.GetManager<BattleConfig>();
             if (battleConfig.FuryRound == _battleManager.RoundCount && mode != Mode.Normal)
             {

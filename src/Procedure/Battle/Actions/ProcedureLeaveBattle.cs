@@ -63,16 +63,16 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
                 DataManager dataManager = GameManagerEntry.GetManager<DataManager>();
                 if (dataManager.IsBoss(_enemy.TrueId))
                 {
-                    SingletonBehaviour<LoadSave>.Instance.Unlcok.AddBoss(_enemy.TrueId);
+                    SingletonBehaviour<LoadSave>.Instance.Unlock.AddBoss(_enemy.TrueId);
                 }
 
                 // Cmode is stored as an int, so it is compared against the enum cast to int.
-                if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == (int)Mode.Endless)
+                if (SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == (int)Mode.Endless)
                 {
-                    SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns.Kill();
+                    SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns.Kill();
                 }
                 Debug.Log($"#DebugID# TrueId: {_enemy.TrueId}");
-                SingletonBehaviour<LoadSave>.Instance.Unlcok.AddMonster(_enemy.TrueId);
+                SingletonBehaviour<LoadSave>.Instance.Unlock.AddMonster(_enemy.TrueId);
 
                 GameManagerEntry.GetManager<EquipBarUIManager>().UnlockEquipsCountDown();
                 GameManagerEntry.GetManager<EventManager>().CheckAndCleanEventList();

@@ -131,7 +131,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             DataManager dataManager = GameManagerEntry.GetManager<DataManager>();
             MonsterData monsterData = dataManager.GetMonsterData(currentMonsterId);
 
-            Mode cmode = (Mode)SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode;
+            Mode cmode = (Mode)SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode;
             int additionalLevel = 0;
             BoardManager boardManager = GameManagerEntry.GetManager<BoardManager>();
             additionalLevel = boardManager.GetAdditionalLevel();

@@ -48,7 +48,7 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
         {
             // Cmode 5 takes the endless revive path: heritage is reset, level drops to 0, and the
             // death state is saved before the faith window is answered.
-            if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 5)
+            if (SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == 5)
             {
                 faithUIM.SetWindowNative();
                 faithUIM.SetWindowActive(BrightFaith, pass: false, bEnter: true);
@@ -66,10 +66,10 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
         private void BrightFaith()
         {
             // 复活无限模式的第一关
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns.LevelCount = 0;
+            SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns.LevelCount = 0;
             // Only the unlock data is saved here; the rest of the death state was already saved in
             // ShowDeadInfoUI.
-            Debug.Log("#EndlessMode#LevelCount: " + SingletonBehaviour<LoadSave>.Instance.Unlcok.EndlessUpNewIns.LevelCount);
+            Debug.Log("#EndlessMode#LevelCount: " + SingletonBehaviour<LoadSave>.Instance.Unlock.EndlessUpNewIns.LevelCount);
             SingletonBehaviour<LoadSave>.Instance.SaveUnlockOnly();
             controlM.StartLerpBrightNess(End);
         }

@@ -20,9 +20,9 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
             int maxLevel = loadSave.IfEndlessMode() ? GameDef.Get.MaxLevelInEndless : GameDef.Get.MaxLevel;
             bool passAll = playerM.Level == maxLevel - 1;
 
-            loadSave.Unlcok.PlusLevelCount();
+            loadSave.Unlock.PlusLevelCount();
             // The class's clear of this level counts towards its second active ability.
-            loadSave.Unlcok.PlayerPassCountPlus();
+            loadSave.Unlock.PlayerPassCountPlus();
             playerM.Level++;
             if (!passAll)
             {

@@ -36,8 +36,8 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
 
         private void ShowPassInfoUI()
         {
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.AddPassInfo();
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.HardLevelAchieveUnlock();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.AddPassInfo();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.HardLevelAchieveUnlock();
             playerM.Level = 0;
             SingletonBehaviour<LoadSave>.Instance.SaveAfterDead();
             
