@@ -228,7 +228,7 @@ namespace Tests
         {
             Commands commands = Game.LevelZeroRun(Game.NewFolder(), 2);
             var equipment = GameManagerEntry.GetManager<RensaNix.SyreTia.Data.DataManager>().GetEquipmentEntity(2002, 0);
-            GameDef.Get.Player.AddUnlcokEquip(equipment);
+            GameDef.Get.Player.AddUnlockEquip(equipment);
             Game.GiveUp(commands);
             const string icon = "UI/DeadInfoUI/Panel/Bg/Bg/Scroll View/Viewport/Content/EquipIcon(Clone)/Image";
             // The icon is on the pooled copy's own image, the copy's first child (no blank pool child before it).

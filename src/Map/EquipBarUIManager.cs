@@ -357,7 +357,7 @@ namespace RensaNix.SyreTia.Map
                         UnityEngine.Debug.Log("Unlock equip.save: " + equip.Save().Id);
                         this.fadeUIM.SetWindowActive(null, equip.Icon, I2.Loc.ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 1.0f);
                         SingletonBehaviour<LoadSave>.Instance.Unlock.UnlockEquip(equip.Id);
-                        playerM.AddUnlcokEquip(equip);
+                        playerM.AddUnlockEquip(equip);
                     }
                 }
             }

@@ -390,7 +390,7 @@ namespace RensaNix.SyreTia.Map {
             DataManager dataManager = GameManagerEntry.GetManager<DataManager>();
             foreach(int equipId in EquipWaitForAdd) {
                 // Every equipment is added at level 0.
-                _player.AddUnlcokEquip(dataManager.GetEquipmentEntity(equipId, 0));
+                _player.AddUnlockEquip(dataManager.GetEquipmentEntity(equipId, 0));
             }
         }
 

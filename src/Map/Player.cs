@@ -936,7 +936,7 @@ namespace RensaNix.SyreTia.Map
             return res;
         }
 
-        public void AddUnlcokEquip(EquipmentEntity equip)
+        public void AddUnlockEquip(EquipmentEntity equip)
         {
             _unlockEquipsTT.Add(equip);
         }

@@ -363,7 +363,7 @@ namespace RensaNix.SyreTia.Map
 					{
 						Debug.Log ($"#ShowUIM# Unlock equip.save: {equipEnt.Save ().Id}");
 						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlock.UnlockEquip (equipEnt.Id);
-						playerM.AddUnlcokEquip(equipEnt);
+						playerM.AddUnlockEquip(equipEnt);
 							fadeUIM.SetWindowActive (null, equipEnt.Icon, ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 0f);
 					}
 					item.gameObject.SetActive (true);
