@@ -519,7 +519,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 DefeatBossIds.Add(id);
             }
 
-            var ifUnlcokAll = true;
+            var ifUnlockAll = true;
             foreach (var x in manager.MonsterDataCache)
             {
                 // Only ids below 1000 that IsBoss accepts are required for the all-boss
@@ -528,10 +528,10 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 if (!manager.IsBoss(x.Id)) continue;
                 if (!DefeatBossIds.Contains(x.Id))
                 {
-                    ifUnlcokAll = false;
+                    ifUnlockAll = false;
                 }
             }
-            if (ifUnlcokAll)
+            if (ifUnlockAll)
             {
                 SteamUtils.UnlockAllBoss();
             }
@@ -560,7 +560,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 }
             }
 
-            var ifUnlcokAll = true;
+            var ifUnlockAll = true;
             foreach (var x in manager.MonsterDataCache)
             {
                 if (x.Species == -1) continue;
@@ -568,11 +568,11 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 // defeated directly.
                 if (!DefeatMonsterIds.Contains(x.Species) && !_monsterIdToSpecies.Contains(x.Species))
                 {
-                    ifUnlcokAll = false;
+                    ifUnlockAll = false;
                 }
             }
 
-            if (ifUnlcokAll)
+            if (ifUnlockAll)
             {
                 SteamUtils.UnlockAllMonsters();
             }
