@@ -345,7 +345,7 @@ namespace RensaNix.SyreTia.Map
         {
             // The counters are initialised before they are read, so indexing by class id finds an
             // entry.
-            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAilityCAndPassLC();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAbilityCollectAndPassLayerCounter();
             List<int> counters = SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect;
             Debug.Log($"#Build# abilityCount: {counters[_currentClassId]}");
             // A counter value of 1 means an ability unlock has not been shown yet. Once the
@@ -401,7 +401,7 @@ namespace RensaNix.SyreTia.Map
         public bool CanUpdateAbilityId()
         {
             if (!_dead) return false;
-            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAilityCAndPassLC();
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAbilityCollectAndPassLayerCounter();
             Debug.Log($"#Build# classId: {_currentClassId}" + $"counter: {SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect[_currentClassId]}");
             return SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityIsUnLock(_currentClassId);
         }

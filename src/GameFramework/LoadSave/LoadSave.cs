@@ -308,7 +308,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             DataManager data = GameManagerEntry.GetManager<DataManager>();
             if (data != null && data.ClassCache.Count > 0)
             {
-                Unlock.InitAilityCAndPassLC();
+                Unlock.InitAbilityCollectAndPassLayerCounter();
             }
             return Unlock;
         }

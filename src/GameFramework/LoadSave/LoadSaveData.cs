@@ -170,7 +170,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             }
         }
 
-        public void InitAilityCAndPassLC()
+        public void InitAbilityCollectAndPassLayerCounter()
         {
             var manager = GameManagerEntry.GetManager<DataManager>();
             var classCount = manager.ClassCache.Count;
@@ -213,7 +213,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 {
                     EquipCollect = unlock.EquipCollect;
                 }
-                // An empty saved list is ignored so the defaults built by InitAilityCAndPassLC are
+                // An empty saved list is ignored so the defaults built by InitAbilityCollectAndPassLayerCounter are
                 // not replaced.
                 if (unlock.AbilityCollect != null && unlock.AbilityCollect.Count != 0)
                 {
@@ -456,8 +456,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             {
                 return;
             }
-            InitAilityCAndPassLC();
-            // Indexed by class id, so it relies on InitAilityCAndPassLC having sized the list to
+            InitAbilityCollectAndPassLayerCounter();
+            // Indexed by class id, so it relies on InitAbilityCollectAndPassLayerCounter having sized the list to
             // at least ClassId + 1.
             var passCounter = PassLayerCounter[christianManager.PlayerRole.ClassId];
             // Grows LayerCount so that currlevel is a valid index, filling the new layers with 0.
