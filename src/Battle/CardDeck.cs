@@ -125,7 +125,7 @@ namespace RensaNix.SyreTia.Battle
             });
 
             // Only the normal deck is shuffled. The learn deck keeps its scripted order.
-            tmpPresetInfos = tmpPresetInfos.Scrambl();
+            tmpPresetInfos = tmpPresetInfos.Scramble();
             _cardInfoQueue = new List<PresetCardInfo>(tmpPresetInfos);
             tmpAbilityCounter.GroupBy(id => id).ForEach(grp => { _abilityCounter.Add(grp.Key, grp.Count()); });
 

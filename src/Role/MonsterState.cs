@@ -107,7 +107,7 @@ namespace RensaNix.SyreTia.Role
             }
             // Pool drops are shuffled before being appended so that the Take below keeps a random
             // subset of them, not the ones from the first pools listed.
-            poolEquipments = RandomUtility.Scrambl(poolEquipments);
+            poolEquipments = RandomUtility.Scramble(poolEquipments);
             dropEquipments.AddRange(poolEquipments);
             // With 2 direct drops and MaxEquipmentDrops 3, only one pool drop survives; with 3
             // direct drops, none do.
@@ -151,7 +151,7 @@ namespace RensaNix.SyreTia.Role
                     }
                 }
             }
-            poolProps = RandomUtility.Scrambl(poolProps);
+            poolProps = RandomUtility.Scramble(poolProps);
             dropProps.AddRange(poolProps);
 
             //处理符文数量

@@ -107,7 +107,7 @@ namespace RensaNix.SyreTia.Ability.Active
             // The copy is shuffled and the first dice taken, so the choice is random and never
             // picks the same die twice.
             var tmpDices = ownerReadyDices.ToList()
-                .Scrambl()
+                .Scramble()
                 .Take(count)
                 .ToArray();
 

@@ -56,7 +56,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             // Take on a shuffled hand returns at most _diceAmount dice. If the hand holds fewer,
             // all of them are picked, and an empty hand yields an empty list.
-            var destroyDices = receiver.HandDices.Scrambl().Take(_diceAmount).ToList();
+            var destroyDices = receiver.HandDices.Scramble().Take(_diceAmount).ToList();
             // When there is nothing to destroy, the highlight is cleared and the cast animation
             // never starts.
             if (destroyDices.Count == 0)

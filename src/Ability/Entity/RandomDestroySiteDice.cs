@@ -56,7 +56,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             // At most _diceAmount random table dice are picked. If the table is empty, the list is
             // empty and the early exit below is taken.
-            var destroyDices = receiver.SiteDices.Scrambl().Take(_diceAmount).ToList();
+            var destroyDices = receiver.SiteDices.Scramble().Take(_diceAmount).ToList();
             if (destroyDices.Count == 0)
             {
                 yield return AnimateUnhighlight();

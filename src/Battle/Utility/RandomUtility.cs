@@ -40,7 +40,7 @@ namespace RensaNix.SyreTia.Battle.Utility
         /// A shuffled copy (Fisher-Yates); the list itself is left as it is, so read-only lists
         /// work too.
         /// </summary>
-        public static List<T> Scrambl<T>(this IReadOnlyList<T> list)
+        public static List<T> Scramble<T>(this IReadOnlyList<T> list)
         {
             var result = new List<T>(list);
             for (int i = result.Count - 1; i > 0; i--)

@@ -121,7 +121,7 @@ namespace RensaNix.SyreTia.Data.Event
         /// Shuffles by inserting each item at a random spot in a new list; the input is left as it
         /// is.
         /// </summary>
-        public List<T> Scrambl<T>(List<T> list)
+        public List<T> Scramble<T>(List<T> list)
         {
             List<T> ret = new List<T>();
 
@@ -198,7 +198,7 @@ namespace RensaNix.SyreTia.Data.Event
                     }
                     // Shuffled before Take(3) so the cut does not always favour the earliest
                     // pools.
-                    realEquipTempCache = Scrambl(realEquipTempCache);
+                    realEquipTempCache = Scramble(realEquipTempCache);
                     equipTempCache.AddRange(realEquipTempCache);
                 }
                 equipTempCache = equipTempCache.Take(3).ToList();

@@ -66,7 +66,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             else
             {
                 // Otherwise a random card-count subset is taken from the scrambled hand.
-                var scramble = RandomUtility.Scrambl(roleEntity.HandDices);
+                var scramble = RandomUtility.Scramble(roleEntity.HandDices);
                 removeEntities.AddRange(scramble.Take(_cardCount));
             }
 
