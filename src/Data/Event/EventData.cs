@@ -127,8 +127,8 @@ namespace RensaNix.SyreTia.Data.Event
 
             for (int i = 0; i < list.Count; i++)
             {
-                int ramIndex = UnityEngine.Random.Range(0, ret.Count + 1);
-                ret.Insert(ramIndex, list[i]);
+                int randomIndex = UnityEngine.Random.Range(0, ret.Count + 1);
+                ret.Insert(randomIndex, list[i]);
             }
             return ret;
         }
