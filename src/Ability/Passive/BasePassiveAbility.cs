@@ -566,14 +566,14 @@ namespace RensaNix.SyreTia.Ability.Passive
         /// <summary>
         /// 触发效果 在比较点数前
         /// </summary>
-        public IEnumerator RaiseBeforeComaprePoint()
+        public IEnumerator RaiseBeforeComparePoint()
         {
-            Debug.Log("RaiseBeforeComaprePoint:" + Id);
+            Debug.Log("RaiseBeforeComparePoint:" + Id);
             if (IsRaisable)
-                yield return BeforeComaprePoint();
+                yield return BeforeComparePoint();
         }
 
-        protected virtual IEnumerator BeforeComaprePoint()
+        protected virtual IEnumerator BeforeComparePoint()
         {
             yield break;
         }

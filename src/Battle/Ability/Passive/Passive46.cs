@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             return battleManager.RoundCount % 2 == 1;
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             if (!IsMatchRound())
             {

@@ -59,7 +59,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             return battleManager.RoundCount % 2 == 0;
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             if (!IsMatchRound())
             {

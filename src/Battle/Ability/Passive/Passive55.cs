@@ -30,7 +30,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             _hpPercent = parameters[1];
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             var battleManager = GameManagerEntry.GetManager<BattleManager>();
             // Acts only on even rounds.

@@ -54,7 +54,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             return battle.RoundCount % 2 == _round;
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             // Exits before any animation when the enemy holds no dice of the type.
             if (!IsMatchRound() || Owner.Enemy.HandDices.All(dice => dice.LoaderType != _cardType))

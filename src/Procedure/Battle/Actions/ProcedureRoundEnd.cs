@@ -83,7 +83,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             Debug.Log("Stage A1");
             foreach (var passiveAbility in roleFirst.RoleState.PassiveAbilities)
             {
-                yield return passiveAbility.RaiseBeforeComaprePoint();
+                yield return passiveAbility.RaiseBeforeComparePoint();
                 if (AnyOneDead()) yield break;
             }
 
@@ -94,7 +94,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             Debug.Log("Stage A3");
             foreach (var passiveAbility in roleSecond.RoleState.PassiveAbilities)
             {
-                yield return passiveAbility.RaiseBeforeComaprePoint();
+                yield return passiveAbility.RaiseBeforeComparePoint();
                 if (AnyOneDead()) yield break;
             }
             

@@ -65,7 +65,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             return battleManager.RoundCount != 0 && battleManager.RoundCount % _round == 0;
         } 
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             if (IsMatchRound())
             {

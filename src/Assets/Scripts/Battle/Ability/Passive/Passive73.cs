@@ -26,7 +26,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             _loaderType = (DiceLoaderType) (int) parameters[0];
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             int count = Owner.Enemy.SiteDices.Count(dice => dice.LoaderType == _loaderType);
 

@@ -51,7 +51,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             UITipsPassiveAbility.ShowNumTips();
         }
 
-        protected override IEnumerator BeforeComaprePoint()
+        protected override IEnumerator BeforeComparePoint()
         {
             if (IsOddRound())
             {
