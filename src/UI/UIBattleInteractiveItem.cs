@@ -24,7 +24,7 @@ namespace RensaNix.SyreTia.UI
         private DragItem _itemCache;
         private Animator _animator;
 
-        public Transform EffecRoot { get { return transform; } }
+        public Transform EffectRoot { get { return transform; } }
 
         void Awake()
         {

@@ -179,7 +179,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
             {
                 case EffectTarget.Caster:
                     // Caster needs BindUI to have been called first.
-                    return _uiItem.EffecRoot;
+                    return _uiItem.EffectRoot;
                 case EffectTarget.Owner:
                     return BattleManager.PlayerEntity.UIForm.EffectRoot;
                 case EffectTarget.Enemy:
