@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.Map
         [SerializeField] public Vector3 ToolTipRefreshPos;
         [SerializeField]public Vector3 ToolTipPos;
         [SerializeField]public Vector3 ProgressPos;
-        private Transform _tooTip;
+        private Transform _toolTip;
         private Transform _abilitySe;
         public SelectUIManager SelectUI;
 
@@ -73,9 +73,9 @@ namespace RensaNix.SyreTia.Map
             get { return _canvas; }
         }
 
-        public Transform TooTip
+        public Transform ToolTip
         {
-            get { return _tooTip; }
+            get { return _toolTip; }
         }
 
         protected override void Awake()
@@ -118,9 +118,9 @@ namespace RensaNix.SyreTia.Map
             _ability.gameObject.SetActive(false);
             _sell = transform.Find("ItemTipsBG/Panel/Sell").GetComponent<TextMeshProUGUI>();
 
-            _tooTip = transform.parent.Find("ToolTipBg");
-            _tooTip.gameObject.SetActive(false);
-            _abilitySe = _tooTip.Find("AbilityDesc");
+            _toolTip = transform.parent.Find("ToolTipBg");
+            _toolTip.gameObject.SetActive(false);
+            _abilitySe = _toolTip.Find("AbilityDesc");
             _abilitySe.gameObject.SetActive(false);
         }
 
@@ -130,14 +130,14 @@ namespace RensaNix.SyreTia.Map
         /// </summary>
         public void SetToolTipP(Transform p)
         {
-            _tooTip.SetParent(p);
+            _toolTip.SetParent(p);
             if (p == transform.parent)
             {
-                _tooTip.localScale = new Vector3(0.67f,0.67f,0.67f);
+                _toolTip.localScale = new Vector3(0.67f,0.67f,0.67f);
             }
             else
             {
-                _tooTip.localScale = new Vector3(1.17f,1.17f,1.17f);
+                _toolTip.localScale = new Vector3(1.17f,1.17f,1.17f);
             }
         }
         private void SetAbility(List<string> phases)
@@ -171,20 +171,20 @@ namespace RensaNix.SyreTia.Map
             }
             // An open tooltip is not refilled or moved; HideToolTip must run before a new one
             // shows. It is still reparented and rescaled above.
-            if (!_tooTip.gameObject.activeSelf)
+            if (!_toolTip.gameObject.activeSelf)
             {
-                _tooTip.Find("ToolTip/Title").GetComponent<TextMeshProUGUI>().text = equip.Name;
+                _toolTip.Find("ToolTip/Title").GetComponent<TextMeshProUGUI>().text = equip.Name;
                 bool bPassive = dataM.IsPassiveEquip(equip.Id);
                 if (bPassive)
                 {
                     // Only the first passive or dice ability is used, so the equipment needs at
                     // least one of the matching kind.
-                    _tooTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = equip.PassiveAbilities[0].Description;
+                    _toolTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = equip.PassiveAbilities[0].Description;
                     SetAbility(equip.PassiveAbilities[0].GetFullPhrases());
                 }
                 else
                 {
-                    _tooTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = equip.DiceAbilities[0].RuntimeAbility.Desc + "\n" + equip.DiceAbilities[0].GetAttachNumDesc();
+                    _toolTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = equip.DiceAbilities[0].RuntimeAbility.Desc + "\n" + equip.DiceAbilities[0].GetAttachNumDesc();
                     SetAbility(equip.DiceAbilities[0].RuntimeAbility.GetFullPhrases());
                 }
                 Debug.Log($"#ItemTipUIManager# tooTipPos: {pos}");
@@ -192,13 +192,13 @@ namespace RensaNix.SyreTia.Map
                 // parent.
                 if (p == null)
                 {
-                    _tooTip.position =  pos;
+                    _toolTip.position =  pos;
                 }
                 else
                 {
-                    _tooTip.localPosition =  pos;
+                    _toolTip.localPosition =  pos;
                 }
-                _tooTip.gameObject.SetActive(true);
+                _toolTip.gameObject.SetActive(true);
             }
         }
         public void ShowToolTip(string title, string desc, Vector3 pos, Transform p = null)
@@ -211,26 +211,26 @@ namespace RensaNix.SyreTia.Map
             {
                 SetToolTipP(p);
             }
-            if (!_tooTip.gameObject.activeSelf)
+            if (!_toolTip.gameObject.activeSelf)
             {
-                _tooTip.Find("ToolTip/Title").GetComponent<TextMeshProUGUI>().text = title;
-                _tooTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = desc;
+                _toolTip.Find("ToolTip/Title").GetComponent<TextMeshProUGUI>().text = title;
+                _toolTip.Find("ToolTip/Desc").GetComponent<TextMeshProUGUI>().text = desc;
                 SetAbility(new List<string>());
                 Debug.Log($"#ItemTipUIManager# tooTipPos: {pos}");
                 if (p == null)
                 {
-                    _tooTip.position =  pos;
+                    _toolTip.position =  pos;
                 }
                 else
                 {
-                    _tooTip.localPosition =  pos;
+                    _toolTip.localPosition =  pos;
                 }
-                _tooTip.gameObject.SetActive(true);
+                _toolTip.gameObject.SetActive(true);
             }
         }
         public void HideToolTip()
         {
-            _tooTip.gameObject.SetActive(false);
+            _toolTip.gameObject.SetActive(false);
         }
         private void Start()
         {

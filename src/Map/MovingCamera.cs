@@ -55,7 +55,7 @@ namespace RensaNix.SyreTia.Map
             loadUIM = GameManagerEntry.GetManager<LoadingUIManager>();
             boardM = GameManagerEntry.GetManager<BoardManager>();
             itemTipUIM = GameManagerEntry.GetManager<ItemTipUIManager>();
-            movingUITip = GameManagerEntry.GetManager<ItemTipUIManager>().TooTip.gameObject;
+            movingUITip = GameManagerEntry.GetManager<ItemTipUIManager>().ToolTip.gameObject;
             playerM = GameDef.Get.Player;
             // After the player's idle event fires, the camera glides to the position it passes in.
             playerM.OnSendIdleEvtAction += MoveTo;
