@@ -17,7 +17,7 @@ namespace RensaNix.SyreTia.Battle.Utility
         /// picked, so fewer than count come back when fewer entries can be picked. The indexes
         /// are in the order they were drawn.
         /// </summary>
-        public static List<int> RandomGetIndexs(List<int> weights, int count)
+        public static List<int> RandomGetIndices(List<int> weights, int count)
         {
             var result = new List<int>();
             var candidates = new List<int>();

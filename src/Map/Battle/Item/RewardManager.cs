@@ -98,7 +98,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item
             }).ToList();
 
             var rewardWeights = filteredRewardWeightDatas.Select(data => data.Weight).ToList();
-            var selectableIndexs = WeightUtility.RandomGetIndexs(rewardWeights, RewardConfig.SelectableRewardCount);
+            var selectableIndexs = WeightUtility.RandomGetIndices(rewardWeights, RewardConfig.SelectableRewardCount);
 
             // The order of the pool is kept and the order of the random picks is not, so rewards
             // are offered in pool order.
