@@ -594,7 +594,7 @@ namespace RensaNix.SyreTia.Data
                 ArchivePassiveData archivePassiveData = new ArchivePassiveData
                 {
                     Id = passiveAbilityData.Id,
-                    Parameters = passiveAbilityData.GetRamdomParameters(),
+                    Parameters = passiveAbilityData.GetRandomParameters(),
                     IsEffective = true
                 };
                 equip.PassiveAbilityDatas.Add(archivePassiveData);

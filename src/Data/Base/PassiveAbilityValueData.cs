@@ -44,7 +44,7 @@ namespace RensaNix.SyreTia.Data.Base
         [TableList]
         public RangeFloat[] Parameters;
 
-        public float[] GetRamdomParameters()
+        public float[] GetRandomParameters()
         {
             // A null Parameters gives null rather than an empty array; callers of ToValueData get
             // the null passed on.
@@ -68,7 +68,7 @@ namespace RensaNix.SyreTia.Data.Base
             return new PassiveAbilityValueData
             {
                 Id = Id,
-                Parameters = GetRamdomParameters()
+                Parameters = GetRandomParameters()
             };
         }
     }
