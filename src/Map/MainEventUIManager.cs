@@ -268,10 +268,10 @@ namespace RensaNix.SyreTia.Map
                 {
                     for (int n = 0; n < _chooseCt.childCount; n++)
                     {
-                        Setinteractable(_chooseCt.GetChild(n).GetComponent<Button>(), false);
+                        SetInteractable(_chooseCt.GetChild(n).GetComponent<Button>(), false);
                     }
                 });
-                Setinteractable(_chooseCt.GetChild(i).GetComponent<Button>(), true);
+                SetInteractable(_chooseCt.GetChild(i).GetComponent<Button>(), true);
                 _chooseCt.GetChild(i).gameObject.SetActive(false);
             }
 
@@ -348,7 +348,7 @@ namespace RensaNix.SyreTia.Map
 
                     if (!enough)
                     {
-                        Setinteractable(trans.GetComponent<Button>(), false);
+                        SetInteractable(trans.GetComponent<Button>(), false);
                     }
 
                     // The avoid choice is enabled only when every earlier button on the page is
@@ -357,12 +357,12 @@ namespace RensaNix.SyreTia.Map
                     // FormatQuestion gave just above.
                     if (question.Event[0] == (int)RoleEventEnum.AvoidNegativeEvents)
                     {
-                        Setinteractable(trans.GetComponent<Button>(), true);
+                        SetInteractable(trans.GetComponent<Button>(), true);
                         for (int n = 0; n < _evt.Pages[pageId].Questions.Count - 1; n++)
                         {
                             if (_chooseCt.GetChild(n).GetComponent<Button>().interactable)
                             {
-                                Setinteractable(trans.GetComponent<Button>(), false);
+                                SetInteractable(trans.GetComponent<Button>(), false);
                             }
                         }
                     }
@@ -383,7 +383,7 @@ namespace RensaNix.SyreTia.Map
         /// Also sets the button material's "_desaturate" float, 0 for enabled and 1 for disabled.
         /// If the material is shared, every button using it changes.
         /// </summary>
-        public void Setinteractable(Button button, bool on)
+        public void SetInteractable(Button button, bool on)
         {
             button.interactable = on;
             button.GetComponent<Image>().material.SetFloat("_desaturate", on ? 0 : 1);
