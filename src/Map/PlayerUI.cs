@@ -165,7 +165,7 @@ namespace RensaNix.SyreTia.Map
         public void SetSelectUI(Vector3 startPos, Vector3 endPos, int index, int branch, Action<int> YesAction, Action<int> NoAction)
         {
             var selectUI = _selectUIPool.GetComponent<SimpleObjectPool>().GetObject(startPos);
-            selectUI.GetComponent<SelectUIPrefab>().Moveto(endPos);
+            selectUI.GetComponent<SelectUIPrefab>().MoveTo(endPos);
             selectUI.GetComponent<SelectUIPrefab>().Myindex = index;
 
             selectUI.GetComponent<SelectUIPrefab>().ClickYesButton += YesAction;
@@ -197,7 +197,7 @@ namespace RensaNix.SyreTia.Map
         public void SetSelectUIYes(Vector3 startPos, Vector3 endPos, int index, int branch, Action<int> YesAction)
         {
             var selectUI = _selectUIPoolYes.GetComponent<SimpleObjectPool>().GetObject(startPos);
-            selectUI.GetComponent<SelectUIPrefab>().Moveto(endPos);
+            selectUI.GetComponent<SelectUIPrefab>().MoveTo(endPos);
             selectUI.GetComponent<SelectUIPrefab>().Myindex = index;
             selectUI.GetComponent<SelectUIPrefab>().ClickYesButton += YesAction;
             selectUI.GetComponent<SelectUIPrefab>().ClickYesButton += CleanSelectUIPrefabNotUse;
@@ -217,7 +217,7 @@ namespace RensaNix.SyreTia.Map
         public void SetSelectUIGolden(Vector3 startPos, Vector3 endPos, string info, Action<int> YesAction, Action<int> NoAction)
         {
             var selectUI = _selectUIPool.GetComponent<SimpleObjectPool>().GetObject(startPos);
-            selectUI.GetComponent<SelectUIPrefab>().Moveto(endPos);
+            selectUI.GetComponent<SelectUIPrefab>().MoveTo(endPos);
             selectUI.GetComponent<SelectUIPrefab>().SetInfo(info);
             selectUI.GetComponent<SelectUIPrefab>().ClickYesButton += YesAction;
             selectUI.GetComponent<SelectUIPrefab>().ClickNoButton += NoAction;

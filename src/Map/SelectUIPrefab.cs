@@ -74,7 +74,7 @@ namespace RensaNix.SyreTia.Map
         }
 
         // 动画移动
-        public void Moveto(Vector3 pos)
+        public void MoveTo(Vector3 pos)
         {
             Vector3 offset = transform.position - pos;
 
