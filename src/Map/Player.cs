@@ -334,11 +334,11 @@ namespace RensaNix.SyreTia.Map
             }
             set
             {
-                Updatetime(value);
+                UpdateTime(value);
             }
         }
 
-        void Updatetime(float value, bool reset = false)
+        void UpdateTime(float value, bool reset = false)
         {
             bool keep = true;
             float oldValue = _time;
@@ -373,7 +373,7 @@ namespace RensaNix.SyreTia.Map
         }
         void ResetTime(float value)
         {
-            Updatetime(value, true);
+            UpdateTime(value, true);
         }
         List<TreeNode> PathList
         {
