@@ -301,7 +301,7 @@ namespace RensaNix.SyreTia.UI
             _uiTipsDialogue.SetContent(content);
         }
 
-        public void SetDialogueClickListner(Action onClick)
+        public void SetDialogueClickListener(Action onClick)
         {
             _uiTipsDialogue.OnClick = onClick;
         }

@@ -22,9 +22,9 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
             _player.UIForm.SetDialogueContent(_monster.MonsterState.Tips);
             // The listener removes itself first so repeated clicks during the hide animation do
             // not start it again.
-            _player.UIForm.SetDialogueClickListner(()=>
+            _player.UIForm.SetDialogueClickListener(()=>
             {
-                _player.UIForm.SetDialogueClickListner(null);
+                _player.UIForm.SetDialogueClickListener(null);
                 _player.UIForm.AnimateHideDialogue(CheckAndEndAction);
             });
         }

@@ -57,11 +57,11 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
 
                 _player.UIForm.ShowDialogue();
                 _player.UIForm.SetDialogueContent(tip);
-                _player.UIForm.SetDialogueClickListner(() =>
+                _player.UIForm.SetDialogueClickListener(() =>
                 {
                     // The listener is cleared before hiding so a second click during the hide
                     // animation cannot call EndAction twice.
-                    _player.UIForm.SetDialogueClickListner(null);
+                    _player.UIForm.SetDialogueClickListener(null);
                     _player.UIForm.AnimateHideDialogue(EndAction);
                 });
             }
