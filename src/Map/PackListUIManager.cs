@@ -335,7 +335,7 @@ namespace RensaNix.SyreTia.Map
         /// <summary>
         /// 构建新生成的可交易物品
         /// </summary>
-        public List<DragItem> GetSometNullItem(List<DragItem> dragsOutside)
+        public List<DragItem> GetSomeNullItems(List<DragItem> dragsOutside)
         {
             List<DragItem> returnValue = new List<DragItem>();
 

@@ -145,7 +145,7 @@ namespace RensaNix.SyreTia.Map
 			List<DragItem> dragsFromPack = new List<DragItem> ();
 			// Bag slots are paired by index with dragsFromShow; the coin is appended last so it
 			// sits past the paired entries.
-			dragsFromPack = packUIM.GetSometNullItem (dragsFromShow);
+			dragsFromPack = packUIM.GetSomeNullItems (dragsFromShow);
 			if (coin != null)
 				dragsFromPack.Add (coin);
 			if (dragsFromPack.Count > 0)
