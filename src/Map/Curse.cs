@@ -334,7 +334,7 @@ namespace RensaNix.SyreTia.Map
         TMPro.TextMeshProUGUI _title;
         List<UnityEngine.UI.Button> _selectButton = new List<UnityEngine.UI.Button>();
         List<TMPro.TextMeshProUGUI> _selectButtonText = new List<TMPro.TextMeshProUGUI>();
-        public readonly int SelctUINum = 3;
+        public readonly int SelectUINum = 3;
 
         protected override void Awake()
         {
@@ -372,14 +372,14 @@ namespace RensaNix.SyreTia.Map
             retrictCurse = retrictCurse.Where(x => GameDef.Get.CurseIns.Curses[x].IsMulti || !ccurse.CursesIds.Contains(x)).ToList();
             Debug.Log($"#Curse# retrictCurse after: {Curse.LogList(retrictCurse)}");
             List<int> selectCurses = new List<int>();
-            for (int i = 0; i < SelctUINum; i++)
+            for (int i = 0; i < SelectUINum; i++)
             {
                 // The three offers are drawn independently, so the same curse may appear on more
                 // than one button; an empty list throws here.
                 selectCurses.Add(retrictCurse[UnityEngine.Random.Range(0, retrictCurse.Count - 0)]);
             }
             _title.text = string.Format(ScriptLocalization.Map_Curses_CursesSelectUI.Title, remainCurseNum);
-            for (int i = 0; i < SelctUINum; i++)
+            for (int i = 0; i < SelectUINum; i++)
             {
                 Debug.Log($"#CurseUI# i: {i} selectCurses[i]: {selectCurses[i]}");
                 _selectButtonText[i].text = GameDef.Get.CurseIns.Curses[selectCurses[i]].ToString();
