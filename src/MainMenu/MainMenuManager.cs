@@ -20,7 +20,7 @@ namespace RensaNix.SyreTia.MainMenu
         private MainMenuUIFormManager _mainMenuUIFormManager;
 
         /// <summary>
-        /// Read only in ShowWarnming. It is reset to false in Awake, so anything that sets it must
+        /// Read only in ShowWarning. It is reset to false in Awake, so anything that sets it must
         /// do so after Awake and before the menu is entered.
         /// </summary>
         [NonSerialized] public bool ShouldShowWarning = false;
@@ -160,7 +160,7 @@ namespace RensaNix.SyreTia.MainMenu
             // The start tips form opens before the warning, so when both are shown the warning is
             // opened last.
             ShowStartTips();
-            ShowWarnming();
+            ShowWarning();
         }
 
         private void ShowStartTips()
@@ -168,7 +168,7 @@ namespace RensaNix.SyreTia.MainMenu
             _mainMenuUIFormManager.OpenUIForm(MainMenuConsts.UIFormName.StartTips);
         }
 
-        private void ShowWarnming()
+        private void ShowWarning()
         {
             if (!ShouldShowWarning)
             {

@@ -68,7 +68,7 @@ namespace RensaNix.SyreTia.MainMenu
         void EnterMainMenu()
         {
             ShowStartTips();
-            ShowWarnming();
+            ShowWarning();
         }
 
         private void ShowStartTips()
@@ -76,7 +76,7 @@ namespace RensaNix.SyreTia.MainMenu
             MainMenuUIFormManager.OpenUIForm(MainMenuConsts.UIFormName.StartTips, false);
         }
 
-        private void ShowWarnming()
+        private void ShowWarning()
         {
             MainMenuManager mainMenuManager = GameFramework.Base.GameManagerEntry.GetManager<MainMenuManager>();
             if (mainMenuManager.ShouldShowWarning)
