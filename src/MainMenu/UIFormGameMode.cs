@@ -243,7 +243,7 @@ namespace RensaNix.SyreTia.MainMenu
                     throw new IndexOutOfRangeException();
             }
 
-            RefresnConfirmButton();
+            RefreshConfirmButton();
 
             // Highlight index follows the enum value, except endless is pinned to the third button
             // in _modeButtons.
@@ -269,7 +269,7 @@ namespace RensaNix.SyreTia.MainMenu
         /// change even if the mode matches the save; easy shows it only when it differs from the
         /// saved mode.
         /// </summary>
-        private void RefresnConfirmButton()
+        private void RefreshConfirmButton()
         {
             var current = (Mode)SingletonBehaviour<GameFramework.LoadSave.LoadSave>.Instance.ReadMode();
             ShowConfirmButton(_currentSelectMode == Mode.Hard ||
@@ -312,7 +312,7 @@ namespace RensaNix.SyreTia.MainMenu
             mainMenu.Refresh();
 
             // Re-evaluated after saving so an unchanged easy mode hides Confirm again.
-            RefresnConfirmButton();
+            RefreshConfirmButton();
 
             Close();
         }
