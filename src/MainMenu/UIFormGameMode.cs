@@ -225,17 +225,17 @@ namespace RensaNix.SyreTia.MainMenu
             switch (mode)
             {
                 case Mode.Simple:
-                    ShowModelLevel(false);
+                    ShowModeLevel(false);
                     _uiEndlessRound.SetVisible(false);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Easy_Desc;
                     break;
                 case Mode.Hard:
-                    ShowModelLevel(true);
+                    ShowModeLevel(true);
                     _uiEndlessRound.SetVisible(false);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Hard_Desc;
                     break;
                 case Mode.Endless:
-                    ShowModelLevel(false);
+                    ShowModeLevel(false);
                     _uiEndlessRound.SetVisible(true);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Infinite_Desc;
                     break;
@@ -333,7 +333,7 @@ namespace RensaNix.SyreTia.MainMenu
             RefreshModeLevelUI();
         }
 
-        private void ShowModelLevel(bool visible)
+        private void ShowModeLevel(bool visible)
         {
             _modeLevelRoot.gameObject.SetActive(visible);
 
