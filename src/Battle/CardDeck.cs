@@ -68,7 +68,7 @@ namespace RensaNix.SyreTia.Battle
 
         private Dictionary<int, int> _abilityCounter;
         public int FatigueValue;
-        private Action<int, int> _deckChangeListner;
+        private Action<int, int> _deckChangeListener;
         public Action<PresetCardInfo, DrawCardType> DrawCardListener;
         private RoleEntity _owner;
 
@@ -97,7 +97,7 @@ namespace RensaNix.SyreTia.Battle
             FatigueValue = 0;
             // Passing the same before and after count tells listeners the deck was rebuilt rather
             // than changed by a draw.
-            _deckChangeListner?.Invoke(_cardInfoQueue.Count, _cardInfoQueue.Count);
+            _deckChangeListener?.Invoke(_cardInfoQueue.Count, _cardInfoQueue.Count);
         }
 
         private void SetNormalCardDeck()
@@ -168,11 +168,11 @@ namespace RensaNix.SyreTia.Battle
                 // The draw listener is deferred one frame, so the deck-change listener below
                 // always fires first, and the caller has the card before any draw reaction runs.
                 Observable.NextFrame().Subscribe(_ => { DrawCardListener?.Invoke(presetCardInfo, drawCardType); });
-                _deckChangeListner?.Invoke(beforeCount, _cardInfoQueue.Count);
+                _deckChangeListener?.Invoke(beforeCount, _cardInfoQueue.Count);
                 return presetCardInfo;
             }
 
-            _deckChangeListner?.Invoke(0, 0);
+            _deckChangeListener?.Invoke(0, 0);
             return null;
         }
 
@@ -291,7 +291,7 @@ namespace RensaNix.SyreTia.Battle
                     throw new ArgumentOutOfRangeException(nameof(addCardPos), addCardPos, null);
             }
 
-            _deckChangeListner?.Invoke(beforeCount, _cardInfoQueue.Count);
+            _deckChangeListener?.Invoke(beforeCount, _cardInfoQueue.Count);
         }
 
         public void ChangeToTrapCard(int count, int diceAbilityId, ChangeCardAction changeCardAction)
@@ -386,7 +386,7 @@ namespace RensaNix.SyreTia.Battle
                     throw new ArgumentOutOfRangeException(nameof(addCardPos), addCardPos, null);
             }
 
-            _deckChangeListner?.Invoke(beforeCount, _cardInfoQueue.Count);
+            _deckChangeListener?.Invoke(beforeCount, _cardInfoQueue.Count);
         }
 
 
@@ -413,7 +413,7 @@ namespace RensaNix.SyreTia.Battle
 
             var beforeCount = _cardInfoQueue.Count;
             _cardInfoQueue.AddRange(tmpAddCardInfos);
-            _deckChangeListner?.Invoke(beforeCount, _cardInfoQueue.Count);
+            _deckChangeListener?.Invoke(beforeCount, _cardInfoQueue.Count);
         }
 
 
@@ -423,14 +423,14 @@ namespace RensaNix.SyreTia.Battle
         /// </summary>
         public void AddDeckChangeHandler(Action<int, int> deckChangeHandler, bool triggerHandler = false)
         {
-            _deckChangeListner += deckChangeHandler;
+            _deckChangeListener += deckChangeHandler;
             if (triggerHandler) deckChangeHandler(_cardInfoQueue.Count, _cardInfoQueue.Count);
         }
 
         public void RemoveDeckChangeHandler(Action<int, int> deckChangeHandler)
         {
-            if (_deckChangeListner != null)
-                _deckChangeListner -= deckChangeHandler;
+            if (_deckChangeListener != null)
+                _deckChangeListener -= deckChangeHandler;
         }
 
         public void RecycleCards(List<DiceEntity> diceEntities, AddCardPos addCardPos)
@@ -476,7 +476,7 @@ namespace RensaNix.SyreTia.Battle
                     throw new ArgumentOutOfRangeException(nameof(addCardPos), addCardPos, null);
             }
 
-            _deckChangeListner?.Invoke(beforeCount, _cardInfoQueue.Count);
+            _deckChangeListener?.Invoke(beforeCount, _cardInfoQueue.Count);
         }
 
         /// <summary>
