@@ -31,10 +31,10 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         protected override void OnActivateInBattle()
         {
             // The true argument's meaning lies in AddDeckChangeHandler, whose code is not shown.
-            Enemy.CardDeck.AddDeckChangeHandler(DeckChangeListner, true);
+            Enemy.CardDeck.AddDeckChangeHandler(DeckChangeListener, true);
         }
 
-        private void DeckChangeListner(int last, int current)
+        private void DeckChangeListener(int last, int current)
         {
             var roleAttribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
             // The bonus follows the count of Fourth preset cards in the enemy deck; 3 cards with 2
@@ -63,7 +63,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         {
             // Removes through Owner.Enemy while registration used Enemy; both must refer to the
             // same deck for the handler to go.
-            Owner.Enemy.CardDeck.RemoveDeckChangeHandler(DeckChangeListner);
+            Owner.Enemy.CardDeck.RemoveDeckChangeHandler(DeckChangeListener);
 
             var roleAttribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
             if (_atkModifier != null && roleAttribute.ContainModifier(ModifierType.Round, _atkModifier))
