@@ -13,7 +13,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
     /// </summary>
     public class DiceAbility40 : BaseDiceAbility
     {
-        private int _cardAmouont;
+        private int _cardAmount;
 
         public override DiceAbilityType Type => DiceAbilityType.DiceAbility40;
 
@@ -22,7 +22,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             base.ParseParameters(parameters);
             CheckParameters(1);
 
-            _cardAmouont = (int)parameters[0];
+            _cardAmount = (int)parameters[0];
         }
 
         public override void CheckProbabilityAfterToss()
@@ -44,11 +44,11 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
 
             yield return CastParseEffect();
 
-            yield return caster.ReplenishDices(_cardAmouont, DrawCardType.Ability);
+            yield return caster.ReplenishDices(_cardAmount, DrawCardType.Ability);
 
             yield return animateCast;
         }
 
-        public override string Desc => ConstructDesc(_cardAmouont);
+        public override string Desc => ConstructDesc(_cardAmount);
     }
 }
