@@ -55,7 +55,7 @@ namespace RensaNix.SyreTia.Map
         public Vector3 TipEquipPos = Vector3.zero;
 
         private Button _go;
-        private Transform _itemContainter;
+        private Transform _itemContainer;
         private GameObject _notPass;
         private DataManager dataM;
         private ControlDayTime controlM;
@@ -66,7 +66,7 @@ namespace RensaNix.SyreTia.Map
         {
             base.Awake();
             _notPass = transform.Find("Panel/Scroll View/NotPass").gameObject;
-            _itemContainter = transform.Find("Panel/Scroll View/Viewport/Content");
+            _itemContainer = transform.Find("Panel/Scroll View/Viewport/Content");
             _go = transform.Find("Panel/Go/Button").GetComponent<Button>();
             _go.onClick.AddListener(SetWindowNative);
         }
@@ -110,7 +110,7 @@ namespace RensaNix.SyreTia.Map
             {
                 // Rows from earlier openings are destroyed in SetWindowNative, so each opening
                 // rebuilds the list.
-                GameObject go = Instantiate(Item, _itemContainter, false);
+                GameObject go = Instantiate(Item, _itemContainer, false);
                 Transform content = go.transform.Find("BgContent");
                 // 难度
                 string modeName = string.Empty;
@@ -223,9 +223,9 @@ namespace RensaNix.SyreTia.Map
         public void SetWindowNative()
         {
             // 摧毁所有子元素
-            for (int i = _itemContainter.childCount - 1; i >= 0; --i)
+            for (int i = _itemContainer.childCount - 1; i >= 0; --i)
             {
-                Destroy(_itemContainter.GetChild(i).gameObject);
+                Destroy(_itemContainer.GetChild(i).gameObject);
             }
             // 可能有回调函数，完成回调
             if (_cb != null)
