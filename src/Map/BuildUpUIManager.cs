@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.Map
 
         private List<Transform> _equipsShowListUI;
 
-        private Transform _shiled;
+        private Transform _shield;
 
         private Transform _bossInfo;
 
@@ -98,7 +98,7 @@ namespace RensaNix.SyreTia.Map
 
         public bool IfGo = false;
 
-        private Transform _sheild2;
+        private Transform _shield2;
 
         // Manager
         private ChristinaManager christinaM;
@@ -162,7 +162,7 @@ namespace RensaNix.SyreTia.Map
         protected override void Awake()
         {
             CanvasIns = GetComponent<Canvas>();
-            _shiled = transform.Find("Shiled");
+            _shield = transform.Find("Shiled");
             _bossInfo = transform.Find("Bg/BossInfo/Parent");
             _modeInfo = transform.Find("Bg/BossInfo/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
             _equipChooseBg = transform.Find("Bg/EquipChooseBg");
@@ -177,7 +177,7 @@ namespace RensaNix.SyreTia.Map
                 _equipsChooseList.Add(new BuildData());
             }
 
-            _sheild2 = transform.Find("Shiled2");
+            _shield2 = transform.Find("Shiled2");
             _menuButton = transform.Find("Shiled2/MenuButton").GetComponent<Button>();
             _menuButton.onClick.AddListener(ToggleMenu);
             _equipShowContainer = transform.Find("Bg/EquipShowBg/EquipShow");
@@ -1219,8 +1219,8 @@ namespace RensaNix.SyreTia.Map
             {
                 // Resetting both offsets stretches the menu shield to the full parent rect each
                 // time the window opens.
-                _sheild2.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
-                _sheild2.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
+                _shield2.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+                _shield2.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
                 _cb = func;
                 // The tutorial shows only on the first opening. The key is saved at once so it
                 // does not show again.
@@ -1236,12 +1236,12 @@ namespace RensaNix.SyreTia.Map
                 _playerNextButton.transform.parent.gameObject.SetActive(_dead);
                 _playerInfo.Find("ActiveAbility").gameObject.SetActive(_dead);
 
-                _shiled.gameObject.SetActive(true);
+                _shield.gameObject.SetActive(true);
                 // The shield blocks input while brightness is lerped and is hidden in the end
                 // callback.
                 controlM.StartLerpBrightNess(new EndAction(() =>
                 {
-                    _shiled.gameObject.SetActive(false);
+                    _shield.gameObject.SetActive(false);
                 }), 0f);
                 // InitChooseUI runs before InitShowUI so owned slots exist before the show cells
                 // are built. InitPlayerInfo runs before InitBossNext and the filter resets.
