@@ -34,7 +34,7 @@ namespace RensaNix.SyreTia.Map
         ItemTipUIManager itemTipUIM;
         GameObject movingUITip;
 
-        Vector3 _tagt;
+        Vector3 _target;
         Vector3 _oldPos;
         Vector3 _panOrigin;
         Bounds curBounds;
@@ -114,9 +114,9 @@ namespace RensaNix.SyreTia.Map
                     Vector3 pos = Camera.main.ScreenToViewportPoint(touch.position) - _panOrigin;
                     // The viewport delta runs 0..1 across the screen, so a full-width swipe moves
                     // the camera DragSpeed units (20 by default) the other way.
-                    _tagt = _oldPos - pos * DragSpeed;
+                    _target = _oldPos - pos * DragSpeed;
 
-                    transform.position = CheckBoundary(_tagt);
+                    transform.position = CheckBoundary(_target);
                 }
             }
         }
@@ -150,7 +150,7 @@ namespace RensaNix.SyreTia.Map
             DisableMove();
             Vector3 tmp = playerM.transform.position;
             // This only stores a target and stops panning; the camera itself is not moved here.
-            _tagt = new Vector3(tmp.x, tmp.y, transform.position.z);
+            _target = new Vector3(tmp.x, tmp.y, transform.position.z);
         }
     }
 }
