@@ -35,8 +35,8 @@ namespace RensaNix.SyreTia.UI
         private Subject<ShowEffectEvent> _showSpecialSubject;
         private PoolManager _poolManager;
 
-        private IDisposable _normalSubcriber;
-        private IDisposable _specialSubcriber;
+        private IDisposable _normalSubscriber;
+        private IDisposable _specialSubscriber;
         
         private void Awake()
         {
@@ -51,16 +51,16 @@ namespace RensaNix.SyreTia.UI
         /// </summary>
         private void OnEnable()
         {
-            _normalSubcriber = _showNormalSubject.MinInterval(TimeSpan.FromSeconds(0.5))
+            _normalSubscriber = _showNormalSubject.MinInterval(TimeSpan.FromSeconds(0.5))
                 .Subscribe(ShowEffectImmediate);
-            _specialSubcriber = _showSpecialSubject.MinInterval(TimeSpan.FromSeconds(1))
+            _specialSubscriber = _showSpecialSubject.MinInterval(TimeSpan.FromSeconds(1))
                 .Subscribe(ShowEffectImmediate);
         }
 
         private void OnDisable()
         {
-            _normalSubcriber.Dispose();
-            _specialSubcriber.Dispose();
+            _normalSubscriber.Dispose();
+            _specialSubscriber.Dispose();
         }
 
         private void Start()
