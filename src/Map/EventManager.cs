@@ -370,7 +370,7 @@ namespace RensaNix.SyreTia.Map
             };
         }
 
-        #region Public Methds
+        #region Public Methods
         public List<int> RandomEvtPool => _randomEvtPool;
         #endregion
 

@@ -10,7 +10,7 @@ namespace RensaNix.SyreTia.Battle.AI.Actions
 {
     public class TossLimitCountTotalPoint : BaseAIAction
     {
-        #region FiledAndProperty
+        #region FieldAndProperty
 
         public int DiceCount;
         public int TotalPoint;

@@ -12,7 +12,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.AI.Actions
 {
     public class PlayCardByCount : BaseAIAction
     {
-        #region FiledAndProperty
+        #region FieldAndProperty
 
         public int Count;
         public DiceLoaderType LoaderType;

@@ -12,7 +12,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.AI.Actions
 {
     public class PlayCountExcept : BaseAIAction
     {
-        #region FiledAndProperty
+        #region FieldAndProperty
 
         public int Count;
         public AIConstant.TossDiceOrder Order;

@@ -13,7 +13,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.AI.Actions
 {
     public class PlayLeastAndPrefer : BaseAIAction
     {
-        #region FiledAndProperty
+        #region FieldAndProperty
 
         public int TotalCount;
         public DiceLoaderType LoaderType;
