@@ -225,17 +225,17 @@ namespace RensaNix.SyreTia.MainMenu
             switch (mode)
             {
                 case Mode.Simple:
-                    ShowModelLevel(false);
+                    ShowModeLevel(false);
                     _uiEndlessRound.SetVisible(false);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Easy_Desc;
                     break;
                 case Mode.Hard:
-                    ShowModelLevel(true);
+                    ShowModeLevel(true);
                     _uiEndlessRound.SetVisible(false);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Hard_Desc;
                     break;
                 case Mode.Endless:
-                    ShowModelLevel(false);
+                    ShowModeLevel(false);
                     _uiEndlessRound.SetVisible(true);
                     _textModeDesc.text = ScriptLocalization.UI_Start_GameMode.Mode_Infinite_Desc;
                     break;
@@ -243,7 +243,7 @@ namespace RensaNix.SyreTia.MainMenu
                     throw new IndexOutOfRangeException();
             }
 
-            RefresnConfirmButton();
+            RefreshConfirmButton();
 
             // Highlight index follows the enum value, except endless is pinned to the third button
             // in _modeButtons.
@@ -269,7 +269,7 @@ namespace RensaNix.SyreTia.MainMenu
         /// change even if the mode matches the save; easy shows it only when it differs from the
         /// saved mode.
         /// </summary>
-        private void RefresnConfirmButton()
+        private void RefreshConfirmButton()
         {
             var current = (Mode)SingletonBehaviour<GameFramework.LoadSave.LoadSave>.Instance.ReadMode();
             ShowConfirmButton(_currentSelectMode == Mode.Hard ||
@@ -312,7 +312,7 @@ namespace RensaNix.SyreTia.MainMenu
             mainMenu.Refresh();
 
             // Re-evaluated after saving so an unchanged easy mode hides Confirm again.
-            RefresnConfirmButton();
+            RefreshConfirmButton();
 
             Close();
         }
@@ -333,7 +333,7 @@ namespace RensaNix.SyreTia.MainMenu
             RefreshModeLevelUI();
         }
 
-        private void ShowModelLevel(bool visible)
+        private void ShowModeLevel(bool visible)
         {
             _modeLevelRoot.gameObject.SetActive(visible);
 

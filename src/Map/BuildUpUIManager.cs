@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.Map
 
         private List<Transform> _equipsShowListUI;
 
-        private Transform _shiled;
+        private Transform _shield;
 
         private Transform _bossInfo;
 
@@ -98,7 +98,7 @@ namespace RensaNix.SyreTia.Map
 
         public bool IfGo = false;
 
-        private Transform _sheild2;
+        private Transform _shield2;
 
         // Manager
         private ChristinaManager christinaM;
@@ -162,7 +162,7 @@ namespace RensaNix.SyreTia.Map
         protected override void Awake()
         {
             CanvasIns = GetComponent<Canvas>();
-            _shiled = transform.Find("Shiled");
+            _shield = transform.Find("Shiled");
             _bossInfo = transform.Find("Bg/BossInfo/Parent");
             _modeInfo = transform.Find("Bg/BossInfo/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
             _equipChooseBg = transform.Find("Bg/EquipChooseBg");
@@ -177,7 +177,7 @@ namespace RensaNix.SyreTia.Map
                 _equipsChooseList.Add(new BuildData());
             }
 
-            _sheild2 = transform.Find("Shiled2");
+            _shield2 = transform.Find("Shiled2");
             _menuButton = transform.Find("Shiled2/MenuButton").GetComponent<Button>();
             _menuButton.onClick.AddListener(ToggleMenu);
             _equipShowContainer = transform.Find("Bg/EquipShowBg/EquipShow");
@@ -345,17 +345,17 @@ namespace RensaNix.SyreTia.Map
         {
             // The counters are initialised before they are read, so indexing by class id finds an
             // entry.
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.InitAilityCAndPassLC();
-            List<int> counters = SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect;
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAbilityCollectAndPassLayerCounter();
+            List<int> counters = SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect;
             Debug.Log($"#Build# abilityCount: {counters[_currentClassId]}");
             // A counter value of 1 means an ability unlock has not been shown yet. Once the
             // animation plays, the counter is set to 2 so it plays only once.
             if (counters[_currentClassId] == 1)
             {
-                if (SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityIsUnLock(_currentClassId))
+                if (SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityIsUnLock(_currentClassId))
                 {
                     AddNewAbility();
-                    SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect[_currentClassId] = 2;
+                    SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect[_currentClassId] = 2;
                     Debug.Log($"#Build# After: {counters[_currentClassId]}");
                 }
             }
@@ -401,9 +401,9 @@ namespace RensaNix.SyreTia.Map
         public bool CanUpdateAbilityId()
         {
             if (!_dead) return false;
-            SingletonBehaviour<LoadSave>.Instance.Unlcok.InitAilityCAndPassLC();
-            Debug.Log($"#Build# classId: {_currentClassId}" + $"counter: {SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityCollect[_currentClassId]}");
-            return SingletonBehaviour<LoadSave>.Instance.Unlcok.AbilityIsUnLock(_currentClassId);
+            SingletonBehaviour<LoadSave>.Instance.Unlock.InitAbilityCollectAndPassLayerCounter();
+            Debug.Log($"#Build# classId: {_currentClassId}" + $"counter: {SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityCollect[_currentClassId]}");
+            return SingletonBehaviour<LoadSave>.Instance.Unlock.AbilityIsUnLock(_currentClassId);
         }
 
         public void UpdateAbilityId()
@@ -1114,7 +1114,7 @@ namespace RensaNix.SyreTia.Map
             {
                 // An entry is owned (1) if it is in the unlock collection and locked (0)
                 // otherwise. Show-cell lock icons and ChooseThisOne branch on this value.
-                x.State = SingletonBehaviour<LoadSave>.Instance.Unlcok.EquipCollect.Contains(x.Id) ? 1 : 0;
+                x.State = SingletonBehaviour<LoadSave>.Instance.Unlock.EquipCollect.Contains(x.Id) ? 1 : 0;
             });
             RefreshShowUI();
         }
@@ -1219,8 +1219,8 @@ namespace RensaNix.SyreTia.Map
             {
                 // Resetting both offsets stretches the menu shield to the full parent rect each
                 // time the window opens.
-                _sheild2.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
-                _sheild2.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
+                _shield2.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+                _shield2.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
                 _cb = func;
                 // The tutorial shows only on the first opening. The key is saved at once so it
                 // does not show again.
@@ -1236,12 +1236,12 @@ namespace RensaNix.SyreTia.Map
                 _playerNextButton.transform.parent.gameObject.SetActive(_dead);
                 _playerInfo.Find("ActiveAbility").gameObject.SetActive(_dead);
 
-                _shiled.gameObject.SetActive(true);
+                _shield.gameObject.SetActive(true);
                 // The shield blocks input while brightness is lerped and is hidden in the end
                 // callback.
                 controlM.StartLerpBrightNess(new EndAction(() =>
                 {
-                    _shiled.gameObject.SetActive(false);
+                    _shield.gameObject.SetActive(false);
                 }), 0f);
                 // InitChooseUI runs before InitShowUI so owned slots exist before the show cells
                 // are built. InitPlayerInfo runs before InitBossNext and the filter resets.
@@ -1301,7 +1301,7 @@ namespace RensaNix.SyreTia.Map
         {
             _equipsShowList.ForEach((x) =>
             {
-                SingletonBehaviour<LoadSave>.Instance.Unlcok.UnlockEquip(x.Id);
+                SingletonBehaviour<LoadSave>.Instance.Unlock.UnlockEquip(x.Id);
             });
             RefreshShowUI();
         }

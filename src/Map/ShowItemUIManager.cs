@@ -145,7 +145,7 @@ namespace RensaNix.SyreTia.Map
 			List<DragItem> dragsFromPack = new List<DragItem> ();
 			// Bag slots are paired by index with dragsFromShow; the coin is appended last so it
 			// sits past the paired entries.
-			dragsFromPack = packUIM.GetSometNullItem (dragsFromShow);
+			dragsFromPack = packUIM.GetSomeNullItems (dragsFromShow);
 			if (coin != null)
 				dragsFromPack.Add (coin);
 			if (dragsFromPack.Count > 0)
@@ -359,11 +359,11 @@ namespace RensaNix.SyreTia.Map
 					Transform item = _itemSlots[i].Find ("Item");
 					item.GetComponent<DragItem> ().SetEquip (equipEnt);
 					// Non-simple gear is unlocked and announced the first time it drops.
-					if (!dataM.IsSimpleEquip (equipEnt.Id) && !SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlcok.IfEquipUnlock (equipEnt.Id))
+					if (!dataM.IsSimpleEquip (equipEnt.Id) && !SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlock.IfEquipUnlock (equipEnt.Id))
 					{
 						Debug.Log ($"#ShowUIM# Unlock equip.save: {equipEnt.Save ().Id}");
-						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlcok.UnlockEquip (equipEnt.Id);
-						playerM.AddUnlcokEquip(equipEnt);
+						SyreTia.GameFramework.LoadSave.LoadSave.Instance.Unlock.UnlockEquip (equipEnt.Id);
+						playerM.AddUnlockEquip(equipEnt);
 							fadeUIM.SetWindowActive (null, equipEnt.Icon, ScriptLocalization.Data_MapInScript_EquipBarUIManager.EquipBarUnlock, 0f);
 					}
 					item.gameObject.SetActive (true);

@@ -121,14 +121,14 @@ namespace RensaNix.SyreTia.Data.Event
         /// Shuffles by inserting each item at a random spot in a new list; the input is left as it
         /// is.
         /// </summary>
-        public List<T> Scrambl<T>(List<T> list)
+        public List<T> Scramble<T>(List<T> list)
         {
             List<T> ret = new List<T>();
 
             for (int i = 0; i < list.Count; i++)
             {
-                int ramIndex = UnityEngine.Random.Range(0, ret.Count + 1);
-                ret.Insert(ramIndex, list[i]);
+                int randomIndex = UnityEngine.Random.Range(0, ret.Count + 1);
+                ret.Insert(randomIndex, list[i]);
             }
             return ret;
         }
@@ -198,7 +198,7 @@ namespace RensaNix.SyreTia.Data.Event
                     }
                     // Shuffled before Take(3) so the cut does not always favour the earliest
                     // pools.
-                    realEquipTempCache = Scrambl(realEquipTempCache);
+                    realEquipTempCache = Scramble(realEquipTempCache);
                     equipTempCache.AddRange(realEquipTempCache);
                 }
                 equipTempCache = equipTempCache.Take(3).ToList();

@@ -125,7 +125,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             if (LoadSave.Instance.IfEndlessMode())
             {
                 EndlessUpNewIns.LevelCount++;
-                Debug.Log($"#EndlessMode#LevelCount: {LoadSave.Instance.Unlcok.EndlessUpNewIns.LevelCount}");
+                Debug.Log($"#EndlessMode#LevelCount: {LoadSave.Instance.Unlock.EndlessUpNewIns.LevelCount}");
             }
         }
 
@@ -170,7 +170,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             }
         }
 
-        public void InitAilityCAndPassLC()
+        public void InitAbilityCollectAndPassLayerCounter()
         {
             var manager = GameManagerEntry.GetManager<DataManager>();
             var classCount = manager.ClassCache.Count;
@@ -213,7 +213,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 {
                     EquipCollect = unlock.EquipCollect;
                 }
-                // An empty saved list is ignored so the defaults built by InitAilityCAndPassLC are
+                // An empty saved list is ignored so the defaults built by InitAbilityCollectAndPassLayerCounter are
                 // not replaced.
                 if (unlock.AbilityCollect != null && unlock.AbilityCollect.Count != 0)
                 {
@@ -436,7 +436,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             var christianManager = GameManagerEntry.GetManager<ChristinaManager>();
             var passTime = LoadSave.Instance.LoadLiveTime();
             var saveEquipmentDataList = equipBarUiManager.Save();
-            var passInfo = new PassInfo(LoadSave.Instance.Unlcok.Cmode,LoadSave.Instance.Unlcok.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christianManager.PlayerRole.Save(),saveEquipmentDataList);
+            var passInfo = new PassInfo(LoadSave.Instance.Unlock.Cmode,LoadSave.Instance.Unlock.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christianManager.PlayerRole.Save(),saveEquipmentDataList);
             PassInfoList.Add(passInfo);
             // Ascending Time, so the fastest clear comes first.
             PassInfoList.Sort((p1, p2) => p1.Time - p2.Time);
@@ -456,8 +456,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             {
                 return;
             }
-            InitAilityCAndPassLC();
-            // Indexed by class id, so it relies on InitAilityCAndPassLC having sized the list to
+            InitAbilityCollectAndPassLayerCounter();
+            // Indexed by class id, so it relies on InitAbilityCollectAndPassLayerCounter having sized the list to
             // at least ClassId + 1.
             var passCounter = PassLayerCounter[christianManager.PlayerRole.ClassId];
             // Grows LayerCount so that currlevel is a valid index, filling the new layers with 0.
@@ -519,7 +519,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 DefeatBossIds.Add(id);
             }
 
-            var ifUnlcokAll = true;
+            var ifUnlockAll = true;
             foreach (var x in manager.MonsterDataCache)
             {
                 // Only ids below 1000 that IsBoss accepts are required for the all-boss
@@ -528,10 +528,10 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 if (!manager.IsBoss(x.Id)) continue;
                 if (!DefeatBossIds.Contains(x.Id))
                 {
-                    ifUnlcokAll = false;
+                    ifUnlockAll = false;
                 }
             }
-            if (ifUnlcokAll)
+            if (ifUnlockAll)
             {
                 SteamUtils.UnlockAllBoss();
             }
@@ -560,7 +560,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 }
             }
 
-            var ifUnlcokAll = true;
+            var ifUnlockAll = true;
             foreach (var x in manager.MonsterDataCache)
             {
                 if (x.Species == -1) continue;
@@ -568,11 +568,11 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 // defeated directly.
                 if (!DefeatMonsterIds.Contains(x.Species) && !_monsterIdToSpecies.Contains(x.Species))
                 {
-                    ifUnlcokAll = false;
+                    ifUnlockAll = false;
                 }
             }
 
-            if (ifUnlcokAll)
+            if (ifUnlockAll)
             {
                 SteamUtils.UnlockAllMonsters();
             }
