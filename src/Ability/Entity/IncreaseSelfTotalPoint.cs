@@ -58,10 +58,10 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             var abilityOther = other as IncreaseSelfTotalPoint;
 
-            var comparePrivent = ComparePercent(type, _probability, abilityOther._probability);
+            var comparePercent = ComparePercent(type, _probability, abilityOther._probability);
             var compareAbsInt = CompareAbsInt(type, _addPoint, abilityOther._addPoint);
 
-            return ConstructDesc(comparePrivent, compareAbsInt);
+            return ConstructDesc(comparePercent, compareAbsInt);
         }
 
         public override void DeterminacyEvaluate()

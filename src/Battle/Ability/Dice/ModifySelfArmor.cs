@@ -63,10 +63,10 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         {
             var abilityOther = other as ModifySelfArmor;
 
-            var comparePrivent = ComparePercent(type, _prob, abilityOther._prob);
+            var comparePercent = ComparePercent(type, _prob, abilityOther._prob);
             var compareAbsInt = CompareAbsInt(type, _armor, abilityOther._armor);
 
-            return ConstructDesc(comparePrivent, compareAbsInt);
+            return ConstructDesc(comparePercent, compareAbsInt);
         }
     }
 }
