@@ -35,19 +35,19 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         {
             // Paired with the removal in OnDeactivateInBattle so the handler is not left
             // registered after deactivation.
-            MessageDispatcher.AddListenerImmediate("DiceDestroy", HandDiceDestroy);
+            MessageDispatcher.AddListenerImmediate("DiceDestroy", HandleDiceDestroy);
         }
         
         protected override void OnDeactivateInBattle()
         {
-            MessageDispatcher.RemoveListenerImmediate("DiceDestroy", HandDiceDestroy);
+            MessageDispatcher.RemoveListenerImmediate("DiceDestroy", HandleDiceDestroy);
         }
 
         /// <summary>
         /// The message content is not inspected, so every destroyed die, on either side, triggers
         /// the change.
         /// </summary>
-        private void HandDiceDestroy(com.ootii.Messages.IMessage message)
+        private void HandleDiceDestroy(com.ootii.Messages.IMessage message)
         {
             switch (_target)
             {
