@@ -47,15 +47,15 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             // staying off.
             if (IsEvenRound())
             {
-                DeactiveAbility();
+                DeactivateAbilities();
             }
             else
             {
-                ActiveAbility();
+                ActivateAbilities();
             }
         }
 
-        private void DeactiveAbility()
+        private void DeactivateAbilities()
         {
             foreach (var ability in _passiveStatRecords.Keys)
             {
@@ -70,7 +70,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             }
         }
 
-        private void ActiveAbility()
+        private void ActivateAbilities()
         {
             foreach (var ability in _passiveStatRecords.Keys)
             {
