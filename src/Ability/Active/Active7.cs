@@ -265,8 +265,8 @@ namespace RensaNix.SyreTia.Ability.Active
             {
                 // Compares against the previous level; at level 1 this evaluates level 0, one step
                 // below base.
-                var hpPercentCurrentLevel = GetHpPercent(CurrentLevel - 1);
-                var diceAbility = CreateCacheDiceAbility(DiceAbilityId, new[] { hpPercentCurrentLevel });
+                var hpPercentPreviousLevel = GetHpPercent(CurrentLevel - 1);
+                var diceAbility = CreateCacheDiceAbility(DiceAbilityId, new[] { hpPercentPreviousLevel });
                 return ConstructUpgradeDesc(new[] {
                     false
                 }, new object[] {

@@ -219,14 +219,14 @@ namespace RensaNix.SyreTia.Ability.Active
         {
             get
             {
-                var hpPercentCurrentLevel = GetHpPercent(CurrentLevel - 1);
+                var hpPercentPreviousLevel = GetHpPercent(CurrentLevel - 1);
                 return ConstructUpgradeDesc(new[]
                                             {
                                                 true
                                             },
                                             new object[]
                                             {
-                                                GetCompareValue(ToAbsPercent(GetHpPercent(CurrentLevel)), ToAbsPercent(hpPercentCurrentLevel))
+                                                GetCompareValue(ToAbsPercent(GetHpPercent(CurrentLevel)), ToAbsPercent(hpPercentPreviousLevel))
                                             });
             }
         }

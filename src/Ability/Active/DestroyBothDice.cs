@@ -237,12 +237,12 @@ namespace RensaNix.SyreTia.Ability.Active
         {
             get
             {
-                var currentLevelProb = GetProb(CurrentLevel - 1);
+                var previousLevelProb = GetProb(CurrentLevel - 1);
                 return ConstructUpgradeDesc(
                     new[] { true },
                     GetCompareValue(
                         ToAbsPercent(GetCurrentProb()),
-                        ToAbsPercent(currentLevelProb)));
+                        ToAbsPercent(previousLevelProb)));
             }
         }
 
