@@ -135,9 +135,9 @@ namespace RensaNix.SyreTia.Ability.Active
         {
             get
             {
-                float nextHpPercent = GetArmorPercent(CurrentLevel + 1);
+                float nextArmorPercent = GetArmorPercent(CurrentLevel + 1);
                 return ConstructUpgradeDesc(new[] { true },
-                    GetCompareValue(ToAbsPercent(nextHpPercent), ToAbsPercent(GetCurrentArmorPercent())));
+                    GetCompareValue(ToAbsPercent(nextArmorPercent), ToAbsPercent(GetCurrentArmorPercent())));
             }
         }
 
@@ -145,9 +145,9 @@ namespace RensaNix.SyreTia.Ability.Active
         {
             get
             {
-                float previousHpPercent = GetArmorPercent(CurrentLevel - 1);
+                float previousArmorPercent = GetArmorPercent(CurrentLevel - 1);
                 return ConstructUpgradeDesc(new[] { true }, GetCompareValue(ToAbsPercent(GetCurrentArmorPercent())
-                    , ToAbsPercent(previousHpPercent)));
+                    , ToAbsPercent(previousArmorPercent)));
             }
         }
 
