@@ -10,7 +10,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
     /// </summary>
     public class ModifyEnemyHpBeenDestroy : BaseDiceAbility
     {
-        private int _heal;
+        private int _damage;
 
         private DiceAbilityType _type = DiceAbilityType.ModifyEnemyHpBeenDestroy;
 
@@ -27,7 +27,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             base.ParseParameters(parameters);
             CheckParameters(1);
 
-            _heal = (int)parameters[0];
+            _damage = (int)parameters[0];
         }
 
         /// <summary>
@@ -41,20 +41,20 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             {
                 // The effect is started without being awaited, so the consume decision returns at
                 // once.
-                CastParseEffect(null, () => { Owner.CastPhysicalEffect(Owner.Enemy, _heal); }).ToYieldInstruction();
+                CastParseEffect(null, () => { Owner.CastPhysicalEffect(Owner.Enemy, _damage); }).ToYieldInstruction();
             }
 
             // Always returns true, so this ability never blocks the consume.
             return true;
         }
 
-        public override string Desc => ConstructDesc(ToAbsInt(_heal));
+        public override string Desc => ConstructDesc(ToAbsInt(_damage));
 
         public override string CompareInfo<T>(T other, CompareType type)
         {
             var otherAbility = other as ModifyEnemyHpBeenDestroy;
 
-            return ConstructDesc(CompareAbsInt(type, _heal, otherAbility._heal));
+            return ConstructDesc(CompareAbsInt(type, _damage, otherAbility._damage));
         }
     }
 }
