@@ -60,9 +60,9 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             var target = other as TakeAttack;
             var prob = ComparePercent(type, _prob, target!._prob);
-            var diceCount = CompareAbsInt(type, _value, target._value);
+            var damage = CompareAbsInt(type, _value, target._value);
             
-            return ConstructDesc(prob, diceCount);
+            return ConstructDesc(prob, damage);
         }
     }
 }
