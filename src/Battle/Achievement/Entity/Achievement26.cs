@@ -22,15 +22,15 @@ namespace RensaNix.SyreTia.Battle.Achievement.Entity
         {
             _counter = 0;
             var battleManager = GameManagerEntry.GetManager<BattleManager>();
-            var armor = battleManager.PlayerEntity.RoleState.GetAttribute(AttributeName.Hp);
-            armor.AddListener(HandleHpChange, true);
+            var hp = battleManager.PlayerEntity.RoleState.GetAttribute(AttributeName.Hp);
+            hp.AddListener(HandleHpChange, true);
         }
 
         public override void OnBattleEnd()
         {
             var battleManager = GameManagerEntry.GetManager<BattleManager>();
-            var armor = battleManager.PlayerEntity.RoleState.GetAttribute(AttributeName.Hp);
-            armor.RemoveListener(HandleHpChange);
+            var hp = battleManager.PlayerEntity.RoleState.GetAttribute(AttributeName.Hp);
+            hp.RemoveListener(HandleHpChange);
         }
 
         private void HandleHpChange(object sender, AttributeChangeEventArgs args)
