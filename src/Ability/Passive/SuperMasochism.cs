@@ -55,9 +55,9 @@ namespace RensaNix.SyreTia.Ability.Passive
                 {
                     // This is a synchronous event handler, so the replenish is handed to the
                     // coroutine task manager instead of being yielded.
-                    var parseEffect = Owner.ReplenishDices(multiple * _diceCount, DrawCardType.Ability).ToYieldInstruction();
+                    var replenish = Owner.ReplenishDices(multiple * _diceCount, DrawCardType.Ability).ToYieldInstruction();
                     CoroutineTaskManager taskManager = GameManagerEntry.GetManager<CoroutineTaskManager>();
-                    taskManager.AddTask(parseEffect);
+                    taskManager.AddTask(replenish);
                     PlayCastAnimation();
                     _hpChangeAggregate = _hpChangeAggregate % baseNum;
                 }
