@@ -402,9 +402,9 @@ namespace RensaNix.SyreTia.Battle
             {
                 // Picks from NormalCardPointDatas, so the result depends only on which entries
                 // that list holds. An empty list makes Range(0, 0) yield no valid index.
-                var randomIndex = _owner.RoleState.NormalCardPointDatas[ZzRandom.Range(0, _owner.RoleState.NormalCardPointDatas.Count)];
-                var abilityId = attachAbility ? randomIndex.BindAbility : 0;
-                var presetCardInfo = new PresetCardInfo(_owner, randomIndex, abilityId);
+                var randomCardPoint = _owner.RoleState.NormalCardPointDatas[ZzRandom.Range(0, _owner.RoleState.NormalCardPointDatas.Count)];
+                var abilityId = attachAbility ? randomCardPoint.BindAbility : 0;
+                var presetCardInfo = new PresetCardInfo(_owner, randomCardPoint, abilityId);
                 CardLoaderStats[presetCardInfo.CardType.LoaderType].PresetCards.Add(presetCardInfo);
                 if (AbilityCounter.ContainsKey(presetCardInfo.Id)) AbilityCounter[presetCardInfo.Id]++;
                 else AbilityCounter.Add(presetCardInfo.Id, 1);
