@@ -181,8 +181,8 @@ namespace RensaNix.SyreTia.Battle
             var tmpPresetCardInfos = new List<PresetCardInfo>();
             List<int> cards = null;
             List<int> effects = null;
-            var tmpTrapCardId = new List<int>();
-            var tmpCardPointIndex = new List<int>();
+            var tmpAbilityIds = new List<int>();
+            var presetPoints = new List<int>();
             if (!_owner.RoleState.IsPlayer)
             {
                 MonsterState monsterState = (MonsterState) _owner.RoleState;
@@ -190,22 +190,22 @@ namespace RensaNix.SyreTia.Battle
                 BattleLearnData battleLearnData = dataManager.BattleLearnDataCache[monsterState.Id];
                 cards = battleLearnData.CardDatas.Select(data => data.x).ToList();
                 effects = battleLearnData.CardDatas.Select(data => data.y).ToList();
-                tmpCardPointIndex = battleLearnData.CardDatas.Select(data => data.z).ToList();
+                presetPoints = battleLearnData.CardDatas.Select(data => data.z).ToList();
             }
 
             for (var index = 0; index < cards.Count; index++)
             {
-                var cardId = cards[index];
+                var cardPointIndex = cards[index];
                 // In the learn data, x indexes CardPointDatas by position, y is the preset effect,
                 // and z the preset point. A y of 0 strips the bound ability, giving Id 0. A
                 // missing z falls back to -1, which is the constructor's default.
-                var cardPointEntity = _owner.RoleState.CardPointDatas[cardId];
-                var presetPoint = effects[index];
-                var abilityId = presetPoint == 0 ? 0 : cardPointEntity.BindAbility;
-                int cardPointIndex = -1;
-                if (tmpCardPointIndex.Count > index) cardPointIndex = tmpCardPointIndex[index];
-                PresetCardInfo presetCardInfo = new PresetCardInfo(_owner, cardPointEntity, abilityId, cardPointIndex);
-                tmpTrapCardId.Add(presetCardInfo.Id);
+                var cardPointEntity = _owner.RoleState.CardPointDatas[cardPointIndex];
+                var effect = effects[index];
+                var abilityId = effect == 0 ? 0 : cardPointEntity.BindAbility;
+                int presetPoint = -1;
+                if (presetPoints.Count > index) presetPoint = presetPoints[index];
+                PresetCardInfo presetCardInfo = new PresetCardInfo(_owner, cardPointEntity, abilityId, presetPoint);
+                tmpAbilityIds.Add(presetCardInfo.Id);
                 tmpPresetCardInfos.Add(presetCardInfo);
             }
 
@@ -222,7 +222,7 @@ namespace RensaNix.SyreTia.Battle
                     CardLoaderStats[grp.Key.LoaderType].PresetCards.Add(presetCardInfo);
                 }
             });
-            tmpTrapCardId.GroupBy(ability => ability).ForEach(grp => { _abilityCounter.Add(grp.Key, grp.Count()); });
+            tmpAbilityIds.GroupBy(ability => ability).ForEach(grp => { _abilityCounter.Add(grp.Key, grp.Count()); });
             _cardInfoQueue = new List<PresetCardInfo>(tmpPresetCardInfos);
             foreach (var diceAbility in _owner.RoleState.DiceAbilities)
                 if (!_abilityCounter.ContainsKey(diceAbility.Id))
