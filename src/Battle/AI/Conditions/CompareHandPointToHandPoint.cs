@@ -11,14 +11,14 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 		protected override bool OnCheck()
 		{
 			// The player's expected next supply points are always added to the player's side only.
-			var dice = _playerEntity.NextSupplyDiceExpectedTotalPoint;
+			var supplyPoint = _playerEntity.NextSupplyDiceExpectedTotalPoint;
 			if (CheckRole == RoleType.Player)
 			{
 				// Example: player 10 plus 3 supply against monster 20 at 0.8 gives 13 < 16, so
 				// true.
-				return _playerEntity.GetEvaluateHandTotalPoint() + dice < _monsterEntity.GetEvaluateHandTotalPoint() * Percent;
+				return _playerEntity.GetEvaluateHandTotalPoint() + supplyPoint < _monsterEntity.GetEvaluateHandTotalPoint() * Percent;
 			}
-			return _monsterEntity.GetEvaluateHandTotalPoint() < (_playerEntity.GetEvaluateHandTotalPoint() + dice) * Percent;
+			return _monsterEntity.GetEvaluateHandTotalPoint() < (_playerEntity.GetEvaluateHandTotalPoint() + supplyPoint) * Percent;
 		}
 
 		protected override string info
