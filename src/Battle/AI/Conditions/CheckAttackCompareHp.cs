@@ -15,8 +15,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 		protected override bool OnCheck()
 		{
 			RoleEntity roleEntity = ((Role == RoleType.Player) ? (RoleEntity)_playerEntity : _monsterEntity);
-			RoleEntity roleEntity2 = ((Role == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity);
-            return roleEntity.RoleState.Attack >= (roleEntity2.RoleState.MaxHp + roleEntity2.RoleState.Armor) * HpPercent;
+			RoleEntity opponentEntity = ((Role == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity);
+            return roleEntity.RoleState.Attack >= (opponentEntity.RoleState.MaxHp + opponentEntity.RoleState.Armor) * HpPercent;
 		}
 
 		protected override string info
@@ -24,8 +24,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 			get
 			{
 				var roleType = Role;
-				var roleType2 = ((Role == RoleType.Player) ? RoleType.Monster : RoleType.Player);
-				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(roleType), GetRoleDesc(roleType2), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
+				var opponentRoleType = ((Role == RoleType.Player) ? RoleType.Monster : RoleType.Player);
+				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(roleType), GetRoleDesc(opponentRoleType), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
 			}
 		}
 	}

@@ -23,41 +23,41 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 			{
 				roleEntity = _monsterEntity;
 			}
-			RoleEntity roleEntity2;
+			RoleEntity opponentEntity;
 			if (RoleType == RoleType.Player)
 			{
-				roleEntity2 = _monsterEntity;
+				opponentEntity = _monsterEntity;
 			}
 			else
 			{
-				roleEntity2 = _playerEntity;
+				opponentEntity = _playerEntity;
 			}
 			// Both evaluations run first, since the following reads depend on this evaluated
 			// state.
 			roleEntity.EvaluateFail();
-			roleEntity2.EvaluateWin();
+			opponentEntity.EvaluateWin();
 
 			if (RoleType == RoleType.Monster)
 			{
-				var buff = roleEntity2.GetEvaluation(true);
+				var buff = opponentEntity.GetEvaluation(true);
 				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
 				{
 					return true;
 				}
 				// Example: 4 damage per loss over Round 3 tests 12 damage.
-				if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(true) * Round))
+				if (roleEntity.IsDeadEvaluateDamage(opponentEntity.EvaluateBattleDamage(true) * Round))
 				{
 					return true;
 				}
 			}
 			else
 			{
-				var buff = roleEntity2.GetEvaluation(false);
+				var buff = opponentEntity.GetEvaluation(false);
 				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
 				{
 					return true;
 				}
-				if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(false) * Round))
+				if (roleEntity.IsDeadEvaluateDamage(opponentEntity.EvaluateBattleDamage(false) * Round))
 				{
 					return true;
 				}

@@ -12,32 +12,32 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
         protected override bool OnCheck()
         {
             RoleEntity roleEntity = (CheckRole == RoleType.Player) ? (RoleEntity)_playerEntity : _monsterEntity;
-            RoleEntity roleEntity2 = (CheckRole == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity;
+            RoleEntity opponentEntity = (CheckRole == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity;
             // Evaluations must run before GetEvaluation and damage checks read their results.
             roleEntity.EvaluateFail();
-            roleEntity2.EvaluateWin();
+            opponentEntity.EvaluateWin();
 
             // The first-hand flag is passed on to the opponent's evaluation and damage calls.
             if (roleEntity.IsRoleFirstHand())
             {
-                var evaluate = roleEntity2.GetEvaluation(true);
+                var evaluate = opponentEntity.GetEvaluation(true);
                 if (roleEntity.IsDeadEvaluateDamage(evaluate.EnemyHp))
                 {
                     return true;
                 }
-                if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(true)))
+                if (roleEntity.IsDeadEvaluateDamage(opponentEntity.EvaluateBattleDamage(true)))
                 {
                     return true;
                 }
             }
             else
             {
-                var evaluate = roleEntity2.GetEvaluation(false);
+                var evaluate = opponentEntity.GetEvaluation(false);
                 if (roleEntity.IsDeadEvaluateDamage(evaluate.EnemyHp))
                 {
                     return true;
                 }
-                if (roleEntity.IsDeadEvaluateDamage(roleEntity2.EvaluateBattleDamage(false)))
+                if (roleEntity.IsDeadEvaluateDamage(opponentEntity.EvaluateBattleDamage(false)))
                 {
                     return true;
                 }

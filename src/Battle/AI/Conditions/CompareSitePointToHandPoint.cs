@@ -11,9 +11,9 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 		protected override bool OnCheck()
 		{
 			RoleEntity roleEntity = ((Role == RoleType.Player) ? (RoleEntity)_playerEntity : _monsterEntity);
-			RoleEntity roleEntity2 = ((Role == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity);
+			RoleEntity opponentEntity = ((Role == RoleType.Player) ? (RoleEntity)_monsterEntity : _playerEntity);
 			// Compares one role's site total with the other role's hand total scaled by Percent.
-			return roleEntity.GetEvaluateSiteTotalPoint() < roleEntity2.GetEvaluateHandTotalPoint() * Percent;
+			return roleEntity.GetEvaluateSiteTotalPoint() < opponentEntity.GetEvaluateHandTotalPoint() * Percent;
 		}
 
 		protected override string info
