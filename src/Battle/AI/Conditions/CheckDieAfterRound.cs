@@ -39,8 +39,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 
 			if (RoleType == RoleType.Monster)
 			{
-				var buff = opponentEntity.GetEvaluation(true);
-				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
+				var evaluation = opponentEntity.GetEvaluation(true);
+				if (roleEntity.IsDeadEvaluateDamage(evaluation.EnemyHp))
 				{
 					return true;
 				}
@@ -52,8 +52,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 			}
 			else
 			{
-				var buff = opponentEntity.GetEvaluation(false);
-				if (roleEntity.IsDeadEvaluateDamage(buff.EnemyHp))
+				var evaluation = opponentEntity.GetEvaluation(false);
+				if (roleEntity.IsDeadEvaluateDamage(evaluation.EnemyHp))
 				{
 					return true;
 				}
