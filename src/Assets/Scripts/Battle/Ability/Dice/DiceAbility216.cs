@@ -32,10 +32,10 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
 
         public override void OnRecycle()
         {
-            var ability = GetAbilityTarget(_abilityTarget);
+            var target = GetAbilityTarget(_abilityTarget);
 
             // The percent is used as stored, so 0.2 heals the target by 20% of its health.
-            ability.TakeTrueEffectPercent(_hpPercent, true);
+            target.TakeTrueEffectPercent(_hpPercent, true);
         }
 
         public override string Desc => ConstructDesc(ToAbsPercent(_hpPercent));
