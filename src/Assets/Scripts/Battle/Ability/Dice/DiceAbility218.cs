@@ -37,11 +37,11 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
             _addDiceAbilityParameters = parameters.Skip(2).ToArray();
 
             var dataManager = GameManagerEntry.GetManager<DataManager>();
-            var ability = dataManager.GetDiceAbilityData(_addDiceAbilityId);
+            var data = dataManager.GetDiceAbilityData(_addDiceAbilityId);
             var abilityManager = GameManagerEntry.GetManager<AbilityManager>();
             // A separate instance of the added ability is built at parse time only to give Desc
             // and GetDefaultDescription their text.
-            _addDiceAbility = abilityManager.CreateDiceAbility((DiceAbilityType)ability.ExecutionId, ability.Id);
+            _addDiceAbility = abilityManager.CreateDiceAbility((DiceAbilityType)data.ExecutionId, data.Id);
             _addDiceAbility.ParseParameters(_addDiceAbilityParameters);
             _addDiceAbility.ParseEffects();
         }
@@ -55,8 +55,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
                 // trap cards without a repeat ability entry.
                 if (targetRole.RoleState.TmpDiceAbilities.All(dice => dice.Id != _addDiceAbilityId))
                 {
-                    var diceEntity = DiceAbility.Create(DiceAbility.AttachType.Tmp, _addDiceAbilityId, _addDiceAbilityParameters);
-                    targetRole.RoleState.AddDiceAbility(diceEntity);
+                    var ability = DiceAbility.Create(DiceAbility.AttachType.Tmp, _addDiceAbilityId, _addDiceAbilityParameters);
+                    targetRole.RoleState.AddDiceAbility(ability);
                 }
 
                 // The effect has no root because the card is already consumed; the trap cards are
