@@ -82,9 +82,9 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
 
             var splitParams = new List<List<float>>();
             var floatList = Parameters.ToList();
-            for (var a = 0; a < splitIndex.Count - 1; a++)
+            for (var i = 0; i < splitIndex.Count - 1; i++)
             {
-                var oneParam = floatList.GetRange(splitIndex[a] + 1, splitIndex[a + 1] - splitIndex[a] - 1);
+                var oneParam = floatList.GetRange(splitIndex[i] + 1, splitIndex[i + 1] - splitIndex[i] - 1);
                 splitParams.Add(oneParam);
             }
             //去掉第一个
@@ -106,8 +106,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                     // still adds a trap card below.
                     if (Owner.Enemy.RoleState.TmpDiceAbilities.All(dice => dice.Id!=diceAbility.Id))
                     {
-                        var dice = DiceAbility.Create(DiceAbility.AttachType.Tmp, diceAbility.Id, diceAbility.Parameters);
-                        Owner.Enemy.RoleState.AddDiceAbility(dice);
+                        var tmpAbility = DiceAbility.Create(DiceAbility.AttachType.Tmp, diceAbility.Id, diceAbility.Parameters);
+                        Owner.Enemy.RoleState.AddDiceAbility(tmpAbility);
                     }
                     diceAbilities.Add(diceAbility);
                 }
