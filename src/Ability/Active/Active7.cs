@@ -62,9 +62,9 @@ namespace RensaNix.SyreTia.Ability.Active
         private BaseDiceAbility CreateCacheDiceAbility(int id, float[] parameters)
         {
             var dataManager = GameManagerEntry.GetManager<Data.DataManager>();
-            var execution = dataManager.GetDiceAbilityData(id);
+            var data = dataManager.GetDiceAbilityData(id);
             var abilityManager = GameManagerEntry.GetManager<AbilityManager>();
-            var instance = abilityManager.CreateDiceAbility((DiceAbilityType)execution.ExecutionId, execution.Id);
+            var instance = abilityManager.CreateDiceAbility((DiceAbilityType)data.ExecutionId, data.Id);
             instance.ParseParameters(parameters);
             instance.ParseEffects();
             return instance;
