@@ -45,14 +45,14 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 // Threshold in HP. With 100 max HP and -0.05 it is 5, so losing 12 discards
                 // 2×_diceCount cards and keeps 2. The threshold is at least 1, which avoids
                 // dividing by zero.
-                var count = (int)(Owner.RoleState.MaxHp * Mathf.Abs(_hpPercent));
-                count = count == 0 ? 1 : count;
-                var discardCount = _hpChangeAggregate / count;
+                var threshold = (int)(Owner.RoleState.MaxHp * Mathf.Abs(_hpPercent));
+                threshold = threshold == 0 ? 1 : threshold;
+                var discardCount = _hpChangeAggregate / threshold;
                 if (discardCount != 0)
                 {
                     PlayCastAnimation();
                     CastParseEffect().ToYieldInstruction();
-                    _hpChangeAggregate = _hpChangeAggregate % count;
+                    _hpChangeAggregate = _hpChangeAggregate % threshold;
                     // Discards in whole threshold steps; the remainder was kept on the line above.
                     ForceEnemyDiscard(discardCount* _diceCount).ToYieldInstruction();
                 }
