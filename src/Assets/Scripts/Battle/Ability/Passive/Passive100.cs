@@ -48,9 +48,9 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             var delta = (int) (args.CurrentValue - args.LastValue);
             if (delta > 0)
             {
-                var prob = ZzRandom.Value;
+                var roll = ZzRandom.Value;
                 // Uses <=, so a chance of 1 always fires if ZzRandom.Value never exceeds 1.
-                if (prob <= _prob)
+                if (roll <= _prob)
                 {
                     PlayCastAnimation();
 
