@@ -196,7 +196,7 @@ namespace RensaNix.SyreTia.Ability
         /// delay 2. Delays needs at least three entries.
         /// </summary>
         protected IEnumerator ProjectileCoroutine(Transform originalTrans, Transform targetTrans, string castEffect,
-            string projectile, string takenEffect, Action callback1)
+            string projectile, string takenEffect, Action callback)
         {
             //生成起始攻击效果
             _PoolManager.Spawn(castEffect, originalTrans);
@@ -211,7 +211,7 @@ namespace RensaNix.SyreTia.Ability
             //先出现受击效果
             _PoolManager.Spawn(takenEffect, targetTrans);
             //然后执行回调
-            callback1?.Invoke();
+            callback?.Invoke();
             // Runs after the callback, so the caller's result shows while the hit effect is still
             // playing.
             yield return WaitForSeconds(_effectData.Delays[2]);
@@ -222,7 +222,7 @@ namespace RensaNix.SyreTia.Ability
         /// target. A value of 1 also moves the object to the origin's position so it starts there.
         /// </summary>
         protected IEnumerator TargetProjectileCoroutine(Transform originalTrans, Transform targetTrans,
-            string[] effects, int[] rootPos, Action callback1)
+            string[] effects, int[] rootPos, Action callback)
         {
             // The cast and hit effects may be left empty and are skipped with their delays; the
             // projectile in slot 1 has no such check.
@@ -252,7 +252,7 @@ namespace RensaNix.SyreTia.Ability
                 .WaitForCompletion();
 
             //然后执行回调
-            callback1?.Invoke();
+            callback?.Invoke();
 
             if (!string.IsNullOrEmpty(effects[2]))
             {
@@ -279,7 +279,7 @@ namespace RensaNix.SyreTia.Ability
         }
 
         protected IEnumerator TargetEffectCoroutine(Transform originalTrans, Transform targetTrans, string castEffect,
-            string takenEffect, Action callback1)
+            string takenEffect, Action callback)
         {
             //产生攻击效果
             _PoolManager.Spawn(castEffect, originalTrans);
@@ -291,7 +291,7 @@ namespace RensaNix.SyreTia.Ability
             _PoolManager.Spawn(takenEffect, targetTrans);
 
             //执行回调
-            callback1?.Invoke();
+            callback?.Invoke();
 
             //延迟
             yield return WaitForSeconds(_effectData.Delays[1]);
@@ -309,7 +309,7 @@ namespace RensaNix.SyreTia.Ability
         /// Coroutines that this one yields are only waited on when Unity starts it as a coroutine.
         /// The modes that use targets need EffectTargets to hold at least two entries.
         /// </summary>
-        protected IEnumerator CastParseEffect(Transform dynamicTarget = null, System.Action callback1 =  null)
+        protected IEnumerator CastParseEffect(Transform dynamicTarget = null, System.Action callback =  null)
         {
             switch (_effectData.Mode)
             {
@@ -321,7 +321,7 @@ namespace RensaNix.SyreTia.Ability
                     var originalTrans = GetEffectTarget(_effectData.EffectTargets[0], dynamicTarget);
                     var targetTrans = GetEffectTarget(_effectData.EffectTargets[1], dynamicTarget);
                     yield return TargetEffectCoroutine(originalTrans, targetTrans,
-                        _effectData.EffectNames[0], _effectData.EffectNames[1], callback1);
+                        _effectData.EffectNames[0], _effectData.EffectNames[1], callback);
                     break;
                 }
                 case Effects.EffectMode.Projectile:
@@ -330,7 +330,7 @@ namespace RensaNix.SyreTia.Ability
                     var targetTrans = GetEffectTarget(_effectData.EffectTargets[1], dynamicTarget);
 
                     yield return ProjectileCoroutine(originalTrans, targetTrans,
-                        _effectData.EffectNames[0], _effectData.EffectNames[1], _effectData.EffectNames[2], callback1);
+                        _effectData.EffectNames[0], _effectData.EffectNames[1], _effectData.EffectNames[2], callback);
                     break;
                 }
                 case Effects.EffectMode.SelfCast:
@@ -341,7 +341,7 @@ namespace RensaNix.SyreTia.Ability
                     var originalTrans = GetEffectTarget(_effectData.EffectTargets[0], dynamicTarget);
                     var targetTrans = GetEffectTarget(_effectData.EffectTargets[1], dynamicTarget);
                     yield return TargetProjectileCoroutine(originalTrans, targetTrans,
-                        _effectData.EffectNames, new[] {1, 1, 1}, callback1);
+                        _effectData.EffectNames, new[] {1, 1, 1}, callback);
                     break;
                 }
                 case Effects.EffectMode.OriginTargetProject:
@@ -349,7 +349,7 @@ namespace RensaNix.SyreTia.Ability
                     var originalTrans = GetEffectTarget(_effectData.EffectTargets[0], dynamicTarget);
                     var targetTrans = GetEffectTarget(_effectData.EffectTargets[1], dynamicTarget);
                     yield return TargetProjectileCoroutine(originalTrans, targetTrans,
-                        _effectData.EffectNames, new[] {0, 1, 1}, callback1);
+                        _effectData.EffectNames, new[] {0, 1, 1}, callback);
                     break;
                 }
                 default:

@@ -111,7 +111,7 @@ namespace RensaNix.SyreTia.Ability.Active
         }
 
         protected IEnumerator ProjectileCoroutine(Transform originalTrans, Transform targetTrans, string projectile,
-            string takenEffect, Action callback1)
+            string takenEffect, Action callback)
         {
             var delays = new[] { .78f, 1.5f };
 
@@ -120,7 +120,7 @@ namespace RensaNix.SyreTia.Ability.Active
             _PoolManager.Spawn(projectile, originalTrans);
             yield return WaitForSeconds(delays[0]);
             _PoolManager.Spawn(takenEffect, targetTrans);
-            callback1?.Invoke();
+            callback?.Invoke();
             yield return WaitForSeconds(delays[1]);
         }
 
