@@ -33,7 +33,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             Enemy.CardDeck.DrawCardListener += HandleDrawCard;
         }
 
-        private void HandleDrawCard(PresetCardInfo cardInfo, DrawCardType arg2)
+        private void HandleDrawCard(PresetCardInfo cardInfo, DrawCardType drawCardType)
         {
             if (cardInfo.CardType.LoaderType == DiceLoaderType.Fourth)
             {
