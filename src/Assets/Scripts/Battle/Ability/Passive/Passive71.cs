@@ -103,11 +103,11 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 }
 
                 // Both UI updates start before either is awaited, so they run together.
-                var updateSiteUI1 = Owner.UIForm.UpdateSiteUI();
-                var updateSiteUI2 = Owner.Enemy.UIForm.UpdateSiteUI();
+                var ownerUpdateSiteUI = Owner.UIForm.UpdateSiteUI();
+                var enemyUpdateSiteUI = Owner.Enemy.UIForm.UpdateSiteUI();
 
-                yield return updateSiteUI1;
-                yield return updateSiteUI2;
+                yield return ownerUpdateSiteUI;
+                yield return enemyUpdateSiteUI;
 
                 yield return castAnimation;
             }
