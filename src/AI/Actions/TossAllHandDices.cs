@@ -27,7 +27,7 @@ namespace RensaNix.SyreTia.AI.Actions
 
         #endregion
 
-        private string dot = "抛出所有骰子";
+        private string _info = "抛出所有骰子";
 
         protected override IEnumerator ActionCoroutine()
         {
@@ -43,6 +43,6 @@ namespace RensaNix.SyreTia.AI.Actions
             yield return coroutine;
         }
 
-        protected override string info => dot;
+        protected override string info => _info;
     }
 }
