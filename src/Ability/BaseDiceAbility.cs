@@ -73,33 +73,33 @@ namespace RensaNix.SyreTia.Ability
                 if (_defaultDesc == null)
                 {
                     var phrases = GetSimplePhrases();
-                    var temp = new StringBuilder();
+                    var builder = new StringBuilder();
                     // With no vocabularies the bold header line is left out and only the data
                     // description remains.
                     if (phrases.Count != 0)
                     {
-                        temp.Append("<b>");
+                        builder.Append("<b>");
                         // Phrases are joined with commas and no trailing comma, e.g. three phrases
                         // give "<b>a,b,c</b>" followed by a line break.
                         for (var i = 0; i < phrases.Count; i++)
                         {
                             if (i != phrases.Count - 1)
                             {
-                                temp.Append(phrases[i] + ",");
+                                builder.Append(phrases[i] + ",");
                             }
                             else
                             {
-                                temp.Append(phrases[i]);
+                                builder.Append(phrases[i]);
                             }
                         }
 
-                        temp.Append("</b>");
-                        temp.AppendLine();
+                        builder.Append("</b>");
+                        builder.AppendLine();
                     }
 
-                    temp.Append(_DiceAbilityData.Description);
+                    builder.Append(_DiceAbilityData.Description);
 
-                    _defaultDesc = temp.ToString();
+                    _defaultDesc = builder.ToString();
                 }
 
                 return _defaultDesc;
