@@ -42,10 +42,10 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             // If other is not an AttackUpAbility, temp is null and the next line throws.
             var temp = (object) other as AttackUpAbility;
-            var value1 = ComparePercent(type, _probability, temp._probability);
-            var value2 = CompareAbsInt(type, _value, temp._value);
+            var comparePercent = ComparePercent(type, _probability, temp._probability);
+            var compareAbsInt = CompareAbsInt(type, _value, temp._value);
 
-            return ConstructDesc(value1, value2);
+            return ConstructDesc(comparePercent, compareAbsInt);
         }
         
         /// <summary>
