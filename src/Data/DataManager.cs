@@ -232,7 +232,7 @@ namespace RensaNix.SyreTia.Data
 
             int maxHp = monsterData.MaxHp;
             int atk = monsterData.Attack;
-            int initAmmor = monsterData.InitArmor;
+            int initArmor = monsterData.InitArmor;
 
             string calFormula = null;
             bool monsterLevelUp = ShouldMonsterLevelUp();
@@ -251,11 +251,11 @@ namespace RensaNix.SyreTia.Data
                 calFormula = string.Format($"{monsterData.AttrLevelFormulas[1]}", atk, additionalLevel);
                 atk = (int)calFormula.Evaluate<float>();
 
-                calFormula = string.Format($"{monsterData.AttrLevelFormulas[2]}", initAmmor, additionalLevel);
-                initAmmor = (int)calFormula.Evaluate<float>();
+                calFormula = string.Format($"{monsterData.AttrLevelFormulas[2]}", initArmor, additionalLevel);
+                initArmor = (int)calFormula.Evaluate<float>();
             }
             MonsterState monsterState = new MonsterState(monsterData.Name, maxHp, atk,
-                 monsterData.Crit, initAmmor, 1.5f, battleConfig.DefenseDamageTakenReduce);
+                 monsterData.Crit, initArmor, 1.5f, battleConfig.DefenseDamageTakenReduce);
             monsterState.Id = monsterData.Id;
             monsterState.Image = monsterData.Image;
 
