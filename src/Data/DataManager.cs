@@ -930,8 +930,8 @@ namespace RensaNix.SyreTia.Data
             string jsonString = GetTextData("Data/BuffData");
             // Every JSON loader throws on a duplicate Id, or if the asset is missing, because
             // Resources.Load returns null and .text is then read from it.
-            List<BuffData> equipmentDatas = JsonConvert.DeserializeObject<List<BuffData>>(jsonString);
-            equipmentDatas.ForEach(data =>
+            List<BuffData> buffDatas = JsonConvert.DeserializeObject<List<BuffData>>(jsonString);
+            buffDatas.ForEach(data =>
             {
                 _buffDataCache.Add(data.Id, data);
             });
@@ -962,8 +962,8 @@ namespace RensaNix.SyreTia.Data
         {
             _propPoolCache = new Dictionary<int, BaseItemPoolData>();
             string jsonString = GetTextData("Data/PropPoolData");
-            List<BaseItemPoolData> equipmentDatas = JsonConvert.DeserializeObject<List<BaseItemPoolData>>(jsonString);
-            equipmentDatas.ForEach(data =>
+            List<BaseItemPoolData> propPoolDatas = JsonConvert.DeserializeObject<List<BaseItemPoolData>>(jsonString);
+            propPoolDatas.ForEach(data =>
             {
                 _propPoolCache.Add(data.Id, data);
             });
@@ -973,8 +973,8 @@ namespace RensaNix.SyreTia.Data
         {
             RewardPoolCache = new Dictionary<int, ItemWeightPoolData>();
             string jsonString = GetTextData("Data/RewardPoolData");
-            List<ItemWeightPoolData> equipmentDatas = JsonConvert.DeserializeObject<List<ItemWeightPoolData>>(jsonString);
-            equipmentDatas.ForEach(data =>
+            List<ItemWeightPoolData> rewardPoolDatas = JsonConvert.DeserializeObject<List<ItemWeightPoolData>>(jsonString);
+            rewardPoolDatas.ForEach(data =>
             {
                 RewardPoolCache.Add(data.Id, data);
             });
@@ -1077,8 +1077,8 @@ namespace RensaNix.SyreTia.Data
         {
             cache.Clear();
             string jsonString = GetTextData(jsonPath);
-            List<T2> equipmentDatas = JsonConvert.DeserializeObject<List<T2>>(jsonString);
-            equipmentDatas.ForEach(data =>
+            List<T2> datas = JsonConvert.DeserializeObject<List<T2>>(jsonString);
+            datas.ForEach(data =>
             {
                 cache.Add(func(data), data);
             });
