@@ -433,10 +433,10 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             // Runs in Cmode 5 record no mirror.
             if (Cmode == 5) return;
             var equipBarUiManager = GameManagerEntry.GetManager<EquipBarUIManager>();
-            var christianManager = GameManagerEntry.GetManager<ChristinaManager>();
+            var christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
             var passTime = LoadSave.Instance.LoadLiveTime();
             var saveEquipmentDataList = equipBarUiManager.Save();
-            var passInfo = new PassInfo(LoadSave.Instance.Unlcok.Cmode,LoadSave.Instance.Unlcok.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christianManager.PlayerRole.Save(),saveEquipmentDataList);
+            var passInfo = new PassInfo(LoadSave.Instance.Unlcok.Cmode,LoadSave.Instance.Unlcok.HardLevel,PlayerPrefs.GetString("UserName"), passTime, christinaManager.PlayerRole.Save(),saveEquipmentDataList);
             PassInfoList.Add(passInfo);
             // Ascending Time, so the fastest clear comes first.
             PassInfoList.Sort((p1, p2) => p1.Time - p2.Time);
@@ -450,7 +450,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         public void PlayerPassCountPlus()
         {
             var player = GameDef.Get.Player;
-            var christianManager = GameManagerEntry.GetManager<ChristinaManager>();
+            var christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
             var currlevel = player.Level;
             if (currlevel == -1)
             {
@@ -459,7 +459,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             InitAilityCAndPassLC();
             // Indexed by class id, so it relies on InitAilityCAndPassLC having sized the list to
             // at least ClassId + 1.
-            var passCounter = PassLayerCounter[christianManager.PlayerRole.ClassId];
+            var passCounter = PassLayerCounter[christinaManager.PlayerRole.ClassId];
             // Grows LayerCount so that currlevel is a valid index, filling the new layers with 0.
             if (passCounter.LayerCount.Count - 1 < currlevel)
             {
@@ -490,7 +490,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                 SteamUtils.UnlockThreePassLevelFour();
             }
             Debug.Log($"#playerPassCounter# _level: {currlevel}" +
-                      $"role: {christianManager.PlayerRole.ClassId}" +
+                      $"role: {christinaManager.PlayerRole.ClassId}" +
                       $"count: {passCounter.LayerCount[currlevel]}");
         }
         
