@@ -549,14 +549,14 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             _monsterIdToSpecies.Clear(); //本质是基础怪物种族
             foreach (var monsterId in DefeatMonsterIds)
             {
-                var monsterDataInfo = -1;
+                var species = -1;
                 if (manager.GetMonsterData(monsterId) != null)
                 {
-                    monsterDataInfo = manager.GetMonsterData(monsterId).Species;
+                    species = manager.GetMonsterData(monsterId).Species;
                 }
-                if (monsterDataInfo != -1)
+                if (species != -1)
                 {
-                    _monsterIdToSpecies.Add(monsterDataInfo);
+                    _monsterIdToSpecies.Add(species);
                 }
             }
 
