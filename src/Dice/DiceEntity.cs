@@ -98,7 +98,7 @@ namespace RensaNix.SyreTia.Dice
         /// <summary>
         /// MaxPoint is set before the minimum because the MinPoint getter is capped by MaxPoint.
         /// </summary>
-        private DiceEntity(Role.RoleEntity owner, int id, DiceLoaderType type, int minPoint, int maxPoint, int presetPoint, bool isReady)
+        private DiceEntity(Role.RoleEntity owner, int abilityId, DiceLoaderType type, int minPoint, int maxPoint, int presetPoint, bool isReady)
         {
             this.Id = _idSeed++;
 
@@ -111,7 +111,7 @@ namespace RensaNix.SyreTia.Dice
             this.PresetPoint = presetPoint;
             // The owner's ability is cloned and initialised so every dice holds its own runtime
             // ability.
-            DiceAbility ability = _owner.GetSpecificDiceAbility(id);
+            DiceAbility ability = _owner.GetSpecificDiceAbility(abilityId);
 
             this._diceAbility = (DiceAbility) ability.Clone();
             this._diceAbility.Init();
