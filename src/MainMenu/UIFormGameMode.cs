@@ -256,11 +256,11 @@ namespace RensaNix.SyreTia.MainMenu
             HighlightButton(index);
         }
 
-        private void HighlightButton(int mode)
+        private void HighlightButton(int index)
         {
             for (var i = 0; i < _modeButtons.Count; i++)
             {
-                _modeButtons[i].transform.RecursiveFind("Bg").gameObject.SetActive(i == mode);
+                _modeButtons[i].transform.RecursiveFind("Bg").gameObject.SetActive(i == index);
             }
         }
 
