@@ -39,12 +39,12 @@ namespace RensaNix.SyreTia.MainMenu
                 ActiveAbilities = new List<BaseActiveAbility>();
                 var abilityManager = GameManagerEntry.GetManager<AbilityManager>();
 
-                foreach (var abilityId in Data.ActiveAbilities)
+                foreach (var levelValueData in Data.ActiveAbilities)
                 {
-                    var activeAbility = abilityManager.CreateActiveAbility((ActiveAbilityType)abilityId.Id);
-                    activeAbility.MaxLevel = abilityId.MaxLevel;
-                    activeAbility.CurrentLevel = abilityId.StartLevel;
-                    activeAbility.ParseParameters(abilityId.Parameters);
+                    var activeAbility = abilityManager.CreateActiveAbility((ActiveAbilityType)levelValueData.Id);
+                    activeAbility.MaxLevel = levelValueData.MaxLevel;
+                    activeAbility.CurrentLevel = levelValueData.StartLevel;
+                    activeAbility.ParseParameters(levelValueData.Parameters);
                     ActiveAbilities.Add(activeAbility);
                 }
             }
@@ -202,9 +202,9 @@ namespace RensaNix.SyreTia.MainMenu
         private void ShowConfirm()
         {
             MainMenuUIFormManager.OpenUIForm(MainMenuConsts.UIFormName.ConfirmOverwrite);
-            UIFormConfirmOverwrite currQuitForm = MainMenuUIFormManager.GetUIForm(MainMenuConsts.UIFormName.ConfirmOverwrite) as UIFormConfirmOverwrite;
+            UIFormConfirmOverwrite confirmOverwriteForm = MainMenuUIFormManager.GetUIForm(MainMenuConsts.UIFormName.ConfirmOverwrite) as UIFormConfirmOverwrite;
             // Set after opening the form; the confirm form invokes this when Yes is pressed.
-            currQuitForm.OnConfirm = StartGame;
+            confirmOverwriteForm.OnConfirm = StartGame;
         }
 
         private void StartGame()
