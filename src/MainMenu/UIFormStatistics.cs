@@ -230,33 +230,33 @@ namespace RensaNix.SyreTia.MainMenu
             // Averages the per-character averages, so each character weighs the same whatever its
             // run count. The list is never empty here, because the early return guarantees at
             // least one character has runs.
-            var vaildList = roleAtrList.Where(x => x.Hp != -1).ToList();
-            vaildList.ForEach(x =>
+            var validList = roleAtrList.Where(x => x.Hp != -1).ToList();
+            validList.ForEach(x =>
             {
                 hpS += x.Hp;
             });
-            hpS /= vaildList.Count;
+            hpS /= validList.Count;
 
-            vaildList = roleAtrList.Where(x => x.Atk != -1).ToList();
-            vaildList.ForEach(x =>
+            validList = roleAtrList.Where(x => x.Atk != -1).ToList();
+            validList.ForEach(x =>
             {
                 atkS += x.Atk;
             });
-            atkS /= vaildList.Count;
+            atkS /= validList.Count;
 
-            vaildList = roleAtrList.Where(x => x.Ac != -1).ToList();
-            vaildList.ForEach(x =>
+            validList = roleAtrList.Where(x => x.Ac != -1).ToList();
+            validList.ForEach(x =>
             {
                 acS += x.Ac;
             });
-            acS /= vaildList.Count;
+            acS /= validList.Count;
 
-            vaildList = roleAtrList.Where(x => x.Fury != -1).ToList();
-            vaildList.ForEach(x =>
+            validList = roleAtrList.Where(x => x.Fury != -1).ToList();
+            validList.ForEach(x =>
             {
                 furyS += x.Fury;
             });
-            furyS /= vaildList.Count;
+            furyS /= validList.Count;
 
             _gameLength.text += string.Format("{0}\n", FormatTime(gameLengthSum));
             // Unlike the stats above, this average is weighted by run: total time divided by all
