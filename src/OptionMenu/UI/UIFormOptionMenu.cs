@@ -47,8 +47,8 @@ namespace RensaNix.SyreTia.OptionMenu.UI
         /// </summary>
         protected override void OnEnter()
         {
-            ChristinaManager openGua = GameManagerEntry.GetManager<ChristinaManager>();
-            RoleState playerState = openGua.PlayerRole.RoleState;
+            ChristinaManager christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
+            RoleState playerState = christinaManager.PlayerRole.RoleState;
             BattleManager battle = GameManagerEntry.GetManager<BattleManager>();
 
 
@@ -103,8 +103,8 @@ namespace RensaNix.SyreTia.OptionMenu.UI
         {
             Debug.Log("Give up");
 
-            ChristinaManager openGua = GameManagerEntry.GetManager<ChristinaManager>();
-            var role = openGua.PlayerRole.RoleState;
+            ChristinaManager christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
+            var role = christinaManager.PlayerRole.RoleState;
             // Applies an effect of minus the current Hp, e.g. -37 at 37 Hp. It is skipped when the
             // role is already dead.
             if (!role.IsDead())
