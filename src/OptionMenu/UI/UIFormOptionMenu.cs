@@ -54,22 +54,22 @@ namespace RensaNix.SyreTia.OptionMenu.UI
 
             // Give Up shows only while the BuildUp window is closed and IsEnableKillMe is set. In
             // battle it also needs CanRestartBattle.
-            var e = 
+            var showGiveUp = 
                 !GameManagerEntry.GetManager<BuildUpUIManager>().gameObject.activeSelf &&
                 GameDef.Get.IsEnableKillMe;
             
             if (battle.IsInBattle)
             {
-                e &= battle.CanRestartBattle;
+                showGiveUp &= battle.CanRestartBattle;
             }
 
-            _buttonGiveUp.gameObject.SetActive(e);
+            _buttonGiveUp.gameObject.SetActive(showGiveUp);
 
             // Restart Battle shows only in Single read mode, during a battle that allows restarts.
             // The player's controller must also be active, or the player must have battle
             // disabled.
-            var f = SingletonBehaviour<LoadSave>.Instance.ReadMode() == ReadMode.Single;
-            var isBattle = f && battle.IsInBattle;
+            var isSimpleMode = SingletonBehaviour<LoadSave>.Instance.ReadMode() == ReadMode.Single;
+            var isBattle = isSimpleMode && battle.IsInBattle;
             if (battle.IsInBattle)
             {
                 isBattle &= battle.CanRestartBattle &&
