@@ -248,10 +248,10 @@ namespace RensaNix.SyreTia.Map.Battle.Buff.Entity {
             }
         }
         
-        protected IEnumerator TargetEffectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarns) {
+        protected IEnumerator TargetEffectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarget) {
             // Uses only the first entries of the arrays. The spawned clone is left to its own
             // recycler components to return to the pool.
-            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarns));
+            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarget));
             yield return new WaitForSeconds(delays[0]);
         }
         
@@ -259,9 +259,9 @@ namespace RensaNix.SyreTia.Map.Battle.Buff.Entity {
         /// Needs two targets, two effect names and two delays. The callback runs when the
         /// projectile arrives and before the impact effect spawns.
         /// </summary>
-        protected IEnumerator ProjectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarns, Action callback) {
-            Transform projectileObject = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarns));
-            Transform targetTrans = GetTargetTrans(effectTargets[1], dynamicTarns);
+        protected IEnumerator ProjectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarget, Action callback) {
+            Transform projectileObject = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarget));
+            Transform targetTrans = GetTargetTrans(effectTargets[1], dynamicTarget);
             yield return projectileObject.transform.DOMove(targetTrans.position, delays[0]).SetEase(Ease.InCubic).WaitForCompletion();
             callback?.Invoke();
             Transform clone = PoolManager.Spawn(effectNames[1], targetTrans);

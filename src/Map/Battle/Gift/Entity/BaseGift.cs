@@ -177,24 +177,24 @@ namespace RensaNix.SyreTia.Map.Battle.Gift.Entity
         /// <summary>
         /// 目标施放特效(自身或者敌人)
         /// </summary>
-        protected IEnumerator TargetEffectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarns)
+        protected IEnumerator TargetEffectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarget)
         {
             // Only the first entry of each array is used, so each array needs at least one
             // element. The spawned clone is not tracked here.
-            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarns));
+            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarget));
             yield return new WaitForSeconds(delays[0]);
         }
 
         /// <summary>
         /// 投射特效
         /// </summary>
-        protected IEnumerator ProjectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarns)
+        protected IEnumerator ProjectCoroutine(EffectTarget[] effectTargets, string[] effectNames, float[] delays, Transform dynamicTarget)
         {
             // Projectile mode needs two targets, two effect names and two delays: the projectile
             // flies from target 0 to target 1 over delays[0], then effect 1 plays at target 1 and
             // the coroutine waits delays[1].
-            Transform projectileObject = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarns));
-            Transform targetTrans = GetTargetTrans(effectTargets[1], dynamicTarns);
+            Transform projectileObject = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0], dynamicTarget));
+            Transform targetTrans = GetTargetTrans(effectTargets[1], dynamicTarget);
             yield return projectileObject.transform.DOMove(targetTrans.position, delays[0]).SetEase(Ease.InCubic).WaitForCompletion();
             Transform clone = PoolManager.Spawn(effectNames[1], targetTrans);
 

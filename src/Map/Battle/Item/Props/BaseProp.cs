@@ -142,23 +142,23 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
         }
 
         protected IEnumerator TargetEffectCoroutine(EffectTarget[] effectTargets, string[] effectNames,
-            float[] delays,Transform dynamicTarns)
+            float[] delays,Transform dynamicTarget)
         {
             // Only the first target, name and delay are used.
-            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0],dynamicTarns)); 
+            Transform clone = PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0],dynamicTarget)); 
             EffectInstances.Add(clone);
             yield return new WaitForSeconds(delays[0]);
         }
 
         protected IEnumerator ProjectCoroutine(EffectTarget[] effectTargets, string[] effectNames,
-            float[] delays,Transform dynamicTarns)
+            float[] delays,Transform dynamicTarget)
         {
             Transform projectileObject =
-                PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0],dynamicTarns));
+                PoolManager.Spawn(effectNames[0], GetTargetTrans(effectTargets[0],dynamicTarget));
             EffectInstances.Add(projectileObject);
             // Target is resolved before the move, so the projectile flies to where it stood at
             // launch.
-            Transform targetTrans = GetTargetTrans(effectTargets[1],dynamicTarns);
+            Transform targetTrans = GetTargetTrans(effectTargets[1],dynamicTarget);
             yield return projectileObject.transform
                 .DOMove(targetTrans.position, delays[0])
                 .SetEase(Ease.InCubic)
