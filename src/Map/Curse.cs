@@ -156,10 +156,10 @@ namespace RensaNix.SyreTia.Map
 
             CurseSelectUI csUIM = GameManagerEntry.GetManager<CurseSelectUI>();
             // Throws if the restrict list for this mode is empty.
-            List<int> retrictCurse = restricts.Count <= levelIndex ? restricts[restricts.Count - 1].CursesIds.ToList() : restricts[levelIndex].CursesIds.ToList();
+            List<int> restrictCurse = restricts.Count <= levelIndex ? restricts[restricts.Count - 1].CursesIds.ToList() : restricts[levelIndex].CursesIds.ToList();
             // The select UI adds picks straight into ccurse, which is also the stored pool slot,
             // so the choices are kept without copying them back.
-            csUIM.Show(selectUINum, ccurse, retrictCurse, end);
+            csUIM.Show(selectUINum, ccurse, restrictCurse, end);
         }
 
         public static string LogList<T>(List<T> list)
@@ -350,7 +350,7 @@ namespace RensaNix.SyreTia.Map
             }
         }
 
-        public void Show(int remainCurseNum, AnArray ccurse, List<int> retrictCurse, Action end)
+        public void Show(int remainCurseNum, AnArray ccurse, List<int> restrictCurse, Action end)
         {
             // Picking is recursive: each click calls Show with one fewer remaining, and reaching
             // zero saves, hides and runs the callback.
@@ -369,14 +369,14 @@ namespace RensaNix.SyreTia.Map
             } 
             Debug.Log($"#Curse# ccurse: {Curse.LogList(ccurse.CursesIds)}");
             // Curses already chosen are dropped from the offer unless they can stack.
-            retrictCurse = retrictCurse.Where(x => GameDef.Get.CurseIns.Curses[x].IsMulti || !ccurse.CursesIds.Contains(x)).ToList();
-            Debug.Log($"#Curse# retrictCurse after: {Curse.LogList(retrictCurse)}");
+            restrictCurse = restrictCurse.Where(x => GameDef.Get.CurseIns.Curses[x].IsMulti || !ccurse.CursesIds.Contains(x)).ToList();
+            Debug.Log($"#Curse# restrictCurse after: {Curse.LogList(restrictCurse)}");
             List<int> selectCurses = new List<int>();
             for (int i = 0; i < SelctUINum; i++)
             {
                 // The three offers are drawn independently, so the same curse may appear on more
                 // than one button; an empty list throws here.
-                selectCurses.Add(retrictCurse[UnityEngine.Random.Range(0, retrictCurse.Count - 0)]);
+                selectCurses.Add(restrictCurse[UnityEngine.Random.Range(0, restrictCurse.Count - 0)]);
             }
             _title.text = string.Format(ScriptLocalization.Map_Curses_CursesSelectUI.Title, remainCurseNum);
             for (int i = 0; i < SelctUINum; i++)
@@ -395,7 +395,7 @@ namespace RensaNix.SyreTia.Map
                     int index = name[name.Length - 1] - 48;
                     Debug.Log($"#CurseUI# index: {index} name: {name} ccurse: {Curse.LogList(ccurse.CursesIds)}");
                     ccurse.CursesIds.Add(selectCurses[index]);
-                    Show(remainCurseNum - 1, ccurse, retrictCurse, end);
+                    Show(remainCurseNum - 1, ccurse, restrictCurse, end);
                 });
             }
 
