@@ -358,12 +358,12 @@ namespace RensaNix.SyreTia.UI
             // dice i sits at center.x - 2w + (i + 0.5)w.
             var startPositionX = (_diceRectArea.Center.x) -
                                  _direction * _diceRectArea.DiceWidth * diceEntities.Count(a => true) * .5f;
-            var nextPostions = new List<float>();
+            var nextPositions = new List<float>();
             for (var i = 0; i < diceEntities.Count; i++)
             {
                 var positionX =
                     startPositionX + _direction * (_diceRectArea.DiceWidth * i + _diceRectArea.DiceWidth * .5f);
-                nextPostions.Add(positionX);
+                nextPositions.Add(positionX);
             }
 
 
@@ -374,7 +374,7 @@ namespace RensaNix.SyreTia.UI
                 Tweener tweeners = null;
                 for (var i = 0; i < diceEntities.Count; i++)
                 {
-                    tweeners = diceEntities[i].UIHandDice.Root.DOMoveX(nextPostions[i], _UpdatePositionDuration);
+                    tweeners = diceEntities[i].UIHandDice.Root.DOMoveX(nextPositions[i], _UpdatePositionDuration);
                 }
 
                 yield return tweeners.WaitForCompletion();
