@@ -946,9 +946,9 @@ namespace RensaNix.SyreTia.Role {
             }
 
             Debug.Log("Passive Ability");
-            foreach (var abilioty in PassiveAbilities) {
+            foreach (var ability in PassiveAbilities) {
                 Debug.Log(
-                    $"Id:{abilioty.Id}, params:{ArrayUtility.PrintFloat(abilioty.Parameters.ToList())}");
+                    $"Id:{ability.Id}, params:{ArrayUtility.PrintFloat(ability.Parameters.ToList())}");
             }
         }
 
