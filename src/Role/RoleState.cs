@@ -462,20 +462,20 @@ namespace RensaNix.SyreTia.Role {
             // Zero and positive effects are applied directly as healing, with no modifiers or
             // armor.
             if (effect >= 0) {
-                var takeRealEffect0 = TakeRealEffect(effect);
-                return new int[] {takeRealEffect0[0], takeRealEffect0[1], takeRealEffect0[0]};
+                var healResult = TakeRealEffect(effect);
+                return new int[] {healResult[0], healResult[1], healResult[0]};
             }
 
             // While HP loss is locked, HP is left untouched. The third value still reports what
             // the damage would have been after physical modifiers, so listeners can show it.
             if (LockHpDown) {
                 Debug.Log("LockHpDown is ture, damage is immune");
-                var takeRealEffect1 = effect;
+                var evaluatedDamage = effect;
                 if (type == DamageType.Physical) {
-                    takeRealEffect1 = EvaluatePhysicalDamageTaken(effect);
+                    evaluatedDamage = EvaluatePhysicalDamageTaken(effect);
                 }
 
-                return new[] {effect, 0, takeRealEffect1};
+                return new[] {effect, 0, evaluatedDamage};
             }
 
             var damageTaken = 0;
