@@ -834,7 +834,7 @@ namespace RensaNix.SyreTia.Map
                             // Curse events get their weight scaled by the handler's percentage
                             // when it reports the configured state, e.g. weight 40 with +50
                             // becomes 60.
-                            int adjuestProbPercentage = 100;                 // the bigger the more cureses added
+                            int adjustProbPercentage = 100;                 // the bigger the more cureses added
                             if (tmpRanData.otherParams[0] == 22 && 
                                 tmpRanData.otherParams[1] < Utils.CurseNum)
                             {
@@ -842,11 +842,11 @@ namespace RensaNix.SyreTia.Map
                                 // the value, so it should give the same answer both times.
                                 if (OnSetNodesType?.Invoke().Result == ch)
                                 {
-                                    adjuestProbPercentage += OnSetNodesType.Invoke().Params[0];
+                                    adjustProbPercentage += OnSetNodesType.Invoke().Params[0];
                                 }
                             }
 
-                            probabilityList.Add((int)(tmpRanData.probability * (adjuestProbPercentage / (float) 100)));
+                            probabilityList.Add((int)(tmpRanData.probability * (adjustProbPercentage / (float) 100)));
                         }
                         eventData = round[Utils.GetRandomEvent(probabilityList)]; //保证重排后可以刷新
                         treeSave[indSave].nodeEvent = eventData.Clone();
