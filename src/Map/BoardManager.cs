@@ -1521,8 +1521,8 @@ namespace RensaNix.SyreTia.Map
                 // name throws.
                 for (int a = 0; a < _putsDic[put.Name][i]; a++)
                 {
-                    Vector3 radisPs = Random.insideUnitCircle * put.Radius;
-                    Vector3 randomPs = radisPs + centerPos;
+                    Vector3 radiusPs = Random.insideUnitCircle * put.Radius;
+                    Vector3 randomPs = radiusPs + centerPos;
                     randomPs = new Vector3((int)randomPs.x, randomPs.y, 0);
                     bool ifYield = false; //Instantiate puts in certain range
                     foreach (Vector3 pRet in _scenePosList)
