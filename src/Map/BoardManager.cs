@@ -1079,13 +1079,13 @@ namespace RensaNix.SyreTia.Map
         public int GetAdditionalLevel()
         {
             bool k = true;
-            int addHp = 0;
+            int additionalLevel = 0;
             // The extra level comes from an optional handler; with no subscriber it is 0.
             if (OnGetAdtLevel?.Invoke().Result == k)
             {
-                addHp += OnGetAdtLevel.Invoke().Params[0];
+                additionalLevel += OnGetAdtLevel.Invoke().Params[0];
             }
-            return addHp;
+            return additionalLevel;
         }
 
         private void SetAllPoints()
