@@ -1078,10 +1078,10 @@ namespace RensaNix.SyreTia.Map
 
         public int GetAdditionalLevel()
         {
-            bool k = true;
+            bool keep = true;
             int additionalLevel = 0;
             // The extra level comes from an optional handler; with no subscriber it is 0.
-            if (OnGetAdtLevel?.Invoke().Result == k)
+            if (OnGetAdtLevel?.Invoke().Result == keep)
             {
                 additionalLevel += OnGetAdtLevel.Invoke().Params[0];
             }
