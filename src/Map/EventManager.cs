@@ -381,7 +381,7 @@ namespace RensaNix.SyreTia.Map
         /// <param name="param"></param>
         private float EventNow(Action end, RoleEventEnum eventType, out bool bEnd, out bool bShow, out int round, out bool nothing, params float[] param)
         {
-            bool ggc = true;
+            bool keep = true;
             float value = 0;
 
             //特殊情况
@@ -1147,7 +1147,7 @@ namespace RensaNix.SyreTia.Map
                             // its percent roll, and the day time is in the last quarter but before
                             // the final slot, the shop is shown as closed. For example, with
                             // OneDay 24, integer division gives 18, so times 19 to 22 qualify.
-                            if (this.OpenShopFunc?.Invoke().Result == ggc && UnityEngine.Random.Range(0, 100) < this.OpenShopFunc().Params[0] && GameDef.Get.Player.TimeDay > max / 4 * 3 && GameDef.Get.Player.TimeDay < max - 1)
+                            if (this.OpenShopFunc?.Invoke().Result == keep && UnityEngine.Random.Range(0, 100) < this.OpenShopFunc().Params[0] && GameDef.Get.Player.TimeDay > max / 4 * 3 && GameDef.Get.Player.TimeDay < max - 1)
                             {
                                 this.dialogUIM.SetWindowActive(end, ScriptLocalization.Map_Curses_Event.ShopClose);
                             }
