@@ -570,10 +570,10 @@ namespace RensaNix.SyreTia.Map
             if (OnThrowDice?.Invoke()?.Result == keep)
             {
 
-                int diceEue = OnThrowDice().Params[0];
-                if (_diceEnd == diceEue)
+                int bannedFace = OnThrowDice().Params[0];
+                if (_diceEnd == bannedFace)
                 {
-                    _diceEnd = diceEue - 1;
+                    _diceEnd = bannedFace - 1;
                 }
 
             }
