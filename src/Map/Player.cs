@@ -795,10 +795,10 @@ namespace RensaNix.SyreTia.Map
         /// Callback ownership passes to _cb. The path must be set beforehand by
         /// StartMovingDelegate.
         /// </summary>
-        public void StartToMoveByPath(Action ect)
+        public void StartToMoveByPath(Action end)
 
         {
-            _cb = ect;
+            _cb = end;
             boardM.UpdateCurNode();
             boardM.CheckBackGroundCenter(_pathList[_pathList.Count - 1].GetPos());
 
@@ -872,9 +872,9 @@ namespace RensaNix.SyreTia.Map
 
 
 
-        public void PlayAnimBeforeShowSentences(Action ect)
+        public void PlayAnimBeforeShowSentences(Action end)
         {
-            _cb = ect;
+            _cb = end;
             TreeNode currentTree = BoardManager.GetCurrentNode();
             Debug.Log($"#Player#{currentTree.nodeEvent.type}" + $"param: {(currentTree.nodeEvent.otherParams == null ? "nothing" : currentTree.nodeEvent.otherParams[0].ToString())}"
                 + $"bRandom: {currentTree.nodeEvent.bRandom}");
