@@ -129,41 +129,41 @@ namespace RensaNix.SyreTia.Map
 			_equipsDice = new List<EquipmentEntity>();
 			_props = new List<ItemData>();
 			_runes = new List<ItemData>();
-			Transform val = transform.Find("Panel/EquipContainer/Bg/EquipGridContainer");
+			Transform equipGrid = transform.Find("Panel/EquipContainer/Bg/EquipGridContainer");
 			_equipCells = new List<Transform>();
-			for (int i = 0; i < val.childCount; i++)
+			for (int i = 0; i < equipGrid.childCount; i++)
 			{
-				Button component = val.GetChild(i).Find("Item").GetComponent<Button>();
-				component.onClick.AddListener(BuyEquip);
-				TextMeshProUGUI component2 = val.GetChild(i).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component2.text = "0";
-				_equipCells.Add(val.GetChild(i));
+				Button itemButton = equipGrid.GetChild(i).Find("Item").GetComponent<Button>();
+				itemButton.onClick.AddListener(BuyEquip);
+				TextMeshProUGUI priceText = equipGrid.GetChild(i).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				priceText.text = "0";
+				_equipCells.Add(equipGrid.GetChild(i));
 			}
-			Transform val2 = transform.Find("Panel/PropContainer/Bg/PropGridContainer");
+			Transform propGrid = transform.Find("Panel/PropContainer/Bg/PropGridContainer");
 			_propCells = new List<Transform>();
-			for (int j = 0; j < val2.childCount; j++)
+			for (int j = 0; j < propGrid.childCount; j++)
 			{
-				Button component3 = val2.GetChild(j).Find("Item").GetComponent<Button>();
-				component3.onClick.AddListener(delegate
+				Button itemButton = propGrid.GetChild(j).Find("Item").GetComponent<Button>();
+				itemButton.onClick.AddListener(delegate
 				{
 					BuyProp(false);
 				});
-				TextMeshProUGUI component4 = val2.GetChild(j).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component4.text = "0";
-				_propCells.Add(val2.GetChild(j));
+				TextMeshProUGUI priceText = propGrid.GetChild(j).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				priceText.text = "0";
+				_propCells.Add(propGrid.GetChild(j));
 			}
-			Transform val3 = transform.Find("Panel/RuneContainer/Bg/RuneGridContainer");
+			Transform runeGrid = transform.Find("Panel/RuneContainer/Bg/RuneGridContainer");
 			_runeCells = new List<Transform>();
-			for (int k = 0; k < val3.childCount; k++)
+			for (int k = 0; k < runeGrid.childCount; k++)
 			{
-				Button component5 = val3.GetChild(k).Find("Item").GetComponent<Button>();
-				component5.onClick.AddListener(delegate
+				Button itemButton = runeGrid.GetChild(k).Find("Item").GetComponent<Button>();
+				itemButton.onClick.AddListener(delegate
 				{
 					BuyProp(true);
 				});
-				TextMeshProUGUI component6 = val3.GetChild(k).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component6.text = "0";
-				_runeCells.Add(val3.GetChild(k));
+				TextMeshProUGUI priceText = runeGrid.GetChild(k).Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				priceText.text = "0";
+				_runeCells.Add(runeGrid.GetChild(k));
 			}
 			_rewardButton = transform.Find("Panel/RewardContainer/Bg/Button").GetComponent<Button>();
 			_rewardButton.onClick.AddListener(BuyAnReward);
@@ -211,8 +211,8 @@ namespace RensaNix.SyreTia.Map
 		/// </summary>
 		public EquipmentEntity GetEquipWithCellId(int id)
 		{
-			Transform val = _equipCells[id];
-			if (val.Find("Item").GetComponent<Image>().sprite == NullSprite)
+			Transform cell = _equipCells[id];
+			if (cell.Find("Item").GetComponent<Image>().sprite == NullSprite)
 			{
 				return null;
 			}
@@ -225,8 +225,8 @@ namespace RensaNix.SyreTia.Map
 
 		public ItemData GetRuneWithCellId(int id)
 		{
-			Transform val = _runeCells[id];
-			if (val.Find("Item").GetComponent<Image>().sprite == NullSprite)
+			Transform cell = _runeCells[id];
+			if (cell.Find("Item").GetComponent<Image>().sprite == NullSprite)
 			{
 				return null;
 			}
@@ -235,8 +235,8 @@ namespace RensaNix.SyreTia.Map
 
 		public ItemData GetPropWithCellId(int id)
 		{
-			Transform val = _propCells[id];
-			if (val.Find("Item").GetComponent<Image>().sprite == NullSprite)
+			Transform cell = _propCells[id];
+			if (cell.Find("Item").GetComponent<Image>().sprite == NullSprite)
 			{
 				return null;
 			}
@@ -371,10 +371,10 @@ namespace RensaNix.SyreTia.Map
 		private void SetEquip()
 		{
 			Vector3 equipTipPos = GameDef.Get.EquipTipPos;
-			DragItem val = equipUIM.EquipExist(_equipWillBuy.Id);
-			if (val != null)
+			DragItem owned = equipUIM.EquipExist(_equipWillBuy.Id);
+			if (owned != null)
 			{
-				itemTipUIM.SetEquipCompareExist(_equipWillBuy, val.Info.EquipInfo, equipTipPos, false);
+				itemTipUIM.SetEquipCompareExist(_equipWillBuy, owned.Info.EquipInfo, equipTipPos, false);
 			}
 			else
 			{
@@ -417,14 +417,14 @@ namespace RensaNix.SyreTia.Map
 			// text. If the curse state changed since SetUI, the displayed price and the charged
 			// price can differ.
 			player.Money -= PushUpPriceReal(_equipWillBuy.Price);
-			Transform val = _equipCells[_idWillBuy];
-			Image component = val.Find("Item").GetComponent<Image>();
-			TextMeshProUGUI component2 = val.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-			component.sprite = NullSprite;
-			component2.text = string.Empty;
+			Transform cell = _equipCells[_idWillBuy];
+			Image itemImage = cell.Find("Item").GetComponent<Image>();
+			TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+			itemImage.sprite = NullSprite;
+			priceText.text = string.Empty;
 			// A pooled sprite flies from the bought cell to the first empty matching equipment
 			// slot over 0.3 s. The equipment is only placed in that slot once the tween completes.
-			GameObject tmpsprite = _flySpritePool.GetComponent<SimpleObjectPool>().GetObject(component.transform.position);
+			GameObject tmpsprite = _flySpritePool.GetComponent<SimpleObjectPool>().GetObject(itemImage.transform.position);
 			tmpsprite.transform.localScale = new Vector3(4f, 4f, 4f);
 			tmpsprite.GetComponent<SpriteRenderer>().sprite = _equipWillBuy.Icon;
 			// This slot lookup must return a slot. UpdateUI disables equipment buttons whenever no
@@ -490,12 +490,12 @@ namespace RensaNix.SyreTia.Map
 			// change before SetItem. They are turned back on in OnComplete.
 			packUIM.DisableButtons();
 			player.Money -= PushUpPriceReal(_propWillBuy.Money);
-			Transform val = (bBattle ? _runeCells[_idWillBuy] : _propCells[_idWillBuy]);
-			Image component = val.Find("Item").GetComponent<Image>();
-			TextMeshProUGUI component2 = val.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-			component.sprite = NullSprite;
-			component2.text = string.Empty;
-			GameObject tmpsprite = _flySpritePool.GetComponent<SimpleObjectPool>().GetObject(component.transform.position);
+			Transform cell = (bBattle ? _runeCells[_idWillBuy] : _propCells[_idWillBuy]);
+			Image itemImage = cell.Find("Item").GetComponent<Image>();
+			TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+			itemImage.sprite = NullSprite;
+			priceText.text = string.Empty;
+			GameObject tmpsprite = _flySpritePool.GetComponent<SimpleObjectPool>().GetObject(itemImage.transform.position);
 			tmpsprite.transform.localScale = new Vector3(4f, 4f, 4f);
 			tmpsprite.GetComponent<SpriteRenderer>().sprite = _propWillBuy.Image;
 			DragItem itemCell = null;
@@ -559,31 +559,31 @@ namespace RensaNix.SyreTia.Map
 			for (int i = 0; i < _propCells.Count; i++)
 			{
 				ItemData propWithCellId = GetPropWithCellId(i);
-				Button component = _propCells[i].Find("Item").GetComponent<Button>();
-				TextMeshProUGUI component2 = _propCells[i].Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				Button itemButton = _propCells[i].Find("Item").GetComponent<Button>();
+				TextMeshProUGUI priceText = _propCells[i].Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
 				// A prop cell is disabled when the pack is full. Otherwise its price text decides.
 				// That also covers bought cells, because their text is empty.
 				if (propWithCellId != null && packUIM.IfFull())
 				{
-					component.interactable = false;
+					itemButton.interactable = false;
 				}
 				else
 				{
-					TryParse(component, money, component2.text);
+					TryParse(itemButton, money, priceText.text);
 				}
 			}
 			for (int j = 0; j < _runeCells.Count; j++)
 			{
 				ItemData runeWithCellId = GetRuneWithCellId(j);
-				Button component3 = _runeCells[j].Find("Item").GetComponent<Button>();
-				TextMeshProUGUI component4 = _runeCells[j].Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				Button itemButton = _runeCells[j].Find("Item").GetComponent<Button>();
+				TextMeshProUGUI priceText = _runeCells[j].Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
 				if (runeWithCellId != null && packUIM.IfFullBattle())
 				{
-					component3.interactable = false;
+					itemButton.interactable = false;
 				}
 				else
 				{
-					TryParse(component3, money, component4.text);
+					TryParse(itemButton, money, priceText.text);
 				}
 			}
 			// Passive and dice equipment have separate free-slot checks. When the matching bar is
@@ -592,24 +592,24 @@ namespace RensaNix.SyreTia.Map
 			{
 				for (int k = 0; k < _equipsPassive.Count; k++)
 				{
-					Transform obj = _equipCells[k];
-					Button component5 = obj.Find("Item").GetComponent<Button>();
-					component5.interactable = false;
+					Transform cell = _equipCells[k];
+					Button itemButton = cell.Find("Item").GetComponent<Button>();
+					itemButton.interactable = false;
 				}
 			}
 			else
 			{
 				for (int l = 0; l < _equipsPassive.Count; l++)
 				{
-					Transform val = _equipCells[l];
-					Button component6 = val.Find("Item").GetComponent<Button>();
-					TextMeshProUGUI component7 = val.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-					TryParse(component6, money, component7.text);
+					Transform cell = _equipCells[l];
+					Button itemButton = cell.Find("Item").GetComponent<Button>();
+					TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+					TryParse(itemButton, money, priceText.text);
 					// Equipment the player already has is disabled even when it is affordable.
 					// This check runs after TryParse so that it overrides it.
 					if ((bool)equipUIM.EquipExist(_equipsPassive[l].Id))
 					{
-						component6.interactable = false;
+						itemButton.interactable = false;
 					}
 				}
 			}
@@ -619,22 +619,22 @@ namespace RensaNix.SyreTia.Map
 				{
 					// Dice cells come after the passive cells, which is why the index is offset by
 					// the passive count.
-					Transform reference = _equipCells[m + _equipsPassive.Count];
-					Button component8 = reference.Find("Item").GetComponent<Button>();
-					component8.interactable = false;
+					Transform cell = _equipCells[m + _equipsPassive.Count];
+					Button itemButton = cell.Find("Item").GetComponent<Button>();
+					itemButton.interactable = false;
 				}
 				// This early return skips the affordable-dice loop when no dice slot is free.
 				return;
 			}
 			for (int n = 0; n < _equipsDice.Count; n++)
 			{
-				Transform val2 = _equipCells[n + _equipsPassive.Count];
-				Button component9 = val2.Find("Item").GetComponent<Button>();
-				TextMeshProUGUI component10 = val2.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				TryParse(component9, money, component10.text);
+				Transform cell = _equipCells[n + _equipsPassive.Count];
+				Button itemButton = cell.Find("Item").GetComponent<Button>();
+				TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				TryParse(itemButton, money, priceText.text);
 				if ((bool)equipUIM.EquipExist(_equipsDice[n].Id))
 				{
-					component9.interactable = false;
+					itemButton.interactable = false;
 				}
 			}
 		}
@@ -644,30 +644,30 @@ namespace RensaNix.SyreTia.Map
 			Debug.Log($"#Shop# passive Count: {_equipsPassive.Count} dice count: {_equipsDice.Count}");
 			for (int i = 0; i < _equipCells.Count; i++)
 			{
-				Transform val = _equipCells[i];
+				Transform cell = _equipCells[i];
 				EquipmentEntity equipmentEntity = ((i >= _equipsPassive.Count) ? _equipsDice[i - _equipsPassive.Count] : _equipsPassive[i]);
-				Image component = val.Find("Item").GetComponent<Image>();
-				TextMeshProUGUI component2 = val.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component.sprite = equipmentEntity.Icon;
-				component2.text = PushUpPriceReal(equipmentEntity.Price).ToString();
+				Image itemImage = cell.Find("Item").GetComponent<Image>();
+				TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				itemImage.sprite = equipmentEntity.Icon;
+				priceText.text = PushUpPriceReal(equipmentEntity.Price).ToString();
 			}
 			for (int j = 0; j < _propCells.Count; j++)
 			{
-				Transform obj = _propCells[j];
+				Transform cell = _propCells[j];
 				ItemData itemData = _props[j];
-				Image component3 = obj.Find("Item").GetComponent<Image>();
-				TextMeshProUGUI component4 = obj.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component3.sprite = itemData.Image;
-				component4.text = PushUpPriceReal(itemData.Money).ToString();
+				Image itemImage = cell.Find("Item").GetComponent<Image>();
+				TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				itemImage.sprite = itemData.Image;
+				priceText.text = PushUpPriceReal(itemData.Money).ToString();
 			}
 			for (int k = 0; k < _runeCells.Count; k++)
 			{
-				Transform val2 = _runeCells[k];
+				Transform cell = _runeCells[k];
 				ItemData itemData2 = _runes[k];
-				Image component5 = val2.Find("Item").GetComponent<Image>();
-				TextMeshProUGUI component6 = val2.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
-				component5.sprite = itemData2.Image;
-				component6.text = PushUpPriceReal(itemData2.Money).ToString();
+				Image itemImage = cell.Find("Item").GetComponent<Image>();
+				TextMeshProUGUI priceText = cell.Find("Coin/TextMeshPro Text").GetComponent<TextMeshProUGUI>();
+				itemImage.sprite = itemData2.Image;
+				priceText.text = PushUpPriceReal(itemData2.Money).ToString();
 			}
 		}
 
