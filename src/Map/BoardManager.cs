@@ -834,7 +834,7 @@ namespace RensaNix.SyreTia.Map
                             // Curse events get their weight scaled by the handler's percentage
                             // when it reports the configured state, e.g. weight 40 with +50
                             // becomes 60.
-                            int adjuestProbPercentage = 100;                 // the bigger the more cureses added
+                            int adjustProbPercentage = 100;                 // the bigger the more cureses added
                             if (tmpRanData.otherParams[0] == 22 && 
                                 tmpRanData.otherParams[1] < Utils.CurseNum)
                             {
@@ -842,11 +842,11 @@ namespace RensaNix.SyreTia.Map
                                 // the value, so it should give the same answer both times.
                                 if (OnSetNodesType?.Invoke().Result == ch)
                                 {
-                                    adjuestProbPercentage += OnSetNodesType.Invoke().Params[0];
+                                    adjustProbPercentage += OnSetNodesType.Invoke().Params[0];
                                 }
                             }
 
-                            probabilityList.Add((int)(tmpRanData.probability * (adjuestProbPercentage / (float) 100)));
+                            probabilityList.Add((int)(tmpRanData.probability * (adjustProbPercentage / (float) 100)));
                         }
                         eventData = round[Utils.GetRandomEvent(probabilityList)]; //保证重排后可以刷新
                         treeSave[indSave].nodeEvent = eventData.Clone();
@@ -1078,14 +1078,14 @@ namespace RensaNix.SyreTia.Map
 
         public int GetAdditionalLevel()
         {
-            bool k = true;
-            int addHp = 0;
+            bool keep = true;
+            int additionalLevel = 0;
             // The extra level comes from an optional handler; with no subscriber it is 0.
-            if (OnGetAdtLevel?.Invoke().Result == k)
+            if (OnGetAdtLevel?.Invoke().Result == keep)
             {
-                addHp += OnGetAdtLevel.Invoke().Params[0];
+                additionalLevel += OnGetAdtLevel.Invoke().Params[0];
             }
-            return addHp;
+            return additionalLevel;
         }
 
         private void SetAllPoints()
@@ -1521,8 +1521,8 @@ namespace RensaNix.SyreTia.Map
                 // name throws.
                 for (int a = 0; a < _putsDic[put.Name][i]; a++)
                 {
-                    Vector3 radisPs = Random.insideUnitCircle * put.Radius;
-                    Vector3 randomPs = radisPs + centerPos;
+                    Vector3 radiusPs = Random.insideUnitCircle * put.Radius;
+                    Vector3 randomPs = radiusPs + centerPos;
                     randomPs = new Vector3((int)randomPs.x, randomPs.y, 0);
                     bool ifYield = false; //Instantiate puts in certain range
                     foreach (Vector3 pRet in _scenePosList)

@@ -47,29 +47,29 @@ namespace RensaNix.SyreTia.OptionMenu.UI
         /// </summary>
         protected override void OnEnter()
         {
-            ChristinaManager openGua = GameManagerEntry.GetManager<ChristinaManager>();
-            RoleState playerState = openGua.PlayerRole.RoleState;
+            ChristinaManager christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
+            RoleState playerState = christinaManager.PlayerRole.RoleState;
             BattleManager battle = GameManagerEntry.GetManager<BattleManager>();
 
 
             // Give Up shows only while the BuildUp window is closed and IsEnableKillMe is set. In
             // battle it also needs CanRestartBattle.
-            var e = 
+            var showGiveUp = 
                 !GameManagerEntry.GetManager<BuildUpUIManager>().gameObject.activeSelf &&
                 GameDef.Get.IsEnableKillMe;
             
             if (battle.IsInBattle)
             {
-                e &= battle.CanRestartBattle;
+                showGiveUp &= battle.CanRestartBattle;
             }
 
-            _buttonGiveUp.gameObject.SetActive(e);
+            _buttonGiveUp.gameObject.SetActive(showGiveUp);
 
             // Restart Battle shows only in Single read mode, during a battle that allows restarts.
             // The player's controller must also be active, or the player must have battle
             // disabled.
-            var f = SingletonBehaviour<LoadSave>.Instance.ReadMode() == ReadMode.Single;
-            var isBattle = f && battle.IsInBattle;
+            var isSimpleMode = SingletonBehaviour<LoadSave>.Instance.ReadMode() == ReadMode.Single;
+            var isBattle = isSimpleMode && battle.IsInBattle;
             if (battle.IsInBattle)
             {
                 isBattle &= battle.CanRestartBattle &&
@@ -103,8 +103,8 @@ namespace RensaNix.SyreTia.OptionMenu.UI
         {
             Debug.Log("Give up");
 
-            ChristinaManager openGua = GameManagerEntry.GetManager<ChristinaManager>();
-            var role = openGua.PlayerRole.RoleState;
+            ChristinaManager christinaManager = GameManagerEntry.GetManager<ChristinaManager>();
+            var role = christinaManager.PlayerRole.RoleState;
             // Applies an effect of minus the current Hp, e.g. -37 at 37 Hp. It is skipped when the
             // role is already dead.
             if (!role.IsDead())
