@@ -10,7 +10,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         /// 持续生效. A negative count never counts down, so the modifier stays until it is
         /// removed.
         /// </summary>
-        public const int Persistant = -1;
+        public const int Persistent = -1;
 
         /// <summary>
         /// 仅当前回合. One round: the next TickRound brings it to 0 and removes it.

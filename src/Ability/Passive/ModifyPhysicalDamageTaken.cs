@@ -41,7 +41,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         {
             var physicalDamageTakenAttribute = _roleState.GetAttribute(AttributeName.PhysicalDamageTaken);
             // Kept in a field because removal needs the same instance that was added.
-            _attributeModifier = new AttributeModifier(_modifiedValue, 0, Modifier.Persistant);
+            _attributeModifier = new AttributeModifier(_modifiedValue, 0, Modifier.Persistent);
 
             physicalDamageTakenAttribute.AddModifier(ModifierType.Equipment, _attributeModifier);
         }

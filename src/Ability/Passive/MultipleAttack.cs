@@ -36,7 +36,7 @@ namespace RensaNix.SyreTia.Ability.Passive
 
         protected override void OnActivate()
         {
-            _multipleAttackModifier = new AttributeModifier(_attackCount, 0, Modifier.Persistant);
+            _multipleAttackModifier = new AttributeModifier(_attackCount, 0, Modifier.Persistent);
 
             var attribute = _roleState.GetAttribute(AttributeName.MultipleAttack);
             attribute.AddModifier(ModifierType.Equipment, _multipleAttackModifier);

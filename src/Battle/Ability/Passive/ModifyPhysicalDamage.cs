@@ -31,7 +31,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         protected override void OnActivate()
         {
             var attribute = _roleState.GetAttribute(AttributeName.PhysicalDamage);
-            _modifier     = new AttributeModifier(_damage, 0, Modifier.Persistant);
+            _modifier     = new AttributeModifier(_damage, 0, Modifier.Persistent);
 
             attribute.AddModifier(ModifierType.Equipment, _modifier);
         }

@@ -63,7 +63,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 var roleAttribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // Bonus is based on attack at trigger time; attack 20 with 0.5 gives +10, kept for
                 // the rest of the battle because the modifier is persistent.
-                var modifier      = new AttributeModifier((int) (Owner.RoleState.Attack * _attackPercent), 0, Modifier.Persistant);
+                var modifier      = new AttributeModifier((int) (Owner.RoleState.Attack * _attackPercent), 0, Modifier.Persistent);
 
                 roleAttribute.AddModifier(ModifierType.Round, modifier);
 

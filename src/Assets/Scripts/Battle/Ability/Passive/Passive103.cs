@@ -44,7 +44,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             // so exactly one instance is tracked.
             if (!(_atkModifier != null && roleAttribute.ContainModifier(ModifierType.Round, _atkModifier)))
             {
-                _atkModifier = new AttributeModifier(0, 0, Modifier.Persistant);
+                _atkModifier = new AttributeModifier(0, 0, Modifier.Persistent);
                 roleAttribute.AddModifier(ModifierType.Round, _atkModifier);
             }
 
