@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UniRx;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 using UnityEngine;
@@ -60,10 +61,10 @@ namespace RensaNix.SyreTia.Ability.Active
             }
 
             var attackAttr = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamage);
-            attackAttr.AddModifier(ModifierType.Round, new AttributeModifier(0, GetCurrentAttackFactor(), 1));
+            attackAttr.AddModifier(ModifierType.Round, new AttributeModifier(0, GetCurrentAttackFactor(), Modifier.CurrentRound));
 
             var attackTakenAttr = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
-            attackTakenAttr.AddModifier(ModifierType.Round, new AttributeModifier(0, _damageTakenFactor, 1));
+            attackTakenAttr.AddModifier(ModifierType.Round, new AttributeModifier(0, _damageTakenFactor, Modifier.CurrentRound));
 
             // Runs the effect without waiting for it. Cast returns before the second effect
             // spawns.

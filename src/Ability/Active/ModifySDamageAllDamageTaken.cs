@@ -3,6 +3,7 @@ using System.Collections;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
@@ -59,7 +60,7 @@ namespace RensaNix.SyreTia.Ability.Active
 
             var attack = Owner.RoleState.GetAttribute(AttributeName.Attack);
             // The attack modifier lasts only for the round, and its size grows with level.
-            var modifier = new AttributeModifier(0, GetCurrentAttackModify(), 1);
+            var modifier = new AttributeModifier(0, GetCurrentAttackModify(), Modifier.CurrentRound);
             attack.AddModifier(ModifierType.Round, modifier);
 
             ShowEffect().ToObservable().Subscribe();

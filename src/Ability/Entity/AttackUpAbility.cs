@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Ability.Entity
@@ -32,7 +33,7 @@ namespace RensaNix.SyreTia.Ability.Entity
             // the attack change, so the attack rises before the animation is waited on.
             var animateCast = AnimateCast();
             yield return CastParseEffect();
-            caster.ModifyAttack(_value, 1);
+            caster.ModifyAttack(_value, Modifier.CurrentRound);
             yield return animateCast;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 
@@ -36,7 +37,7 @@ namespace RensaNix.SyreTia.Ability.Entity
             var addPoint = dicesCount * _dicePoint;
 
             var attribute = caster.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
-            var attributeModifier = new AttributeModifier(addPoint, 0, 1);
+            var attributeModifier = new AttributeModifier(addPoint, 0, Modifier.CurrentRound);
             attribute.AddModifier(ModifierType.Round, attributeModifier);
 
 #if !ONLY_DATA

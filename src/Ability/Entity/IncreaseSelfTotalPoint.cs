@@ -1,4 +1,5 @@
 using System.Collections;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
@@ -38,7 +39,7 @@ namespace RensaNix.SyreTia.Ability.Entity
                 var animateCast = AnimateCast();
 #endif
                 var attribute = Owner.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
-                var attributeModifier = new AttributeModifier(_addPoint, 0, 1);
+                var attributeModifier = new AttributeModifier(_addPoint, 0, Modifier.CurrentRound);
                 attribute.AddModifier(ModifierType.Round, attributeModifier);
 
 #if !ONLY_DATA

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 
@@ -53,7 +54,7 @@ namespace RensaNix.SyreTia.Ability.Entity
                 IsCastable = false;
                 var animateCast = AnimateCast();
                 var attribute = Owner.Enemy.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
-                var attributeModifier = new AttributeModifier(_reducePoint, 0, 1);
+                var attributeModifier = new AttributeModifier(_reducePoint, 0, Modifier.CurrentRound);
                 // This is a round-scoped modifier on the enemy's total-point plus/minus attribute.
                 // For example, a value of -1 lowers the enemy total by 1 for that round.
                 attribute.AddModifier(ModifierType.Round, attributeModifier);

@@ -36,7 +36,7 @@ namespace RensaNix.SyreTia.Ability.Passive
                 var castAnimation = PlayCastAnimation();
                 // The same flat bonus is added each qualifying turn end, whatever the size of the
                 // excess.
-                AttributeModifier attributeModifier = new AttributeModifier(_attack, 0, -1);
+                AttributeModifier attributeModifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
                 RoleAttribute attribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 attribute.AddModifier(ModifierType.Round, attributeModifier);
                 yield return CastParseEffect();

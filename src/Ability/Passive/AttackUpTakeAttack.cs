@@ -32,7 +32,7 @@ namespace RensaNix.SyreTia.Ability.Passive
             // do nothing.
             if (Owner.GetComparePoint() > 0)
             {
-                AttributeModifier attributeModifier = new AttributeModifier(_attackUp, 0, -1);
+                AttributeModifier attributeModifier = new AttributeModifier(_attackUp, 0, Modifier.Persistent);
                 RoleAttribute attribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 attribute.AddModifier(ModifierType.Round, attributeModifier);
                 var castAnimation = PlayCastAnimation();

@@ -42,12 +42,12 @@ namespace RensaNix.SyreTia.Ability.Passive
             // Strictly fewer dice than the threshold: a threshold of 2 fires on 0 or 1 dice.
             if (target.HandDices.Count < _diceThreshold)
             {
-                AttributeModifier attackModifier = new AttributeModifier(_attackUp, 0, -1);
+                AttributeModifier attackModifier = new AttributeModifier(_attackUp, 0, Modifier.Persistent);
                 RoleAttribute attack = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 attack.AddModifier(ModifierType.Round, attackModifier);
 
                 // The crit value goes in the flat slot of the modifier, not the percent slot.
-                AttributeModifier critModifier = new AttributeModifier(_critUp, 0, -1);
+                AttributeModifier critModifier = new AttributeModifier(_critUp, 0, Modifier.Persistent);
                 RoleAttribute crit = Owner.RoleState.GetAttribute(AttributeName.Crit);
                 crit.AddModifier(ModifierType.Round, critModifier);
                 var castAnimation = PlayCastAnimation();

@@ -42,7 +42,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         protected override void OnActivate()
         {
             RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamageTaken);
-            _attributeModifier = new AttributeModifier(_modifiedValue, 0f, -1);
+            _attributeModifier = new AttributeModifier(_modifiedValue, 0f, Modifier.Persistent);
             // Registered as an equipment modifier so it stays until deactivation removes it.
             attribute.AddModifier(ModifierType.Equipment, _attributeModifier);
         }

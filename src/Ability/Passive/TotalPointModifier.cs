@@ -32,7 +32,7 @@ namespace RensaNix.SyreTia.Ability.Passive
         {
             RoleAttribute totalAttr = _roleState.GetAttribute(AttributeName.TotalPointPlusMinus);
             // The AttributeModifier is kept so that OnDeactivate can remove this exact instance.
-            _attributeModifier = new AttributeModifier(_modifiedValue, 0f, -1);
+            _attributeModifier = new AttributeModifier(_modifiedValue, 0f, Modifier.Persistent);
             totalAttr.AddModifier(ModifierType.Equipment, _attributeModifier); //添加Modifier
 
             // Evaluation.Point mirrors the applied shift and is reset to 0 when the modifier is

@@ -1,4 +1,5 @@
 using System.Collections;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.Role;
@@ -35,7 +36,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         public override void AfterDiceToss(RoleEntity role, DiceEntity diceEntity)
         {
             var attribute = role.RoleState.GetAttribute(AttributeName.PhysicalDamage);
-            _attributeModifier = new AttributeModifier(_damageModify, 0, 1);
+            _attributeModifier = new AttributeModifier(_damageModify, 0, Modifier.CurrentRound);
             attribute.AddModifier(ModifierType.Round, _attributeModifier);
         }
         

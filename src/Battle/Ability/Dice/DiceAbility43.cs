@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 
@@ -35,7 +36,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             var totalPoint = caster.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
             // The arguments 0 and 1 match the per-round modifier pattern used by the other effects
             // that take a round count.
-            var modifier = new AttributeModifier(count * _point, 0, 1);
+            var modifier = new AttributeModifier(count * _point, 0, Modifier.CurrentRound);
             totalPoint.AddModifier(ModifierType.Round, modifier);
             
             var animateCast = AnimateCast();

@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 using UniRx;
@@ -39,7 +40,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             {
                 var attribute = Owner.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
                 // Applies to the current round only, like the other round-type point modifiers.
-                var modifier = new AttributeModifier(point, 0, 1);
+                var modifier = new AttributeModifier(point, 0, Modifier.CurrentRound);
                 
                 attribute.AddModifier(ModifierType.Round, modifier);
                 // The total-point UI updates right away, before the cast animation starts.

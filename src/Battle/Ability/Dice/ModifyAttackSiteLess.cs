@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 
@@ -47,7 +48,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
 #endif
 
             var attribute = caster.RoleState.GetAttribute(AttributeName.Attack);
-            var modifier = new AttributeModifier(_attack, 0, -1);
+            var modifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Round, modifier);
 
             yield return CastParseEffect(null, null);

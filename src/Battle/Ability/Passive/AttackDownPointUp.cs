@@ -34,7 +34,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             RoleAttribute attack = _roleState.GetAttribute(AttributeName.Attack);
             // The attack change is percentage only with no flat part; descriptions show its
             // absolute value, so a negative percent reads as a reduction.
-            _attributeModifier = new AttributeModifier(0, _attackPercent, -1);
+            _attributeModifier = new AttributeModifier(0, _attackPercent, Modifier.Persistent);
             // The modifier is kept in a field so deactivation can remove exactly this instance.
             attack.AddModifier(ModifierType.Equipment, _attributeModifier);
         }

@@ -30,7 +30,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             RoleAttribute attackAttribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
             // A flat bonus with no percent part, added again each turn end, so bonuses stack: 2
             // per turn gives +6 after three turns.
-            AttributeModifier modifier = new AttributeModifier(_attackUp, 0, -1);
+            AttributeModifier modifier = new AttributeModifier(_attackUp, 0, Modifier.Persistent);
             attackAttribute.AddModifier(ModifierType.Round, modifier);
             // The animation starts before the parse effect and is awaited afterwards so both play
             // together.

@@ -38,7 +38,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             int attackUp = Owner.TotalDice * _attackUpEachDice;
             // Unlike the other turn-end passives this modifier uses 1 rather than -1 as its last
             // argument.
-            AttributeModifier modifier = new AttributeModifier(attackUp, 0, 1);
+            AttributeModifier modifier = new AttributeModifier(attackUp, 0, Modifier.CurrentRound);
             attackAttr.AddModifier(ModifierType.Round, modifier);
             var castAnimation = PlayCastAnimation();
             yield return CastParseEffect();

@@ -35,7 +35,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 RoleAttribute attribute = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
                 // Adds only a percentage part, so with a value of 0.2 the owner takes 20% more
                 // physical damage.
-                AttributeModifier modifier = new AttributeModifier(0, _injuredUpPercent, -1);
+                AttributeModifier modifier = new AttributeModifier(0, _injuredUpPercent, Modifier.Persistent);
                 // Registered as a round modifier, so its lifetime is governed by the round
                 // modifier rules rather than by this ability.
                 attribute.AddModifier(ModifierType.Round, modifier);

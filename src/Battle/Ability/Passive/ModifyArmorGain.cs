@@ -28,7 +28,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         protected override void OnActivate()
         {
             RoleAttribute attribute = _roleState.GetAttribute(AttributeName.ArmorGain);
-            _attributeModifier = new AttributeModifier(_armorAdd, 0f, -1);
+            _attributeModifier = new AttributeModifier(_armorAdd, 0f, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, _attributeModifier);
         }
 

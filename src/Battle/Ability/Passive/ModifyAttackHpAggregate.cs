@@ -59,7 +59,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 if (multiple != 0)
                 {
                     RoleAttribute attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                    AttributeModifier modifier = new AttributeModifier(_attack * multiple, 0f, -1);
+                    AttributeModifier modifier = new AttributeModifier(_attack * multiple, 0f, Modifier.Persistent);
                     attackAttr.AddModifier(ModifierType.Round, modifier);
                     // The remainder carries into later changes instead of being discarded.
                     _hpChangeAggregate %= threshold;

@@ -37,7 +37,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 int multiple = Owner.GetComparePoint() / _point;
                 RoleAttribute attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // Unlike the other modifiers here the last argument is 1 instead of -1.
-                AttributeModifier modifier = new AttributeModifier(multiple * _attack, 0f, 1);
+                AttributeModifier modifier = new AttributeModifier(multiple * _attack, 0f, Modifier.CurrentRound);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
                 Coroutine castAnimation = PlayCastAnimation();
                 yield return CastParseEffect();

@@ -33,7 +33,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         protected override void OnActivate()
         {
             RoleAttribute attribute = _roleState.GetAttribute(AttributeName.MagicDamage);
-            _modifier = new AttributeModifier(_damage, 0f, -1);
+            _modifier = new AttributeModifier(_damage, 0f, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, _modifier);
         }
 

@@ -32,7 +32,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
                 var atkAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // A Round modifier with atkAttr.MaxValue is added to the owner's attack.
-                var modifier = new AttributeModifier(atkAttr.MaxValue, 0f, -1);
+                var modifier = new AttributeModifier(atkAttr.MaxValue, 0f, Modifier.Persistent);
                 atkAttr.AddModifier(ModifierType.Round, modifier);
 
                 // ReplenishAmount is raised by 1, and nothing shown here lowers it again.

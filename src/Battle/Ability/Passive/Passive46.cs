@@ -92,7 +92,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
                 var physicalDamageTaken = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
                 // Scales with the count removed: a value of 0.1 with three dice removed gives 0.3.
-                var modifier = new AttributeModifier(0f, _damageTaken * count, -1);
+                var modifier = new AttributeModifier(0f, _damageTaken * count, Modifier.Persistent);
                 physicalDamageTaken.AddModifier(ModifierType.Round, modifier);
 
                 var updateSiteUI = Owner.Enemy.UIForm.UpdateSiteUI();

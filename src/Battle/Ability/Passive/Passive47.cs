@@ -88,7 +88,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
                 var physicalDamageTaken = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
                 // Raises damage taken by the value times the count, e.g. 0.2 times 2 dice gives
                 // 0.4.
-                var modifier = new AttributeModifier(0f, _damageTaken * count, -1);
+                var modifier = new AttributeModifier(0f, _damageTaken * count, Modifier.Persistent);
                 physicalDamageTaken.AddModifier(ModifierType.Round, modifier);
 
                 var updateSiteUI = Owner.Enemy.UIForm.UpdateSiteUI();

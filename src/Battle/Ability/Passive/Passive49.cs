@@ -27,7 +27,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
         {
             var physicalDamageTaken = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
             // Flat part only, with the multiplier at 0, unlike the scaled modifier in Passive46.
-            var modifier = new AttributeModifier(_damageTaken, 0f, 1);
+            var modifier = new AttributeModifier(_damageTaken, 0f, Modifier.CurrentRound);
             physicalDamageTaken.AddModifier(ModifierType.Round, modifier);
             PlayCastAnimation();
             // The effect is not awaited; the coroutine ends at once.

@@ -86,7 +86,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
             var attack = roleEntity.RoleState.GetAttribute(AttributeName.Attack);
             // Integer halving, so attack 7 gives a -3 modifier; an attack of 1 gives 0.
-            var modifier = new AttributeModifier(-(roleEntity.RoleState.Attack / 2), 0f, 1);
+            var modifier = new AttributeModifier(-(roleEntity.RoleState.Attack / 2), 0f, Modifier.CurrentRound);
             attack.AddModifier(ModifierType.Round, modifier);
 
             yield return roleEntity.UpdateHandDicesUI(true, true);

@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             var forepart = battleManager.RoundCountUseful % _round < _round / 2;
             var attribute = role.RoleState.GetAttribute(AttributeName.Attack);
             // A duration of -1 is passed, so each round end stacks another change.
-            var modifier = new AttributeModifier(forepart ? _attackChange : -_attackChange, 0, -1);
+            var modifier = new AttributeModifier(forepart ? _attackChange : -_attackChange, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Round, modifier);
         }
 

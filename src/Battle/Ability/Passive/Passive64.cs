@@ -78,7 +78,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
                     var attribute = roleTarget.RoleState.GetAttribute(AttributeName.Attack);
                     // A duration of -1 is passed, so the change is multiplied by mul.
-                    var modifier = new AttributeModifier(_attack * mul, 0, -1);
+                    var modifier = new AttributeModifier(_attack * mul, 0, Modifier.Persistent);
                     attribute.AddModifier(ModifierType.Round, modifier);
 
                     PlayCastAnimation();

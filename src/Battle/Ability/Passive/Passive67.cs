@@ -44,7 +44,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             var attackAttr = target.RoleState.GetAttribute(AttributeName.Attack);
 
             // With 3 low dice and an attack of 2, the modifier adds 6 for the round.
-            var modifier = new AttributeModifier(count * _attack, 0, -1);
+            var modifier = new AttributeModifier(count * _attack, 0, Modifier.Persistent);
             attackAttr.AddModifier(ModifierType.Round, modifier);
 
             yield return PlayCastAnimation();

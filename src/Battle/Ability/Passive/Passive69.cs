@@ -83,7 +83,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
 
             var attackAttr = target.RoleState.GetAttribute(AttributeName.Attack);
 
-            var modifier = new AttributeModifier(_attack * multiple, 0, -1);
+            var modifier = new AttributeModifier(_attack * multiple, 0, Modifier.Persistent);
             attackAttr.AddModifier(ModifierType.Round, modifier);
 
             // Cards are always drawn by the owner, even when the attack buff goes to the enemy.

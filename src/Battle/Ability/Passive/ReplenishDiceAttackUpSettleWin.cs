@@ -34,7 +34,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Passive
             if (Owner.GetComparePoint() > 0)
             {
                 RoleAttribute attribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                AttributeModifier modifier = new AttributeModifier(_attackUp, 0, -1);
+                AttributeModifier modifier = new AttributeModifier(_attackUp, 0, Modifier.Persistent);
                 attribute.AddModifier(ModifierType.Round, modifier);
 
                 var castAnimation = PlayCastAnimation();

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using RensaNix.SyreTia.Ability;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Role;
 
@@ -47,7 +48,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
 
             RoleEntity targetEntity = GetAbilityTarget(_target);
             RoleAttribute attackAttr = targetEntity.RoleState.GetAttribute(AttributeName.Attack);
-            var modifier = new AttributeModifier(_attack, 0, 1);
+            var modifier = new AttributeModifier(_attack, 0, Modifier.CurrentRound);
             // Added under the Round modifier type, so its lifetime follows that type's rules, not
             // this ability.
             attackAttr.AddModifier(ModifierType.Round, modifier);

@@ -1,5 +1,6 @@
 using UniRx;
 using RensaNix.SyreTia.Ability;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 
 namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
@@ -24,8 +25,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
         {
             if (type == DiceEntity.DiceConsumeType.Destroy)
             {
-                // The -1 is passed as-is; its meaning is set by ModifyAttack.
-                Owner.Enemy.ModifyAttack(_attack, -1);
+                // Modifier.Persistent is passed as-is; its meaning is set by ModifyAttack.
+                Owner.Enemy.ModifyAttack(_attack, Modifier.Persistent);
                 // The effect is started without being awaited because this hook is not a
                 // coroutine.
                 CastParseEffect().ToYieldInstruction();

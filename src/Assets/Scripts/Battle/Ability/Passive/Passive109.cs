@@ -33,7 +33,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 // Based on the current Attack at this moment, truncated. For example, 50 attack ×
                 // 0.01 gives 0, so small values grant nothing.
                 var addCount = (int)(Owner.RoleState.Attack * _atkPercent);
-                var modifier = new AttributeModifier(addCount, 0f, 1);
+                var modifier = new AttributeModifier(addCount, 0f, Modifier.CurrentRound);
                 // A Round modifier, so the buff is meant to last only until the round ends.
                 atkAttr.AddModifier(ModifierType.Round, modifier);
 

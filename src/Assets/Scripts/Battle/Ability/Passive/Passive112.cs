@@ -27,7 +27,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         protected override void OnDeckRecycleCard(DiceEntity diceEntity)
         {
             var atkAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-            var modifier = new AttributeModifier(_atk, 0f, -1);
+            var modifier = new AttributeModifier(_atk, 0f, Modifier.Persistent);
             // This Round modifier is flat _atk with 0 ratio; it stacks within the round.
             atkAttr.AddModifier(ModifierType.Round, modifier);
 

@@ -84,7 +84,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             var modifier =
                 new AttributeModifier(_attack * multiple,
                     0,
-                    -1);
+                    Modifier.Persistent);
             attackAttr.AddModifier(ModifierType.Round, modifier);
             // Draws scale with multiple as well: 2 draws per threshold and multiple 2 gives 4
             // dice.

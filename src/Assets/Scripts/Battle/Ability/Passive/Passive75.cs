@@ -97,7 +97,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 var attr = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
                 // Second modifier argument scales with count: three dice at 0.1 each give 0.3
                 // added damage taken.
-                var modifier = new AttributeModifier(0, consumeCount * _damageTaken, -1);
+                var modifier = new AttributeModifier(0, consumeCount * _damageTaken, Modifier.Persistent);
                 attr.AddModifier(ModifierType.Round, modifier);
             }
 

@@ -52,13 +52,13 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             if (RoundCounter > 0)
             {
                 var modifier = new AttributeModifier(_attackBefore, 0,
-                    -1);
+                    Modifier.Persistent);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
             }
             else
             {
                 var modifier = new AttributeModifier(_attackAfter, 0,
-                    -1);
+                    Modifier.Persistent);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
             }
 

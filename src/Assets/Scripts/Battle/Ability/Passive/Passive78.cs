@@ -34,7 +34,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 var modifier =
                     new AttributeModifier(_attack,
                         0,
-                        -1);
+                        Modifier.Persistent);
                 // Round modifier, unlike a direct attack change, applies only to that round.
                 attackAttr.AddModifier(ModifierType.Round, modifier);
                 var castAnimation = PlayCastAnimation();

@@ -40,7 +40,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 var modifier =
                     new AttributeModifier(_attack,
                         0,
-                        -1);
+                        Modifier.Persistent);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
             }
             else

@@ -34,7 +34,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             var attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
             // A duration of 1 ties the bonus to a single round; repeated turn ends within a round
             // stack further modifiers.
-            var modifier = new AttributeModifier(0, attackPercent, 1);
+            var modifier = new AttributeModifier(0, attackPercent, Modifier.CurrentRound);
             attackAttr.AddModifier(ModifierType.Round, modifier);
             yield return PlayCastAnimation();
         }

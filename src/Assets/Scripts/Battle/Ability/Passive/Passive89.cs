@@ -30,7 +30,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 RoleEntity targetEntity = Owner;
                 var attackAttr = targetEntity.RoleState.GetAttribute(AttributeName.Attack);
                 // A flat _attack with 0 percent and a duration of 1, added as a Round modifier.
-                var modifier = new AttributeModifier(_attack, 0, 1);
+                var modifier = new AttributeModifier(_attack, 0, Modifier.CurrentRound);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
                 var castAnimation = PlayCastAnimation();
                 yield return CastParseEffect();

@@ -43,7 +43,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 PlayCastAnimation();
                 CastParseEffect().ToYieldInstruction();
                 var attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                var modifier = new AttributeModifier(_attack, 0, -1);
+                var modifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
             }
         }

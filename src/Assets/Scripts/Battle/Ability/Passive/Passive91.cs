@@ -61,13 +61,13 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 // and enemy 15, +9 gives 15.
                 int ownerAttackDiff= enemyAttack - Owner.RoleState.Attack;
                 var ownerAttackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                var modifier = new AttributeModifier(ownerAttackDiff, 0, -1);
+                var modifier = new AttributeModifier(ownerAttackDiff, 0, Modifier.Persistent);
                 ownerAttackAttr.AddModifier(ModifierType.Round, modifier);
                 
                 // This mirrors the owner's step and uses the owner's total saved before clearing.
                 int enemyAttackDiff= ownerAttack - Owner.Enemy.RoleState.Attack;
                 var enemyAttackAttr = Owner.Enemy.RoleState.GetAttribute(AttributeName.Attack);
-                modifier = new AttributeModifier(enemyAttackDiff, 0, -1);
+                modifier = new AttributeModifier(enemyAttackDiff, 0, Modifier.Persistent);
                 enemyAttackAttr.AddModifier(ModifierType.Round, modifier);
 
                 var castAnimation = PlayCastAnimation();

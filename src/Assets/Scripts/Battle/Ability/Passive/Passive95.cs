@@ -58,7 +58,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             {
                 var attribute = Owner.RoleState.GetAttribute(AttributeName.PhysicalDamageTaken);
                 // 0 flat, _damageTakenPercent as the percent, and a duration of 1.
-                var modifier=new AttributeModifier(0, _damageTakenPercent, 1);
+                var modifier=new AttributeModifier(0, _damageTakenPercent, Modifier.CurrentRound);
                 attribute.AddModifier(ModifierType.Round, modifier);
                 
                 var castAnimation = PlayCastAnimation();

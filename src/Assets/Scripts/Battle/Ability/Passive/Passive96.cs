@@ -60,12 +60,12 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 // equals the enemy's earlier total.
                 int ownerAttackDiff= enemyAttack - Owner.RoleState.Attack;
                 var ownerAttackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                var modifier = new AttributeModifier(ownerAttackDiff, 0, -1);
+                var modifier = new AttributeModifier(ownerAttackDiff, 0, Modifier.Persistent);
                 ownerAttackAttr.AddModifier(ModifierType.Round, modifier);
                 
                 int enemyAttackDiff= ownerAttack - Owner.Enemy.RoleState.Attack;
                 var enemyAttackAttr = Owner.Enemy.RoleState.GetAttribute(AttributeName.Attack);
-                modifier = new AttributeModifier(enemyAttackDiff, 0, -1);
+                modifier = new AttributeModifier(enemyAttackDiff, 0, Modifier.Persistent);
                 enemyAttackAttr.AddModifier(ModifierType.Round, modifier);
                 
                 // The HP swap reads values only after the attack swap, but attack changes do not

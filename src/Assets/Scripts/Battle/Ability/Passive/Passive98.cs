@@ -41,7 +41,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 RoleAttribute attribute = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // The modifier is registered as a Round modifier; the fixed arguments 0 and -1 are
                 // the same in every attack boost here.
-                AttributeModifier modifier = new AttributeModifier(_attack, 0, -1);
+                AttributeModifier modifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
                 attribute.AddModifier(ModifierType.Round, modifier);
 
                 var castAnimation = PlayCastAnimation();

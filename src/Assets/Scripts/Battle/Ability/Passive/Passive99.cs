@@ -61,7 +61,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             if (IsMatchRound(_round))
             {
                 RoleAttribute attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
-                AttributeModifier modifier = new AttributeModifier(_attack, 0, -1);
+                AttributeModifier modifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
                 Owner.GainArmor(_armor);
 
