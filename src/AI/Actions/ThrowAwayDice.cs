@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using RensaNix.SyreTia.AI.Actions;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using UniRx;
 
@@ -27,7 +28,7 @@ namespace RensaNix.SyreTia.AI.Actions
 
         protected override IEnumerator ActionCoroutine()
         {
-            var redundantAmount = _monsterEntity.HandDices.Count + 1 - 6;
+            var redundantAmount = _monsterEntity.HandDices.Count + 1 - BattleConfig.MaxHandDiceAmount;
             if (redundantAmount > 0)
             {
                 for (var i = 0; i < redundantAmount && CanTossDice(); i++)

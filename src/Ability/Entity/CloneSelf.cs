@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.Utility;
 
@@ -33,7 +34,7 @@ namespace RensaNix.SyreTia.Ability.Entity
                 // Cleared first so the clone can happen at most once per roll.
                 IsCastable = false;
                 // Six dice is the site limit here; when full, only the unhighlight plays.
-                if (_diceEntity.Owner.SiteDices.Count < 6)
+                if (_diceEntity.Owner.SiteDices.Count < BattleConfig.MaxSiteDiceAmount)
                 {
                     yield return AnimateCast();
 

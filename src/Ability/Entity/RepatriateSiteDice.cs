@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 using RensaNix.SyreTia.Dice;
@@ -54,7 +55,7 @@ namespace RensaNix.SyreTia.Ability.Entity
             var animateCast = AnimateCast();
             yield return CastParseEffect();
             // 手牌不是满的 则重铸为手牌 否则摧毁
-            if (receiver.HandDices.Count < 6)
+            if (receiver.HandDices.Count < BattleConfig.MaxHandDiceAmount)
             {
                 var diceEntities = receiver.SiteDices.Where(dice => dice.LoaderType == _diceLoaderType).ToList();
                 var index = ZzRandom.Range(0, diceEntities.Count);

@@ -45,7 +45,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             yield return AnimateCast();
             // Six is the hand limit; when the hand is full the die stays where it is and the
             // damage bonus is kept.
-            if (caster.HandDices.Count < 6)
+            if (caster.HandDices.Count < BattleConfig.MaxHandDiceAmount)
             {
                 // The site UI is refreshed before the die is added to the hand, so the die leaves
                 // the site before the hand bar shows it.

@@ -28,7 +28,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             var siteDiceCount = Owner.SiteDices.Count + Owner.Enemy.SiteDices.Count;
             // Both counts are taken before the clone is added. The cap of 6 applies only to the
             // owner's side.
-            if ( siteDiceCount % 2 != 0 || _diceEntity.Owner.SiteDices.Count >= 6)
+            if ( siteDiceCount % 2 != 0 || _diceEntity.Owner.SiteDices.Count >= BattleConfig.MaxSiteDiceAmount)
             {
                 yield return AnimateUnhighlight();
                 yield break;

@@ -48,7 +48,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             DiceEntity copyDice = dices[ZzRandom.Range(0, dices.Count)];
             // Copies are capped by free slots in a six-dice hand: with 4 in hand and _cardCount 3,
             // only 2 copies are made.
-            int copyCount = Mathf.Min(_cardCount, 6 - Owner.HandDices.Count);
+            int copyCount = Mathf.Min(_cardCount, BattleConfig.MaxHandDiceAmount - Owner.HandDices.Count);
             for (var _ = 0; _ < copyCount; _++)
             {
                 var newDice = DiceEntity.Create(copyDice);

@@ -61,7 +61,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             ObservableYieldInstruction<Unit> yieldInstruction = null;
             // The site holds at most six dice, so only the free slots can be filled; for example,
             // with four on site and an amount of 3, two dice are played.
-            var maxCanPlay = 6 - Owner.Enemy.SiteDices.Count;
+            var maxCanPlay = BattleConfig.MaxSiteDiceAmount - Owner.Enemy.SiteDices.Count;
             var dices = Owner.Enemy.HandDices
                 .OrderByDescending(dice => dice.MaxPoint)
                 .Take(Mathf.Min(_diceAmount, maxCanPlay))
