@@ -3,6 +3,7 @@ using System.Collections;
 using NodeCanvas.BehaviourTrees;
 using NodeCanvas.Framework;
 using RensaNix.SyreTia.AI.Actions;
+using RensaNix.SyreTia.Ability;
 using UniRx;
 using RensaNix.SyreTia.Battle.AI;
 
@@ -23,7 +24,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.AI.Actions
         {
             // Runs only when the player's first active ability has Id 2 and the player's hand is
             // empty. ActiveAbilities[0] throws if the list is empty.
-            if (_playerEntity.RoleState.ActiveAbilities[0].Id==2
+            if (_playerEntity.RoleState.ActiveAbilities[0].Type == ActiveAbilityType.DestroyBothDice
                 && _playerEntity.HandDices.Count == 0
                 && _monsterEntity.SiteDices.Count == 1
                 && _monsterEntity.CanTossDice())
