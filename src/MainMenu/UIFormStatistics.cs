@@ -50,7 +50,7 @@ namespace RensaNix.SyreTia.MainMenu
 
             _normalMode.onClick.AddListener(() =>
             {
-                _mode = 0;
+                _mode = LoadSave.Mode.Normal;
                 _normalMode.transform.Find("Bg").gameObject.SetActive(true);
                 _hellMode.transform.Find("Bg").gameObject.SetActive(false);
                 _infiniteMode.transform.Find("Bg").gameObject.SetActive(false);
@@ -60,7 +60,7 @@ namespace RensaNix.SyreTia.MainMenu
 
             _hellMode.onClick.AddListener(() =>
             {
-                _mode = 1;
+                _mode = LoadSave.Mode.High;
                 _normalMode.transform.Find("Bg").gameObject.SetActive(false);
                 _hellMode.transform.Find("Bg").gameObject.SetActive(true);
                 _infiniteMode.transform.Find("Bg").gameObject.SetActive(false);
@@ -295,7 +295,7 @@ namespace RensaNix.SyreTia.MainMenu
             _hellMode.transform.Find("Bg").gameObject.SetActive(false);
             _infiniteMode.transform.Find("Bg").gameObject.SetActive(false);
 
-            _mode = 0;
+            _mode = LoadSave.Mode.Normal;
             UpdateInfo();
         }
         protected override void OnExit()

@@ -1733,7 +1733,7 @@ namespace RensaNix.SyreTia.Map
                 GameDef.Get.MissionIns.Init();
             }
 
-            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 5;
+            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == (int)Mode.Endless;
             OnBoardLoad?.Invoke(SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode);
 
             //无尽模式升级属性：

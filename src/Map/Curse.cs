@@ -176,7 +176,7 @@ namespace RensaNix.SyreTia.Map
         private CurseResult IsMeet(int id = -1)
         {
             // No curse ever applies when no mode is set.
-            if (id == -1 || SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 0)
+            if (id == -1 || SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == (int)Mode.empty)
             {
                 return new CurseResult { Result = false, Params = null };
             }

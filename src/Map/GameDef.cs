@@ -578,7 +578,7 @@ namespace RensaNix.SyreTia.Map {
             PackListUIManager packListUiManager = GameManagerEntry.GetManager<PackListUIManager>();
             var player = GameDef.Get.Player;
             // 若不是无尽模式则为null
-            if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.Cmode != 1) {
+            if (SingletonBehaviour<SyreTia.GameFramework.LoadSave.LoadSave>.Instance.Unlcok.Cmode != (int)Mode.Hard) {
                 Debug.Log(String.Format("#EndlessMode# 保存遗产 pass: {0} level: {1}" , pass, player.Level));
                 // A passed run keeps its equipment and pack but restarts at level 0. A run that
                 // did not pass also keeps the player's current level.

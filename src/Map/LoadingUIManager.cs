@@ -59,7 +59,7 @@ namespace RensaNix.SyreTia.Map
             string result = string.Format(tmpFormat, tmpChapter, tmpChapterDead, tmpStory);
             // When Cmode is 5, the whole result is placed inside a second format together with the
             // world round.
-            if (LoadSave.Instance.Unlcok.Cmode == 5)
+            if (LoadSave.Instance.Unlcok.Cmode == (int)Mode.Endless)
                 result = string.Format(tmpFormat2, LoadSave.Instance.Unlcok.EndlessUpNewIns.GetWorldRound(), result);
             Debug.Log($"#LoadingUI# format: {ScriptLocalization.Data_MapInScript_LoadingUIManager.LoadingFormat}\ncontent: {tmpStory}\nresult{result}");
             _deadTimes.text = result;

@@ -112,7 +112,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             PassLayerCounter = new List<PlayerPassCounter>();
             DefeatBossIds = new List<int>();
             DefeatMonsterIds = new List<int>();
-            Cmode = 0;
+            Cmode = LoadSave.Mode.Normal;
             HardLevel = 1;
             EndlessUpNewIns = new EndlessUpNew();
             CurseIns = new CurseSave();
@@ -138,7 +138,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             
             
             // Only mirrors recorded with Mode 1 count toward these hard-mode achievements.
-            var passMirrors = PassInfoList.Where(x => x.Mode == 1).ToList();
+            var passMirrors = PassInfoList.Where(x => x.Mode == LoadSave.Mode.High).ToList();
             var isAllClass = true;
             // Class ids are assumed to run from 0 to ClassCache.Count - 1; every one needs at
             // least one mode-1 mirror.
@@ -431,7 +431,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
         public void AddPassInfo()
         {
             // Runs in Cmode 5 record no mirror.
-            if (Cmode == 5) return;
+            if (Cmode == LoadSave.Mode.Endless) return;
             var equipBarUiManager = GameManagerEntry.GetManager<EquipBarUIManager>();
             var christianManager = GameManagerEntry.GetManager<ChristinaManager>();
             var passTime = LoadSave.Instance.LoadLiveTime();

@@ -267,7 +267,7 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
             // When the tutorial flag is on and the mode is 0, the first load only sends the player
             // to level -1 once; the FirstTime key stops it from happening again.
             int level = PlayerSaveInst.level;
-            if (UnityEngine.PlayerPrefs.GetInt("ShowLearnTips") == 1 && Unlock.Cmode == 0 
+            if (UnityEngine.PlayerPrefs.GetInt("ShowLearnTips") == 1 && Unlock.Cmode == LoadSave.Mode.Normal 
                 && !UnityEngine.PlayerPrefs.HasKey("FirstTime"))
             {
                 UnityEngine.PlayerPrefs.SetInt("FirstTime", 1);

@@ -48,7 +48,7 @@ namespace RensaNix.SyreTia.Procedure.Main.Actions
         {
             // Cmode 5 takes the endless revive path: heritage is reset, level drops to 0, and the
             // death state is saved before the faith window is answered.
-            if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == 5)
+            if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode == (int)Mode.Endless)
             {
                 faithUIM.SetWindowNative();
                 faithUIM.SetWindowActive(BrightFaith, pass: false, bEnter: true);

@@ -104,7 +104,7 @@ namespace RensaNix.SyreTia.Procedure.Moving.Actions
                     learnUIM.SetWindowActive(ScriptLocalization.Data_MapInScript_Learn.GoToBoss, 0, _actions);
                 }
             }
-            else if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode != 0)
+            else if (SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode != (int)Mode.Normal)
             {
                 GameDef.Get.CurseIns.InitCursesWithSelectUI(PrepareHeritage);
             }
@@ -123,7 +123,7 @@ namespace RensaNix.SyreTia.Procedure.Moving.Actions
                 // saved, and never in Cmode 1.
                 if ((GameDef.Get.HeritageIns.Props.Count>0 || GameDef.Get.HeritageIns.Equips.Count>0) 
                     && GameDef.Get.HeritageIns.Level == playerM.Level
-                    && SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode!=1)
+                    && SingletonBehaviour<LoadSave>.Instance.Unlcok.Cmode!=(int)Mode.Hard)
                 {
                     StopUpdate();
                     dialogUIM.SetWindowActive(GetHeritage, ScriptLocalization.Data_MapInScript_MovingBeforeIdle.GetHeritage);
