@@ -508,7 +508,7 @@ namespace RensaNix.SyreTia.Map
 
             //判断现在单前地块是随机还是战斗格
             if (_currentNode.nodeEvent.bRandom &&
-                (int)_currentNode.nodeEvent.otherParams[0] == 15
+                (int)_currentNode.nodeEvent.otherParams[0] == (int)RoleEventEnum.StarveToMonsterOrNoEvent
                 && (int)_currentNode.nodeEvent.otherParams[2] == 100)
             {
                 if (_randomBattleCounter > 0) { _randomBattleCounter--; }

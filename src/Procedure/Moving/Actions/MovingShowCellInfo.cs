@@ -53,7 +53,7 @@ namespace RensaNix.SyreTia.Procedure.Moving.Actions
             var nodeEvent = BoardManager.GetCurrentNode().nodeEvent;
             
             if (enumType == SpriteListEnum.BattleCell || 
-                (nodeEvent.bRandom && (int) nodeEvent.otherParams[0] == 15))
+                (nodeEvent.bRandom && (int) nodeEvent.otherParams[0] == (int)RoleEventEnum.StarveToMonsterOrNoEvent))
             {
                 SteamUtils.UpdateBattleState();
             }
