@@ -1171,7 +1171,7 @@ namespace RensaNix.SyreTia.Map
                             item.nodeEvent.otherParams[0] = _bossIndex;
                             item.nodeEvent.bRandom = false;
                             item.bBoss = true;
-                            item.nodeEvent.type = 1;
+                            item.nodeEvent.type = NodeEventType.NT_BOSS;
                         }
                     }
                 }
