@@ -1081,7 +1081,7 @@ namespace RensaNix.SyreTia.Map
 
                         int monsterId = boardM.LevelData.ElitesMonsters[ZzRandom.Range(0, boardM.LevelData.ElitesMonsters.Length)];
                         show = false;
-                        GameDef.Get.ContinueMonsters = new List<int>(new int[] { (int)monsterId });
+                        GameDef.Get.ContinueMonsters = new List<int>(new int[] { monsterId });
                         value = Utils.SplitNum;
                     }
                     break;

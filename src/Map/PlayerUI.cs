@@ -261,7 +261,7 @@ namespace RensaNix.SyreTia.Map
             {
                 Destroy(_playerContainer.GetChild(0).gameObject);
             }
-            GameObject playerMesh = (GameObject)Instantiate(player, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, _playerContainer.transform);
+            GameObject playerMesh = Instantiate(player, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity, _playerContainer.transform);
             playerMesh.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 
             _playerAnim = playerMesh.GetComponent<Animator>();

@@ -342,7 +342,7 @@ namespace RensaNix.SyreTia.Ability.Active
             descBuilder.AppendLine(levelDesc);
             if (parameters.Length > 0)
             {
-                parameters = parameters.Cast<object>().Select(parameter => $"<color=#{color}>{parameter}</color>").ToArray();
+                parameters = parameters.Select(parameter => $"<color=#{color}>{parameter}</color>").ToArray();
             }
             descBuilder.AppendLine(string.Format(Desc,parameters));
             return descBuilder.ToString();
@@ -361,7 +361,7 @@ namespace RensaNix.SyreTia.Ability.Active
             descBuilder.AppendLine(levelDesc);
             if (parameters.Length > 0)
             {
-                parameters = parameters.Cast<object>().Select((parameter, index) =>
+                parameters = parameters.Select((parameter, index) =>
                 {
                     if (highlights[index])
                     {
@@ -384,7 +384,7 @@ namespace RensaNix.SyreTia.Ability.Active
             var color = ColorUtility.ToHtmlStringRGBA(abilityManager.HighlightColor);
             if (parameters.Length > 0)
             {
-                parameters = parameters.Cast<object>().Select((parameter, index) =>
+                parameters = parameters.Select((parameter, index) =>
                 {
                     if (highlights[index])
                     {

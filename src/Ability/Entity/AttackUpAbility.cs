@@ -42,7 +42,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         public override string CompareInfo<T>(T other, CompareType type)
         {
             // If other is not an AttackUpAbility, temp is null and the next line throws.
-            var temp = (object) other as AttackUpAbility;
+            var temp = other as AttackUpAbility;
             var value1 = ComparePercent(type, _probability, temp._probability);
             var value2 = CompareAbsInt(type, _value, temp._value);
 

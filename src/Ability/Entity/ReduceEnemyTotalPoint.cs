@@ -86,7 +86,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         {
             // The evaluation is worth the absolute reduction, and only while the roll succeeded.
             // For example, -2 gives 2.
-            Evaluation.Point = IsCastable == false ? 0 : (int)Mathf.Abs(_reducePoint);
+            Evaluation.Point = IsCastable == false ? 0 : Mathf.Abs(_reducePoint);
         }
         
         /// <summary>
@@ -94,7 +94,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         /// </summary>
         public override void NondeterminacyEvaluate()
         {
-            Evaluation.Point = (int)Mathf.Abs(_reducePoint);
+            Evaluation.Point = Mathf.Abs(_reducePoint);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         public override string CompareInfo<T>(T other, RensaNix.SyreTia.Ability.BaseAbility.CompareType type)
         {
             // A non-BackToHand argument leaves temp null, and reading its fields throws.
-            var temp = (object) other as BackToHand;
+            var temp = other as BackToHand;
             return ConstructDesc(ComparePercent(type, _prob, temp._prob),
                 CompareAbsInt(type, _damageModify, temp._damageModify));
         }
