@@ -380,13 +380,11 @@ namespace RensaNix.SyreTia.Ability
             var splits = defaultDesc.Split(new[] {SeparateMark}, StringSplitOptions.None);
             if (IsOddRound())
             {
-                var temp = splits[1];
-                splits[1] = string.Format("<color=#{0}>{1}</color>", str, temp);
+                splits[1] = string.Format("<color=#{0}>{1}</color>", str, splits[1]);
             }
             else
             {
-                var temp = splits[2];
-                splits[2] = string.Format("<color=#{0}>{1}</color>", str, temp);
+                splits[2] = string.Format("<color=#{0}>{1}</color>", str, splits[2]);
             }
 
             var sb = new StringBuilder();

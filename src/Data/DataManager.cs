@@ -520,9 +520,8 @@ namespace RensaNix.SyreTia.Data
 
         public int GetEquipmentCount()
         {
-            var count = _equipmentDataCache.GroupBy(keyValuePair => keyValuePair.Key.x).
+            return _equipmentDataCache.GroupBy(keyValuePair => keyValuePair.Key.x).
                 Count(grp => grp.Key >= 1000);
-            return count;
         }
 
         public EquipmentEntity GetEquipmentEntity(int id, int level)

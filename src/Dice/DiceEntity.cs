@@ -181,8 +181,7 @@ namespace RensaNix.SyreTia.Dice
             set
             {
                 // The maximum is kept at 1 or more.
-                int min = Mathf.Clamp(value, 1, Int32.MaxValue);
-                _maxPoint = min;
+                _maxPoint = Mathf.Clamp(value, 1, Int32.MaxValue);
                 RefreshInfo();
             }
 

@@ -578,8 +578,7 @@ namespace RensaNix.SyreTia.Role {
             ZzRandom.InitState(seed);
             if (_rewardEntities.Count > 0) {
                 var index = ZzRandom.Range(0, _rewardEntities.Count);
-                var removeRewardWithMerge = RemoveRewardWithMerge(_rewardEntities[index]);
-                return removeRewardWithMerge;
+                return RemoveRewardWithMerge(_rewardEntities[index]);
             }
 
             return null;

@@ -402,8 +402,7 @@ namespace RensaNix.SyreTia.Ability.Active
             var color = ColorUtility.ToHtmlStringRGBA(abilityManager.HighlightColor);
             // Every "%" in the text is wrapped in the highlight colour, including any "%" written
             // inside a format item.
-            var replace = desc.Replace("%", $"<color=#{color}>%</color>");
-            return replace;
+            return desc.Replace("%", $"<color=#{color}>%</color>");
         }
 
         protected string GetCompareValue(object left, object right)

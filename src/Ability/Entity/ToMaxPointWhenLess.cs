@@ -48,12 +48,11 @@ namespace RensaNix.SyreTia.Ability.Entity
             Coroutine animateCast = AnimateCast();
             // The face change runs inside the parse effect callback so the site UI refresh follows
             // the new base point.
-            var parseEffect = CastParseEffect(null, () =>
+            yield return CastParseEffect(null, () =>
             {
                 _diceEntity.SetBasePoint(_diceEntity.MaxPoint, true);
                 caster.UIForm.UpdateSiteUI();
             }).ToYieldInstruction();
-            yield return parseEffect;
             yield return animateCast;
         }
 

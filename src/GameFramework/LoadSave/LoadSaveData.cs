@@ -246,9 +246,8 @@ namespace RensaNix.SyreTia.GameFramework.LoadSave
                     CurseIns = unlock.CurseIns;
                 }
                 // The version is always taken from the bundled Version text asset, never from the
-                // save; a missing asset makes sp null here.
-                TextAsset sp = Resources.Load<TextAsset>("Version");
-                Version = sp.text;
+                // save; a missing asset makes the load return null here.
+                Version = Resources.Load<TextAsset>("Version").text;
                 // Cmode and HardLevel are taken as they stand, so a save without them reads back
                 // as 0.
                 Cmode = unlock.Cmode;

@@ -275,8 +275,7 @@ public class EquipmentEntity {
     /// 加载装备
     /// </summary>
     public static EquipmentEntity Load(ArchiveEquipmentData data) {
-        var result = data.CastToEquipmentEntity();
-        return result;
+        return data.CastToEquipmentEntity();
     }
     
     /// <summary>

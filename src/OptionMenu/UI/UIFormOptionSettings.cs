@@ -55,8 +55,7 @@ namespace RensaNix.SyreTia.OptionMenu.UI
             var timeScale = PlayerPrefs.GetFloat("GameSpeed", 1f);
             // Slider steps are tenths above normal speed. A stored 1.5 gives 5, and 1 gives 0.
             // With no stored value the default of 1 gives 0.
-            var t = Mathf.RoundToInt((timeScale - 1) * 10);
-            _sliderGameSpeed.value = t;
+            _sliderGameSpeed.value = Mathf.RoundToInt((timeScale - 1) * 10);
         }
         
         private void SetGameSpeed(float value)

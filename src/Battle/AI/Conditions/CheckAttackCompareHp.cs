@@ -23,9 +23,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 		{
 			get
 			{
-				var roleType = Role;
 				var roleType2 = ((Role == RoleType.Player) ? RoleType.Monster : RoleType.Player);
-				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(roleType), GetRoleDesc(roleType2), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
+				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(Role), GetRoleDesc(roleType2), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
 			}
 		}
 	}

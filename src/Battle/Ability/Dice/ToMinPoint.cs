@@ -38,12 +38,11 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         protected override IEnumerator CastCoroutine(RoleEntity caster, RoleEntity receiver)
         {
             Coroutine animateCast = AnimateCast();
-            var parseEffect = CastParseEffect(null, () =>
+            yield return CastParseEffect(null, () =>
             {
                 _diceEntity.SetBasePoint(_diceEntity.MinPoint, true);
                 caster.UIForm.UpdateSiteUI();
             }).ToYieldInstruction();
-            yield return parseEffect;
             yield return animateCast;
         }
 

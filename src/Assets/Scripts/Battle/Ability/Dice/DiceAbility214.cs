@@ -57,9 +57,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
             // even if the turn-end hook runs again.
             IsCastable = false;
 
-            var animateCast = AnimateCast();
-
-            yield return animateCast;
+            yield return AnimateCast();
 
             // The owner takes a hit equal to its own attack value; the sign is flipped before the
             // call.

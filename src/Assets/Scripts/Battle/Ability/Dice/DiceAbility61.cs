@@ -32,14 +32,13 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
         protected override IEnumerator CastCoroutine(RoleEntity caster, RoleEntity receiver)
         {
             Coroutine animateCast = AnimateCast();
-            var yieldInstruction = CastParseEffect(null, () =>
+            yield return CastParseEffect(null, () =>
             {
                 // Runs inside the effect callback, so the point changes when the effect fires and
                 // the site UI is refreshed there.
                 _diceEntity.SetBasePoint(_diceEntity.MaxPoint, false);
                 caster.UIForm.UpdateSiteUI();
             }).ToYieldInstruction();
-            yield return yieldInstruction;
             yield return animateCast;
         }
 

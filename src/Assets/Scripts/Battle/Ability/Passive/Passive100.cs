@@ -54,7 +54,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
                 {
                     PlayCastAnimation();
 
-                    var task = CastParseEffect(null,
+                    CastParseEffect(null,
                         () => { Owner.CastPhysicalEffect(Owner.Enemy, _damage); }).ToYieldInstruction();
                 }
             }

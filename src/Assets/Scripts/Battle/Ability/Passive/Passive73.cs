@@ -36,8 +36,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             // The effect finishes before the draw starts, and the draw finishes before the cast
             // animation is awaited.
             yield return CastParseEffect();
-            var ownerUpdateUI = Owner.ReplenishDices(1, DrawCardType.Ability, false).ToYieldInstruction();
-            yield return ownerUpdateUI;
+            yield return Owner.ReplenishDices(1, DrawCardType.Ability, false).ToYieldInstruction();
             yield return castAnimation;
         }
 

@@ -27,8 +27,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
             // Only a strictly negative compare point counts; a tie of 0 gives no bonus.
             if (Owner.GetComparePoint() < 0)
             {
-                RoleEntity targetEntity = Owner;
-                var attackAttr = targetEntity.RoleState.GetAttribute(AttributeName.Attack);
+                var attackAttr = Owner.RoleState.GetAttribute(AttributeName.Attack);
                 // A flat _attack with 0 percent and a duration of 1, added as a Round modifier.
                 var modifier = new AttributeModifier(_attack, 0, Modifier.CurrentRound);
                 attackAttr.AddModifier(ModifierType.Round, modifier);
