@@ -508,7 +508,7 @@ namespace RensaNix.SyreTia.Map
 
             //判断现在单前地块是随机还是战斗格
             if (_currentNode.nodeEvent.bRandom &&
-                (int)_currentNode.nodeEvent.otherParams[0] == 15
+                (int)_currentNode.nodeEvent.otherParams[0] == (int)RoleEventEnum.StarveToMonsterOrNoEvent
                 && (int)_currentNode.nodeEvent.otherParams[2] == 100)
             {
                 if (_randomBattleCounter > 0) { _randomBattleCounter--; }
@@ -1171,7 +1171,7 @@ namespace RensaNix.SyreTia.Map
                             item.nodeEvent.otherParams[0] = _bossIndex;
                             item.nodeEvent.bRandom = false;
                             item.bBoss = true;
-                            item.nodeEvent.type = 1;
+                            item.nodeEvent.type = NodeEventType.NT_BOSS;
                         }
                     }
                 }
@@ -1733,7 +1733,7 @@ namespace RensaNix.SyreTia.Map
                 GameDef.Get.MissionIns.Init();
             }
 
-            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == 5;
+            bool ifEndless = SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode == (int)Mode.Endless;
             OnBoardLoad?.Invoke(SingletonBehaviour<LoadSave>.Instance.Unlock.Cmode);
 
             //无尽模式升级属性：

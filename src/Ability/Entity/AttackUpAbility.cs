@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 
 namespace RensaNix.SyreTia.Ability.Entity
@@ -32,7 +33,7 @@ namespace RensaNix.SyreTia.Ability.Entity
             // the attack change, so the attack rises before the animation is waited on.
             var animateCast = AnimateCast();
             yield return CastParseEffect();
-            caster.ModifyAttack(_value, 1);
+            caster.ModifyAttack(_value, Modifier.CurrentRound);
             yield return animateCast;
         }
 
@@ -41,7 +42,7 @@ namespace RensaNix.SyreTia.Ability.Entity
         public override string CompareInfo<T>(T other, CompareType type)
         {
             // If other is not an AttackUpAbility, temp is null and the next line throws.
-            var temp = (object) other as AttackUpAbility;
+            var temp = other as AttackUpAbility;
             var comparePercent = ComparePercent(type, _probability, temp._probability);
             var compareAbsInt = CompareAbsInt(type, _value, temp._value);
 

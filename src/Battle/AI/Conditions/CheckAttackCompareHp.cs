@@ -23,9 +23,8 @@ namespace RensaNix.SyreTia.Battle.AI.Conditions
 		{
 			get
 			{
-				var roleType = Role;
 				var opponentRoleType = ((Role == RoleType.Player) ? RoleType.Monster : RoleType.Player);
-				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(roleType), GetRoleDesc(opponentRoleType), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
+				return string.Format("{0}攻击力 >= {1}（生命值 + 护甲）{2}", GetRoleDesc(Role), GetRoleDesc(opponentRoleType), ProbabilityUtility.FloatToPercent(HpPercent, 2, true));
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using System.Collections;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Dice;
 using RensaNix.SyreTia.GameFramework;
 using RensaNix.SyreTia.Role;
@@ -35,7 +36,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         public override void AfterDiceToss(RoleEntity role, DiceEntity diceEntity)
         {
             var attribute = role.RoleState.GetAttribute(AttributeName.PhysicalDamage);
-            _attributeModifier = new AttributeModifier(_damageModify, 0, 1);
+            _attributeModifier = new AttributeModifier(_damageModify, 0, Modifier.CurrentRound);
             attribute.AddModifier(ModifierType.Round, _attributeModifier);
         }
         
@@ -44,7 +45,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
             yield return AnimateCast();
             // Six is the hand limit; when the hand is full the die stays where it is and the
             // damage bonus is kept.
-            if (caster.HandDices.Count < 6)
+            if (caster.HandDices.Count < BattleConfig.MaxHandDiceAmount)
             {
                 // The site UI is refreshed before the die is added to the hand, so the die leaves
                 // the site before the hand bar shows it.
@@ -64,7 +65,7 @@ namespace RensaNix.SyreTia.Battle.Ability.Dice
         public override string CompareInfo<T>(T other, RensaNix.SyreTia.Ability.BaseAbility.CompareType type)
         {
             // A non-BackToHand argument leaves temp null, and reading its fields throws.
-            var temp = (object) other as BackToHand;
+            var temp = other as BackToHand;
             return ConstructDesc(ComparePercent(type, _prob, temp._prob),
                 CompareAbsInt(type, _damageModify, temp._damageModify));
         }
