@@ -13,6 +13,7 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Ability;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Dice;
@@ -234,7 +235,7 @@ namespace RensaNix.SyreTia.Role
         public IEnumerator FullFillDices(DrawCardType drawCardType)
         {
             // Fills the hand up to the six-card limit.
-            var amount = 6 - _handDices.Count;
+            var amount = BattleConfig.MaxHandDiceAmount - _handDices.Count;
             yield return ReplenishDices(amount,drawCardType);
         }
 
@@ -257,7 +258,7 @@ namespace RensaNix.SyreTia.Role
             // Cards beyond the six-card hand limit are not drawn into the hand; they are counted
             // as discards. Example: 4 in hand and amount 5 gives discardAmount 3 and
             // replenishAmount 2.
-            var discardAmount = HandDices.Count + amount - 6;
+            var discardAmount = HandDices.Count + amount - BattleConfig.MaxHandDiceAmount;
             discardAmount = discardAmount >= 0 ? discardAmount : 0;
             var replenishAmount = amount - discardAmount;
 
@@ -288,7 +289,7 @@ namespace RensaNix.SyreTia.Role
             // and dropped and fatigue is always counted.
             for (int i = 0; i < discardAmount; i++)
             {
-                if (HandDices.Count == 6)
+                if (HandDices.Count == BattleConfig.MaxHandDiceAmount)
                 {
                     if (discard)
                     {
@@ -552,7 +553,7 @@ namespace RensaNix.SyreTia.Role
         {
             // Checked before CanUse and before anything is consumed, so a full site of six rejects
             // the play with no side effects.
-            if (SiteDices.Count >= 6)
+            if (SiteDices.Count >= BattleConfig.MaxSiteDiceAmount)
             {
                 Debug.Log("Site Dice is Full");
                 return false;
@@ -1256,7 +1257,7 @@ namespace RensaNix.SyreTia.Role
         public int EvaluateHandTotalPointWithReplenish()
         {
             // Expected replenishment points are added only when the hand has room below six.
-            if (HandDices.Count < 6)
+            if (HandDices.Count < BattleConfig.MaxHandDiceAmount)
             {
                 return GetEvaluateHandTotalPoint() + NextSupplyDiceExpectedTotalPoint;
             }
@@ -1275,7 +1276,7 @@ namespace RensaNix.SyreTia.Role
 
         public bool CanTossDice()
         {
-            return UsableHandDices.Count > 0 && _siteDices.Count < 6 && _diceSupplier.CanToss();
+            return UsableHandDices.Count > 0 && _siteDices.Count < BattleConfig.MaxSiteDiceAmount && _diceSupplier.CanToss();
         }
 
         /// <summary>
@@ -1284,7 +1285,7 @@ namespace RensaNix.SyreTia.Role
         /// <returns></returns>
         public bool CanPlayCardByAbility()
         {
-            return _handDices.Count > 0 && _siteDices.Count < 6;
+            return _handDices.Count > 0 && _siteDices.Count < BattleConfig.MaxSiteDiceAmount;
         }
 
         /// <summary>
@@ -1411,7 +1412,7 @@ namespace RensaNix.SyreTia.Role
             }
 
             var modifier =
-                new AttributeModifier(0, _roleState.DefenseDamageTaken, 1);
+                new AttributeModifier(0, _roleState.DefenseDamageTaken, Modifier.CurrentRound);
             var tmpDefense = _roleState.GetAttribute(AttributeName.PhysicalDamageTaken);
             tmpDefense.AddModifier(ModifierType.Round, modifier);
             UIForm.ShowDefense();
@@ -1425,18 +1426,18 @@ namespace RensaNix.SyreTia.Role
         public int MaxCountAddHandCard()
         {
             // Can be negative if the hand ever holds more than six.
-            return 6 - HandDices.Count;
+            return BattleConfig.MaxHandDiceAmount - HandDices.Count;
         }
 
         public bool IsFullHandDice()
         {
             // Six is the fixed hand and site limit used throughout this class.
-            return HandDices.Count == 6;
+            return HandDices.Count == BattleConfig.MaxHandDiceAmount;
         }
 
         public bool IsFullSiteCard()
         {
-            return SiteDices.Count == 6;
+            return SiteDices.Count == BattleConfig.MaxSiteDiceAmount;
         }
 
         public void PrintTotalPoint()

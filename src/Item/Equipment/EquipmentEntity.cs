@@ -183,7 +183,7 @@ public class EquipmentEntity {
         _playerRole = role;
         if (_attack != 0) {
             RoleAttribute attribute = _playerRole.RoleState.GetAttribute(AttributeName.Attack);
-            AttributeModifier addAttackModifier = new AttributeModifier(_attack, 0, -1);
+            AttributeModifier addAttackModifier = new AttributeModifier(_attack, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, addAttackModifier);
             // Every added modifier is recorded so Unequip can remove exactly these instances.
             _attributeModifiers.Add(addAttackModifier);
@@ -191,7 +191,7 @@ public class EquipmentEntity {
 
         if (_hp != 0) {
             RoleAttribute attribute = _playerRole.RoleState.GetAttribute(AttributeName.Hp);
-            AttributeModifier addHpModifier = new AttributeModifier(_hp, 0, -1);
+            AttributeModifier addHpModifier = new AttributeModifier(_hp, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, addHpModifier);
             _attributeModifiers.Add(addHpModifier);
             // A positive HP bonus also heals by the same amount as true damage handling, so
@@ -203,14 +203,14 @@ public class EquipmentEntity {
         // Crit is a float, so a near-zero check is used rather than equality.
         if (!Mathf.Approximately(_crit, 0)) {
             RoleAttribute attribute = _playerRole.RoleState.GetAttribute(AttributeName.Crit);
-            AttributeModifier attributeModifier = new AttributeModifier(_crit, 0, -1);
+            AttributeModifier attributeModifier = new AttributeModifier(_crit, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, attributeModifier);
             _attributeModifiers.Add(attributeModifier);
         }
 
         if (InitArmor != 0) {
             RoleAttribute attribute = _playerRole.RoleState.GetAttribute(AttributeName.InitArmor);
-            AttributeModifier attributeModifier = new AttributeModifier(InitArmor, 0, -1);
+            AttributeModifier attributeModifier = new AttributeModifier(InitArmor, 0, Modifier.Persistent);
             attribute.AddModifier(ModifierType.Equipment, attributeModifier);
             _attributeModifiers.Add(attributeModifier);
         }

@@ -3,6 +3,7 @@ using System.Collections;
 using NodeCanvas.Framework;
 using UniRx;
 using UnityEngine;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.GameFramework.LoadSave;
@@ -60,7 +61,7 @@ namespace RensaNix.SyreTia.Procedure.Battle.Actions
                     var attackAttr = _enemyEntity.RoleState.GetAttribute(AttributeName.Attack);
                     // Adds a round modifier equal to the current Attack, which in effect doubles
                     // it; for example an Attack of 5 becomes 10.
-                    var modifier = new AttributeModifier(_enemyEntity.RoleState.Attack, 0, -1);
+                    var modifier = new AttributeModifier(_enemyEntity.RoleState.Attack, 0, Modifier.Persistent);
                     attackAttr.AddModifier(ModifierType.Round, modifier);
                     yield return new WaitForSeconds(1f);
                 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 using RensaNix.SyreTia.Utility;
 
@@ -25,7 +26,7 @@ namespace RensaNix.SyreTia.Map.Battle.Buff.Entity
             var attribute = Owner.GetAttribute(AttributeName.PhysicalDamageTaken);
             // Keeps a reference to the modifier so Uninstall can remove this exact instance and
             // leave others added by other stacks in place.
-            _modifier = new AttributeModifier(_damageTaken, 0f, -1);
+            _modifier = new AttributeModifier(_damageTaken, 0f, Modifier.Persistent);
             // This is registered as an equipment modifier on the physical damage taken attribute.
             // Each stack adds its own modifier instead of merging.
             attribute.AddModifier(ModifierType.Equipment, _modifier);

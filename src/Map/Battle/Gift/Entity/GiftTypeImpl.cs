@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.GameFramework.Base;
 using RensaNix.SyreTia.Role;
@@ -98,7 +99,7 @@ public class Gift2 : BaseGift {
         // Worked from current attack, so repeated crits compound: with attack 50 and 20%, the
         // first crit adds 10 and the next adds 12.
         int addValue = (int)(playerEntity.RoleState.Attack * (_atkPercentNum / 100f));
-        AttributeModifier modifier = new AttributeModifier(addValue, 0, -1);
+        AttributeModifier modifier = new AttributeModifier(addValue, 0, Modifier.Persistent);
         roleAttribute.AddModifier(ModifierType.Round, modifier);
     }
 }

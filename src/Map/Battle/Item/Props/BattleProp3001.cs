@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Role;
 using UnityEngine;
 
@@ -24,7 +25,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
         {
             RoleAttribute damageAttr = BattleManager.PlayerEntity.RoleState.GetAttribute(AttributeName.PhysicalDamage);
             // Round modifier scaled by the parsed percent, with duration argument 1.
-            AttributeModifier modifier = new AttributeModifier(0, _attackPercent, 1);
+            AttributeModifier modifier = new AttributeModifier(0, _attackPercent, Modifier.CurrentRound);
             damageAttr.AddModifier(ModifierType.Round, modifier);
             // Modifier goes in before the effect plays, so the boost applies even while the visual
             // runs.

@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Battle;
 using RensaNix.SyreTia.Role;
 
@@ -38,7 +39,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
             RoleAttribute damageAttr = Owner.Enemy.RoleState.GetAttribute(AttributeName.Attack);
             // Reduction is the fraction of current Attack, truncated: Attack 25 with 0.3 gives -7.
             // Each hit stacks a new modifier.
-            AttributeModifier modifier = new AttributeModifier(-(int)(Owner.Enemy.RoleState.Attack * _damageTaken), 0, -1);
+            AttributeModifier modifier = new AttributeModifier(-(int)(Owner.Enemy.RoleState.Attack * _damageTaken), 0, Modifier.Persistent);
             damageAttr.AddModifier(ModifierType.Round, modifier);
         }
     }

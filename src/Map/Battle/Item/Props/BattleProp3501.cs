@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Map.Battle.Item.Props;
 using RensaNix.SyreTia.Role;
 
@@ -25,7 +26,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
         {
             RoleAttribute totalPointAttr = Owner.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
             // The amount is truncated to an int before it becomes the modifier's first argument.
-            AttributeModifier modifier = new AttributeModifier(_totalPoint, 0, -1);
+            AttributeModifier modifier = new AttributeModifier(_totalPoint, 0, Modifier.Persistent);
             // Round type ties the change to the current round rather than the whole battle.
             totalPointAttr.AddModifier(ModifierType.Round, modifier);
             

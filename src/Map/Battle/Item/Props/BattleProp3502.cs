@@ -1,5 +1,6 @@
 using System.Collections;
 using RensaNix.SyreTia.Ability.Effects;
+using RensaNix.SyreTia.Ability.Passive;
 using RensaNix.SyreTia.Map.Battle.Item.Props;
 using RensaNix.SyreTia.Role;
 
@@ -24,7 +25,7 @@ namespace RensaNix.SyreTia.Map.Battle.Item.Props
         protected override IEnumerator UseCoroutine()
         {
             RoleAttribute totalPointAttr = Enemy.RoleState.GetAttribute(AttributeName.TotalPointPlusMinus);
-            AttributeModifier modifier = new AttributeModifier(_totalPoint, 0, -1);
+            AttributeModifier modifier = new AttributeModifier(_totalPoint, 0, Modifier.Persistent);
             totalPointAttr.AddModifier(ModifierType.Round, modifier);
             
             // Animation runs after the modifier is added so the displayed total already includes
