@@ -38,7 +38,7 @@ namespace RensaNix.SyreTia.MainMenu
         /// Compared against PassInfo.Mode to filter runs. The infinite button gets no click
         /// listener, so only 0 and 1 are ever set here.
         /// </summary>
-        private int _mode;//0 normal, 1 hell, 2 infinite
+        private int _mode;//0 normal, 1 hell, 5 infinite
 
         public List<PassInfo> _passInfoShow;
 

@@ -758,7 +758,7 @@ namespace RensaNix.SyreTia.Map
         //把指定的特殊节点数放入
         private void SetNodesType(int[] cellCount, List<TreeNode> treeSave)
         {
-            bool ch = true;
+            bool keep = true;
             int monCount = cellCount[0];
             int rewCount = cellCount[1];
             int stoCount = cellCount[2];
@@ -840,7 +840,7 @@ namespace RensaNix.SyreTia.Map
                             {
                                 // The handler is invoked twice, once for the check and once for
                                 // the value, so it should give the same answer both times.
-                                if (OnSetNodesType?.Invoke().Result == ch)
+                                if (OnSetNodesType?.Invoke().Result == keep)
                                 {
                                     adjustProbPercentage += OnSetNodesType.Invoke().Params[0];
                                 }

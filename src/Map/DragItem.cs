@@ -224,7 +224,7 @@ namespace RensaNix.SyreTia.Map
 
         private void OnClickButton()
         {
-            bool go = true;
+            bool keep = true;
             // While a tooltip is open, a tap only closes it and does not open a new one.
             if (itemTipUIM.gameObject.activeSelf)
             {
@@ -275,13 +275,13 @@ namespace RensaNix.SyreTia.Map
                     // A null action is passed instead of a button callback. Drop gets null when
                     // the drop hook answers true, and Sell gets null when the sell hook answers
                     // true, and Sell is always null while the shop is closed.
-                    itemTipUIM.SetButton(ScriptLocalization.Map_ItemTip_Button.Use, ScriptLocalization.Map_ItemTip_Button.Drop, ScriptLocalization.Map_ItemTip_Button.Sold, string.Empty, string.Empty, showUse ? () => ClickUse() : null, OnSelectUIFuncDrop != null && OnSelectUIFuncDrop().Result == go ? null : () => ClickDrop(), shopUIM.gameObject.activeSelf ? (OnSelectUIFunc != null && OnSelectUIFunc().Result == go ? null : () => ClickSell()) : null, null, null);
+                    itemTipUIM.SetButton(ScriptLocalization.Map_ItemTip_Button.Use, ScriptLocalization.Map_ItemTip_Button.Drop, ScriptLocalization.Map_ItemTip_Button.Sold, string.Empty, string.Empty, showUse ? () => ClickUse() : null, OnSelectUIFuncDrop != null && OnSelectUIFuncDrop().Result == keep ? null : () => ClickDrop(), shopUIM.gameObject.activeSelf ? (OnSelectUIFunc != null && OnSelectUIFunc().Result == keep ? null : () => ClickSell()) : null, null, null);
                 }
                 else if (Info.EquipInfo != null && _curImage.sprite != null)
                 {
                     itemTipUIM.SetEquipId(Info.EquipInfo, GameDef.Get.EquipTipPos, true, true);
                     // Equipment never gets a Use button.
-                    itemTipUIM.SetButton(string.Empty, ScriptLocalization.Map_ItemTip_Button.Drop, ScriptLocalization.Map_ItemTip_Button.Sold, string.Empty, string.Empty, null, OnSelectUIFuncDrop != null && OnSelectUIFuncDrop().Result == go ? null : () => ClickDrop(), shopUIM.gameObject.activeSelf ? (OnSelectUIFunc != null && OnSelectUIFunc().Result == go ? null : () => ClickSell()) : null, null, null);
+                    itemTipUIM.SetButton(string.Empty, ScriptLocalization.Map_ItemTip_Button.Drop, ScriptLocalization.Map_ItemTip_Button.Sold, string.Empty, string.Empty, null, OnSelectUIFuncDrop != null && OnSelectUIFuncDrop().Result == keep ? null : () => ClickDrop(), shopUIM.gameObject.activeSelf ? (OnSelectUIFunc != null && OnSelectUIFunc().Result == keep ? null : () => ClickSell()) : null, null, null);
                 }
             }
         }

@@ -98,12 +98,12 @@ namespace RensaNix.SyreTia.Map.Battle.Item
             }).ToList();
 
             var rewardWeights = filteredRewardWeightDatas.Select(data => data.Weight).ToList();
-            var selectableIndexs = WeightUtility.RandomGetIndices(rewardWeights, RewardConfig.SelectableRewardCount);
+            var selectableIndices = WeightUtility.RandomGetIndices(rewardWeights, RewardConfig.SelectableRewardCount);
 
             // The order of the pool is kept and the order of the random picks is not, so rewards
             // are offered in pool order.
             var rewardIds = filteredRewardWeightDatas.Select((data, index) => new { Index = index, Id = data.Id })
-                .Where(data => selectableIndexs.Contains(data.Index)).Select(data => data.Id).ToList();
+                .Where(data => selectableIndices.Contains(data.Index)).Select(data => data.Id).ToList();
 
             var rewardDatas = rewardIds.Select(id =>
             {

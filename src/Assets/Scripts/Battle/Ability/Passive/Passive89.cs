@@ -39,7 +39,7 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Passive
         public override string Description => ConstructDesc(ToAbsInt(_attack));
         public override string CompareDesc(BasePassiveAbility other, CompareType type)
         {
-            // The cast assumes the compared ability is also a Passive90; any other type throws
+            // The cast assumes the compared ability is also a Passive89; any other type throws
             // InvalidCastException.
             Passive89 otherAbility = (Passive89) other;
             return ConstructDesc(CompareAbsInt(type, _attack, otherAbility._attack));
