@@ -1,11 +1,6 @@
-using DigitalRubyShared;
 using UnityEngine;
 using UnityEngine.UI;
-using RensaNix.SyreTia.Data;
-using RensaNix.SyreTia.Data.Class;
 using RensaNix.SyreTia.GameFramework.Base;
-using RensaNix.SyreTia.GameFramework.LoadSave;
-using RensaNix.SyreTia.GameFramework.Template;
 
 namespace RensaNix.SyreTia.Map
 {
