@@ -1,10 +1,11 @@
-// Stand-in for UniRx's CompositeDisposable and its AddTo, written from the game's use: a tip keeps its pending
-// timers in one and disposes them together when it lets go of its role.
+// Stand-in for UniRx's CompositeDisposable and its AddTo, written from the game's use: the operators keep a
+// subscription's parts in one, and a tip keeps its pending timers in one and disposes them when it lets go of its role.
 using System;
 using System.Collections.Generic;
 
 namespace UniRx
 {
+    /// <summary>Disposes every member; one added after disposal is disposed at once.</summary>
     public sealed class CompositeDisposable : IDisposable
     {
         private readonly List<IDisposable> _items = new List<IDisposable>();
@@ -12,6 +13,10 @@ namespace UniRx
 
         public void Add(IDisposable item)
         {
+            if (item == null)
+            {
+                return;
+            }
             if (_disposed)
             {
                 item.Dispose();
@@ -33,6 +38,10 @@ namespace UniRx
 
         public void Dispose()
         {
+            if (_disposed)
+            {
+                return;
+            }
             _disposed = true;
             Clear();
         }

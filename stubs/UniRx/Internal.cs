@@ -1,7 +1,6 @@
 // Stand-in for UniRx's inner plumbing (observers, disposables, the observable every operator builds), written from
 // what the game's operators need: a subscription passes values until it ends or is disposed, then nothing more.
 using System;
-using System.Collections.Generic;
 
 namespace UniRx
 {
@@ -33,42 +32,6 @@ namespace UniRx
         public void Dispose()
         {
             IsDisposed = true;
-        }
-    }
-
-    /// <summary>Disposes every member; one added after disposal is disposed at once.</summary>
-    internal sealed class DisposableList : IDisposable
-    {
-        private readonly List<IDisposable> _items = new List<IDisposable>();
-        private bool _disposed;
-
-        internal void Add(IDisposable item)
-        {
-            if (item == null)
-            {
-                return;
-            }
-            if (_disposed)
-            {
-                item.Dispose();
-                return;
-            }
-            _items.Add(item);
-        }
-
-        public void Dispose()
-        {
-            if (_disposed)
-            {
-                return;
-            }
-            _disposed = true;
-            IDisposable[] items = _items.ToArray();
-            _items.Clear();
-            foreach (IDisposable item in items)
-            {
-                item.Dispose();
-            }
         }
     }
 

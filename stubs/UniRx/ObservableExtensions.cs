@@ -28,7 +28,7 @@ namespace UniRx
         // up to whoever pushed the value).
         private static IDisposable Attach<T>(IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
         {
-            var subscription = new DisposableList();
+            var subscription = new CompositeDisposable();
             bool stopped = false;
             var observer = new AnonymousObserver<T>(value =>
             {

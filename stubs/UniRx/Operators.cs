@@ -58,7 +58,7 @@ namespace UniRx
                 bool hasValue = false;
                 T latest = default(T);
                 IDisposable timer = null;
-                var subscription = new DisposableList();
+                var subscription = new CompositeDisposable();
                 subscription.Add(new ActionDisposable(() => timer?.Dispose()));
                 subscription.Add(source.Subscribe(new AnonymousObserver<T>(value =>
                 {
@@ -105,7 +105,7 @@ namespace UniRx
                     timer = MainThreadDispatcher.Schedule(dueTime, () =>
                         observer.OnError(new TimeoutException("The observable timed out after " + dueTime + ".")));
                 };
-                var subscription = new DisposableList();
+                var subscription = new CompositeDisposable();
                 subscription.Add(new ActionDisposable(() => timer?.Dispose()));
                 startTimer();
                 subscription.Add(source.Subscribe(new AnonymousObserver<T>(value =>
@@ -130,7 +130,7 @@ namespace UniRx
         {
             return Create<T>(observer =>
             {
-                var subscription = new DisposableList();
+                var subscription = new CompositeDisposable();
                 subscription.Add(MainThreadDispatcher.Schedule(dueTime, () => subscription.Add(source.Subscribe(observer))));
                 return subscription;
             });
@@ -141,7 +141,7 @@ namespace UniRx
         {
             return Create<T>(observer =>
             {
-                var subscription = new DisposableList();
+                var subscription = new CompositeDisposable();
                 bool failed = false;
                 int running = 1;
                 Action sourceDone = () =>
