@@ -69,15 +69,15 @@ namespace Tests
         }
 
         /// <summary>Writes pass records (mode, hard level) and the best endless round into the save, as cleared runs
-        /// leave them; class 0 with its first ability, 600 s each.</summary>
-        private static void SavePasses(string folder, int worldRoundMax, params (int mode, int level)[] passes)
+        /// leave them; class 0 with its first ability, the given seconds each.</summary>
+        private static void SavePasses(string folder, int worldRoundMax, int seconds, params (int mode, int level)[] passes)
         {
             Boot(folder);
             LoadSave save = SingletonBehaviour<LoadSave>.Instance;
             ArchiveRoleData role = GameManagerEntry.GetManager<DataManager>().ClassCache[0].ToArchiveRoleData(0);
             foreach ((int mode, int level) in passes)
             {
-                save.Unlock.PassInfoList.Add(new PassInfo(mode, level, "Default", 600, role, new List<ArchiveEquipmentData>()));
+                save.Unlock.PassInfoList.Add(new PassInfo(mode, level, "Default", seconds, role, new List<ArchiveEquipmentData>()));
             }
             save.Unlock.EndlessUpNewIns.WorldRoundMax = worldRoundMax;
             save.SaveUnlockOnly();
@@ -209,7 +209,7 @@ namespace Tests
             Assert.False(Interactable("Canvas/GameMode/ButtonHellMode"));
             Assert.False(Interactable("Canvas/GameMode/ButtonInfiniteMode"));
 
-            SavePasses(folder, 2, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
+            SavePasses(folder, 2, 600, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
             BootToMenu(folder);
             Run("click Canvas/MainMenu/Buttonmode", "click Canvas/GameMode/ButtonHellMode");
             Assert.True(Interactable("Canvas/GameMode/ModeLevel/Level2"));
@@ -233,11 +233,12 @@ namespace Tests
         public void StatisticsCountThePassRecordsOfEachMode()
         {
             string folder = Game.NewFolder();
-            SavePasses(folder, 0, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
+            SavePasses(folder, 0, 45000, (LoadSave.Mode.Normal, 1), (LoadSave.Mode.Normal, 1), (LoadSave.Mode.High, 1));
             BootToMenu(folder);
             Run("click Canvas/MainMenu/ButtonStatistics");
             Assert.Equal("2/-1\n-1/-1\n-1/-1\n2\n", Game.Text("Canvas/Statistics/ModeDesc/PassTimes"));
-            Assert.StartsWith("00:20:00/-1\n", Game.Text("Canvas/Statistics/ModeDesc/GameLength"));
+            // Two runs of 12.5 hours: the class's total and the mode's total show 25 hours.
+            Assert.Equal("25:00:00/-1\n-1/-1\n-1/-1\n25:00:00\n", Game.Text("Canvas/Statistics/ModeDesc/GameLength"));
             Run("click Canvas/Statistics/ButtonHellMode");
             Assert.Equal("1/-1\n-1/-1\n-1/-1\n1\n", Game.Text("Canvas/Statistics/ModeDesc/PassTimes"));
             Assert.Empty(Engine.Exceptions);

@@ -267,8 +267,8 @@ namespace RensaNix.SyreTia.MainMenu
         }
 
         /// <summary>
-        /// Returns "-1" unchanged for the no-data marker. Hours exclude whole days, so 90000 s
-        /// shows as 01:00:00.
+        /// Returns "-1" unchanged for the no-data marker. Hours include whole days, so 90000 s
+        /// shows as 25:00:00.
         /// </summary>
         private string FormatTime(int second)
         {
@@ -279,7 +279,7 @@ namespace RensaNix.SyreTia.MainMenu
 
             System.TimeSpan t = System.TimeSpan.FromSeconds(second);
 
-            return string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
         }
 
         protected override void OnEnter()
