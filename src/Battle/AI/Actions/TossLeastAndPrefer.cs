@@ -38,7 +38,7 @@ namespace RensaNix.SyreTia.Battle.AI.Actions
                 if (!_monsterEntity.CanTossDice()) break;
                 // The preferred dice are looked up again on every pass, because the previous throw
                 // has changed the hand.
-                var preferDices = _monsterEntity.UsableHandDices.Where(dice => (int) dice.Type == DiceAbilityId)
+                var preferDices = _monsterEntity.UsableHandDices.Where(dice => dice.DiceAbility.Id == DiceAbilityId)
                     .ToList();
                 DiceEntity diceEntity = null;
                 if (preferDices.Count != 0)
