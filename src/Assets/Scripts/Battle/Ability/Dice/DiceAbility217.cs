@@ -28,9 +28,8 @@ namespace RensaNix.SyreTia.Assets.Scripts.Battle.Ability.Dice
 
         public override void OnRecycle()
         {
-            // The draw goes to the enemy, not the owner. The instruction is built but never
-            // awaited, so recycling does not wait for the draw.
-            Enemy.ReplenishDices(_drawCards, DrawCardType.Ability).ToYieldInstruction();
+            // The instruction is built but never awaited, so recycling does not wait for the draw.
+            Owner.ReplenishDices(_drawCards, DrawCardType.Ability).ToYieldInstruction();
         }
 
         public override string Desc => ConstructDesc(ToAbsInt(_drawCards));
